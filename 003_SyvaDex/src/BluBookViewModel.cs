@@ -191,7 +191,7 @@ namespace SyvaDex
                 return;
             }
 
-            bool isBuy = BasketItem.TransType == $"B";
+            bool isBuy = BasketItem.TransType == $"BUY";
 
             if (!DataValidator.CanModifyBasket(BasketItem, ref message, true))
             {

@@ -419,7 +419,7 @@ namespace SyvaDex
                 }
 
                 orderParam.ExchSeg = item.ExchSeg;
-                orderParam.TransType = item.TransType == "B" ? "BUY" : "SELL";
+                orderParam.TransType = item.TransType == "BUY" ? "B" : "S";
                 orderParam.PriceType = item.PriceType.ToString();
                 orderParam.OrdSrc = "N";
                 // ulong.Parse throws when BasketOrdId is not a number. The line paths below use
@@ -671,14 +671,14 @@ namespace SyvaDex
             // 100.00 and soft 99.50 is marked.
             if (!string.IsNullOrEmpty(SoftLimitPrice) && !string.IsNullOrEmpty(Price))
             {
-                if (item.TransType == "B" && (Double.Parse(SoftLimitPrice) > Double.Parse(Price)))
+                if (item.TransType == "BUY" && (Double.Parse(SoftLimitPrice) > Double.Parse(Price)))
                 {
                     string error = "Soft Limit Price " + _window.softLimitPrice.Text + " should always be less than Limit Price " + Price;
                     item.ValidError = error;
                     item.ShowError = true;
                     return true;
                 }
-                else if (item.TransType == "S" && (Double.Parse(SoftLimitPrice) < Double.Parse(Price)))
+                else if (item.TransType == "SELL" && (Double.Parse(SoftLimitPrice) < Double.Parse(Price)))
                 {
                     string error = "Soft Limit Price " + _window.softLimitPrice.Text + " should always be greater than Limit Price " + Price;
                     item.ValidError = error;
@@ -690,7 +690,7 @@ namespace SyvaDex
             {
                 if (((item.PriceType != "SL-MKT" && item.PriceType != "EXT-MKT" && item.PriceType != "MARKET") ||
                     ((item.PriceType == "EXT-MKT" && item.PriceTofill != 0) || (item.PriceType == "SL-MKT" && item.PriceTofill != 0)) ) 
-                    && (item.TransType == "B" && Double.Parse(SoftLimitPrice) > item.PriceTofill))
+                    && (item.TransType == "BUY" && Double.Parse(SoftLimitPrice) > item.PriceTofill))
                 {                    
                     string error = "Soft Limit Price " + _window.softLimitPrice.Text + " should always be less than Limit Price " + Price;
                     item.ValidError = error;
@@ -699,7 +699,7 @@ namespace SyvaDex
                 }
                 else if (((item.PriceType != "SL-MKT" && item.PriceType != "EXT-MKT" && item.PriceType != "MARKET") ||
                     ((item.PriceType == "EXT-MKT" && item.PriceTofill != 0) || (item.PriceType == "SL-MKT" && item.PriceTofill != 0)) )
-                    && (item.TransType == "S" && Double.Parse(SoftLimitPrice) < item.PriceTofill))
+                    && (item.TransType == "SELL" && Double.Parse(SoftLimitPrice) < item.PriceTofill))
                 {
                     string error = "Soft Limit Price " + _window.softLimitPrice.Text + " should always be greater than than Limit Price " + Price;
                     item.ValidError = error;
@@ -758,13 +758,13 @@ namespace SyvaDex
                     {
                         if (!string.IsNullOrEmpty(bluitem.SoftLimitPrice))
                         {
-                            if (item.TransType == "B" && UFT_Convertor.GetDoubleValue(Price) > UFT_Convertor.GetDoubleValue(bluitem.SoftLimitPrice))
+                            if (item.TransType == "BUY" && UFT_Convertor.GetDoubleValue(Price) > UFT_Convertor.GetDoubleValue(bluitem.SoftLimitPrice))
                             {
                                 item.ValidError = "Limit Price must be atleast equal to associated Block Soft Limit Price : " + bluitem.SoftLimitPrice;
                                 item.ShowError = true;
                                 return true;
                             }
-                            else if (item.TransType == "S" && UFT_Convertor.GetDoubleValue(Price) < UFT_Convertor.GetDoubleValue(bluitem.SoftLimitPrice))
+                            else if (item.TransType == "SELL" && UFT_Convertor.GetDoubleValue(Price) < UFT_Convertor.GetDoubleValue(bluitem.SoftLimitPrice))
                             {
                                 item.ValidError = "Limit Price must be atmost equal to associated Block Soft Limit Price : " + bluitem.SoftLimitPrice;
                                 item.ShowError = true;
@@ -773,13 +773,13 @@ namespace SyvaDex
 
                             if (!string.IsNullOrEmpty(SoftLimitPrice))
                             {
-                                if (item.TransType == "B" && UFT_Convertor.GetDoubleValue(SoftLimitPrice) > UFT_Convertor.GetDoubleValue(bluitem.SoftLimitPrice))
+                                if (item.TransType == "BUY" && UFT_Convertor.GetDoubleValue(SoftLimitPrice) > UFT_Convertor.GetDoubleValue(bluitem.SoftLimitPrice))
                                 {
                                     item.ValidError = "Soft Limit Price must be atleast equal to associated Block Soft Limit Price : " + bluitem.SoftLimitPrice;
                                     item.ShowError = true;
                                     return true;
                                 }
-                                else if (item.TransType == "S" && UFT_Convertor.GetDoubleValue(SoftLimitPrice) < UFT_Convertor.GetDoubleValue(bluitem.SoftLimitPrice))
+                                else if (item.TransType == "SELL" && UFT_Convertor.GetDoubleValue(SoftLimitPrice) < UFT_Convertor.GetDoubleValue(bluitem.SoftLimitPrice))
                                 {
                                     item.ValidError = "Soft Limit Price must be atmost equal to associated Block Soft Limit Price : " + bluitem.SoftLimitPrice;
                                     item.ShowError = true;
@@ -790,13 +790,13 @@ namespace SyvaDex
                         else if ((item.PriceType != "SL-MKT" && item.PriceType != "EXT-MKT" && item.PriceType != "MARKET") && 
                             (bluitem.PriceType != "SL-MKT" && bluitem.PriceType != "MARKET" && bluitem.PriceType != "EXT-MKT"))
                         {
-                            if (item.TransType == "B" && UFT_Convertor.GetDoubleValue(Price) > bluitem.PriceTofill)
+                            if (item.TransType == "BUY" && UFT_Convertor.GetDoubleValue(Price) > bluitem.PriceTofill)
                             {
                                 item.ValidError = "Limit Price must be atleast equal to associated Block Price : " + bluitem.PriceTofill.ToString();
                                 item.ShowError = true;
                                 return true;
                             }
-                            else if (item.TransType == "S" && UFT_Convertor.GetDoubleValue(Price) < bluitem.PriceTofill)
+                            else if (item.TransType == "SELL" && UFT_Convertor.GetDoubleValue(Price) < bluitem.PriceTofill)
                             {
                                 item.ValidError = "Limit Price must be atmost equal to associated Block Price : " + bluitem.PriceTofill.ToString();
                                 item.ShowError = true;
@@ -808,13 +808,13 @@ namespace SyvaDex
                     {
                         if (!string.IsNullOrEmpty(item.BluSoftPrice))
                         {
-                            if (item.TransType == "B" && UFT_Convertor.GetDoubleValue(Price) > UFT_Convertor.GetDoubleValue(item.BluSoftPrice))
+                            if (item.TransType == "BUY" && UFT_Convertor.GetDoubleValue(Price) > UFT_Convertor.GetDoubleValue(item.BluSoftPrice))
                             {
                                 item.ValidError = "Limit Price must be atleast equal to associated Block Soft Limit Price : " + item.BluSoftPrice;
                                 item.ShowError = true;
                                 return true;
                             }
-                            else if (item.TransType == "S" && UFT_Convertor.GetDoubleValue(Price) < UFT_Convertor.GetDoubleValue(item.BluSoftPrice))
+                            else if (item.TransType == "SELL" && UFT_Convertor.GetDoubleValue(Price) < UFT_Convertor.GetDoubleValue(item.BluSoftPrice))
                             {
                                 item.ValidError = "Limit Price must be atmost equal to associated Block Soft Limit Price : " + item.BluSoftPrice;
                                 item.ShowError = true;
@@ -823,13 +823,13 @@ namespace SyvaDex
 
                             if (!string.IsNullOrEmpty(SoftLimitPrice))
                             {
-                                if (item.TransType == "B" && UFT_Convertor.GetDoubleValue(SoftLimitPrice) > UFT_Convertor.GetDoubleValue(item.BluSoftPrice))
+                                if (item.TransType == "BUY" && UFT_Convertor.GetDoubleValue(SoftLimitPrice) > UFT_Convertor.GetDoubleValue(item.BluSoftPrice))
                                 {
                                     item.ValidError = "Soft Limit Price must be atleast equal to associated Block Soft Limit Price : " + item.BluSoftPrice;
                                     item.ShowError = true;
                                     return true;
                                 }
-                                else if (item.TransType == "S" && UFT_Convertor.GetDoubleValue(SoftLimitPrice) < UFT_Convertor.GetDoubleValue(item.BluSoftPrice))
+                                else if (item.TransType == "SELL" && UFT_Convertor.GetDoubleValue(SoftLimitPrice) < UFT_Convertor.GetDoubleValue(item.BluSoftPrice))
                                 {
                                     item.ValidError = "Soft Limit Price must be atmost equal to associated Block Soft Limit Price : " + item.BluSoftPrice;
                                     item.ShowError = true;
@@ -842,13 +842,13 @@ namespace SyvaDex
                         // are compared only against a non-zero BluPrice.
                         if ((item.PriceType != "SL-MKT" && item.PriceType != "EXT-MKT" && item.PriceType != "MARKET" && item.BluPrice != 0) || item.PriceType == "EXT-AFTER")
                         {
-                            if (item.TransType == "B" && UFT_Convertor.GetDoubleValue(Price) > item.BluPrice)
+                            if (item.TransType == "BUY" && UFT_Convertor.GetDoubleValue(Price) > item.BluPrice)
                             {
                                 item.ValidError = "Limit Price must be atleast equal to associated Block Price : " + item.BluPrice.ToString();
                                 item.ShowError = true;
                                 return true;
                             }
-                            else if (item.TransType == "S" && UFT_Convertor.GetDoubleValue(Price) < item.BluPrice)
+                            else if (item.TransType == "SELL" && UFT_Convertor.GetDoubleValue(Price) < item.BluPrice)
                             {
                                 item.ValidError = "Limit Price must be atmost equal to associated Block Price : " + item.BluPrice.ToString();
                                 item.ShowError = true;
@@ -868,13 +868,13 @@ namespace SyvaDex
                     {
                         if (!string.IsNullOrEmpty(lineitem.SoftLimitPrice))
                         {
-                            if (item.TransType == "B" && UFT_Convertor.GetDoubleValue(Price) > UFT_Convertor.GetDoubleValue(lineitem.SoftLimitPrice))
+                            if (item.TransType == "BUY" && UFT_Convertor.GetDoubleValue(Price) > UFT_Convertor.GetDoubleValue(lineitem.SoftLimitPrice))
                             {
                                 item.ValidError = "Limit Price must be atleast equal to Scrip Soft Limit Price : " + lineitem.SoftLimitPrice;
                                 item.ShowError = true;
                                 return true;
                             }
-                            else if (item.TransType == "S" && UFT_Convertor.GetDoubleValue(Price) < UFT_Convertor.GetDoubleValue(lineitem.SoftLimitPrice))
+                            else if (item.TransType == "SELL" && UFT_Convertor.GetDoubleValue(Price) < UFT_Convertor.GetDoubleValue(lineitem.SoftLimitPrice))
                             {
                                 item.ValidError = "Limit Price must be atmost equal to Scrip Soft Limit Price : " + lineitem.SoftLimitPrice;
                                 item.ShowError = true;
@@ -883,13 +883,13 @@ namespace SyvaDex
                         }
                         else if ((lineitem.PriceType != "SL-MKT" && lineitem.PriceType != "EXT-MKT" && lineitem.PriceType != "MARKET") || lineitem.PriceTofill != 0)
                         {
-                            if (item.TransType == "B" && UFT_Convertor.GetDoubleValue(Price) > lineitem.PriceTofill)
+                            if (item.TransType == "BUY" && UFT_Convertor.GetDoubleValue(Price) > lineitem.PriceTofill)
                             {
                                 item.ValidError = "Limit Price must be atleast equal to ScripPrice : " + lineitem.PriceTofill.ToString();
                                 item.ShowError = true;
                                 return true;
                             }
-                            else if (item.TransType == "S" && UFT_Convertor.GetDoubleValue(Price) < lineitem.PriceTofill)
+                            else if (item.TransType == "SELL" && UFT_Convertor.GetDoubleValue(Price) < lineitem.PriceTofill)
                             {
                                 item.ValidError = "Limit Price must be atmost equal to ScripPrice : " + lineitem.PriceTofill.ToString();
                                 item.ShowError = true;
@@ -917,14 +917,14 @@ namespace SyvaDex
                 // is not compared.
                 if ((!string.IsNullOrEmpty(SoftLimitPrice) && UFT_Convertor.GetDoubleValue(Price) != 0) || (!string.IsNullOrEmpty(SoftLimitPrice) && item.PriceType == "EXT-AFTER"))
                 {
-                    if (item.TransType == "B" && Double.Parse(SoftLimitPrice) > UFT_Convertor.GetDoubleValue(Price))
+                    if (item.TransType == "BUY" && Double.Parse(SoftLimitPrice) > UFT_Convertor.GetDoubleValue(Price))
                     {
                         string error = "Soft Limit Price " + _window.softLimitPrice.Text + " should always be less than Limit Price " + Price;
                         item.ValidError = error;
                         item.ShowError = true;
                         return true;
                     }
-                    else if (item.TransType == "S" && Double.Parse(SoftLimitPrice) < UFT_Convertor.GetDoubleValue(Price))
+                    else if (item.TransType == "SELL" && Double.Parse(SoftLimitPrice) < UFT_Convertor.GetDoubleValue(Price))
                     {
                         string error = "Soft Limit Price " + _window.softLimitPrice.Text + " should always be greater than Limit Price " + Price;
                         item.ValidError = error;
@@ -939,14 +939,14 @@ namespace SyvaDex
                 // PriceTofill. A zero PriceTofill is skipped unless the order is EXT-AFTER.
                 if ((!string.IsNullOrEmpty(SoftLimitPrice) && item.PriceTofill != 0) || (!string.IsNullOrEmpty(SoftLimitPrice) && item.PriceType == "EXT-AFTER"))
                 {
-                    if (item.TransType == "B" && Double.Parse(SoftLimitPrice) > item.PriceTofill)
+                    if (item.TransType == "BUY" && Double.Parse(SoftLimitPrice) > item.PriceTofill)
                     {
                         string error = "Soft Limit Price " + _window.softLimitPrice.Text + " should always be less than Limit Price " + item.PriceTofill.ToString();
                         item.ValidError = error;
                         item.ShowError = true;
                         return true;
                     }
-                    else if (item.TransType == "S" && Double.Parse(SoftLimitPrice) < item.PriceTofill)
+                    else if (item.TransType == "SELL" && Double.Parse(SoftLimitPrice) < item.PriceTofill)
                     {
                         string error = "Soft Limit Price " + _window.softLimitPrice.Text + " should always be greater than Limit Price " + item.PriceTofill.ToString();
                         item.ValidError = error;
@@ -960,13 +960,13 @@ namespace SyvaDex
                 if (!string.IsNullOrEmpty(item.BluSoftPrice) && !string.IsNullOrEmpty(SoftLimitPrice))
                 {
 
-                    if (item.TransType == "B" && UFT_Convertor.GetDoubleValue(SoftLimitPrice) > UFT_Convertor.GetDoubleValue(item.BluSoftPrice))
+                    if (item.TransType == "BUY" && UFT_Convertor.GetDoubleValue(SoftLimitPrice) > UFT_Convertor.GetDoubleValue(item.BluSoftPrice))
                     {
                         item.ValidError = "Soft Limit Price must be atleast equal to associated Block Soft Limit Price : " + item.BluSoftPrice;
                         item.ShowError = true;
                         return true;
                     }
-                    else if (item.TransType == "S" && UFT_Convertor.GetDoubleValue(SoftLimitPrice) < UFT_Convertor.GetDoubleValue(item.BluSoftPrice))
+                    else if (item.TransType == "SELL" && UFT_Convertor.GetDoubleValue(SoftLimitPrice) < UFT_Convertor.GetDoubleValue(item.BluSoftPrice))
                     {
                         item.ValidError = "Soft Limit Price must be atmost equal to associated Block Soft Limit Price : " + item.BluSoftPrice;
                         item.ShowError = true;

@@ -1233,7 +1233,7 @@ namespace SyvaDex
                 // silently.
                 if ((IsPreAMO || IsAMO) && !string.IsNullOrWhiteSpace(item.lineItem.AlgoName)) continue;
                 ScripData scrip = item.lineItem.ScripInfo.ScripInfo;
-                bool bIsBuy = item.lineItem.TransType == "B" ? true : false;
+                bool bIsBuy = item.lineItem.TransType == "BUY" ? true : false;
 
                 long qty = GeneralConvertor.GetLongValue(item.qtyToPlc);
                 long disQty = GeneralConvertor.GetLongValue(item.discQty);
@@ -1629,7 +1629,7 @@ namespace SyvaDex
                 if (!string.IsNullOrWhiteSpace(item.strErr)) continue;
                 if ((IsPreAMO || IsAMO) && !string.IsNullOrWhiteSpace(item.lineItem.AlgoName)) continue;
                 ScripData scrip = item.lineItem.ScripInfo.ScripInfo;
-                bool bIsBuy = item.lineItem.TransType == "B" ? true : false;
+                bool bIsBuy = item.lineItem.TransType == "BUY" ? true : false;
                 long qty = GeneralConvertor.GetLongValue(item.qtyToPlc);
                 if (qty <= 0) continue;
 
@@ -1913,7 +1913,7 @@ namespace SyvaDex
                 MarketWatchItem mwItem = item.lineItem.ScripInfo;
                 if (!item.bChecked || GeneralConvertor.GetLongValue(item.qtyToPlc) <= 0) continue;
 
-                bool bIsBuy = item.lineItem.TransType == "B" ? true : false;
+                bool bIsBuy = item.lineItem.TransType == "BUY" ? true : false;
                 bool bBseQtyAvail = bAnyExch && GeneralConvertor.GetLongValue(item.BSEQty) > 0;
                 if (!DataValidator.ValidateQty(item.qtyToPlc, mwItem.ScripInfo, _windowRef._plugScrip, _windowRef, PlcConstants.BLK_ORD_LOT_VALIDATE_MSG + lineRef))
                     return false;

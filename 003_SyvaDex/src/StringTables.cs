@@ -766,7 +766,8 @@ namespace SyvaDex
         public const string MRKT_PROT_DFLT = "50";
         public const string CUST_CODE = "C";
         public const string MOBILE_ORD_SRC = nameof(MOBILE_ORD_SRC);
-        public const string EXCHANGE_FOR_TRANS_TYPE = nameof(EXCHANGE_FOR_TRANS_TYPE);
+        // The exchange whose orders keep the line's side through GetLibTransType, as SpreadBasketOrderViewModel names it.
+        public const string EXCHANGE_FOR_TRANS_TYPE = MilaBex.NorenConstants.UFT_EXCHANGE_MCX;
         public const string TRANS_TYPE_BUY = MilaBex.NorenConstants.OrderActionTypeBuy;
         public const string TRANS_TYPE_SELL = MilaBex.NorenConstants.OrderActionTypeSell;
         public const string CUST_OWN_CODE = nameof(CUST_OWN_CODE);

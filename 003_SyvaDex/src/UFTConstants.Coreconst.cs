@@ -525,7 +525,8 @@ namespace SyvaDex
         public const string agei = nameof(agei);
         public const string aggh = nameof(aggh);
         public const string aggi = nameof(aggi);
-        public const string aggk = nameof(aggk);
+        // The buy side of a BLU book row, as the create-basket window compares it to keep a modified basket's own side.
+        public const string aggk = ablu;
         public const string aggu = nameof(aggu);
         public const string aggw = nameof(aggw);
         public const string aggz = nameof(aggz);

@@ -68,7 +68,7 @@ namespace SyvaDex
             }
             bluId = blId;
             bIsAnyExch = lineItem.ExchSeg == "ANY" ? true : false;
-            bool bIsBuy = lineItem.TransType == "B" ? true : false;
+            bool bIsBuy = lineItem.TransType == "BUY" ? true : false;
             // Both MKT and SL-MKT lines offer only "MKT", so no limit price is ever filled for
             // them.
             if (lineItem.PriceType == "MKT" || lineItem.PriceType == "SL-MKT")
