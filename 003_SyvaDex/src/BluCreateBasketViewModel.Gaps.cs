@@ -53,7 +53,7 @@ namespace SyvaDex
         public void hhd()
         {
             if (SelectedBasket == null) return;
-            hgs(SelectedBasket, SelectedBasket.TransType == "B");
+            hgs(SelectedBasket, SelectedBasket.TransType == UFTConstants.ablu);
         }
     }
 }

@@ -92,7 +92,7 @@ namespace SyvaDex
             IsAcceptMode = isAccept;
             AcceptRejectBluParams = basket;
             SelectedItem = basket;
-            AcceptRejectBack = basket.TransType == "B" ? BuyAcceptImageSource : SellAcceptImageSource;
+            AcceptRejectBack = basket.TransType == MilaBex.NorenConstants.BuyText ? BuyAcceptImageSource : SellAcceptImageSource;
             OpenWindow();
         }
 

@@ -1525,10 +1525,10 @@ namespace SyvaDex
 
                 // NFO lines use the four-argument overload of InvokeOrderPage1_BLU, and other
                 // segments use the three-argument one. The second argument is true only for buy
-                // ("B") lines.
+                // ("BUY") lines.
                 if (line.ExchSeg == MilaBex.NorenConstants.Exchange.NFO.ToString())
                 {
-                    if (line.TransType == "B")
+                    if (line.TransType == "BUY")
                     {
                         UFT_Invoker.InvokeOrderPage1_BLU(line, true, false, false);
                     }
@@ -1539,7 +1539,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    if (line.TransType == "B")
+                    if (line.TransType == "BUY")
                     {
                         UFT_Invoker.InvokeOrderPage1_BLU(line, true, false);
                     }
@@ -1559,7 +1559,7 @@ namespace SyvaDex
 
                 if (SelectedLineItem.ExchSeg == MilaBex.NorenConstants.Exchange.NFO.ToString())
                 {
-                    if (SelectedLineItem.TransType == "B")
+                    if (SelectedLineItem.TransType == "BUY")
                     {
                         UFT_Invoker.InvokeOrderPage1_BLU(SelectedLineItem, true, false, false);
                     }
@@ -1570,7 +1570,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    if (SelectedLineItem.TransType == "B")
+                    if (SelectedLineItem.TransType == "BUY")
                     {
                         UFT_Invoker.InvokeOrderPage1_BLU(SelectedLineItem, true, false);
                     }
@@ -1920,9 +1920,9 @@ namespace SyvaDex
                 }
 
                 newBaskOrder.ExchSeg = item.ExchSeg;
-                // The request carries the spelled-out side ("BUY"/"SELL"), while book items store
-                // the single-letter code.
-                newBaskOrder.TransType = item.TransType == "B" ? "BUY" : "SELL";
+                // The request carries the single-letter side (B/S), while book items store the
+                // spelled-out one.
+                newBaskOrder.TransType = item.TransType == "BUY" ? "B" : "S";
                 newBaskOrder.PriceType = item.PriceType.ToString();
                 newBaskOrder.OrdSrc = NorenConstants.OrderSource.C.ToString();
                 // ulong.Parse throws on an empty or non-numeric BasketOrdId. That aborts the loop

@@ -1859,7 +1859,7 @@ namespace SyvaDex
         {
             if (SelectedItem == null || !DataValidator.CanAllocateLine(SelectedItem, true, true, false, false, false))
                 return;
-            bool isBuy = SelectedItem.TransType == "B";
+            bool isBuy = MilaBex.UFT_Convertor.IsBuyTransaction(SelectedItem.TransType);
             if (SelectedItem.ExchSeg == MilaBex.NorenConstants.Exchange.NFO.ToString())
                 UFT_Invoker.InvokeOrderPage1_BLU(SelectedItem, isBuy, false, false);
             else

@@ -1369,11 +1369,12 @@ namespace SyvaDex
 
     // Named by BluAnyManualFillViewModel.cs.
     // A manual fill goes with the line's priority as its execution mode, as BluManualFillViewModel sends it;
-    // "N" the normal source, as BluMultiModifyPriceViewModel sends it.
+    // "N" the normal source, as BluMultiModifyPriceViewModel sends it; the side as the BLU server takes it (B/S), as
+    // BluManualFillViewModel sends it with the same requests.
     internal static class OmsConstants
     {
-        public const string ON_BUY = MilaBex.NorenConstants.ON_BUY;
-        public const string ON_SELL = MilaBex.NorenConstants.ON_SELL;
+        public const string ON_BUY = MilaBex.NorenConstants.OrderActionTypeBuy;
+        public const string ON_SELL = MilaBex.NorenConstants.OrderActionTypeSell;
         public const string ONB_EXEC_MANUAL_FILL = MilaBex.NorenConstants.BluLinePriority;
         public const string ON_NORMAL = "N";
     }
