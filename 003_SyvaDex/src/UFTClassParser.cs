@@ -118,6 +118,7 @@ namespace SyvaDex
             }
             orderBookItem.ReportType = NorenConstants.GetDescription((OrderStatus)safBroadcastParams.ReportType);
             orderBookItem.TransactionType = GetUITransType(safBroadcastParams.TransType, orderBookItem.Exchange);
+            orderBookItem.TransTypeCode = IsBuyTransaction(orderBookItem.TransactionType) ? 1 : -1;
 
             // lNorenTimeStamp is kept equal to NorenTimeStamp. Every converter assigns the two
             // together.

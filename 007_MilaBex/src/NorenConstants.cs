@@ -364,10 +364,13 @@ namespace MilaBex
             Log, FailedLog, Warning, Error, information, warning, error, success
         }
 
-        /// <summary>Buy or sell; the description is the letter the order messages carry.</summary>
+        /// <summary>
+        /// Buy or sell; the description is the letter the order messages carry. Buy is 1, the
+        /// TransTypeCode of a buy row (1 buy, -1 sell), which the order books compare with it.
+        /// </summary>
         public enum TransType
         {
-            [Description("B")] Buy,
+            [Description("B")] Buy = 1,
             [Description("B")] BUY,
             [Description("B")] B,
             [Description("S")] Sell,
