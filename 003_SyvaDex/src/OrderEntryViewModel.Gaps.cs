@@ -28,7 +28,7 @@ namespace SyvaDex
 
         /// <summary>
         /// The form places an after-market order (PlaceOrderParams.Amo); the AMO invokers set it
-        /// each time they open the form.
+        /// each time they open the form, after ResetOrderEntry has cleared it.
         /// </summary>
         private bool _IsAMO;
         public bool IsAMO { get => _IsAMO; set => SetProperty(ref _IsAMO, value); }

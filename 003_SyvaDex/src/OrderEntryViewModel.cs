@@ -170,7 +170,8 @@ namespace SyvaDex
         }
 
         /// <summary>
-        /// Empties the form before it is filled again; with bClearScrip the scrip goes too.
+        /// Empties the form before it is filled again (a regular order, not AMO); with bClearScrip
+        /// the scrip goes too.
         /// </summary>
         public void ResetOrderEntry(bool bClearScrip)
         {
@@ -180,6 +181,7 @@ namespace SyvaDex
             TriggerPrice = string.Empty;
             Qty = string.Empty;
             modNewQty = string.Empty;
+            IsAMO = false;
             SetEditMode(false, false);
         }
 
