@@ -49,7 +49,7 @@ namespace SyreVex
         private static readonly HashSet<string> TradableInstruments = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {
             "EQ", "BE", "A", "B", "T", "X", "MF",
-            "FUTIDX", "FUTSTK", "OPTIDX", "OPTSTK", "IF", "SF", "IO", "SO",
+            "FUTIDX", "FUTSTK", "OPTIDX", "OPTSTK", "SPDIDX", "IF", "SF", "IO", "SO",
             "FUTCUR", "OPTCUR", "FUTIRC", "FUTCOM", "OPTFUT", "OPTCOM",
         };
 

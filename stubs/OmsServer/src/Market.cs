@@ -123,7 +123,7 @@ namespace OmsServer
             double years = (expiry.Date + SessionEnd - DateTime.Now).TotalDays / 365.0;
             var cash = Catalog.FindScrip(option.UndExchange ?? string.Empty, option.UndToken ?? string.Empty);
             var future = Catalog.Scrips.FirstOrDefault(s => s.Exchange == option.Exchange && s.Symbol == option.Symbol
-                && s.Expiry == option.Expiry && string.IsNullOrEmpty(s.OptionType));
+                && s.Expiry == option.Expiry && s.OptionType == "XX" && s.Leg1.Length == 0);
             if (years <= 0 || (cash == null && future == null))
                 return null;
             bool call = option.OptionType == "CE";

@@ -111,6 +111,18 @@ namespace FrontEnd.Tests.SyvaDex
         }
 
         [Fact]
+        public void Future_IsFound_ThroughTheAddScripControlsLists()
+        {
+            // As AddScripControl's instrument row asks for a future (it needs WPF): the expiries, the
+            // expiry's option types, their strikes, then the contract; the spread of the same expiry
+            // is no second match.
+            Assert.Equal(new[] { "26-DEC-2030", "30-JAN-2031" }, db.GetExpiryDates("NFO", "NIFTY", "FUTIDX", string.Empty));
+            Assert.Equal(new[] { "XX" }, db.GetOptionTypes("NFO", "NIFTY", "FUTIDX", "26-DEC-2030"));
+            Assert.Equal(new[] { "0.00" }, db.GetStrikePrices("NFO", "NIFTY", "FUTIDX", "26-DEC-2030", "XX"));
+            Assert.Equal("NFO|35001", db.GetTokenSeg("NFO", null, "NIFTY", "FUTIDX", "XX", null, "0.00", "26-DEC-2030"));
+        }
+
+        [Fact]
         public void ScripSearchBox_Searches_FindTheTypedText()
         {
             // As ScripSearchBox calls them (it needs WPF): the typed text, the box's exchange
