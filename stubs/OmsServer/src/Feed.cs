@@ -55,18 +55,16 @@ namespace OmsServer
                 Ltq = scrip.LotSize,
                 Ltt = (long)OrderStore.Now(),
                 FeedTime = (long)OrderStore.Now(),
-                BidPrice1 = ltp - scrip.TickSize,
-                BidQty1 = 10 * scrip.LotSize,
-                AskPrice1 = ltp + scrip.TickSize,
-                AskQty1 = 10 * scrip.LotSize,
                 Volume = Traded(scrip).Volume,
             };
-            if (withDepth)
+            // The best level in every quote, twenty with depth: levels 1-5 in the feed, 6-20 in Depth20.
+            var depth = withDepth ? new Depth20() : null;
+            var working = Orders.WorkingLimitOrdersOf(scrip.Exchange, scrip.Token);
+            for (int level = 1; level <= (withDepth ? 20 : 1); level++)
             {
-                feed.BidPrice2 = ltp - 2 * scrip.TickSize;
-                feed.BidQty2 = 20 * scrip.LotSize;
-                feed.AskPrice2 = ltp + 2 * scrip.TickSize;
-                feed.AskQty2 = 20 * scrip.LotSize;
+                object row = level <= 5 ? feed : depth;
+                DepthLevel(row, "Bid", level, ltp - level * scrip.TickSize, working.Where(o => o.TransType == "B"), scrip.LotSize);
+                DepthLevel(row, "Ask", level, ltp + level * scrip.TickSize, working.Where(o => o.TransType == "S"), scrip.LotSize);
             }
             return new Scripdetails
             {
@@ -74,7 +72,23 @@ namespace OmsServer
                 Token = scrip.Token,
                 Marketfeed = feed,
                 Scripupdate = ScripUpdate(scrip),
+                Depth20 = depth,
             };
+        }
+
+        /// <summary>
+        /// One level of one side of the book, a tick further from the last price each level: the
+        /// synthetic book's orders there (as many as the level's number, 10 lots each) and the working
+        /// limit orders at that price (their unfilled quantity). None below a price of one tick.
+        /// </summary>
+        static void DepthLevel(object row, string side, int level, long price, IEnumerable<OrderEntry> working, long lotSize)
+        {
+            if (price <= 0)
+                return;
+            var atPrice = working.Where(o => o.Price == price).ToList();
+            row.GetType().GetProperty(side + "Price" + level).SetValue(row, price);
+            row.GetType().GetProperty(side + "Qty" + level).SetValue(row, level * 10 * lotSize + atPrice.Sum(o => o.Quantity - o.FilledQty));
+            row.GetType().GetProperty(side + "Orders" + level).SetValue(row, (long)(level + atPrice.Count));
         }
 
         internal Scripupdate ScripUpdate(ScripEntry scrip)

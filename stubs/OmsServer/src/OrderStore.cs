@@ -224,6 +224,13 @@ namespace OmsServer
                 return _fills.Where(f => f.Order.Scrip.Exchange == exchange && f.Order.Scrip.Token == token).ToList();
         }
 
+        /// <summary>The open limit orders of the instrument (any user): what the book holds of this run.</summary>
+        public List<OrderEntry> WorkingLimitOrdersOf(string exchange, string token)
+        {
+            lock (_lock)
+                return _orders.Where(o => o.Scrip.Exchange == exchange && o.Scrip.Token == token && o.State == OrdState.OPEN && o.PriceType == "LMT").ToList();
+        }
+
         static bool Sees(UserEntry user, OrderEntry order)
         {
             return order.UserId == user.UserId || user.Accounts.Contains(order.AcctId);

@@ -36,7 +36,15 @@ namespace FrontEnd.Tests.MilaBex
                     Login.TrySetResult(response);
             }
 
+            public readonly BlockingCollection<OrderAck> Acks = new BlockingCollection<OrderAck>();
+
             public override void OnFillUpdate(FillBroadcastParams fill, string[] subscriptionKey) => Fills.Add(fill);
+
+            public override void OnPlaceOrderResponse(OrderAck response, bool isEndOfResponse, byte[] echoBack = null, byte[] payload = null)
+            {
+                if (response != null)
+                    Acks.Add(response);
+            }
 
             public override void OnExchMsgReceived(ExchangeBcstMsg message, string[] subscriptionKey, Msg payload) => ExchMessages.Add(message);
         }
@@ -160,6 +168,25 @@ namespace FrontEnd.Tests.MilaBex
             Assert.Equal(3, ranked.Replies[0].Volume);
             Assert.Equal(352000, ranked.Replies[0].Ltp);
             Assert.False(pivots.All<ContentAnalysisItem>().Ok);
+        }
+
+        /// <summary>The depth: twenty levels a tick apart (1-5 in the feed, 6-20 in Depth20), each the synthetic book's orders and the working limit orders at its price.</summary>
+        [Fact]
+        public void Depth_HasTwentyLevels_WithTheWorkingOrdersAtTheirPrice()
+        {
+            // TCS at 3520.00, tick 0.05: a buy of 4 at the third bid level, 3519.85.
+            Assert.True(new OrderBroker().PlaceNewOrder(new PlaceOrderParams { AcctId = "CLI1", ExchSeg = "NSE", TradingSymbol = "TCS-EQ", TransType = "B",
+                PriceType = "LMT", PriceToFill = 351985, QtyToFill = 4, Product = "C", OrdDuration = "DAY" }, 0, "T", "EQ"));
+            Assert.True(notify.Acks.TryTake(out _, Timeout), "no order ack");
+            var depth = new Replies();
+            Assert.True(ReqBroker.Send_GetScripsInfoRequestForDepth(depth.On, "NSE", "11536", false, null));
+            var quote = Assert.Single(depth.All<Scripdetails>().Replies);
+
+            Assert.Equal((351995L, 10L, 1L), (quote.Marketfeed.BidPrice1, quote.Marketfeed.BidQty1, quote.Marketfeed.BidOrders1));
+            Assert.Equal((351985L, 34L, 4L), (quote.Marketfeed.BidPrice3, quote.Marketfeed.BidQty3, quote.Marketfeed.BidOrders3));
+            Assert.Equal((352015L, 30L, 3L), (quote.Marketfeed.AskPrice3, quote.Marketfeed.AskQty3, quote.Marketfeed.AskOrders3));
+            Assert.Equal((351900L, 200L, 20L), (quote.Depth20.BidPrice20, quote.Depth20.BidQty20, quote.Depth20.BidOrders20));
+            Assert.Equal((352030L, 60L, 6L), (quote.Depth20.AskPrice6, quote.Depth20.AskQty6, quote.Depth20.AskOrders6));
         }
 
         /// <summary>The scrip info: company information (NSE by trading symbol) and statements and ratios (BSE by token).</summary>
