@@ -45,6 +45,9 @@ public sealed partial class AlgoAveragingOE : WindowBase
         //For Algo Client
         m_Client_SearchBox.SetOkName(NorenStores.clientsDb);
         m_Client_SearchBox.RegisterValueChangedAction(m_Vm.ClearTextBoxWhenClose);
+        // The ribbon opens the entry with no arguments, which OnShowWindow leaves as it is: it starts as a new
+        // averaging buy, as OnShowWindow's "BUY" sets it, whose name the algo permission check looks up.
+        m_Vm.clearUIwrtSpos("Buy", true);
     }
     public ScripPeakViewer ScripPeakViewer { get => scripPeakViewer; set => scripPeakViewer = value; }
     public static string RoleKey => "TradeAlgoAtAverage";

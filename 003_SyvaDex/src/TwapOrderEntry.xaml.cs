@@ -42,6 +42,10 @@ namespace SyvaDex
             scripSearchBox.InitExcList(new List<string> { n.cor(-184312051) });
             clientSearchBox.SetOkName(NorenStores.clientsDb);
             clientSearchBox.RegisterValueChangedAction(ViewModel.RefreshAccount);
+            // The side keywords OnShowWindow resets the entry by are hidden and match nothing here, and the
+            // ribbon opens it with none: it starts as a new TWAP order, whose name the algo permission check
+            // looks up (IsExchProductAllowed) and whose algo type the order is sent under.
+            ViewModel.ResetOrderEntry(UFTConstants.aasa, true);
         }
 
         public static string RoleKey
