@@ -17,6 +17,13 @@ namespace OmsServer
         /// <summary>OrdStatus of a working algo order (NorenConstants.AQUOrderStatus.OPEN).</summary>
         const int AlgoStatusOpen = 7;
 
+        /// <summary>
+        /// The time-sliced algos, the TWAP entry's TWAP and TWAPPB modes: their interval in IbLegsTrailingPrice, their
+        /// slice quantity in BpPrice. The other entries carry prices there (the strategy's and straddle's stop loss or
+        /// trailing price and book profit, the averaging start price).
+        /// </summary>
+        static readonly string[] SlicedAlgos = { "TWAP", "TWAPPB" };
+
         readonly Dictionary<ulong, (AlgoQuicks Order, string UserId)> _algoOrders = new Dictionary<ulong, (AlgoQuicks, string)>();
         ulong _nextAlgoId = 1;
 
@@ -35,14 +42,16 @@ namespace OmsServer
         }
 
         /// <summary>
-        /// The order is checked as a plain order of its place parameters (account, exchange, product, scrip,
-        /// side, lot size), and a time-sliced one (an interval sent) also for its slice quantity and its times.
-        /// It is kept under a new id, named by its AlgoName, else by the algo type the request carries, else by its
-        /// order source (the POV entry's "POV").
+        /// The order is named by its AlgoName, else by the algo type the request carries (its echo), else by its
+        /// order source (the POV entry's "POV"), checked as a plain order of its place parameters (account,
+        /// exchange, product, scrip, side, lot size), and a time-sliced one also for its slice quantity and its
+        /// times, and kept under a new id.
         /// </summary>
         void PlaceAlgoOrder(CozyServerRequest req, UserEntry user)
         {
             var algo = Read<AlgoQuicks>(req);
+            if (string.IsNullOrEmpty(algo.AlgoName))
+                algo.AlgoName = req.EchoBack.Length == 0 ? algo._PlaceOrder?.OrdSrc ?? string.Empty : System.Text.Encoding.ASCII.GetString(req.EchoBack);
             string error = CheckAlgoOrder(user, algo);
             if (error != null)
             {
@@ -54,8 +63,6 @@ namespace OmsServer
             {
                 id = _nextAlgoId++;
                 algo.AqId = id;
-                if (string.IsNullOrEmpty(algo.AlgoName))
-                    algo.AlgoName = req.EchoBack == null ? algo._PlaceOrder.OrdSrc ?? string.Empty : System.Text.Encoding.ASCII.GetString(req.EchoBack);
                 algo.OrdStatus = AlgoStatusOpen;
                 algo.PendingQty = algo._PlaceOrder.QtyToFill;
                 algo.NorenTimeStamp = OrderStore.Now();
@@ -74,6 +81,8 @@ namespace OmsServer
             bool known;
             lock (_algoOrders)
                 known = _algoOrders.TryGetValue(algo.AqId, out kept);
+            if (known)
+                algo.AlgoName = kept.Order.AlgoName;
             string error = !known || (kept.UserId != user.UserId && !user.Accounts.Contains(kept.Order._PlaceOrder.AcctId)) ? "algo order " + algo.AqId + " not found"
                 : kept.Order.OrdStatus != AlgoStatusOpen ? "algo order " + algo.AqId + " is no longer working"
                 : CheckAlgoOrder(user, algo);
@@ -84,7 +93,6 @@ namespace OmsServer
             }
             lock (_algoOrders)
             {
-                algo.AlgoName = kept.Order.AlgoName;
                 algo.OrdStatus = AlgoStatusOpen;
                 algo.PendingQty = algo._PlaceOrder.QtyToFill;
                 algo.NorenTimeStamp = OrderStore.Now();
@@ -100,7 +108,7 @@ namespace OmsServer
             if (p == null)
                 return "no order parameters";
             string error = CheckOrder(user, p, out ScripEntry scrip) ?? CheckPriceBands(algo, scrip);
-            if (error != null || algo.IbLegsTrailingPrice <= 0)
+            if (error != null || !SlicedAlgos.Contains(algo.AlgoName))
                 return error;
             if (algo.BpPrice <= 0 || algo.BpPrice > p.QtyToFill || algo.BpPrice % scrip.LotSize != 0)
                 return "slice quantity " + algo.BpPrice + " is not a multiple of the lot size " + scrip.LotSize + " up to the quantity " + p.QtyToFill;

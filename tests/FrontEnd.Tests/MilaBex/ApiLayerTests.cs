@@ -150,6 +150,31 @@ namespace FrontEnd.Tests.MilaBex
             Assert.Contains("NSE", algos["TWAP"]);
         }
 
+        /// <summary>
+        /// Algo orders as the entries send them (ReqBroker.PlaceAlgoOrder): the POV entry's with no algo type, named
+        /// by its order source as the algo order book files POV rows; the option strategy's, whose stop loss and book
+        /// profit (paise) ride in the TWAP entry's interval and slice fields, taken as prices, not refused as slices.
+        /// </summary>
+        [Fact]
+        public void AlgoOrders_AreNamedAndCheckedAsTheEntriesSendThem()
+        {
+            Login("ADMIN1", "Admin@123");
+            int end = (int)DateTimeOffset.Now.AddHours(1).ToUnixTimeSeconds();
+            var pov = new AlgoQuicks { _PlaceOrder = Order("MKT", 0), EndTime = end };
+            pov._PlaceOrder.OrdSrc = NorenConstants.Oms.POV;
+            var strategy = new AlgoQuicks { _PlaceOrder = Order("MKT", 0, "B", "NIFTY31JAN24500CE", 75), EndTime = end, IbLegsTrailingPrice = 10000, BpPrice = 20000 };
+            strategy._PlaceOrder.ExchSeg = "NFO";
+            strategy._PlaceOrder.Product = "M";
+            strategy._PlaceOrder.OrdSrc = NorenConstants.UsrOrdSourceTypes.UFT_Trader;
+            strategy.MultiOrders.Add(new AlgoQuicksMulti { TradingSymbol = "NIFTY31JAN24500PE", TransType = "B", QtyToFill = 75 });
+
+            foreach (var algo in new[] { pov, strategy })
+                Assert.True(Assert.Single(Collect<AlgoQuicksAck>(cb => ReqBroker.PlaceAlgoOrder(algo, cb, "OPTIDX")).Rows).ReqStatus);
+
+            var (orders, _) = Collect<AlgoQuicks>(cb => ReqBroker.GetAllAlgoQuickOrders(cb, 0));
+            Assert.Equal(new[] { "POV", NorenConstants.UsrOrdSourceTypes.UFT_Trader }, orders.Select(o => o.AlgoName));
+        }
+
         [Fact]
         public void ScripsRequest_GivesOneFramePerScrip_ThenEndMarker()
         {
