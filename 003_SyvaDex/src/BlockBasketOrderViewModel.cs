@@ -408,7 +408,7 @@ namespace SyvaDex
                     // Only the Market price type is offered in this window, and only if the
                     // exchange supports it.
                     OrderTypes.Clear();
-                    if (NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.Basket, Exchange, string.Empty).Contains(Literal.PriceType.Market))
+                    if (NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.Regular, Exchange, string.Empty).Contains(Literal.PriceType.Market))
                         OrderTypes.Add(Literal.PriceType.Market);
 
                     OrderDurations = new ObservableCollection<string>(
