@@ -147,7 +147,7 @@ namespace SyvaDex
         public const string strSaveDefaultFloat = nameof(strSaveDefaultFloat);
         public const string strEnableNewFloat = nameof(strEnableNewFloat);
         public const string LOG_FONT_SIZE = nameof(LOG_FONT_SIZE);
-        public const string LastBasketSelectedFile = nameof(LastBasketSelectedFile);
+        public const string LastBasketSelectedFile = LastBasketSelectedFolder;
         public const string LastBasketSelectedFolder = nameof(LastBasketSelectedFolder);
         public const string LastSelectedOption_ImmExpiryName = nameof(LastSelectedOption_ImmExpiryName);
         public const string LbMyOrd = nameof(LbMyOrd);
