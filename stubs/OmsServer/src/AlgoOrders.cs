@@ -1,6 +1,6 @@
 // Stand-in for the trading servers (stubs/OmsServer): algo (AlgoQuicks) orders as the order entries send them.
-// Place and modify answer an AlgoQuicksAck; the algo order book's polls answer the algo orders changed since
-// the time they name. The orders are kept for this run as they were last sent; nothing is worked here. Request
+// Place, modify, cancel, pause and resume answer an AlgoQuicksAck; the algo order book's polls answer the algo
+// orders changed since the time they name. The orders are kept for this run as they were last sent; nothing is worked here. Request
 // names as MilaBex's ReqKeys names them. Own code.
 using CozyMQ.LoadBalancing.Request;
 using OmsProtos;
@@ -11,11 +11,16 @@ namespace OmsServer
     {
         public const string KeyAlgoPlace = "aqPlcOrd";
         public const string KeyAlgoModify = "aqMdfyOrd";
+        public const string KeyAlgoCancel = "aqCnclOrd";
+        public const string KeyAlgoPause = "aqPsOrd";
+        public const string KeyAlgoResume = "aqRsmOrd";
         public const string KeyAlgoOrders = "aqGtOrds";
         public const string KeyAlgoOrdersUser = "aqGtOrdsUsr";
 
         /// <summary>OrdStatus of a working algo order (NorenConstants.AQUOrderStatus.OPEN).</summary>
         const int AlgoStatusOpen = 7;
+        /// <summary>OrdStatus of a cancelled and of a paused algo order (NorenConstants.AQUOrderStatus.CANCELED, Paused).</summary>
+        const int AlgoStatusCanceled = 4, AlgoStatusPaused = 6;
 
         /// <summary>
         /// The time-sliced algos, the TWAP entry's TWAP and TWAPPB modes: their interval in IbLegsTrailingPrice, their
@@ -31,6 +36,9 @@ namespace OmsServer
         {
             _handlers[KeyAlgoPlace] = req => WithUser(req, user => PlaceAlgoOrder(req, user));
             _handlers[KeyAlgoModify] = req => WithUser(req, user => ModifyAlgoOrder(req, user));
+            _handlers[KeyAlgoCancel] = req => WithUser(req, user => SetAlgoStatus(req, user, AlgoStatusCanceled, "cancelled"));
+            _handlers[KeyAlgoPause] = req => WithUser(req, user => SetAlgoStatus(req, user, AlgoStatusPaused, "paused"));
+            _handlers[KeyAlgoResume] = req => WithUser(req, user => SetAlgoStatus(req, user, AlgoStatusOpen, "resumed"));
             // KeyFields (since, Unix seconds): every algo order changed since then; with an account
             // after it, that account's.
             _handlers[KeyAlgoOrders] = req => WithUser(req, user => Answer(req, AlgoOrdersSince(Read<KeyFields>(req), null)));
@@ -100,6 +108,35 @@ namespace OmsServer
             }
             Write("algo order " + algo.AqId + " modified: " + algo._PlaceOrder.QtyToFill + " " + algo._PlaceOrder.TradingSymbol);
             AlgoAck(req, algo.AqId, null);
+        }
+
+        /// <summary>
+        /// Cancel, pause or resume of the order numbered first in the book's KeyFields (number, account, action), else
+        /// by the AqId of the AlgoQuicks the iceberg and straddle cancels send, of this user: a pause takes a working
+        /// order, a resume a paused one, a cancel either. It takes the status and the time, so the book's next poll
+        /// shows it. No child orders are kept here to cancel with it.
+        /// </summary>
+        void SetAlgoStatus(CozyServerRequest req, UserEntry user, int status, string done)
+        {
+            if (!ulong.TryParse(Read<KeyFields>(req).Keys.FirstOrDefault(), out ulong id))
+                id = Read<AlgoQuicks>(req).AqId;
+            string error;
+            lock (_algoOrders)
+            {
+                bool known = _algoOrders.TryGetValue(id, out var kept);
+                int was = known ? kept.Order.OrdStatus : 0;
+                error = !known || (kept.UserId != user.UserId && !user.Accounts.Contains(kept.Order._PlaceOrder.AcctId)) ? "algo order " + id + " not found"
+                    : status == AlgoStatusOpen ? (was == AlgoStatusPaused ? null : "algo order " + id + " is not paused")
+                    : was == AlgoStatusOpen || (status == AlgoStatusCanceled && was == AlgoStatusPaused) ? null : "algo order " + id + " is not working";
+                if (error == null)
+                {
+                    kept.Order.OrdStatus = status;
+                    kept.Order.NorenTimeStamp = OrderStore.Now();
+                }
+            }
+            if (error == null)
+                Write("algo order " + id + " " + done);
+            AlgoAck(req, id, error);
         }
 
         string CheckAlgoOrder(UserEntry user, AlgoQuicks algo)

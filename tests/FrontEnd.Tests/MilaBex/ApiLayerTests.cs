@@ -175,6 +175,35 @@ namespace FrontEnd.Tests.MilaBex
             Assert.Equal(new[] { "POV", NorenConstants.UsrOrdSourceTypes.UFT_Trader }, orders.Select(o => o.AlgoName));
         }
 
+        /// <summary>
+        /// The algo order book's row commands: pause and resume by the order number and account the book sends, cancel
+        /// by the AlgoQuicks the iceberg cancel sends, each shown by the book's next poll; a dealer's order on another
+        /// account is refused.
+        /// </summary>
+        [Fact]
+        public void AlgoOrders_ArePausedResumedAndCancelledFromTheBook()
+        {
+            Login("DLR1", "Dealer@123");
+            var other = new AlgoQuicks { _PlaceOrder = Order("MKT", 0), AlgoName = "POV" };
+            other._PlaceOrder.AcctId = "ACC1";
+            ulong otherId = Assert.Single(Collect<AlgoQuicksAck>(cb => ReqBroker.PlaceAlgoOrder(other, cb, "EQ")).Rows).AqId;
+            Login("CLI1", "Client@123");
+            var algo = new AlgoQuicks { _PlaceOrder = Order("MKT", 0), AlgoName = "POV" };
+            ulong id = Assert.Single(Collect<AlgoQuicksAck>(cb => ReqBroker.PlaceAlgoOrder(algo, cb, "EQ")).Rows).AqId;
+            int Status() => Collect<AlgoQuicks>(cb => ReqBroker.GetAllAlgoQuickOrders(cb, 0)).Rows.Single(o => o.AqId == id).OrdStatus;
+
+            Assert.True(Assert.Single(Collect<AlgoQuicksAck>(cb => ReqBroker.SendPauseAlgoOrder(cb, id, "CLI1", "POV")).Rows).ReqStatus);
+            Assert.Equal((int)NorenConstants.AQUOrderStatus.Paused, Status());
+            Assert.True(Assert.Single(Collect<AlgoQuicksAck>(cb => ReqBroker.SendResumeAlgoOrder(cb, id, "CLI1", "POV")).Rows).ReqStatus);
+            Assert.Equal((int)NorenConstants.AQUOrderStatus.OPEN, Status());
+            Assert.True(Assert.Single(Collect<AlgoQuicksAck>(cb => ReqBroker.SendReqToCancelAlgoQuickOrder(new AlgoQuicks { AqId = id, SrcUserId = "CLI1" }, cb)).Rows).ReqStatus);
+            Assert.Equal((int)NorenConstants.AQUOrderStatus.CANCELED, Status());
+
+            var (refused, end) = Collect<AlgoQuicksAck>(cb => ReqBroker.CancelAlgoOrder(cb, otherId, "ACC1", "POV"));
+            Assert.False(Assert.Single(refused).ReqStatus);
+            Assert.False(NorenUtils.IsSuccesCode(end.Payload));
+        }
+
         [Fact]
         public void ScripsRequest_GivesOneFramePerScrip_ThenEndMarker()
         {
