@@ -1,7 +1,7 @@
 // Stand-in for the trading servers (stubs/OmsServer): algo (AlgoQuicks) orders as the order entries send them.
 // Place, modify, cancel, pause and resume answer an AlgoQuicksAck; the algo order book's polls answer the algo
-// orders changed since the time they name. The orders are kept for this run as they were last sent; nothing is worked here. Request
-// names as MilaBex's ReqKeys names them. Own code.
+// orders changed since the time they name. The orders are kept for this run as they were last sent; nothing is
+// worked here. Request names as MilaBex's ReqKeys names them. Own code.
 using CozyMQ.LoadBalancing.Request;
 using OmsProtos;
 
