@@ -235,7 +235,10 @@ namespace SyvaDex
 
                     if (dicTokenSubscribeRefTable[exchAndToken].Count == 0)
                     {
-                        FeedBroker.UnSubscribeFor_MW_Update(exchSeg, token, bForceSubscribe);
+                        // The touchline is shared with the scrip's other watchers (market-watch rows):
+                        // it ends only when none of them watches it either.
+                        if (!MarketWatchStore.IsWatchedByOthers(exchSeg, token, winID))
+                            FeedBroker.UnSubscribeFor_MW_Update(exchSeg, token, bForceSubscribe);
                         return true;
                     }
                 }

@@ -137,9 +137,21 @@ namespace SyvaDex.UFT_Stores
             if (watch.Owners.Count > 0)
                 return removed;
             watches.Remove(key);
-            if (watch.FeedSubscribed && bUnsubscribe)
+            // The touchline is shared with the windows FeedScripWatcher watches it for (snap quotes,
+            // ladder): it ends only when none of them is left.
+            if (watch.FeedSubscribed && bUnsubscribe && !(FeedScripWatcher.dicTokenSubscribeRefTable.TryGetValue(
+                    watch.Item.Exchange + MilaBex.Constants.AtTheRateSymPrepare + watch.Item.Token, out List<int> windows) && windows.Count > 0))
                 FeedBroker.UnSubscribeFor_MW_Update(watch.Item.Exchange, watch.Item.Token, bForce);
             return removed;
+        }
+
+        /// <summary>
+        /// Whether an owner other than ownerHash watches the scrip (FeedScripWatcher ends the
+        /// touchline it shares with them only when none does).
+        /// </summary>
+        public static bool IsWatchedByOthers(string exchange, string token, int ownerHash)
+        {
+            return watches.TryGetValue(exchange + "|" + token, out WatchEntry watch) && (watch.Owners.Count > 1 || !watch.Owners.Contains(ownerHash));
         }
 
         /// <summary>
