@@ -189,7 +189,7 @@ namespace FrontEnd.Tests.MilaBex
             Assert.Equal((352030L, 60L, 6L), (quote.Depth20.AskPrice6, quote.Depth20.AskQty6, quote.Depth20.AskOrders6));
         }
 
-        /// <summary>The scrip info: company information (NSE by trading symbol) and statements and ratios (BSE by token).</summary>
+        /// <summary>The scrip info: company information (NSE by trading symbol) and statements, results and ratios (BSE by token).</summary>
         [Fact]
         public void ScripInfo_GivesTheCompanyAndItsComputedStatements()
         {
@@ -205,6 +205,9 @@ namespace FrontEnd.Tests.MilaBex
             var ratios = new Replies();
             Assert.True(ReqBroker.GetConsolidRatios(ratios.On, "NSE", "TCS-EQ"));
             var tcs = Assert.Single(ratios.All<CompanyDataReport>().Replies);
+            var results = new Replies();
+            Assert.True(ReqBroker.GetConsolidResult(results.On, "NSE", "TCS-EQ"));
+            var tcsResults = Assert.Single(results.All<CompanyDataReport>().Replies);
             var none = new Replies();
             Assert.True(ReqBroker.GetCompanyInfo(none.On, "NFO", "NIFTY30DECFUT"));
 
@@ -220,6 +223,9 @@ namespace FrontEnd.Tests.MilaBex
             Assert.Equal(74000, profit.Ophyls[0]);
             // TCS 2025: current assets 48000 + 35000 + 25362 over current liabilities 40000.
             Assert.Equal(2.71, tcs.Crs[0]);
+            // TCS 2025 results: revenue 255000; net profit 255000 - 140000 - 50000 + 4000 - 5000 - 800 interest - 12500 tax.
+            Assert.Equal(255000, tcsResults.Restots[0]);
+            Assert.Equal(50700, tcsResults.Values[0]);
             Assert.False(none.All<CompanyData>().Ok);
         }
     }
