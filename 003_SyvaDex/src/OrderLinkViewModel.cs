@@ -204,9 +204,9 @@ namespace SyvaDex
                         // For non-market lines the check uses PriceTofill. A buy priced above it,
                         // or a sell priced below it, needs the trader's confirmation; a YesNo
                         // result of 1 means continue.
-                        if (LineInfo.PriceType != "M")
+                        if (LineInfo.PriceType != UFTConstants.OrderType.MKT)
                         {
-                            if (LineInfo.TransType == "B" && item.Price > LineInfo.PriceTofill)
+                            if (LineInfo.TransType == UFTConstants.ablu && item.Price > LineInfo.PriceTofill)
                             {
                                 strArr = "New order price is greater than Basket order price '" + LineInfo.PriceTofill.ToString();
                                 if (UFT_Helper.ShowMessageBox(_ordWin, "Order Link Confirmation", ", " + strArr + "'\nDo you want to continue?", MsgBoxButtons.YesNo, IconType.Warning) == 1)
@@ -215,7 +215,7 @@ namespace SyvaDex
                                 }
                                 else bLinkOrd = false;
                             }
-                            else if (LineInfo.TransType == "S" && item.Price < LineInfo.PriceTofill)
+                            else if (LineInfo.TransType == UFTConstants.ably && item.Price < LineInfo.PriceTofill)
                             {
                                 strArr = "New order price is less than Basket order price '" + LineInfo.PriceTofill.ToString();
                                 if (UFT_Helper.ShowMessageBox(_ordWin, "Order Link Confirmation", ", " + strArr + "'\nDo you want to continue?", MsgBoxButtons.YesNo, IconType.Warning) == 1)
@@ -225,9 +225,9 @@ namespace SyvaDex
                                 else bLinkOrd = false;
                             }
                         }
-                        else if (LineInfo.PriceType == "M" && !string.IsNullOrEmpty(LineInfo.SoftLimitPrice) && LineInfo.SoftLimitPrice != "0.00")
+                        else if (LineInfo.PriceType == UFTConstants.OrderType.MKT && !string.IsNullOrEmpty(LineInfo.SoftLimitPrice) && LineInfo.SoftLimitPrice != "0.00")
                         {
-                            if (LineInfo.TransType == "B" && item.Price > MilaBex.UFT_Convertor.GetDoubleValue(LineInfo.SoftLimitPrice))
+                            if (LineInfo.TransType == UFTConstants.ablu && item.Price > MilaBex.UFT_Convertor.GetDoubleValue(LineInfo.SoftLimitPrice))
                             {
                                 strArr = "New order price is greater than Basket order Limit price '" + LineInfo.SoftLimitPrice;
                                 if (UFT_Helper.ShowMessageBox(_ordWin, "Order Link Confirmation", ", " + strArr + "'\nDo you want to continue?",
@@ -237,7 +237,7 @@ namespace SyvaDex
                                 }
                                 else bLinkOrd = false;
                             }
-                            else if (LineInfo.TransType == "S" && item.Price < MilaBex.UFT_Convertor.GetDoubleValue(LineInfo.SoftLimitPrice))
+                            else if (LineInfo.TransType == UFTConstants.ably && item.Price < MilaBex.UFT_Convertor.GetDoubleValue(LineInfo.SoftLimitPrice))
                             {
                                 strArr = "New order price is less than Basket order Limit price '" + LineInfo.SoftLimitPrice;
                                 if (UFT_Helper.ShowMessageBox(_ordWin, "Order Link Confirmation", ", " + strArr + "'\nDo you want to continue?",
@@ -255,7 +255,7 @@ namespace SyvaDex
                         bop.TradingSymbol = item.TradingSymbol;
                         bop.Token = item.Token;
                         bop.ExchSeg = item.Exchange;
-                        bop.TransType = item.TransactionType == "B" ? "BUY" : "SELL";
+                        bop.TransType = item.TransactionType == NorenConstants.TransactionTypeBuy ? NorenConstants.OrderActionTypeBuy : NorenConstants.OrderActionTypeSell;
                         // Seconds and milliseconds are read by two separate Now calls, so they can
                         // straddle a second boundary.
                         date = DateTimeOffset.Now.ToUnixTimeSeconds();
@@ -327,7 +327,7 @@ namespace SyvaDex
             if (lineItem != null)
             {
                 LineInfo = lineItem;
-                OrdHisBack = LineInfo.TransType == "B" ? this._BuyBack : this._SellBack;
+                OrdHisBack = LineInfo.TransType == UFTConstants.ablu ? this._BuyBack : this._SellBack;
             }
 
             foreach (var item in OrderItemsListTemp)
