@@ -34,6 +34,10 @@ namespace SyvaDex.UFT_Stores
 
             string strTemp = string.Empty;
 
+            h.BasketOrdId = l.BasketOrderId.ToString();
+            h.LineOrdId = l.LineOrderId.ToString();
+            if (l.SubLineOrderId != 0)
+                h.SubLineOrdId = l.SubLineOrderId.ToString();
             h.TradSym = l.TradingSymbol;
             h.ExchSeg = l.ExchSeg;
             h.TransType = UFT_Convertor.GetUITransType(l.TransType, l.ExchSeg);
