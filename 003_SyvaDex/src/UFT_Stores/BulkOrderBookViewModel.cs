@@ -792,9 +792,10 @@ namespace SyvaDex.UFT_Stores
             }
 
             // The window opens only when the store accepts the key.
-            if (NorenStores.bluStore.HasBasket(sKey))
+            if (NorenStores.orderLinkViewModel.FillEnabledBlu(sKey))
             {
                 UFT_Invoker.InvokeWindow(new OrderLinkWindow(), false, null);
+                NorenStores.orderLinkViewModel.FillBasketCombo();
             }
             else
             {
