@@ -4,10 +4,11 @@
 // sub-line and its basket: its quantity as placed (of a cancelled or rejected one only what was
 // filled) and its fills as filled. Every change of such an order pushes the line, sub-line and basket
 // to the Blu subscribers with PlacedQty, UnplacedQty and the fill totals, which every later push and
-// query carries too. bluOrdUnLnkNrn takes the order off its line again. Link and unlink answer a
-// BasketOrderAck (SUCCESS, or Rejected as the order link window reads it) and push the BluLinkOrdnum
-// to the Blu_Linking / Blu_UnLinking subscribers. Request names as NorenBluApi.NorenBluConstants
-// names them. Own code.
+// query carries too; a line's pushes and queries carry what of it is allocated and unallocated.
+// bluOrdUnLnkNrn takes the order off its line again. Link and unlink answer a BasketOrderAck
+// (SUCCESS, or Rejected as the order link window reads it) and push the BluLinkOrdnum to the
+// Blu_Linking / Blu_UnLinking subscribers. Request names as NorenBluApi.NorenBluConstants names
+// them. Own code.
 using CozyMQ.LoadBalancing.Request;
 using OmsProtos;
 
@@ -150,6 +151,20 @@ namespace OmsServer
             bcast.TotalFillAmt += totals.Amount;
             bcast.FillAvgPrice = bcast.TotalFillAmt / bcast.TotalFillQty;
             bcast.TotalUnfillQty -= totals.Filled;
+        }
+
+        /// <summary>
+        /// What of the line or sub-line is allocated, to the orders that work it and (a line's) to its
+        /// sub-lines, and the unallocated rest, which an order can still be linked to or placed for.
+        /// </summary>
+        void AddBluAllocation(BluBroadcastParams bcast, BluBasket basket, BasketOrderParams line)
+        {
+            long allocated = BluOrderTotals(basket, line).Placed;
+            if (line.SubLineOrderId == 0)
+                foreach (var subLine in basket.Lines.Where(l => l.LineOrderId == line.LineOrderId && l.SubLineOrderId != 0))
+                    allocated += Math.Max(0, subLine.QtyToFill - BluOrderTotals(basket, subLine).Placed);
+            bcast.AllocatedQty = allocated;
+            bcast.UnallocatedQty = Math.Max(0, line.QtyToFill - allocated);
         }
 
         /// <summary>The basket line an order works, into its order update.</summary>

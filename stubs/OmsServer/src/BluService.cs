@@ -291,6 +291,8 @@ namespace OmsServer
                 }
                 AddBluFills(bcast, o);
                 AddBluOrders(bcast, basket, line);
+                if (line != null)
+                    AddBluAllocation(bcast, basket, line);
                 AddBluState(bcast, o, line != null);
                 return bcast;
             }

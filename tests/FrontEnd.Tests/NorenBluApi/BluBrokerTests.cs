@@ -433,7 +433,8 @@ namespace FrontEnd.Tests.NorenBluApi
 
         /// <summary>
         /// The order link window's link and the order book's unlink of an order: it goes onto the
-        /// line (pushed under Blu_Linking, the line with its quantity placed) and off it again
+        /// line (pushed under Blu_Linking, the line with its quantity placed and the rest of the
+        /// line unallocated, which the window offers lines by) and off it again
         /// (Blu_UnLinking); a second unlink is rejected.
         /// </summary>
         [Fact]
@@ -450,7 +451,8 @@ namespace FrontEnd.Tests.NorenBluApi
             Assert.Equal(TradingServer.StatusBluOk, Collect<BasketOrderAck>(cb => BluReqBroker.LinkOrderToBlu(link, cb, "link")).Rows.Single().ReqStatus);
             Assert.True(links.TryTake(out var linked, Timeout), "no link pushed");
             Assert.Equal((link.NorenOrdNum, link.LineOrderId, true), (linked.Link.NorenOrdNum, linked.Link.LineOrderId, linked.Linked));
-            Assert.Equal(20L, NextBroadcast(b => b.LineOrderId == link.LineOrderId && b.ShouldSerializePlacedQty()).PlacedQty);
+            var line = NextBroadcast(b => b.LineOrderId == link.LineOrderId && b.ShouldSerializePlacedQty());
+            Assert.Equal((20L, 20L), (line.PlacedQty, line.UnallocatedQty));
 
             Assert.Equal(TradingServer.StatusBluOk, Collect<BasketOrderAck>(cb => BluReqBroker.UnLinkOrderToBlu(link, cb, "unlink")).Rows.Single().ReqStatus);
             Assert.True(links.TryTake(out var unlinked, Timeout), "no unlink pushed");
