@@ -1,6 +1,7 @@
 // Stand-in for the trading servers (stubs/OmsServer): the market feed. A subscription to a feed
 // topic for (exchange, token) gets the scrip's quote at once and then a quote whenever its price
-// moves (a small random walk from the scrip file's last price, one tick at a time). Own code.
+// moves (a small random walk from the scrip file's last price, one tick at a time), with that file
+// price as the previous close. Own code.
 using CozyMQFramework;
 using OmsProtos;
 
@@ -52,6 +53,7 @@ namespace OmsServer
             var feed = new Marketfeed
             {
                 Ltp = ltp,
+                PrevClose = scrip.ClosePrice,
                 Ltq = scrip.LotSize,
                 Ltt = (long)OrderStore.Now(),
                 FeedTime = (long)OrderStore.Now(),

@@ -291,6 +291,8 @@ namespace FrontEnd.Tests.MilaBex
             Assert.Equal(new[] { NorenConstants.SUB_TOUCHLINE, "NSE", "2885" }, quote.Key);
             Assert.Equal("2885", quote.Details.Token);
             Assert.Equal(245050, quote.Details.Marketfeed.Ltp);
+            // The scrip file's price is the previous close the market watch's change is taken from.
+            Assert.Equal(245050, quote.Details.Marketfeed.PrevClose);
         }
 
         /// <summary>
