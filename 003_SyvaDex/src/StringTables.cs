@@ -1091,7 +1091,7 @@ namespace SyvaDex
         public const string MultiLotSettings = nameof(MultiLotSettings);
         public const string sliceInProgress = nameof(sliceInProgress);
         public const string BASKET_STATE_CHILD_CREATEINPROGRESS = nameof(BASKET_STATE_CHILD_CREATEINPROGRESS);
-        public const string MWDefaultGroupName = nameof(MWDefaultGroupName);
+        public const string MWDefaultGroupName = global::SyvaDex.UFTConstants.abfd;
         public const string OPT_CE = global::SyvaDex.UFTConstants.CE;
         public const string OPT_PE = global::SyvaDex.UFTConstants.PE;
         public const string WSK_ShowHTMW = nameof(WSK_ShowHTMW);
