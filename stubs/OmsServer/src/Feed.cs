@@ -1,7 +1,7 @@
 // Stand-in for the trading servers (stubs/OmsServer): the market feed. A subscription to a feed
 // topic for (exchange, token) gets the scrip's quote at once and then a quote whenever its price
 // moves (a small random walk from the scrip file's last price, one tick at a time), with that file
-// price as the previous close. Own code.
+// price as the previous close and the day's open, and the run's highest and lowest price. Own code.
 using CozyMQFramework;
 using OmsProtos;
 
@@ -50,10 +50,22 @@ namespace OmsServer
             long ltp;
             lock (_feedLock)
                 ltp = scrip.LastPrice;
+            long high = Math.Max(scrip.ClosePrice, ltp), low = Math.Min(scrip.ClosePrice, ltp);
+            if (_ticks.TryGetValue(scrip, out var ticks))
+            {
+                lock (ticks)
+                {
+                    high = Math.Max(high, ticks.Max(t => t.Price));
+                    low = Math.Min(low, ticks.Min(t => t.Price));
+                }
+            }
             var feed = new Marketfeed
             {
                 Ltp = ltp,
                 PrevClose = scrip.ClosePrice,
+                OpenPrice = scrip.ClosePrice,
+                DayHighPrice = high,
+                DayLowPrice = low,
                 Ltq = scrip.LotSize,
                 Ltt = (long)OrderStore.Now(),
                 FeedTime = (long)OrderStore.Now(),

@@ -293,6 +293,7 @@ namespace FrontEnd.Tests.MilaBex
             Assert.Equal(245050, quote.Details.Marketfeed.Ltp);
             // The scrip file's price is the previous close the market watch's change is taken from.
             Assert.Equal(245050, quote.Details.Marketfeed.PrevClose);
+            Assert.Equal((245050L, 245050L, 245050L), (quote.Details.Marketfeed.OpenPrice, quote.Details.Marketfeed.DayHighPrice, quote.Details.Marketfeed.DayLowPrice));
         }
 
         /// <summary>
