@@ -77,6 +77,7 @@ namespace OmsServer
             AddOnlineSessionHandlers();
             AddRoleManagerHandlers();
             AddTradeReportHandlers();
+            AddNoeTargetHandlers();
         }
 
         public void Start(int port)

@@ -101,5 +101,17 @@ namespace FrontEnd.Tests.MilaBex
             Assert.Equal("ADMIN1", reply.UserId);
             Assert.False(string.IsNullOrEmpty(reply.UserSessOtp));
         }
+
+        /// <summary>The NOE target sub-id window's assign keeps the account's sub-ids, which its client pick reads back.</summary>
+        [Fact]
+        public void NoeTargetSubIds_AssignedAndReadBack()
+        {
+            var none = PluginSession.Collect<ConfigData>(cb => ReqBroker.GetNOETargetSubId(new ConfigData { Group = "NorenTargetSubId", Name = "CLI1", Data = string.Empty }, cb));
+            Assert.True(ReqBroker.SetNOETargetSubId(new ConfigData { Group = "NorenTargetSubId", Name = "CLI1", Data = "S1,S2" }));
+            var kept = PluginSession.Collect<ConfigData>(cb => ReqBroker.GetNOETargetSubId(new ConfigData { Group = "NorenTargetSubId", Name = "CLI1", Data = string.Empty }, cb));
+
+            Assert.Empty(none.Rows);
+            Assert.Equal(("CLI1", "S1,S2"), (Assert.Single(kept.Rows).Name, kept.Rows[0].Data));
+        }
     }
 }
