@@ -1095,7 +1095,7 @@ namespace SyvaDex
         public const string OPT_CE = global::SyvaDex.UFTConstants.CE;
         public const string OPT_PE = global::SyvaDex.UFTConstants.PE;
         public const string WSK_ShowHTMW = nameof(WSK_ShowHTMW);
-        public const string WSK_ShowTradeTicker = nameof(WSK_ShowTradeTicker);
+        public const string WSK_ShowTradeTicker = global::SyvaDex.UFTConstants.abce;
         public const string MSMWDefaultGroupName = nameof(MSMWDefaultGroupName);
         public const string MarketWatch_Settings = nameof(MarketWatch_Settings);
         public const string PnlUpForeground = nameof(PnlUpForeground);
