@@ -44,7 +44,14 @@ namespace SyvaDex
             root = new StackPanel();
             root.Children.Add(summary);
             root.Children.Add(depth);
-            Content = root;
+
+            // The show/hide button stays outside the part it hides.
+            Button showHide = new Button { Content = "Scrip viewer", HorizontalAlignment = HorizontalAlignment.Left, Margin = new Thickness(2) };
+            showHide.SetBinding(Button.CommandProperty, nameof(ScripPeakViewerViewModel.ShowHideScripViewer));
+            StackPanel outer = new StackPanel();
+            outer.Children.Add(showHide);
+            outer.Children.Add(root);
+            Content = outer;
 
             viewModel = new ScripPeakViewerViewModel(this);
             DataContext = viewModel;
