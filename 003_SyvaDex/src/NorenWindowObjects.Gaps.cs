@@ -121,6 +121,9 @@ namespace SyvaDex
                         // code hides, sent once the orders are in NorenStores.obModifyPriceViewModel, the
                         // view model this window shows.
                         (WpfFuncns.Decrypt("1vxMNIImbSuHp7g60yTgEA=="), typeof(OBModifyPriceWin)),
+                        // The order, OFS and fill books' risk violations of the selected row: the keyword the
+                        // code hides, sent with the order or fill row that this window's OnShowWindow reads.
+                        (WpfFuncns.Decrypt("N8h0jSl46nP/AIA6L3NoRg=="), typeof(RMSVoilationWin)),
                         // The notification list's links to the order book and the order history.
                         (UFT_Windows.MS.constOrderBook, typeof(OrderBook)),
                         (UFT_Windows.MS.constOrderHistory, typeof(OrderHistoryWindow)),
