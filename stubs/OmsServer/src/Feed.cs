@@ -55,8 +55,11 @@ namespace OmsServer
             {
                 lock (ticks)
                 {
-                    high = Math.Max(high, ticks.Max(t => t.Price));
-                    low = Math.Min(low, ticks.Min(t => t.Price));
+                    foreach (var tick in ticks)
+                    {
+                        high = Math.Max(high, tick.Price);
+                        low = Math.Min(low, tick.Price);
+                    }
                 }
             }
             var feed = new Marketfeed
