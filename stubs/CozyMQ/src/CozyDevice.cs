@@ -226,7 +226,8 @@ namespace CozyMQFramework
                 CurrentMsgFrames = frames.Count;
                 return true;
             }
-            catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException || ex is InvalidDataException || ex is SocketException)
+            catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException || ex is InvalidDataException || ex is SocketException
+                || (ex is InvalidOperationException && !stream.CanRead))
             {
                 cozyMain.Log(cozyMain.LogLevel.Error, "CozyDevice " + Name + ": read failed: " + ex.Message);
                 return false;
@@ -272,7 +273,8 @@ namespace CozyMQFramework
                 {
                     stream.Write(buf, 0, buf.Length);
                 }
-                catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException || ex is SocketException)
+                catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException || ex is SocketException
+                    || (ex is InvalidOperationException && !stream.CanWrite))
                 {
                     cozyMain.Log(cozyMain.LogLevel.Error, "CozyDevice " + Name + ": write failed: " + ex.Message);
                     return false;
@@ -366,7 +368,8 @@ namespace CozyMQFramework
                             Dispatch(frames);
                         }
                     }
-                    catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException || ex is InvalidDataException || ex is SocketException)
+                    catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException || ex is InvalidDataException || ex is SocketException
+                        || (ex is InvalidOperationException && !stream.CanRead))
                     {
                         if (!_closing.IsSet)
                             cozyMain.Log(cozyMain.LogLevel.Info, "CozyDevice " + Name + ": link lost: " + ex.Message);

@@ -138,7 +138,8 @@ namespace CozyMQFramework
                     Handle(client, frames);
                 }
             }
-            catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException || ex is InvalidDataException || ex is SocketException)
+            catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException || ex is InvalidDataException || ex is SocketException
+                || (ex is InvalidOperationException && !client.Stream.CanRead))
             {
                 if (!_stopping)
                     cozyMain.Log(cozyMain.LogLevel.Info, "CozyServer: client " + client.Id + " lost: " + ex.Message);
@@ -298,7 +299,8 @@ namespace CozyMQFramework
                     Stream.Write(buf, 0, buf.Length);
                     return true;
                 }
-                catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException || ex is SocketException)
+                catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException || ex is SocketException
+                    || (ex is InvalidOperationException && !Stream.CanWrite))
                 {
                     return false;
                 }
