@@ -778,7 +778,7 @@ namespace SyvaDex
         public const string OrdTypeLMT = MilaBex.NorenConstants.PriceTypeLimit;
         public const string PRICE_EDIT_EXCHANGE = nameof(PRICE_EDIT_EXCHANGE);
         public const string BLK_ORD_LOT_VALIDATE_MSG = "#PlcConstants.BLK_ORD_LOT_VALIDATE_MSG";
-        public const string SEG_DISC_NOT_ALLOWED = nameof(SEG_DISC_NOT_ALLOWED);
+        public const string SEG_DISC_NOT_ALLOWED = global::SyvaDex.UFTConstants.SegNoDiscQty;
         public const string Proced_TO_PLACE_ORDER = "#PlcConstants.Proced_TO_PLACE_ORDER";
     }
 
