@@ -433,7 +433,8 @@ namespace SyvaDex
         public const string INV_SCRP = nameof(INV_SCRP);
         public const string ORD_SRC = nameof(ORD_SRC);
         public const string PE = nameof(PE);
-        public const string FUTURE_TYPE = nameof(FUTURE_TYPE);
+        /// <summary>A future's option type, as the scrip master gives it (the "XX" the greek neutralizer tells futures by).</summary>
+        public const string FUTURE_TYPE = "XX";
         public const string TRIGGER_ORDERS = nameof(TRIGGER_ORDERS);
         public const string LOGGED_IN_TRADER = nameof(LOGGED_IN_TRADER);
         public const string LOGGED_IN_USER = nameof(LOGGED_IN_USER);
