@@ -513,7 +513,8 @@ namespace SyvaDex
         public const string abjx = "SC";
         public const string abjy = aasa; // the TWAP order entry's algo type (UFTConstants.Twap.cs)
         public const string abko = nameof(abko);
-        public const string abkx = nameof(abkx);
+        // The segment whose BLU rows the multi apply price sends by the scrip's unique key (its twin, the multi modify price, names it CDSFO).
+        public const string abkx = "CDSFO";
         public const string ablb = nameof(ablb);
         public const string ablk = nameof(ablk);
         public const string ablo = nameof(ablo);
