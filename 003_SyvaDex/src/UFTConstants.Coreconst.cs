@@ -479,7 +479,8 @@ namespace SyvaDex
         public const string abfe = nameof(abfe);
         public const string abfh = nameof(abfh);
         public const string abfl = nameof(abfl);
-        public const string abfm = nameof(abfm);
+        // The state of a working multi-leg order row (UFTClassParser sets it through ValidateOrderState), as OrdersStore files open orders.
+        public const string abfm = OrderStateOpen;
         public const string abfn = nameof(abfn);
         public const string abfr = nameof(abfr);
         public const string abfv = nameof(abfv);
