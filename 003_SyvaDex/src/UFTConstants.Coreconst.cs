@@ -149,7 +149,8 @@ namespace SyvaDex
         public const string Buy_AMO = nameof(Buy_AMO);
         public const string BUY_CALL = nameof(BUY_CALL);
         public const string BUY_PUT = nameof(BUY_PUT);
-        public const string BUYOrderType_GetDescription = nameof(BUYOrderType_GetDescription);
+        // The buy side of a BLU book row (its TransType, the screen text BUY), as the view-basket action compares it.
+        public const string BUYOrderType_GetDescription = ablu;
         public const string CachedFavoriteScrips = nameof(CachedFavoriteScrips);
         public const string CannotDeleteAdminGrpMsg = nameof(CannotDeleteAdminGrpMsg);
         public const string CannotRenameAdminGrpMsg = nameof(CannotRenameAdminGrpMsg);
@@ -272,7 +273,8 @@ namespace SyvaDex
         public const string OrderStateOpen = "OPEN";
         public const string orderType_BPCBuy = nameof(orderType_BPCBuy);
         public const string orderType_BStBuy = nameof(orderType_BStBuy);
-        public const string orderType_Buy = nameof(orderType_Buy);
+        // The buy side of a BLU line (its TransType, BUY as mulPlaceLineItem compares it), as the slice preview signs its rows.
+        public const string orderType_Buy = ablu;
         public const string OrdPlacedSound = nameof(OrdPlacedSound);
         public const string OTPTYP_GTC = nameof(OTPTYP_GTC);
         public const string OWN = nameof(OWN);
