@@ -243,7 +243,8 @@ namespace SyvaDex
         public const string MARGIN_REMARK_OK = "Margin sufficient";
         public const string MARGIN_REMARK_OK_ALT = nameof(MARGIN_REMARK_OK_ALT);
         public const string MCX_PARTIAL_FILL = nameof(MCX_PARTIAL_FILL);
-        public const string Mktby = nameof(Mktby);
+        // The buy side of an order row's leg as UFTClassParser gives it (GetUITransType: BUY), which the multi-leg modify reads its side from.
+        public const string Mktby = "BUY";
         public const string MMO = nameof(MMO);
         public const string ModifyFileFooter = nameof(ModifyFileFooter);
         public const string MSG_MARGIN_FAILED = nameof(MSG_MARGIN_FAILED);
