@@ -146,7 +146,8 @@ namespace SyvaDex
         public const string BTN_CancelPendingStopLossOrder = nameof(BTN_CancelPendingStopLossOrder);
         public const string BTN_CancelPendingTradeLinkedStopLoss = nameof(BTN_CancelPendingTradeLinkedStopLoss);
         public const string BTN_RecoverOrders = nameof(BTN_RecoverOrders);
-        public const string Buy_AMO = nameof(Buy_AMO);
+        // The buy side the iceberg entry keeps outside NSE cash: BUY, the screen text of its side list (UserData.GetTransTypes), which placing and IsBuyTransaction read as a buy.
+        public const string Buy_AMO = "BUY";
         public const string BUY_CALL = nameof(BUY_CALL);
         public const string BUY_PUT = nameof(BUY_PUT);
         // The buy side of a BLU book row (its TransType, the screen text BUY), as the view-basket action compares it.
