@@ -340,7 +340,8 @@ namespace SyvaDex
         public const string SOrdRef = nameof(SOrdRef);
         public const string SpotRatesTitle = nameof(SpotRatesTitle);
         public const string SpotRatesWindowKey = nameof(SpotRatesWindowKey);
-        public const string Spread = nameof(Spread);
+        // A spread order's price type (SPREAD), as UFTClassParser counts a row's legs by it (Price_Type.SPD).
+        public const string Spread = MilaBex.NorenConstants.Spread;
         public const string SrCode_Auto_BO = nameof(SrCode_Auto_BO);
         public const string SrCode_Auto_CO = nameof(SrCode_Auto_CO);
         public const string SrCode_Normal = nameof(SrCode_Normal);
