@@ -203,7 +203,7 @@ namespace SyvaDex
         public const string FEATURE_SNAPQ = nameof(FEATURE_SNAPQ);
         public const string FEATURE_SNAPQ_EXTENDED = nameof(FEATURE_SNAPQ_EXTENDED);
         public const string FEATURE_SNAPQ_POSINFO = nameof(FEATURE_SNAPQ_POSINFO);
-        public const string FillTimeProperty = nameof(FillTimeProperty);
+        public const string FillTimeProperty = "TradeTime";
         public const string FourLeg = nameof(FourLeg);
         public const string FutureastheUnderlying_Ask = nameof(FutureastheUnderlying_Ask);
         public const string FutureastheUnderlying_Bid = nameof(FutureastheUnderlying_Bid);
