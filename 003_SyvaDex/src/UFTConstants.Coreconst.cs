@@ -292,8 +292,10 @@ namespace SyvaDex
         public const string PRIMARY_USER_LIMITS = nameof(PRIMARY_USER_LIMITS);
         public const string proBO = nameof(proBO);
         public const string proCO = nameof(proCO);
-        public const string ProductCodeA = nameof(ProductCodeA);
-        public const string ProductCodeB = nameof(ProductCodeB);
+        // The cover and bracket product codes (H, B: UFT_IndTerms.sCNC/sCNCA, as the order book tells them) that the positions
+        // window allows no stop-loss or conversion for; B is also the buy side of its export (beside "S").
+        public const string ProductCodeA = UFT_IndTerms.sCNC;
+        public const string ProductCodeB = UFT_IndTerms.sCNCA;
         public const string ProdValueMARGIN = nameof(ProdValueMARGIN);
         public const string QUICK_ADDPROD_TAG = nameof(QUICK_ADDPROD_TAG);
         public const string QUICK_SEARCHMODE_TAG = nameof(QUICK_SEARCHMODE_TAG);
