@@ -341,7 +341,8 @@ namespace SyvaDex
         public const string SOrdChild = nameof(SOrdChild);
         public const string SOrdRef = nameof(SOrdRef);
         public const string SpotRatesTitle = nameof(SpotRatesTitle);
-        public const string SpotRatesWindowKey = nameof(SpotRatesWindowKey);
+        // The key UFT_Invoker registers the docked spot rates window under (HashdocWindow), which the spot rates control looks it up by.
+        public const string SpotRatesWindowKey = UI_Languages.SPOT_RATES;
         // A spread order's price type (SPREAD), as UFTClassParser counts a row's legs by it (Price_Type.SPD).
         public const string Spread = MilaBex.NorenConstants.Spread;
         public const string SrCode_Auto_BO = nameof(SrCode_Auto_BO);
