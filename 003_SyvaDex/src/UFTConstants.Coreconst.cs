@@ -166,7 +166,8 @@ namespace SyvaDex
         public const string CNTWEB = nameof(CNTWEB);
         public const string ColStatus = nameof(ColStatus);
         public const string ConfigKey_20Dep_CompactMode = nameof(ConfigKey_20Dep_CompactMode);
-        public const string CONST_STR_APP_CFRM_BEFORE_CANCEL = nameof(CONST_STR_APP_CFRM_BEFORE_CANCEL);
+        // The confirm-before-cancel preference, as the order settings tab (TabOrderVModel) saves it.
+        public const string CONST_STR_APP_CFRM_BEFORE_CANCEL = PrefCanclConfirm;
         public const string CONST_STR_FOR_SNO = nameof(CONST_STR_FOR_SNO);
         public const string CONST_STR_FOR_SNO_RM = nameof(CONST_STR_FOR_SNO_RM);
         public const string CONST_STR_GET_ENTITY_LIMIT_FROM_ORD_BOOK = nameof(CONST_STR_GET_ENTITY_LIMIT_FROM_ORD_BOOK);
@@ -287,7 +288,7 @@ namespace SyvaDex
         public const string PlcOrdSuccessMsg = nameof(PlcOrdSuccessMsg);
         public const string PreDefGrpPrefix = nameof(PreDefGrpPrefix);
         public const string PREDEFINED_CLR = nameof(PREDEFINED_CLR);
-        public const string PREF_CANCEL_CONFIRM_ORD = nameof(PREF_CANCEL_CONFIRM_ORD);
+        public const string PREF_CANCEL_CONFIRM_ORD = PrefCanclConfirm;
         public const string PREFIX_SNAP_QUOTE = nameof(PREFIX_SNAP_QUOTE);
         public const string PRIMARY_USER_LIMITS = nameof(PRIMARY_USER_LIMITS);
         public const string proBO = nameof(proBO);
