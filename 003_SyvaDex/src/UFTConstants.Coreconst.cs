@@ -146,10 +146,12 @@ namespace SyvaDex
         public const string BTN_CancelPendingStopLossOrder = nameof(BTN_CancelPendingStopLossOrder);
         public const string BTN_CancelPendingTradeLinkedStopLoss = nameof(BTN_CancelPendingTradeLinkedStopLoss);
         public const string BTN_RecoverOrders = nameof(BTN_RecoverOrders);
-        public const string Buy_AMO = nameof(Buy_AMO);
+        // The buy side the iceberg entry keeps outside NSE cash: BUY, the screen text of its side list (UserData.GetTransTypes), which placing and IsBuyTransaction read as a buy.
+        public const string Buy_AMO = "BUY";
         public const string BUY_CALL = nameof(BUY_CALL);
         public const string BUY_PUT = nameof(BUY_PUT);
-        public const string BUYOrderType_GetDescription = nameof(BUYOrderType_GetDescription);
+        // The buy side of a BLU book row (its TransType, the screen text BUY), as the view-basket action compares it.
+        public const string BUYOrderType_GetDescription = ablu;
         public const string CachedFavoriteScrips = nameof(CachedFavoriteScrips);
         public const string CannotDeleteAdminGrpMsg = nameof(CannotDeleteAdminGrpMsg);
         public const string CannotRenameAdminGrpMsg = nameof(CannotRenameAdminGrpMsg);
@@ -164,7 +166,8 @@ namespace SyvaDex
         public const string CNTWEB = nameof(CNTWEB);
         public const string ColStatus = nameof(ColStatus);
         public const string ConfigKey_20Dep_CompactMode = nameof(ConfigKey_20Dep_CompactMode);
-        public const string CONST_STR_APP_CFRM_BEFORE_CANCEL = nameof(CONST_STR_APP_CFRM_BEFORE_CANCEL);
+        // The confirm-before-cancel preference, as the order settings tab (TabOrderVModel) saves it.
+        public const string CONST_STR_APP_CFRM_BEFORE_CANCEL = PrefCanclConfirm;
         public const string CONST_STR_FOR_SNO = nameof(CONST_STR_FOR_SNO);
         public const string CONST_STR_FOR_SNO_RM = nameof(CONST_STR_FOR_SNO_RM);
         public const string CONST_STR_GET_ENTITY_LIMIT_FROM_ORD_BOOK = nameof(CONST_STR_GET_ENTITY_LIMIT_FROM_ORD_BOOK);
@@ -201,7 +204,7 @@ namespace SyvaDex
         public const string FEATURE_SNAPQ = nameof(FEATURE_SNAPQ);
         public const string FEATURE_SNAPQ_EXTENDED = nameof(FEATURE_SNAPQ_EXTENDED);
         public const string FEATURE_SNAPQ_POSINFO = nameof(FEATURE_SNAPQ_POSINFO);
-        public const string FillTimeProperty = nameof(FillTimeProperty);
+        public const string FillTimeProperty = "TradeTime";
         public const string FourLeg = nameof(FourLeg);
         public const string FutureastheUnderlying_Ask = nameof(FutureastheUnderlying_Ask);
         public const string FutureastheUnderlying_Bid = nameof(FutureastheUnderlying_Bid);
@@ -242,7 +245,8 @@ namespace SyvaDex
         public const string MARGIN_REMARK_OK = "Margin sufficient";
         public const string MARGIN_REMARK_OK_ALT = nameof(MARGIN_REMARK_OK_ALT);
         public const string MCX_PARTIAL_FILL = nameof(MCX_PARTIAL_FILL);
-        public const string Mktby = nameof(Mktby);
+        // The buy side of an order row's leg as UFTClassParser gives it (GetUITransType: BUY), which the multi-leg modify reads its side from.
+        public const string Mktby = "BUY";
         public const string MMO = nameof(MMO);
         public const string ModifyFileFooter = nameof(ModifyFileFooter);
         public const string MSG_MARGIN_FAILED = nameof(MSG_MARGIN_FAILED);
@@ -272,7 +276,8 @@ namespace SyvaDex
         public const string OrderStateOpen = "OPEN";
         public const string orderType_BPCBuy = nameof(orderType_BPCBuy);
         public const string orderType_BStBuy = nameof(orderType_BStBuy);
-        public const string orderType_Buy = nameof(orderType_Buy);
+        // The buy side of a BLU line (its TransType, BUY as mulPlaceLineItem compares it), as the slice preview signs its rows.
+        public const string orderType_Buy = ablu;
         public const string OrdPlacedSound = nameof(OrdPlacedSound);
         public const string OTPTYP_GTC = nameof(OTPTYP_GTC);
         public const string OWN = nameof(OWN);
@@ -283,13 +288,15 @@ namespace SyvaDex
         public const string PlcOrdSuccessMsg = nameof(PlcOrdSuccessMsg);
         public const string PreDefGrpPrefix = nameof(PreDefGrpPrefix);
         public const string PREDEFINED_CLR = nameof(PREDEFINED_CLR);
-        public const string PREF_CANCEL_CONFIRM_ORD = nameof(PREF_CANCEL_CONFIRM_ORD);
+        public const string PREF_CANCEL_CONFIRM_ORD = PrefCanclConfirm;
         public const string PREFIX_SNAP_QUOTE = nameof(PREFIX_SNAP_QUOTE);
         public const string PRIMARY_USER_LIMITS = nameof(PRIMARY_USER_LIMITS);
         public const string proBO = nameof(proBO);
         public const string proCO = nameof(proCO);
-        public const string ProductCodeA = nameof(ProductCodeA);
-        public const string ProductCodeB = nameof(ProductCodeB);
+        // The cover and bracket product codes (H, B: UFT_IndTerms.sCNC/sCNCA, as the order book tells them) that the positions
+        // window allows no stop-loss or conversion for; B is also the buy side of its export (beside "S").
+        public const string ProductCodeA = UFT_IndTerms.sCNC;
+        public const string ProductCodeB = UFT_IndTerms.sCNCA;
         public const string ProdValueMARGIN = nameof(ProdValueMARGIN);
         public const string QUICK_ADDPROD_TAG = nameof(QUICK_ADDPROD_TAG);
         public const string QUICK_SEARCHMODE_TAG = nameof(QUICK_SEARCHMODE_TAG);
@@ -335,8 +342,10 @@ namespace SyvaDex
         public const string SOrdChild = nameof(SOrdChild);
         public const string SOrdRef = nameof(SOrdRef);
         public const string SpotRatesTitle = nameof(SpotRatesTitle);
-        public const string SpotRatesWindowKey = nameof(SpotRatesWindowKey);
-        public const string Spread = nameof(Spread);
+        // The key UFT_Invoker registers the docked spot rates window under (HashdocWindow), which the spot rates control looks it up by.
+        public const string SpotRatesWindowKey = UI_Languages.SPOT_RATES;
+        // A spread order's price type (SPREAD), as UFTClassParser counts a row's legs by it (Price_Type.SPD).
+        public const string Spread = MilaBex.NorenConstants.Spread;
         public const string SrCode_Auto_BO = nameof(SrCode_Auto_BO);
         public const string SrCode_Auto_CO = nameof(SrCode_Auto_CO);
         public const string SrCode_Normal = nameof(SrCode_Normal);
@@ -433,7 +442,8 @@ namespace SyvaDex
         public const string INV_SCRP = nameof(INV_SCRP);
         public const string ORD_SRC = nameof(ORD_SRC);
         public const string PE = nameof(PE);
-        public const string FUTURE_TYPE = nameof(FUTURE_TYPE);
+        /// <summary>A future's option type, as the scrip master gives it (the "XX" the greek neutralizer tells futures by).</summary>
+        public const string FUTURE_TYPE = "XX";
         public const string TRIGGER_ORDERS = nameof(TRIGGER_ORDERS);
         public const string LOGGED_IN_TRADER = nameof(LOGGED_IN_TRADER);
         public const string LOGGED_IN_USER = nameof(LOGGED_IN_USER);
@@ -478,7 +488,8 @@ namespace SyvaDex
         public const string abfe = nameof(abfe);
         public const string abfh = nameof(abfh);
         public const string abfl = nameof(abfl);
-        public const string abfm = nameof(abfm);
+        // The state of a working multi-leg order row (UFTClassParser sets it through ValidateOrderState), as OrdersStore files open orders.
+        public const string abfm = OrderStateOpen;
         public const string abfn = nameof(abfn);
         public const string abfr = nameof(abfr);
         public const string abfv = nameof(abfv);
@@ -512,7 +523,8 @@ namespace SyvaDex
         public const string abjx = "SC";
         public const string abjy = aasa; // the TWAP order entry's algo type (UFTConstants.Twap.cs)
         public const string abko = nameof(abko);
-        public const string abkx = nameof(abkx);
+        // The segment whose BLU rows the multi apply price sends by the scrip's unique key (its twin, the multi modify price, names it CDSFO).
+        public const string abkx = "CDSFO";
         public const string ablb = nameof(ablb);
         public const string ablk = nameof(ablk);
         public const string ablo = nameof(ablo);
