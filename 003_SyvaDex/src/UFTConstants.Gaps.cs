@@ -8,9 +8,10 @@ namespace SyvaDex
         public const string Ref_DEVICE_TYPE_KV = nameof(Ref_DEVICE_TYPE_KV);
 
         /// <summary>
-        /// Settings keys of the order entry forms (settings store, off by default).
+        /// Settings keys of the order entry forms (settings store, off by default). Clearing the
+        /// account after an order is the order tab's "Clear account after placing" (PrefOrdClrAcId).
         /// </summary>
-        public const string RESET_ACCOUNT_ON_OE_TAG = nameof(RESET_ACCOUNT_ON_OE_TAG);
+        public const string RESET_ACCOUNT_ON_OE_TAG = PrefOrdClrAcId;
         public const string MW_KEYBOARD_TAG = nameof(MW_KEYBOARD_TAG);
         public const string SHOW_GTC_TAG = nameof(SHOW_GTC_TAG);
         public const string SEARCH_SCRIPS_MODE_TAG = nameof(SEARCH_SCRIPS_MODE_TAG);

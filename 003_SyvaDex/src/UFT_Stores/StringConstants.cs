@@ -12,18 +12,19 @@ namespace SyvaDex.UFT_Stores
 
         // The log sources the log panel's source filter offers (UFT_Logger), and for each the
         // clause its grid filter holds while that source is selected (the form
-        // UFT_Logger.BuildFilterString writes).
+        // UFT_Logger.BuildFilterString writes). Information, debug and warning are the items the
+        // log-type checkboxes tick (LogsViewModel.OnSetLogFilter).
         public const string UserLog = nameof(UserLog);
         public const string UserLogFilter = "[Source] = '" + UserLog + "'";
         public const string OTSLog = nameof(OTSLog);
         public const string OTSLogFilter = "[Source] = '" + OTSLog + "'";
-        public const string InformationLog = nameof(InformationLog);
+        public const string InformationLog = "Information";
         public const string InfoLogFilter = "[Source] = '" + InformationLog + "'";
-        public const string DebugLog = nameof(DebugLog);
+        public const string DebugLog = "Debug";
         public const string DebugLogFilter = "[Source] = '" + DebugLog + "'";
         public const string SocketLog = nameof(SocketLog);
         public const string SocketLogFilter = "[Source] = '" + SocketLog + "'";
-        public const string WarnLog = nameof(WarnLog);
+        public const string WarnLog = "Warning";
         public const string WarnLogFilter = "[Source] = '" + WarnLog + "'";
         public const string SystemtradeLog = nameof(SystemtradeLog);
         public const string SystemTradeLogFilter = "[Source] = '" + SystemtradeLog + "'";
