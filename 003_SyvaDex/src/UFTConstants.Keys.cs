@@ -208,10 +208,10 @@ namespace SyvaDex
         public const string aayc = LOG_FONT_FAMILY;
         public const string aayf = nameof(aayf);
         public const string aayg = nameof(aayg);
-        public const string aayh = nameof(aayh);
+        public const string aayh = LbMyOrd;
         public const string aayi = nameof(aayi);
         public const string aayl = nameof(aayl);
-        public const string aayq = nameof(aayq);
+        public const string aayq = WOB_AutoFilter;
         public const string aayr = nameof(aayr);
         public const string aayu = nameof(aayu);
         public const string aayv = nameof(aayv);
