@@ -261,7 +261,7 @@ namespace SyvaDex
         public const string abco = nameof(abco);
         public const string abcs = nameof(abcs);
         public const string abct = nameof(abct);
-        public const string abcu = nameof(abcu);
+        public const string abcu = AlgoExchPreferenceKey;
         public const string abcv = nameof(abcv);
         public const string abcw = nameof(abcw);
         public const string abcx = nameof(abcx);
@@ -282,7 +282,7 @@ namespace SyvaDex
         public const string abdm = nameof(abdm);
         public const string abdn = nameof(abdn);
         public const string abdo = nameof(abdo);
-        public const string abdp = nameof(abdp);
+        public const string abdp = SavedSelectionsKey;
         public const string abdq = nameof(abdq);
         public const string abdr = nameof(abdr);
         public const string abds = nameof(abds);
