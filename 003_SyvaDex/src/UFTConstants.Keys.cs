@@ -85,7 +85,7 @@ namespace SyvaDex
         public const string BlueMultiFactorConv = nameof(BlueMultiFactorConv);
         public const string BorL = nameof(BorL);
         public const string CONFIG_CONST_AT_PATH = nameof(CONFIG_CONST_AT_PATH);
-        public const string ClientSearchType = nameof(ClientSearchType);
+        public const string ClientSearchType = aazk;
         public const string ConfirmCancelOrder = nameof(ConfirmCancelOrder);
         public const string ConfirmCancelOrderKey = nameof(ConfirmCancelOrderKey);
         public const string ConfirmOrderKey = nameof(ConfirmOrderKey);
@@ -102,7 +102,7 @@ namespace SyvaDex
         public const string FocusPriceFirstKey = nameof(FocusPriceFirstKey);
         public const string FocusPriceFirstModKey = nameof(FocusPriceFirstModKey);
         public const string FocusPriceKey = nameof(FocusPriceKey);
-        public const string GridNameFilter = nameof(GridNameFilter);
+        public const string GridNameFilter = aayu;
         public const string IndexColorKey = nameof(IndexColorKey);
         public const string IsCalenderDaysOnly_IV = nameof(IsCalenderDaysOnly_IV);
         public const string IssueCapPer = nameof(IssueCapPer);
