@@ -93,7 +93,7 @@ namespace SyvaDex
         public const string DATA_CLIENT = nameof(DATA_CLIENT);
         public const string DefDiscQtyKey = nameof(DefDiscQtyKey);
         public const string DefaultExchSegKey = nameof(DefaultExchSegKey);
-        public const string DefaultPcodeKey = nameof(DefaultPcodeKey);
+        public const string DefaultPcodeKey = aazj;
         public const string ExchPreferenceKey = nameof(ExchPreferenceKey);
         public const string ExchPresetKey = nameof(ExchPresetKey);
         public const string ExitIgnoreOpenOrdersKey = nameof(ExitIgnoreOpenOrdersKey);
