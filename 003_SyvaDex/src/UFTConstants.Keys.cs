@@ -152,8 +152,8 @@ namespace SyvaDex
         public const string LastSelectedOption_ImmExpiryName = nameof(LastSelectedOption_ImmExpiryName);
         public const string LbMyOrd = nameof(LbMyOrd);
         public const string MarketCapPer = nameof(MarketCapPer);
-        public const string MktProtMarketKey = nameof(MktProtMarketKey);
-        public const string MktProtStopMarketKey = nameof(MktProtStopMarketKey);
+        public const string MktProtMarketKey = PrefMppMkt;
+        public const string MktProtStopMarketKey = PrefMppSlMkt;
         public const string OfferQtyPercent = nameof(OfferQtyPercent);
         public const string OrderConfirmationKey = nameof(OrderConfirmationKey);
         public const string PopupDuration = nameof(PopupDuration);
