@@ -88,7 +88,7 @@ namespace SyvaDex
         public const string ClientSearchType = aazk;
         public const string ConfirmCancelOrder = nameof(ConfirmCancelOrder);
         public const string ConfirmCancelOrderKey = nameof(ConfirmCancelOrderKey);
-        public const string ConfirmOrderKey = nameof(ConfirmOrderKey);
+        public const string ConfirmOrderKey = PrefOrdConfirm;
         public const string ConfirmSquareOffKey = nameof(ConfirmSquareOffKey);
         public const string DATA_CLIENT = nameof(DATA_CLIENT);
         public const string DefDiscQtyKey = nameof(DefDiscQtyKey);
@@ -155,7 +155,7 @@ namespace SyvaDex
         public const string MktProtMarketKey = PrefMppMkt;
         public const string MktProtStopMarketKey = PrefMppSlMkt;
         public const string OfferQtyPercent = nameof(OfferQtyPercent);
-        public const string OrderConfirmationKey = nameof(OrderConfirmationKey);
+        public const string OrderConfirmationKey = PrefOrdConfirm;
         public const string PopupDuration = nameof(PopupDuration);
         public const string PopupSound = nameof(PopupSound);
         public const string PosColors = nameof(PosColors);
