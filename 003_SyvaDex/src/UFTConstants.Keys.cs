@@ -86,8 +86,8 @@ namespace SyvaDex
         public const string BorL = nameof(BorL);
         public const string CONFIG_CONST_AT_PATH = nameof(CONFIG_CONST_AT_PATH);
         public const string ClientSearchType = aazk;
-        public const string ConfirmCancelOrder = nameof(ConfirmCancelOrder);
-        public const string ConfirmCancelOrderKey = nameof(ConfirmCancelOrderKey);
+        public const string ConfirmCancelOrder = PrefCanclConfirm;
+        public const string ConfirmCancelOrderKey = PrefCanclConfirm;
         public const string ConfirmOrderKey = PrefOrdConfirm;
         public const string ConfirmSquareOffKey = nameof(ConfirmSquareOffKey);
         public const string DATA_CLIENT = nameof(DATA_CLIENT);
@@ -173,7 +173,7 @@ namespace SyvaDex
         public const string SQShowScripSearch = nameof(SQShowScripSearch);
         public const string SSR_USER = nameof(SSR_USER);
         public const string SavedSelectionsKey = nameof(SavedSelectionsKey);
-        public const string ShCanConf = nameof(ShCanConf);
+        public const string ShCanConf = PrefCanclConfirm;
         public const string SpotRatesList = nameof(SpotRatesList);
         public const string SpotRatesWindowPos = nameof(SpotRatesWindowPos);
         public const string SqrOffSplitOrder = nameof(SqrOffSplitOrder);
@@ -199,7 +199,7 @@ namespace SyvaDex
         public const string aaxq = nameof(aaxq);
         public const string aaxr = nameof(aaxr);
         public const string aaxs = nameof(aaxs);
-        public const string aaxt = nameof(aaxt);
+        public const string aaxt = PrefCanclConfirm;
         public const string aaxu = nameof(aaxu);
         public const string aaxv = nameof(aaxv);
         public const string aaxy = UserPreferenceKey;
