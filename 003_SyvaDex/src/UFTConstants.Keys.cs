@@ -99,9 +99,9 @@ namespace SyvaDex
         public const string ExitIgnoreOpenOrdersKey = nameof(ExitIgnoreOpenOrdersKey);
         public const string FREEZENEWORDER = nameof(FREEZENEWORDER);
         public const string FilterInterface = nameof(FilterInterface);
-        public const string FocusPriceFirstKey = nameof(FocusPriceFirstKey);
+        public const string FocusPriceFirstKey = PrefFocusPrice;
         public const string FocusPriceFirstModKey = nameof(FocusPriceFirstModKey);
-        public const string FocusPriceKey = nameof(FocusPriceKey);
+        public const string FocusPriceKey = PrefFocusPrice;
         public const string GridNameFilter = aayu;
         public const string IndexColorKey = nameof(IndexColorKey);
         public const string IsCalenderDaysOnly_IV = nameof(IsCalenderDaysOnly_IV);
