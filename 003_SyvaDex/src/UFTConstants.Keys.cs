@@ -247,7 +247,7 @@ namespace SyvaDex
         public const string abax = nameof(abax);
         public const string abbf = nameof(abbf);
         public const string abbi = ViewPreferenceKey;
-        public const string abbp = nameof(abbp);
+        public const string abbp = PrefRetainRemarks;
         public const string abbq = nameof(abbq);
         public const string abbw = nameof(abbw);
         public const string abbx = nameof(abbx);
