@@ -209,10 +209,10 @@ namespace SyvaDex
         public const string aayf = nameof(aayf);
         public const string aayg = nameof(aayg);
         public const string aayh = LbMyOrd;
-        public const string aayi = nameof(aayi);
+        public const string aayi = SHOW_USER;
         public const string aayl = nameof(aayl);
         public const string aayq = WOB_AutoFilter;
-        public const string aayr = nameof(aayr);
+        public const string aayr = SHOW_AUTOFILTERS;
         public const string aayu = nameof(aayu);
         public const string aayv = nameof(aayv);
         public const string aazb = nameof(aazb);
