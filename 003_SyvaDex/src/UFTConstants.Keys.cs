@@ -315,7 +315,7 @@ namespace SyvaDex
         public const string abey = nameof(abey);
         public const string abez = nameof(abez);
         public const string abfa = nameof(abfa);
-        public const string abfq = nameof(abfq);
+        public const string abfq = isShowMyAlert;
         public const string kInstallId = nameof(kInstallId);
         public const string m_EsrDefMemIDs = nameof(m_EsrDefMemIDs);
         public const string m_SelectedESRExch = nameof(m_SelectedESRExch);
