@@ -215,7 +215,7 @@ namespace SyvaDex
         public const string aayr = SHOW_AUTOFILTERS;
         public const string aayu = nameof(aayu);
         public const string aayv = nameof(aayv);
-        public const string aazb = nameof(aazb);
+        public const string aazb = DataLiteral.SQ_INDSETL_FROM_UND;
         public const string aazf = nameof(aazf);
         public const string aazj = nameof(aazj);
         public const string aazk = nameof(aazk);
