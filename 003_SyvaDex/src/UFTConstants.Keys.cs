@@ -281,7 +281,7 @@ namespace SyvaDex
         public const string abdl = nameof(abdl);
         public const string abdm = nameof(abdm);
         public const string abdn = nameof(abdn);
-        public const string abdo = nameof(abdo);
+        public const string abdo = OwnUserIdKey;
         public const string abdp = SavedSelectionsKey;
         public const string abdq = nameof(abdq);
         public const string abdr = nameof(abdr);
