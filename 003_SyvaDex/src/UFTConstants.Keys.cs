@@ -82,7 +82,7 @@ namespace SyvaDex
         public const string BluAlStatusIssueCapPer = nameof(BluAlStatusIssueCapPer);
         public const string BluAlStatusMktCapPer = nameof(BluAlStatusMktCapPer);
         public const string BluAlStatusOfferQtyPer = nameof(BluAlStatusOfferQtyPer);
-        public const string BlueMultiFactorConv = nameof(BlueMultiFactorConv);
+        public const string BlueMultiFactorConv = CALVERIXConstants.MultiLotSettings;
         public const string BorL = nameof(BorL);
         public const string CONFIG_CONST_AT_PATH = nameof(CONFIG_CONST_AT_PATH);
         public const string ClientSearchType = aazk;
