@@ -58,7 +58,8 @@ namespace SyvaDex
         public const string PLACE_ORDER_SILENT = nameof(PLACE_ORDER_SILENT);
 
         /// <summary>
-        /// Keys of the settings store. They are the program's own: each key is the name of its constant.
+        /// Keys of the settings store. They are the program's own: each key is the name of its constant,
+        /// except where one setting is saved under one name and read under another: that name is the other's key.
         /// </summary>
         public const string AlgoExchPreferenceKey = nameof(AlgoExchPreferenceKey);
         public const string AppCfgConfirmOnScrLock = nameof(AppCfgConfirmOnScrLock);
