@@ -58,7 +58,8 @@ namespace SyvaDex
         public const string PLACE_ORDER_SILENT = nameof(PLACE_ORDER_SILENT);
 
         /// <summary>
-        /// Keys of the settings store. They are the program's own: each key is the name of its constant.
+        /// Keys of the settings store. They are the program's own: each key is the name of its constant,
+        /// except where one setting is saved under one name and read under another: that name is the other's key.
         /// </summary>
         public const string AlgoExchPreferenceKey = nameof(AlgoExchPreferenceKey);
         public const string AppCfgConfirmOnScrLock = nameof(AppCfgConfirmOnScrLock);
@@ -82,27 +83,27 @@ namespace SyvaDex
         public const string BluAlStatusIssueCapPer = nameof(BluAlStatusIssueCapPer);
         public const string BluAlStatusMktCapPer = nameof(BluAlStatusMktCapPer);
         public const string BluAlStatusOfferQtyPer = nameof(BluAlStatusOfferQtyPer);
-        public const string BlueMultiFactorConv = nameof(BlueMultiFactorConv);
+        public const string BlueMultiFactorConv = CALVERIXConstants.MultiLotSettings;
         public const string BorL = nameof(BorL);
         public const string CONFIG_CONST_AT_PATH = nameof(CONFIG_CONST_AT_PATH);
-        public const string ClientSearchType = nameof(ClientSearchType);
-        public const string ConfirmCancelOrder = nameof(ConfirmCancelOrder);
-        public const string ConfirmCancelOrderKey = nameof(ConfirmCancelOrderKey);
-        public const string ConfirmOrderKey = nameof(ConfirmOrderKey);
+        public const string ClientSearchType = aazk;
+        public const string ConfirmCancelOrder = PrefCanclConfirm;
+        public const string ConfirmCancelOrderKey = PrefCanclConfirm;
+        public const string ConfirmOrderKey = PrefOrdConfirm;
         public const string ConfirmSquareOffKey = nameof(ConfirmSquareOffKey);
         public const string DATA_CLIENT = nameof(DATA_CLIENT);
         public const string DefDiscQtyKey = nameof(DefDiscQtyKey);
         public const string DefaultExchSegKey = nameof(DefaultExchSegKey);
-        public const string DefaultPcodeKey = nameof(DefaultPcodeKey);
+        public const string DefaultPcodeKey = aazj;
         public const string ExchPreferenceKey = nameof(ExchPreferenceKey);
         public const string ExchPresetKey = nameof(ExchPresetKey);
         public const string ExitIgnoreOpenOrdersKey = nameof(ExitIgnoreOpenOrdersKey);
         public const string FREEZENEWORDER = nameof(FREEZENEWORDER);
         public const string FilterInterface = nameof(FilterInterface);
-        public const string FocusPriceFirstKey = nameof(FocusPriceFirstKey);
+        public const string FocusPriceFirstKey = PrefFocusPrice;
         public const string FocusPriceFirstModKey = nameof(FocusPriceFirstModKey);
-        public const string FocusPriceKey = nameof(FocusPriceKey);
-        public const string GridNameFilter = nameof(GridNameFilter);
+        public const string FocusPriceKey = PrefFocusPrice;
+        public const string GridNameFilter = aayu;
         public const string IndexColorKey = nameof(IndexColorKey);
         public const string IsCalenderDaysOnly_IV = nameof(IsCalenderDaysOnly_IV);
         public const string IssueCapPer = nameof(IssueCapPer);
@@ -152,10 +153,10 @@ namespace SyvaDex
         public const string LastSelectedOption_ImmExpiryName = nameof(LastSelectedOption_ImmExpiryName);
         public const string LbMyOrd = nameof(LbMyOrd);
         public const string MarketCapPer = nameof(MarketCapPer);
-        public const string MktProtMarketKey = nameof(MktProtMarketKey);
-        public const string MktProtStopMarketKey = nameof(MktProtStopMarketKey);
+        public const string MktProtMarketKey = PrefMppMkt;
+        public const string MktProtStopMarketKey = PrefMppSlMkt;
         public const string OfferQtyPercent = nameof(OfferQtyPercent);
-        public const string OrderConfirmationKey = nameof(OrderConfirmationKey);
+        public const string OrderConfirmationKey = PrefOrdConfirm;
         public const string PopupDuration = nameof(PopupDuration);
         public const string PopupSound = nameof(PopupSound);
         public const string PosColors = nameof(PosColors);
@@ -173,7 +174,7 @@ namespace SyvaDex
         public const string SQShowScripSearch = nameof(SQShowScripSearch);
         public const string SSR_USER = nameof(SSR_USER);
         public const string SavedSelectionsKey = nameof(SavedSelectionsKey);
-        public const string ShCanConf = nameof(ShCanConf);
+        public const string ShCanConf = PrefCanclConfirm;
         public const string SpotRatesList = nameof(SpotRatesList);
         public const string SpotRatesWindowPos = nameof(SpotRatesWindowPos);
         public const string SqrOffSplitOrder = nameof(SqrOffSplitOrder);
@@ -199,7 +200,7 @@ namespace SyvaDex
         public const string aaxq = nameof(aaxq);
         public const string aaxr = nameof(aaxr);
         public const string aaxs = nameof(aaxs);
-        public const string aaxt = nameof(aaxt);
+        public const string aaxt = PrefCanclConfirm;
         public const string aaxu = nameof(aaxu);
         public const string aaxv = nameof(aaxv);
         public const string aaxy = UserPreferenceKey;
@@ -208,14 +209,14 @@ namespace SyvaDex
         public const string aayc = LOG_FONT_FAMILY;
         public const string aayf = nameof(aayf);
         public const string aayg = nameof(aayg);
-        public const string aayh = nameof(aayh);
-        public const string aayi = nameof(aayi);
+        public const string aayh = LbMyOrd;
+        public const string aayi = SHOW_USER;
         public const string aayl = nameof(aayl);
-        public const string aayq = nameof(aayq);
-        public const string aayr = nameof(aayr);
+        public const string aayq = WOB_AutoFilter;
+        public const string aayr = SHOW_AUTOFILTERS;
         public const string aayu = nameof(aayu);
         public const string aayv = nameof(aayv);
-        public const string aazb = nameof(aazb);
+        public const string aazb = DataLiteral.SQ_INDSETL_FROM_UND;
         public const string aazf = nameof(aazf);
         public const string aazj = nameof(aazj);
         public const string aazk = nameof(aazk);
@@ -247,7 +248,7 @@ namespace SyvaDex
         public const string abax = nameof(abax);
         public const string abbf = nameof(abbf);
         public const string abbi = ViewPreferenceKey;
-        public const string abbp = nameof(abbp);
+        public const string abbp = PrefRetainRemarks;
         public const string abbq = nameof(abbq);
         public const string abbw = nameof(abbw);
         public const string abbx = nameof(abbx);
@@ -261,7 +262,7 @@ namespace SyvaDex
         public const string abco = nameof(abco);
         public const string abcs = nameof(abcs);
         public const string abct = nameof(abct);
-        public const string abcu = nameof(abcu);
+        public const string abcu = AlgoExchPreferenceKey;
         public const string abcv = nameof(abcv);
         public const string abcw = nameof(abcw);
         public const string abcx = nameof(abcx);
@@ -281,8 +282,8 @@ namespace SyvaDex
         public const string abdl = nameof(abdl);
         public const string abdm = nameof(abdm);
         public const string abdn = nameof(abdn);
-        public const string abdo = nameof(abdo);
-        public const string abdp = nameof(abdp);
+        public const string abdo = OwnUserIdKey;
+        public const string abdp = SavedSelectionsKey;
         public const string abdq = nameof(abdq);
         public const string abdr = nameof(abdr);
         public const string abds = nameof(abds);
@@ -315,7 +316,7 @@ namespace SyvaDex
         public const string abey = nameof(abey);
         public const string abez = nameof(abez);
         public const string abfa = nameof(abfa);
-        public const string abfq = nameof(abfq);
+        public const string abfq = isShowMyAlert;
         public const string kInstallId = nameof(kInstallId);
         public const string m_EsrDefMemIDs = nameof(m_EsrDefMemIDs);
         public const string m_SelectedESRExch = nameof(m_SelectedESRExch);
