@@ -404,9 +404,10 @@ namespace SyvaDex
         public const string UIMSGTYPE_INFO = "[MsgType] <> 'NN '";
         public const string UIMSGTYPE_MARKET_MSGS = "[MsgType] <> 'MM '";
         public const string UIMSGTYPE_SELL_RECOMM_MSG = "[MsgType] <> 'SS '";
-        public const string uOptionAll = nameof(uOptionAll);
-        public const string uOptionSelected = nameof(uOptionSelected);
-        public const string uOptionVisible = nameof(uOptionVisible);
+        // The multiplier window's apply-to choice as BluMultiplierFactorViewModel reads it back.
+        public const string uOptionAll = "SAME_ACCOUNT";
+        public const string uOptionSelected = "SELECTED_ROW";
+        public const string uOptionVisible = "MODIFY_CHOOSE_CHARTCON";
         public const string UploadPriceSettingsKey = nameof(UploadPriceSettingsKey);
         public const string UseFutureAsUnderlyingKey = nameof(UseFutureAsUnderlyingKey);
         public const string useradmin_iMaxInterval = nameof(useradmin_iMaxInterval);
