@@ -41,6 +41,15 @@ namespace SyvaDex
                         (BrineLor.BluHistory, typeof(BluHistoryWin)),
                         // The line book's history of the selected line.
                         ("BookGetBasketFillsCommand", typeof(BluHistoryWin)),
+                        // The closed line book's history, VWAP statistics and scrip alert of the selected line: the
+                        // keywords the code hides, sent with the row as the open line book sends its own.
+                        (HiddenStringCalls.IN(-184382047), typeof(BluHistoryWin)),
+                        (HiddenStringCalls.IN(-184382132), typeof(BluVWAPStats)),
+                        (HiddenStringCalls.IN(-184289472), typeof(CreateScripAlertWin)),
+                        // The open and closed line books' "View only underline orders" of the selected line
+                        // (cmdViewOnlyUndOrd; the closed book's keyword is hidden): the line's underline orders.
+                        ("BookGetBasketStatCommand", typeof(BluViewOnlyUnderlineWin)),
+                        (HiddenStringCalls.IN(-184381222), typeof(BluViewOnlyUnderlineWin)),
                         // The BLU book's modify of a spread ("SP") basket.
                         ("modbsktspmis", typeof(BluCreateSpreadWindow)),
                         // The line book's delegation of the selected lines to an algo.
@@ -97,10 +106,18 @@ namespace SyvaDex
                         // The Blu and line books' line window: create (basket, false, false), modify
                         // (line, true, false) and add order (line, false, true).
                         (BrineLor.MODFLStr, typeof(BluCreateLine)),
+                        // The BLU accept window's "Assign basket to user" (the basket or the accept row, false,
+                        // false, the user chosen): the line window, which takes the user as the line's owner.
+                        ("AcceptMgmt", typeof(BluCreateLine)),
                         // The Blu book's modify of a basket (basket, side, keep its side).
                         ("modbsktmis", typeof(BluCreateBaksetWindow)),
                         // The same modify from the Blu book's row menu (OpenBluBookViewModel.cmdManualFillSend).
                         (BrineLor.CreateManlFIllBook, typeof(BluCreateBaksetWindow)),
+                        // The same modify of a put-option (PE) basket, with the same parameters; and a line's basket
+                        // viewed from the line (BluActions.ViewBasket: a call-option basket or any other), likewise.
+                        (BrineLor.NFOPEManualFillBook, typeof(BluCreateBaksetWindow)),
+                        (UFTConstants.BluViewDirectEvent, typeof(BluCreateBaksetWindow)),
+                        (UFTConstants.BluViewDirectEvent_Put, typeof(BluCreateBaksetWindow)),
                         // The IOI book's modify of a basket (basket, side, added from the book).
                         ("CL_OMS_GET_EXCH_INFO", typeof(BluCreateIOIWindow)),
                         // The pending rejected lines to drive again (line-book flag, no underline,
