@@ -286,7 +286,8 @@ namespace SyvaDex
         public const string Placebtn_Sell = nameof(Placebtn_Sell);
         public const string PLCOrdPro = nameof(PLCOrdPro);
         public const string PlcOrdSuccessMsg = nameof(PlcOrdSuccessMsg);
-        public const string PreDefGrpPrefix = nameof(PreDefGrpPrefix);
+        // The prefix of a predefined group's key in HashdocWindow (the watch groups' copy/paste view): UFT_Invoker.InvokeMarketWatch registers a predefined group's watch under its bare name.
+        public const string PreDefGrpPrefix = "";
         public const string PREDEFINED_CLR = nameof(PREDEFINED_CLR);
         public const string PREF_CANCEL_CONFIRM_ORD = PrefCanclConfirm;
         public const string PREFIX_SNAP_QUOTE = nameof(PREFIX_SNAP_QUOTE);
