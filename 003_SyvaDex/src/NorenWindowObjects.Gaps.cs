@@ -81,6 +81,12 @@ namespace SyvaDex
                         ("SlicePreview", typeof(SlicePreviewWin)),
                         // The place-line window's price by percentage (the window and its lines).
                         ("ApplyLinePrice", typeof(UploadPricePercWin)),
+                        // The basket order window's apply price, multiplier and modify client / order side (the
+                        // window, its baskets, the selected ones, client or not): the windows whose OnShowWindow takes
+                        // a BasketOrderWindow with these. The keywords are the code's scrambled texts, as it sends them.
+                        ("gba`Pstxri{", typeof(UploadPricePercWin)),
+                        ("gba`\"uuw{lisfylex|ntg", typeof(BluMultiplierFactorWin)),
+                        ("XGFBNITghix~g", typeof(BluApplyClientTransTypeWin)),
                         // The greek neutralizer's add position, payoff graph, volatility smile and
                         // payoff table.
                         ("MKTVIEW_GNEUTRAL_ADD_POSITION", typeof(GreekAddPosition)),
