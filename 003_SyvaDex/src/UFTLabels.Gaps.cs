@@ -8,8 +8,9 @@ namespace SyvaDex
         /// </summary>
         public static string SyvaDex => MilaBex.NorenConstants.OrderSources.Enum.NorenTrader;
 
-        // Labels of the leg order book's commands (not in the code: placeholders like the others).
-        public static string ModifyOrder => "#UFTLabels.ModifyOrder";
-        public static string CancelOrder => "#UFTLabels.CancelOrder";
+        // The rule names of the leg order book's modify and cancel commands (RCommand checks them against the
+        // role's items): those the multi-leg order book's same commands check.
+        public static string ModifyOrder => "Modify Order";
+        public static string CancelOrder => "Cancel Order";
     }
 }
