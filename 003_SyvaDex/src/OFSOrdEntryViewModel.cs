@@ -69,7 +69,7 @@ namespace SyvaDex
                     _SelectedEx = value;
                     OnPropertyChanged();
                     InstrList = NorenStores.userData.GetInstruments(_SelectedEx, false);
-                    ProdList = NorenStores.userData.GetProductTypes(_SelectedEx, UFTConstants.OrderMode.Default, true, false, false, string.Empty);
+                    ProdList = NorenStores.userData.GetProductTypes(_SelectedEx, UFTConstants.OrderMode.Regular, true, false, false, string.Empty);
                     OrderDur = NorenStores.userData.GetOrderDurations(UFTConstants.OrderMode.Regular, _SelectedEx, string.Empty);
                     // Defaults are picked only for new bids, so a loaded order's selections are
                     // not overwritten in modify mode.
@@ -752,7 +752,7 @@ namespace SyvaDex
                 case UFTConstants.EnumPopDataForm.Normal:
                     // New bids and modifies ask for the product list with a different flag.
                     ProdList = NorenStores.userData.GetProductTypes(Exchange,
-                           UFTConstants.OrderMode.Default, true, false, false, string.Empty);
+                           UFTConstants.OrderMode.Regular, true, false, false, string.Empty);
                     OE_Color = UFTConstants.BuyColor;
                     PlaceBtnText = Str.Place_Oe.GetDescription();
                     IsModifyMode = false;
@@ -777,7 +777,7 @@ namespace SyvaDex
                     break;
                 case UFTConstants.EnumPopDataForm.ModifyForm:
                     ProdList = NorenStores.userData.GetProductTypes(Exchange,
-                          UFTConstants.OrderMode.Default, false, false, false, string.Empty);
+                          UFTConstants.OrderMode.Regular, false, false, false, string.Empty);
                     OE_Color = UFTConstants.BuyColor;
                     PlaceBtnText = Str.Mod_Oe.GetDescription();
                     IsModifyMode = true;

@@ -492,20 +492,20 @@ namespace SyvaDex
                     {
                         // Modify mode asks for the product list with the first flag false. New
                         // entry passes true.
-                        ProdList = NorenStores.userData.GetProductTypes(_exchange, UFTConstants.OrderMode.InitOrder, false, false, false, string.Empty);
+                        ProdList = NorenStores.userData.GetProductTypes(_exchange, UFTConstants.OrderMode.Regular, false, false, false, string.Empty);
                     }
                     else
                     {
-                        ProdList = NorenStores.userData.GetProductTypes(_exchange, UFTConstants.OrderMode.InitOrder, true, false, false, string.Empty);
+                        ProdList = NorenStores.userData.GetProductTypes(_exchange, UFTConstants.OrderMode.Regular, true, false, false, string.Empty);
                     }
                     OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.InitOrder, _exchange, string.Empty));
                     if (OrderTypes.Contains(ConstantsApp.def.Brsg))
                         OrderTypes.Remove(ConstantsApp.def.Brsg);
-                    OrderDur = NorenStores.userData.GetOrderDurations(UFTConstants.OrderMode.InitOrder, _exchange, string.Empty);
+                    OrderDur = NorenStores.userData.GetOrderDurations(UFTConstants.OrderMode.Regular, _exchange, string.Empty);
                     // For Bgfw the Brrj duration is removed from the list before it is offered.
                     if (_exchange == ConstantsApp.def.Bgfw)
                     {
-                        var w = NorenStores.userData.GetOrderDurations(UFTConstants.OrderMode.InitOrder, _exchange, string.Empty);
+                        var w = NorenStores.userData.GetOrderDurations(UFTConstants.OrderMode.Regular, _exchange, string.Empty);
                         w.Remove(ConstantsApp.def.Brrj);
                         OrderDur = w;
                     }
@@ -1891,7 +1891,7 @@ namespace SyvaDex
             {
                 case UFTConstants.xf.et4:
                     {
-                        ProdList = NorenStores.userData.GetProductTypes(_exchange, UFTConstants.OrderMode.InitOrder, true, false, false, string.Empty);
+                        ProdList = NorenStores.userData.GetProductTypes(_exchange, UFTConstants.OrderMode.Regular, true, false, false, string.Empty);
                         OE_Color = UFTConstants.BuyColor;
                         PlaceBtnText = ConstantsApp.def.Brmv;
                         IsBuy = true;
@@ -1921,7 +1921,7 @@ namespace SyvaDex
                     }
                 case UFTConstants.xf.et0:
                     {
-                        ProdList = NorenStores.userData.GetProductTypes(_exchange, UFTConstants.OrderMode.InitOrder, true, false, false, string.Empty);
+                        ProdList = NorenStores.userData.GetProductTypes(_exchange, UFTConstants.OrderMode.Regular, true, false, false, string.Empty);
                         OE_Color = UFTConstants.SellColor;
                         PlaceBtnText = ConstantsApp.def.Brms;
                         IsBuy = false;
@@ -1956,7 +1956,7 @@ namespace SyvaDex
                     }
                 case UFTConstants.xf.et2:
                     {
-                        ProdList = NorenStores.userData.GetProductTypes(_exchange, UFTConstants.OrderMode.InitOrder, false, false, false, string.Empty);
+                        ProdList = NorenStores.userData.GetProductTypes(_exchange, UFTConstants.OrderMode.Regular, false, false, false, string.Empty);
                         OE_Color = UFTConstants.BuyColor;
                         PlaceBtnText = ConstantsApp.def.Brjv;
                         IsBuy = true;
@@ -1995,7 +1995,7 @@ namespace SyvaDex
 
                 case UFTConstants.xf.et3:
                     {
-                        ProdList = NorenStores.userData.GetProductTypes(_exchange, UFTConstants.OrderMode.InitOrder, false, false, false, string.Empty);
+                        ProdList = NorenStores.userData.GetProductTypes(_exchange, UFTConstants.OrderMode.Regular, false, false, false, string.Empty);
                         OE_Color = UFTConstants.SellColor;
                         PlaceBtnText = ConstantsApp.def.Brjv;
                         IsBuy = false;
