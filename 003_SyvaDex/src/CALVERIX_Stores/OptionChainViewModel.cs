@@ -90,7 +90,7 @@ namespace SyvaDex.UFT_Stores
                 UnderlyingDateChanged();
 
             });
-            optionChainWin.instrSources.SetExchangeFilter("");
+            optionChainWin.instrSources.SetSearchKey("");
             optionChainWin.underlyingSource.SelectionChanged += UndSource_SelectionChanged;
 
             var li_opt_type = ScripsStore.GetOptionExchanges();
@@ -104,8 +104,8 @@ namespace SyvaDex.UFT_Stores
             }
         }
         /// <summary>
-        /// Each underlying-list change first calls aihx() and then reloads the instrument filter
-        /// with the "exchange|" prefix. When no exchange is selected, only aihx() runs.
+        /// Each underlying-list change first calls aihx() and then sets the search key
+        /// "exchange|" (a key, no exchange filter). When no exchange is selected, only aihx() runs.
         /// </summary>
         private void UndSource_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
@@ -115,7 +115,7 @@ namespace SyvaDex.UFT_Stores
             {
                 return;
             }
-            this.optionChainWin.instrSources.SetExchangeFilter($"{this.selectedExch}|");
+            this.optionChainWin.instrSources.SetSearchKey($"{this.selectedExch}|");
         }
 
 
@@ -528,7 +528,7 @@ namespace SyvaDex.UFT_Stores
             }
 
             this.optionChainWin.instrSources.ResetWatchScrip();
-            this.optionChainWin.instrSources.SetExchangeFilter($"{this.selectedExch}|");
+            this.optionChainWin.instrSources.SetSearchKey($"{this.selectedExch}|");
 
 
 

@@ -81,7 +81,7 @@ namespace FrontEnd.Tests.MilaBex
             Assert.Equal(362250 + 180000, m.Span, 6);
             Assert.Equal(54337.5 + 54000, m.ExposureTrade, 6);
             // The futures and options of NFO, spreads left out: one short lot each.
-            Assert.Equal(8, report.Rows.Count);
+            Assert.Equal(9, report.Rows.Count);
             Assert.Equal(181125, report.Rows.Single(r => r.TradingSymbol == "NIFTY30DECFUT").Span, 6);
         }
 

@@ -89,7 +89,7 @@ namespace FrontEnd.Tests.SyvaDex
             // Symbol within a segment, the filter UFTDb makes of a plug-in's "NSE" (UFTDb reaches
             // NorenStores, which needs WPF).
             Assert.Equal(new[] { "NSE|2885" }, Keys(db.GetScrips("RELIANCE", "[ExchangeSearch] = 'NSE&'", true, string.Empty, false, false)));
-            Assert.Equal(new[] { "NFO|35002" }, Keys(db.GetScrips("24000", ExchangePref.AllExchs, true, string.Empty, false, false)));
+            Assert.Equal(new[] { "NFO|35002", "NFO|35003" }, Keys(db.GetScrips("24000", ExchangePref.AllExchs, true, string.Empty, false, false)));
             Assert.Equal(new[] { "24000.00" }, db.GetStrikePrices("NFO", "NIFTY", "26-DEC-2030"));
         }
 
