@@ -2072,6 +2072,7 @@ namespace SyvaDex
                 // Reverse of the one-based mapping: privilege 1 selects StrUserPrivilege[0]. A
                 // privilege of 0 or one past the list throws, and the selection is left unchanged.
                 SelectedPrivilege = NorenConstants.StrUserPrivilege[(int)userDetails.UserPrivilege - 1];
+                SelectedPrivilegeIndex = (int)userDetails.UserPrivilege - 1;
             }
             catch { }
             IsCheckedAccountOverview = userDetails.AcctOverview;

@@ -1784,10 +1784,11 @@ namespace SyvaDex
         public const string lblInformation = "#LocalizeConstants.lblInformation";
     }
 
-    // Named by NorenUFTHandler.cs.
+    // Named by NorenUFTHandler.cs, which opens a user or account read-only on Edit: the echo of the
+    // view request (EntityManagerViewModel.CmdClickView).
     internal static class UserInterfaceConstants
     {
-        public const string Edit = nameof(MilaBex.NorenConstants.ReqType.MODIFY);
+        public const string Edit = nameof(MilaBex.NorenConstants.ReqType.VIEW);
         public const string LogIn = "#UserInterfaceConstants.LogIn";
     }
 

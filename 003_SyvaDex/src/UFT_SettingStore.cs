@@ -101,18 +101,19 @@ namespace SyvaDex
         }
 
         /// <summary>
-        /// Puts every stored value of both stores back to its default and writes both stores.
+        /// Called on every exit path once the settings were saved: writes both stores as they stand,
+        /// then puts the user's store in memory back to its defaults (every key unread) for the next
+        /// login, which reads the user's file again. The user's file is let go until then, so a
+        /// write made while the windows close does not put the defaults over the saved file.
         /// </summary>
         public static void ResetToDefaultSettingsAndSave()
         {
             lock (_lock)
             {
-                foreach (SettingsItem item in _userSettings.Values.Concat(_appSettings.Values))
-                {
-                    item.UpdateItem(item.DefValue, item.DefValue);
-                }
                 WriteFile(_userSettingsFile, _userSettings);
                 WriteFile(_appSettingsFile, _appSettings);
+                _userSettings = new Dictionary<string, SettingsItem>();
+                _userSettingsFile = string.Empty;
             }
         }
 
