@@ -406,6 +406,8 @@ namespace SyvaDex
             entityStore = new EntityStore();
             orderStore = new OrdersStore();
             tradeStore = new TradesStore();
+            // The trade book's rows reach its grid on this timer's ticks (TradesList.Update).
+            tradeStore.StartRefreshTimer();
             bluStore = new BluStore();
             bluActions = new BluActions();
             bluIOIStore = new BluIOIStore();

@@ -109,6 +109,7 @@ namespace MilaBex
 
         public virtual void OnFillUpdate(FillBroadcastParams fill, string[] subscriptionKey) { }
 
+        /// <summary>A live trade: an order update that reports a fill (report type 49, NorenHandlers.Notify_Order_Subscriptions).</summary>
         public virtual void OnFillUpdate(SafBroadcastParams fill, string[] subscriptionKey) { }
 
         public virtual void OnOFSOrdUpdate(SafBroadcastParams order, string[] subscriptionKey) { }

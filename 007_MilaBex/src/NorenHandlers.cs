@@ -485,7 +485,8 @@ namespace MilaBex
 
         /// <summary>
         /// Order updates. OSW_UPD, OSW_USO and OSW_ANC all decode as SafBroadcastParams but go to
-        /// different notifier calls. A payload that fails to decode to an object is skipped.
+        /// different notifier calls; an OSW_UPD/OSW_USO update that reports a fill (report type 49)
+        /// is also the live trade (OnFillUpdate). A payload that fails to decode to an object is skipped.
         /// </summary>
         public static bool Notify_Order_Subscriptions(string[] sSubScriptionKey, Msg Payload, NorenApiNotify Notifier)
         {
@@ -495,6 +496,8 @@ namespace MilaBex
                 if (broadcastparams != null)
                 {
                     Notifier.OnOrderUpdate(broadcastparams, sSubScriptionKey);
+                    if (broadcastparams.ReportType == 49)
+                        Notifier.OnFillUpdate(broadcastparams, sSubScriptionKey);
                 }
             }
             else if (sSubScriptionKey[0] == "OSW_FILL")

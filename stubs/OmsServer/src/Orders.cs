@@ -1,6 +1,7 @@
 // Stand-in for the trading servers (stubs/OmsServer): order entry. Place, modify and cancel
 // answer an OrderAck and push the order update (OSW_UPD) to the order subscribers; a market order
-// fills at once at the last price and pushes the fill (OSW_FILL). Order book, trade book and
+// fills at once at the last price: its update then reports the fill (report type 49, the fill's
+// figures: the terminal takes it as the trade), then the fill (OSW_FILL) follows. Order book, trade book and
 // positions answer from what was placed in this run. Own code.
 using CozyMQ.LoadBalancing.Request;
 using OmsProtos;
@@ -21,6 +22,8 @@ namespace OmsServer
 
         public const string TopicOrderUpdate = "OSW_UPD";
         public const string TopicFill = "OSW_FILL";
+        /// <summary>The report type of an order update that reports a fill (the terminal's order routing hands it on as a trade).</summary>
+        public const int ReportFill = 49;
 
         void AddOrderHandlers()
         {
@@ -54,7 +57,7 @@ namespace OmsServer
             if (p.PriceType == "MKT")
             {
                 var fill = Orders.Fill(order, LastPrice(scrip));
-                PushOrder(order);
+                PushOrder(order, fill);
                 PushFill(fill);
             }
         }
@@ -117,7 +120,7 @@ namespace OmsServer
             if (order.PriceType == "MKT")
             {
                 var fill = Orders.Fill(order, LastPrice(order.Scrip));
-                PushOrder(order);
+                PushOrder(order, fill);
                 PushFill(fill);
             }
         }
@@ -303,11 +306,13 @@ namespace OmsServer
         /// <summary>
         /// Pushes the order's update to each client subscribed to the order updates of its user or
         /// of its account ([OSW_UPD, entity], or [OSW_UPD] for all), once per client, and keeps it
-        /// in the order's history.
+        /// in the order's history. The update that follows a fill reports it (ReportFill, the fill's figures).
         /// </summary>
-        void PushOrder(OrderEntry order)
+        void PushOrder(OrderEntry order, FillEntry fill = null)
         {
-            var update = OrderUpdate(order);
+            var update = fill == null ? OrderUpdate(order) : TradeUpdate(fill);
+            if (fill != null)
+                update.ReportType = ReportFill;
             lock (order)
                 order.History.Add(update);
             Push(TopicOrderUpdate, order, Bytes(update));

@@ -134,7 +134,7 @@ namespace OmsServer
                     });
                     PushOrder(order);
                     var fill = Orders.Fill(order, LastPrice(scrip));
-                    PushOrder(order);
+                    PushOrder(order, fill);
                     PushFill(fill);
                     acks.Add(new OrderAck { ReqStatus = StatusOk, NorenOrdNum = order.OrderNumber });
                 }
