@@ -405,6 +405,8 @@ namespace SyvaDex
             orderScripsDb = new ScripsDb(string.Empty);
             entityStore = new EntityStore();
             orderStore = new OrdersStore();
+            // The open and completed order books' rows reach their grids on this timer's ticks.
+            orderStore.PageLoaded();
             tradeStore = new TradesStore();
             // The trade book's rows reach its grid on this timer's ticks (TradesList.Update).
             tradeStore.StartRefreshTimer();
