@@ -78,7 +78,7 @@ namespace OmsServer
                     return;
                 }
                 BluAck(req, p, StatusBluOk, null);
-                PushBlu(basket, line);
+                PushBlu(basket, line, true);
             });
         }
 
@@ -120,7 +120,7 @@ namespace OmsServer
                 }
                 Write(BluIds(p, level) + " cancelled" + (p.DfdInd ? " for the day" : ""));
                 BluAck(req, p, StatusBluOk, null);
-                PushBlu(basket, level == 0 ? null : target);
+                PushBlu(basket, level == 0 ? null : target, true);
             });
         }
 

@@ -60,7 +60,7 @@ namespace OmsServer
                 }
                 Write("manual fill of " + p.QtyToFill + " on " + ids);
                 BluAck(req, p, StatusBluOk, null);
-                PushBlu(basket, level == 0 ? null : target);
+                PushBlu(basket, level == 0 ? null : target, true);
             });
         }
 

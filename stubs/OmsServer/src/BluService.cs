@@ -1,6 +1,9 @@
 // Stand-in for the trading servers (stubs/OmsServer): basket orders (BLU). Create, modify and
 // cancel of a basket and create of a line answer a BasketOrderAck and push the basket or line
-// (BluBroadcastParams) to the subscribers that may see it; the basket and line queries answer
+// (BluBroadcastParams) to the subscribers that may see it: baskets on the basket topics, lines on
+// the line topics. A basket carries what its lines take of it (AllocatedQty) and the rest
+// (UnallocatedQty), and is pushed again after a line of it is created, modified, cancelled or
+// filled. The basket and line queries answer
 // from what was created in this run, and so do the pending downloads of the start-up (the open
 // baskets, lines and sub-lines assigned to a user). A request on a basket that was not created is rejected.
 // Request names and topics as NorenBluApi.NorenBluConstants and the brokers name them. Own code.
@@ -26,7 +29,7 @@ namespace OmsServer
         public const string TopicBlu = "Blu_Notification";
         /// <summary>[topic, "user", user, user, basket id]: one basket.</summary>
         public const string TopicBluGrab = "Blu_Grab_";
-        /// <summary>[topic, "line", line owner]: the lines of one owner.</summary>
+        /// <summary>[topic, "line", owner]: the lines and sub-lines of one owner.</summary>
         public const string TopicBluLine = "Blu_Line";
         /// <summary>[topic, "line", "broker", basket id]: the lines of one basket.</summary>
         public const string TopicBluIdLine = "Blu_IdLine";
@@ -151,7 +154,7 @@ namespace OmsServer
                 }
                 Write("line " + p.BasketOrderId + "_" + p.LineOrderId + " " + p.QtyToFill + " for " + p.LineOwnerUserId);
                 BluAck(req, p, StatusBluOk, null);
-                PushBlu(basket, p);
+                PushBlu(basket, p, true);
             });
         }
 
@@ -293,13 +296,29 @@ namespace OmsServer
                 AddBluOrders(bcast, basket, line);
                 if (line != null)
                     AddBluAllocation(bcast, basket, line);
+                else
+                    AddBasketAllocation(bcast, basket);
                 AddBluState(bcast, o, line != null);
                 return bcast;
             }
         }
 
-        /// <summary>The basket (or its new line) to every client, once, under the first of its BLU subscriptions that may see it.</summary>
-        void PushBlu(BluBasket basket, BasketOrderParams line)
+        /// <summary>
+        /// What of the basket its lines take (their quantities; of a cancelled line what was filled
+        /// of it) and the unallocated rest, which new lines can still take.
+        /// </summary>
+        static void AddBasketAllocation(BluBroadcastParams bcast, BluBasket basket)
+        {
+            long allocated = basket.Lines.Where(l => l.SubLineOrderId == 0).Sum(l => l.QtyToFill - l.CancelledQty);
+            bcast.AllocatedQty = allocated;
+            bcast.UnallocatedQty = Math.Max(0, basket.Params.QtyToFill - allocated);
+        }
+
+        /// <summary>
+        /// The basket (or its line) to every client, once, under the first of its BLU subscriptions
+        /// that may see it; withBasket: a line's change pushes its basket after it.
+        /// </summary>
+        void PushBlu(BluBasket basket, BasketOrderParams line, bool withBasket = false)
         {
             var server = _server;
             if (server == null)
@@ -320,6 +339,8 @@ namespace OmsServer
             }
             foreach (var target in targets)
                 target.Client.Publish(target.Key, payload);
+            if (withBasket && line != null)
+                PushBlu(basket, null);
         }
 
         bool BluSees(string[] key, BluBasket basket, BasketOrderParams line)
@@ -329,14 +350,14 @@ namespace OmsServer
             switch (key[0])
             {
                 case TopicBlu:
-                    return key.Length <= 2
+                    return line == null && (key.Length <= 2
                         || (key.Length == 3 && key[2] == basket.User.BrokerId)
                         || (key.Length == 4 && key[2] == basket.User.BrokerId && key[3] == basket.User.Region)
-                        || (key.Length > 4 && basket.Involves(key[2]));
+                        || (key.Length > 4 && basket.Involves(key[2])));
                 case TopicBluGrab:
-                    return key.Length > 4 && key[4] == basket.Params.BasketOrderId.ToString();
+                    return line == null && key.Length > 4 && key[4] == basket.Params.BasketOrderId.ToString();
                 case TopicBluLine:
-                    return line != null && (key.Length < 3 || key[2] == line.LineOwnerUserId);
+                    return line != null && (key.Length < 3 || key[2] == line.LineOwnerUserId || key[2] == line.SubLineOwnerUserId);
                 case TopicBluIdLine:
                     return line != null && (key.Length < 4 || key[3] == basket.Params.BasketOrderId.ToString());
                 default:

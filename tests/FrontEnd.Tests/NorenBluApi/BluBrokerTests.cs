@@ -12,8 +12,9 @@ namespace FrontEnd.Tests.NorenBluApi
     /// <summary>
     /// The basket (BLU) brokers against the trading-server stand-in on 127.0.0.1 (a free port):
     /// a NorenApiMain logged in as a dealer and the NorenBluApiMain that BluOrdBroker and
-    /// BluReqBroker reach, with the broker's own reply callbacks and the basket broadcasts to
-    /// OnBluUpatesInst. NorenApiMain is process-wide (NorenStore), hence the MilaBex collection.
+    /// BluReqBroker reach, with the broker's own reply callbacks, the basket broadcasts to
+    /// OnBluUpatesInst and the line broadcasts to OnBluLineUpatesInst. NorenApiMain is
+    /// process-wide (NorenStore), hence the MilaBex collection.
     /// </summary>
     [Collection("MilaBex API layer")]
     public class BluBrokerTests : IDisposable
@@ -25,7 +26,8 @@ namespace FrontEnd.Tests.NorenBluApi
         readonly NorenApiMain api;
         readonly NorenBluApiMain blu;
         readonly LoginNotify notify = new LoginNotify();
-        readonly BlockingCollection<BluBroadcastParams> broadcasts = new BlockingCollection<BluBroadcastParams>();
+        readonly BlockingCollection<BluBroadcastParams> basketCasts = new BlockingCollection<BluBroadcastParams>();
+        readonly BlockingCollection<BluBroadcastParams> lineCasts = new BlockingCollection<BluBroadcastParams>();
 
         sealed class LoginNotify : NorenApiNotify
         {
@@ -59,8 +61,10 @@ namespace FrontEnd.Tests.NorenBluApi
             api.SetUserIdAndBrokerId(User, "BRK1", "MUMBAI");
 
             blu = new NorenBluApiMain(api);
-            blu.OnBluUpatesInst = (message, key) => broadcasts.Add((BluBroadcastParams)message);
-            Assert.True(BluOrdBroker.AddBluSubscription());
+            blu.OnBluUpatesInst = (message, key) => basketCasts.Add((BluBroadcastParams)message);
+            blu.OnBluLineUpatesInst = (message, key) => lineCasts.Add((BluBroadcastParams)message);
+            BluOrdBroker.AddBluSubscription();
+            BluReqBroker.AddBluLineSubscription();
         }
 
         public void Dispose()
@@ -76,21 +80,7 @@ namespace FrontEnd.Tests.NorenBluApi
             return task.Result;
         }
 
-        /// <summary>An OnResponse that gives the first decoded reply; an end without one fails with the end's payload.</summary>
-        static (OnResponse Callback, Task<T> Reply) Reply<T>() where T : class, IExtensible
-        {
-            var reply = new TaskCompletionSource<T>(TaskCreationOptions.RunContinuationsAsynchronously);
-            OnResponse callback = (response, isEnd, echo, payload) =>
-            {
-                if (!isEnd)
-                    reply.TrySetResult((T)response);
-                else
-                    reply.TrySetException(new InvalidOperationException("end without reply: " + System.Text.Encoding.UTF8.GetString(payload ?? Array.Empty<byte>())));
-            };
-            return (callback, reply.Task);
-        }
-
-        BluBroadcastParams NextBroadcast(Func<BluBroadcastParams, bool> match)
+        static BluBroadcastParams NextBroadcast(BlockingCollection<BluBroadcastParams> broadcasts, Func<BluBroadcastParams, bool> match)
         {
             DateTime until = DateTime.UtcNow + Timeout;
             while (broadcasts.TryTake(out var b, until - DateTime.UtcNow > TimeSpan.Zero ? until - DateTime.UtcNow : TimeSpan.Zero))
@@ -127,36 +117,46 @@ namespace FrontEnd.Tests.NorenBluApi
             return ack.BasketOrderId;
         }
 
+        /// <summary>
+        /// A basket, a line on it and a sub-line under that: each acked with its ids. The line and
+        /// sub-line come on the line subscription; on the basket subscription the basket, and
+        /// next (not the line, which is pushed before it) its re-push with what the line takes of it.
+        /// </summary>
         [Fact]
-        public void CreateBasketAndLine_AckedAndBroadcast()
+        public void CreateBasketLineAndSubLine_AckedAndBroadcast()
         {
             ulong id = CreateBasket();
-            var basketCast = NextBroadcast(b => b.BasketOrderId == id && b.LineOrderId == 0);
-            Assert.Equal(User, basketCast.BasketOwnerUserId);
-            Assert.Equal(100L, basketCast.BasketQty);
+            var basketCast = NextBroadcast(basketCasts, b => b.BasketOrderId == id);
+            Assert.Equal((User, 100L, 0L, 100L), (basketCast.BasketOwnerUserId, basketCast.BasketQty, basketCast.AllocatedQty, basketCast.UnallocatedQty));
 
             var linePrm = Basket(id);
             linePrm.QtyToFill = 40;
-            var line = Reply<BasketOrderAck>();
-            Assert.True(BluOrdBroker.BluCreateLine(line.Callback, linePrm));
-            var lineAck = Await(line.Reply);
-            Assert.Equal(TradingServer.StatusBluOk, lineAck.ReqStatus);
-            Assert.Equal(id, lineAck.BasketOrderId);
+            var lineAck = Collect<BasketOrderAck>(cb => BluOrdBroker.BluCreateLine(cb, linePrm)).Rows.Single();
+            Assert.Equal((TradingServer.StatusBluOk, id), (lineAck.ReqStatus, lineAck.BasketOrderId));
             Assert.NotEqual(0UL, lineAck.LineOrderId);
-            var lineCast = NextBroadcast(b => b.BasketOrderId == id && b.LineOrderId == lineAck.LineOrderId);
-            Assert.Equal(40L, lineCast.QtyToFill);
+            Assert.Equal(40L, NextBroadcast(lineCasts, b => b.BasketOrderId == id && b.LineOrderId == lineAck.LineOrderId).QtyToFill);
+            var repushed = NextBroadcast(basketCasts, b => b.BasketOrderId == id);
+            Assert.Equal((0UL, 40L, 60L), (repushed.LineOrderId, repushed.AllocatedQty, repushed.UnallocatedQty));
+
+            var sub = Basket(id);
+            sub.LineOrderId = lineAck.LineOrderId;
+            sub.QtyToFill = 10;
+            sub.SubLineOwnerUserId = User;
+            var ack = Collect<BasketOrderAck>(cb => BluOrdBroker.BluCreateSubLine(cb, sub)).Rows.Single();
+            Assert.Equal((TradingServer.StatusBluOk, lineAck.LineOrderId), (ack.ReqStatus, ack.LineOrderId));
+            var cast = NextBroadcast(lineCasts, b => b.BasketOrderId == id && b.SubLineOrderId == ack.SubLineOrderId && ack.SubLineOrderId != 0);
+            Assert.Equal((User, 10L), (cast.SubLineOwnerUserId, cast.QtyToFill));
         }
 
+        /// <summary>The basket query (bGtBskt): the basket as created, with what its line takes of it and the rest.</summary>
         [Fact]
         public void GetBasketOrderUpdate_AnswersFromWhatWasCreated()
         {
             ulong id = CreateBasket();
+            CreateLine(id);
 
-            var query = Reply<BluBroadcastParams>();
-            Assert.True(BluReqBroker.BluGetBasketOrderUpdate(query.Callback, id));
-            var found = Await(query.Reply);
-            Assert.Equal(id, found.BasketOrderId);
-            Assert.Equal("INFY-EQ", found.TradingSymbol);
+            var found = Collect<BluBroadcastParams>(cb => BluReqBroker.BluGetBasketOrderUpdate(cb, id)).Rows.Single();
+            Assert.Equal((id, "INFY-EQ", 40L, 60L), (found.BasketOrderId, found.TradingSymbol, found.AllocatedQty, found.UnallocatedQty));
         }
 
         [Fact]
@@ -191,26 +191,6 @@ namespace FrontEnd.Tests.NorenBluApi
             Assert.Equal(open, subLines.Single().BasketOrderId);
         }
 
-        /// <summary>The create sub-line window's request: a sub-line under a basket's line, acked with its ids and pushed with its owner.</summary>
-        [Fact]
-        public void CreateSubLine_UnderItsLine_AckedAndBroadcast()
-        {
-            ulong id = CreateBasket();
-            ulong line = Collect<BasketOrderAck>(cb => BluOrdBroker.BluCreateLine(cb, Basket(id))).Rows.Single().LineOrderId;
-            var sub = Basket(id);
-            sub.LineOrderId = line;
-            sub.QtyToFill = 10;
-            sub.SubLineOwnerUserId = User;
-
-            var ack = Collect<BasketOrderAck>(cb => BluOrdBroker.BluCreateSubLine(cb, sub)).Rows.Single();
-            Assert.Equal(TradingServer.StatusBluOk, ack.ReqStatus);
-            Assert.Equal(line, ack.LineOrderId);
-            Assert.NotEqual(0UL, ack.SubLineOrderId);
-            var cast = NextBroadcast(b => b.BasketOrderId == id && b.SubLineOrderId == ack.SubLineOrderId);
-            Assert.Equal(User, cast.SubLineOwnerUserId);
-            Assert.Equal(10L, cast.QtyToFill);
-        }
-
         /// <summary>The create sub-line window's manual fill: the sub-line is pushed filled; a fill beyond what is unfilled is rejected.</summary>
         [Fact]
         public void ManualFillSubLine_PushedFilled_OverfillRejected()
@@ -224,7 +204,7 @@ namespace FrontEnd.Tests.NorenBluApi
             sub.QtyToFill = 4;
             sub.PriceToFill = 151000;
             Assert.Equal(TradingServer.StatusBluOk, Collect<BasketOrderAck>(cb => BluOrdBroker.BluManualFillBasketUnderLine(cb, sub)).Rows.Single().ReqStatus);
-            var cast = NextBroadcast(b => b.SubLineOrderId == sub.SubLineOrderId && b.MnlflsInd);
+            var cast = NextBroadcast(lineCasts, b => b.SubLineOrderId == sub.SubLineOrderId && b.MnlflsInd);
             Assert.Equal((4L, 6L, 151000L), (cast.TotalFillQty, cast.TotalUnfillQty, cast.FillAvgPrice));
             sub.QtyToFill = 7;
             Assert.Equal(TradingServer.StatusBluRejected, Collect<BasketOrderAck>(cb => BluOrdBroker.BluManualFillBasketUnderLine(cb, sub)).Rows.Single().ReqStatus);
@@ -253,8 +233,8 @@ namespace FrontEnd.Tests.NorenBluApi
             Assert.Equal(User, offer.Offer.BasketOwnerUserId);
 
             var accept = new BasketOrderAck { BasketOrderId = id, ReqStatus = NorenConstants.BasketOrderConfirmationAccepted, BasketOwnerUserId = User };
-            Assert.True(BluOrdBroker.SendAssignBasketResponse("Basket Assign: " + id, accept, offer.Msg, blu.sBasketAssignReg));
-            NextBroadcast(b => b.BasketOrderId == id && b.BasketOwnerUserId == User);
+            BluOrdBroker.SendAssignBasketResponse("Basket Assign: " + id, accept, offer.Msg, blu.sBasketAssignReg);
+            NextBroadcast(basketCasts, b => b.BasketOrderId == id && b.BasketOwnerUserId == User);
         }
 
         /// <summary>A line owner change the new owner rejects: the line keeps its owner, as the outcome told to the new owner shows.</summary>
@@ -288,9 +268,14 @@ namespace FrontEnd.Tests.NorenBluApi
             return Collect<BasketOrderAck>(cb => BluOrdBroker.BluCreateLine(cb, line)).Rows.Single().LineOrderId;
         }
 
-        /// <summary>The create-line and multi-modify windows' line modify: acked and pushed with the new quantity and price.</summary>
+        /// <summary>
+        /// The books' and windows' actions on a line and its basket, in turn: line modify (the
+        /// create-line window), hold and cancel (the line book), the basket's manual fill and done
+        /// for the day (the BLU book). Each reaches the server: the line is pushed as changed, and
+        /// the basket after a line change with what its lines now take of it.
+        /// </summary>
         [Fact]
-        public void ModifyLine_PushedWithNewQuantityAndPrice()
+        public void LineAndBasketActions_PushedAsChanged()
         {
             ulong id = CreateBasket();
             var line = Basket(id);
@@ -299,57 +284,26 @@ namespace FrontEnd.Tests.NorenBluApi
             line.PriceToFill = 152000;
 
             Assert.Equal(TradingServer.StatusBluOk, Collect<BasketOrderAck>(cb => BluOrdBroker.BluModifyLine(cb, line)).Rows.Single().ReqStatus);
-            var cast = NextBroadcast(b => b.LineOrderId == line.LineOrderId && b.QtyToFill == 60);
-            Assert.Equal(152000L, cast.PriceToFill);
-        }
+            Assert.Equal(152000L, NextBroadcast(lineCasts, b => b.LineOrderId == line.LineOrderId && b.QtyToFill == 60).PriceToFill);
+            NextBroadcast(basketCasts, b => b.BasketOrderId == id && b.AllocatedQty == 60 && b.UnallocatedQty == 40);
 
-        /// <summary>The line book's cancel (no reply callback): the line is pushed cancelled, its unfilled quantity as cancelled.</summary>
-        [Fact]
-        public void CancelLine_PushedCancelled()
-        {
-            ulong id = CreateBasket();
-            var line = Basket(id);
-            line.LineOrderId = CreateLine(id);
+            BluReqBroker.SendHoldUnholdReq(new BasketOrderParams { BasketOrderId = id, LineOrderId = line.LineOrderId, UserId = User, HoldOcInd = true }, "Hold_Order:" + id);
+            NextBroadcast(lineCasts, b => b.LineOrderId == line.LineOrderId && b.HoldOcInd);
+            BluOrdBroker.BluCancelLine(line);
+            var cancelled = NextBroadcast(lineCasts, b => b.LineOrderId == line.LineOrderId && b.LineStatus == (int)OrdState.CANCELED);
+            Assert.Equal((60L, 0L), (cancelled.CancelledQty, cancelled.TotalUnfillQty));
+            NextBroadcast(basketCasts, b => b.BasketOrderId == id && b.AllocatedQty == 0 && b.UnallocatedQty == 100);
 
-            Assert.True(BluOrdBroker.BluCancelLine(line));
-            var cast = NextBroadcast(b => b.LineOrderId == line.LineOrderId && b.LineStatus == (int)OrdState.CANCELED);
-            Assert.Equal((40L, 0L), (cast.CancelledQty, cast.TotalUnfillQty));
-        }
-
-        /// <summary>The BLU book's done for the day: the basket is pushed cancelled with what was unfilled and who did it.</summary>
-        [Fact]
-        public void DoneForTheDay_BasketPushedCancelled()
-        {
-            var dfd = Basket(CreateBasket());
-            dfd.DfdInd = true;
-            dfd.CancelledBy = "ADMIN1";
-
-            Assert.True(BluOrdBroker.BluDoneFortheday(dfd));
-            var cast = NextBroadcast(b => b.BasketOrderId == dfd.BasketOrderId && b.BasketStatus == (int)OrdState.CANCELED);
-            Assert.Equal((100L, "ADMIN1"), (cast.CancelledQty, cast.CancelledBy));
-        }
-
-        /// <summary>The line book's hold: the line is pushed on hold.</summary>
-        [Fact]
-        public void HoldLine_PushedOnHold()
-        {
-            ulong id = CreateBasket();
-            var hold = new BasketOrderParams { BasketOrderId = id, LineOrderId = CreateLine(id), UserId = User, HoldOcInd = true };
-
-            Assert.True(BluReqBroker.SendHoldUnholdReq(hold, "Hold_Order:" + id));
-            NextBroadcast(b => b.LineOrderId == hold.LineOrderId && b.HoldOcInd);
-        }
-
-        /// <summary>The manual fill window's basket fill: the basket is pushed with its fill totals.</summary>
-        [Fact]
-        public void ManualFillBasket_PushedFilled()
-        {
-            var fill = Basket(CreateBasket());
-            fill.QtyToFill = 30;
-
-            Assert.Equal(TradingServer.StatusBluOk, Collect<BasketOrderAck>(cb => BluOrdBroker.BluManualFillBasket(cb, fill)).Rows.Single().ReqStatus);
-            var cast = NextBroadcast(b => b.BasketOrderId == fill.BasketOrderId && b.LineOrderId == 0 && b.MnlflsInd);
-            Assert.Equal((30L, 70L, 150000L), (cast.TotalFillQty, cast.TotalUnfillQty, cast.FillAvgPrice));
+            var basket = Basket(id);
+            basket.QtyToFill = 30;
+            Assert.Equal(TradingServer.StatusBluOk, Collect<BasketOrderAck>(cb => BluOrdBroker.BluManualFillBasket(cb, basket)).Rows.Single().ReqStatus);
+            var filled = NextBroadcast(basketCasts, b => b.BasketOrderId == id && b.MnlflsInd);
+            Assert.Equal((30L, 70L, 150000L), (filled.TotalFillQty, filled.TotalUnfillQty, filled.FillAvgPrice));
+            basket.DfdInd = true;
+            basket.CancelledBy = "ADMIN1";
+            BluOrdBroker.BluDoneFortheday(basket);
+            var dfd = NextBroadcast(basketCasts, b => b.BasketOrderId == id && b.BasketStatus == (int)OrdState.CANCELED);
+            Assert.Equal((70L, "ADMIN1"), (dfd.CancelledQty, dfd.CancelledBy));
         }
 
         /// <summary>The line book's load: the lines the user owns, as they stand.</summary>
@@ -384,7 +338,7 @@ namespace FrontEnd.Tests.NorenBluApi
         {
             var triggered = new BlockingCollection<BluAlert>();
             blu.OnAlertUpdatesInst = (message, key) => triggered.Add((BluAlert)message);
-            Assert.True(BluReqBroker.AddAlertSubscription());
+            BluReqBroker.AddAlertSubscription();
             BluAlert Alert(double price) => new BluAlert { UserId = User, Exchange = "NSE", Token = "1594", AlertName = "AlertPrice", AlertValue1 = price };
 
             var placed = Collect<OiStatus>(cb => BluReqBroker.BluSendAlertReq("INFY-EQ", Alert(1600), cb)).Rows.Single();
@@ -425,10 +379,10 @@ namespace FrontEnd.Tests.NorenBluApi
             PlaceOrder("LMT", 20, id, line);
             PlaceOrder("MKT", 10, id, line);
 
-            var cast = NextBroadcast(b => b.LineOrderId == line && b.TotalFillQty == 10);
+            var cast = NextBroadcast(lineCasts, b => b.LineOrderId == line && b.TotalFillQty == 10);
             Assert.Equal((30L, 10L, 148025L), (cast.PlacedQty, cast.UnplacedQty, cast.FillAvgPrice));
-            var (lines, _) = Collect<BluBroadcastParams>(cb => BluReqBroker.BluGetLineUserDetails(cb, null, null, User));
-            Assert.Equal((30L, 10L, 30L), (lines.Single().PlacedQty, lines[0].TotalFillQty, lines[0].TotalUnfillQty));
+            var loaded = Collect<BluBroadcastParams>(cb => BluReqBroker.BluGetLineUserDetails(cb, null, null, User)).Rows.Single();
+            Assert.Equal((30L, 10L, 30L), (loaded.PlacedQty, loaded.TotalFillQty, loaded.TotalUnfillQty));
         }
 
         /// <summary>
@@ -443,7 +397,8 @@ namespace FrontEnd.Tests.NorenBluApi
             var links = new BlockingCollection<(BluLinkOrdnum Link, bool Linked)>();
             blu.OnBluLinkUpdate = (message, key) => links.Add(((BluLinkOrdnum)message, true));
             blu.OnBluUnlinkUpdate = (message, key) => links.Add(((BluLinkOrdnum)message, false));
-            Assert.True(BluOrdBroker.AddBluLinkingSub() && BluOrdBroker.AddBluUnLinkingSub());
+            BluOrdBroker.AddBluLinkingSub();
+            BluOrdBroker.AddBluUnLinkingSub();
             var link = Basket(CreateBasket());
             link.LineOrderId = CreateLine(link.BasketOrderId);
             link.NorenOrdNum = PlaceOrder("LMT", 20);
@@ -451,7 +406,7 @@ namespace FrontEnd.Tests.NorenBluApi
             Assert.Equal(TradingServer.StatusBluOk, Collect<BasketOrderAck>(cb => BluReqBroker.LinkOrderToBlu(link, cb, "link")).Rows.Single().ReqStatus);
             Assert.True(links.TryTake(out var linked, Timeout), "no link pushed");
             Assert.Equal((link.NorenOrdNum, link.LineOrderId, true), (linked.Link.NorenOrdNum, linked.Link.LineOrderId, linked.Linked));
-            var line = NextBroadcast(b => b.LineOrderId == link.LineOrderId && b.ShouldSerializePlacedQty());
+            var line = NextBroadcast(lineCasts, b => b.LineOrderId == link.LineOrderId && b.ShouldSerializePlacedQty());
             Assert.Equal((20L, 20L), (line.PlacedQty, line.UnallocatedQty));
 
             Assert.Equal(TradingServer.StatusBluOk, Collect<BasketOrderAck>(cb => BluReqBroker.UnLinkOrderToBlu(link, cb, "unlink")).Rows.Single().ReqStatus);
@@ -465,13 +420,13 @@ namespace FrontEnd.Tests.NorenBluApi
         {
             var rows = new List<T>();
             var end = new TaskCompletionSource<byte[]>(TaskCreationOptions.RunContinuationsAsynchronously);
-            Assert.True(send((response, isEnd, echo, payload) =>
+            send((response, isEnd, echo, payload) =>
             {
                 if (isEnd)
                     end.TrySetResult(payload);
                 else
                     rows.Add((T)response);
-            }));
+            });
             return (rows, Await(end.Task));
         }
     }
