@@ -676,12 +676,12 @@ namespace SyvaDex
                     if (IsLongStraddle)
                     {
                         ProdList = AlgoQuickStore.FilterAlgoInstrumentTypes(AppConstants.f, NorenStores.userData.GetProductTypes(exchange,
-                            UFTConstants.OrderMode.Single, true, false, false, string.Empty));
+                            UFTConstants.OrderMode.Regular, true, false, false, string.Empty));
                     }
                     else
                     {
                         ProdList = AlgoQuickStore.FilterAlgoInstrumentTypes(AppConstants.k, NorenStores.userData.GetProductTypes(exchange,
-                            UFTConstants.OrderMode.Single, true, false, false, string.Empty));
+                            UFTConstants.OrderMode.Regular, true, false, false, string.Empty));
                     }
 
                     // Order types and durations are re-queried for each exchange. Each list then

@@ -471,7 +471,7 @@ namespace SyvaDex
                 {
                     if (h.NetQty != 0)
                     {
-                        ProdList = NorenStores.userData.GetProductTypes(h.ExchSeg, UFTConstants.OrderMode.Cash, 
+                        ProdList = NorenStores.userData.GetProductTypes(h.ExchSeg, UFTConstants.OrderMode.Regular, 
                             false, false, false, string.Empty);
                         if (ProdList.Contains(h.Product))
                         {
@@ -508,7 +508,7 @@ namespace SyvaDex
                 else if (!string.IsNullOrEmpty(h.InteropExchSeg) &&
                   h.NetQty != 0 && h.ChilldItems.Count > 1)
                 {
-                    ProdList = NorenStores.userData.GetProductTypes(h.ChilldItems[0].ExchSeg, UFTConstants.OrderMode.Cash,
+                    ProdList = NorenStores.userData.GetProductTypes(h.ChilldItems[0].ExchSeg, UFTConstants.OrderMode.Regular,
                             false, false, false, string.Empty);
                     if (ProdList.Contains(h.Product))
                     {

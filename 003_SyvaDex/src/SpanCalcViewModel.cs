@@ -1133,7 +1133,7 @@ namespace SyvaDex
                             continue;
                         }
                         // Check the user Id assigned privileges
-                        if (!NorenStores.userData.IsProductEnabled(fields[3], mw.Exchange, UFTConstants.OrderMode.Order))
+                        if (!NorenStores.userData.IsProductEnabled(fields[3], mw.Exchange, UFTConstants.OrderMode.Regular))
                         {
                             UFT_Helper.ShowLogMessage($"Invalid Line {l + 1}, skipping.");
                             continue;
