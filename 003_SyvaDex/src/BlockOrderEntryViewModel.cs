@@ -1,3 +1,6 @@
+using MilaBex;
+using OmsProtos;
+using SyreVex;
 using SyvaDex.UFT_Stores;
 
 namespace SyvaDex
@@ -10,11 +13,42 @@ namespace SyvaDex
     {
         private BlockOrderEntry view;
 
+        public BlockOrderEntryViewModel()
+        {
+            cmdDefaultBtn = new RelayCommand(PlaceOrder);
+        }
+
+        /// <summary>
+        /// The submit button: places the block order the form holds.
+        /// </summary>
+        public RelayCommand cmdDefaultBtn { get; }
+
+        /// <summary>
+        /// The BLU line the form was filled with (Place line); its order carries the line's ids.
+        /// </summary>
+        public LineBookItem Line { get; private set; }
+
         private string _Symbol;
         public string Symbol { get => _Symbol; set => SetProperty(ref _Symbol, value); }
 
         private bool _IsBuy = true;
-        public bool IsBuy { get => _IsBuy; set => SetProperty(ref _IsBuy, value); }
+        public bool IsBuy
+        {
+            get => _IsBuy;
+            set
+            {
+                if (SetProperty(ref _IsBuy, value))
+                    OnPropertyChanged(nameof(IsSell));
+            }
+        }
+
+        /// <summary>
+        /// The sell button: the other side of IsBuy.
+        /// </summary>
+        public bool IsSell { get => !IsBuy; set => IsBuy = !value; }
+
+        private string _Remarks;
+        public string Remarks { get => _Remarks; set => SetProperty(ref _Remarks, value); }
 
         private string _Price;
         public string Price { get => _Price; set => SetProperty(ref _Price, value); }
@@ -76,6 +110,7 @@ namespace SyvaDex
         {
             if (line == null)
                 return;
+            Line = line;
             CurrentScrip = line.ScripInfo;
             Symbol = line.ScripInfo?.Trading_Symbol ?? string.Empty;
             Price = line.PriceTofill.ToString();
@@ -101,6 +136,49 @@ namespace SyvaDex
         public void FinishViewModelLoading()
         {
             OnPropertyChanged(string.Empty);
+        }
+
+        /// <summary>
+        /// The submit button: a block deal at the form's price (LMT, as Place line pro's block
+        /// place sends it) on the form's scrip, side, quantity and remarks. Opened on a line (not in
+        /// BL mode, FromBLMode), the order carries the line's account and ids as Place line pro sends
+        /// them; else the account picked in the client box, as a PRO or client order.
+        /// </summary>
+        private void PlaceOrder()
+        {
+            ScripData scrip = CurrentScrip?.ScripInfo;
+            long qty = GeneralConvertor.GetActualQty(GeneralConvertor.GetLongValue(Qty), scrip);
+            if (CurrentScrip == null || qty <= 0)
+                return;
+            LineBookItem line = FromBLMode ? null : Line;
+            PlaceOrderParams po = new PlaceOrderParams();
+            po.AcctId = line?.AccId;
+            if (string.IsNullOrEmpty(po.AcctId))
+                po.AcctId = view?.ClientSearch.__getSelectedViewId();
+            if (string.IsNullOrEmpty(po.AcctId))
+                po.AcctId = NorenStores.entityStore.GetSelectedClientId();
+            po.ExchSeg = CurrentScrip.Exchange;
+            po.TradingSymbol = CurrentScrip.Trading_Symbol;
+            po.TransType = IsBuy ? PlcConstants.TRANS_TYPE_BUY : PlcConstants.TRANS_TYPE_SELL;
+            po.QtyToFill = qty;
+            po.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(Price, scrip);
+            po.PriceType = PlcConstants.OrdTypeLMT;
+            po.Product = "C";
+            po.OrdDuration = NorenConstants.OrderDurationDAY;
+            po.OrdRemarks = Remarks;
+            po.CustFirm = IsPro ? PlcConstants.CUST_DT_CODE : PlcConstants.CUST_CODE;
+            po.UserId = NorenStores.userData.LoggedInUser;
+            po.OrdSrc = UFT_BolSource.DealerApp;
+            po.BlockDeal = true;
+            if (line != null)
+            {
+                po.CustFirm = line.CustFirm == PlcConstants.CUST_CODE ? PlcConstants.CUST_CODE : PlcConstants.CUST_DT_CODE;
+                po.BasketOrderId = UFT_Convertor.GetULongValue(line.BasketOrdId);
+                po.LineOrderId = UFT_Convertor.GetULongValue(line.LineOrdId);
+                if (UFT_Convertor.GetULongValue(line.SubLineOrdId) > 0)
+                    po.SubLineOrderId = UFT_Convertor.GetULongValue(line.SubLineOrdId);
+            }
+            NorenStores.norenBroker.PlaceNewOrder(po, 0, string.Empty, scrip?.InstrumentName);
         }
     }
 }
