@@ -40,6 +40,8 @@ namespace SyvaDex
             SBoxScrip.SetOkName(NorenStores.scripsDb);
             SBoxScrip.InitExcList(NorenStores.bluCreateBasketViewModel.hha);
             SBoxScrip.InitExcList(new List<String> { UFTConstants.aggw });
+            // The scrip picked in the search box becomes the form's scrip (the one the send reads).
+            SBoxScrip.Callback(() => hbs.hgs(SBoxScrip.GetSelectedItem()));
 
             SBoxCpCode.SetOkName(NorenStores.clientsDb);
             SBoxCpCode.RegisterValueChangedAction(OnClientSelected);

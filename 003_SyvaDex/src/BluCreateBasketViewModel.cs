@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using SyreVex;
 using SyvaDex.UFT_Stores;
 
 namespace SyvaDex
@@ -10,6 +11,19 @@ namespace SyvaDex
     /// </summary>
     public sealed partial class BluCreateBasketViewModel : BaseWinViewModel
     {
+        public BluCreateBasketViewModel()
+        {
+            cmdCreateBasket = new RelayCommand(CreateBasket);
+            cmdModifyBasket = new RelayCommand(ModifyBasket);
+        }
+
+        /// <summary>
+        /// The window's action buttons: a new basket from the form, and the modification of the
+        /// basket the form was filled from.
+        /// </summary>
+        public RelayCommand cmdCreateBasket { get; }
+        public RelayCommand cmdModifyBasket { get; }
+
         private MarketWatchItem _CurrentScrip;
         public MarketWatchItem CurrentScrip { get => _CurrentScrip; set => SetProperty(ref _CurrentScrip, value); }
 
@@ -90,6 +104,25 @@ namespace SyvaDex
         private string _Qty = string.Empty;
         public string Qty { get => _Qty; set => SetProperty(ref _Qty, value); }
 
+        /// <summary>
+        /// The order type chosen in the window (its list's text: LIMIT, MARKET, SL-LIMIT,
+        /// SL-MARKET); null until one is chosen.
+        /// </summary>
+        private string _SelectedOrderType;
+        public string SelectedOrderType { get => _SelectedOrderType; set => SetProperty(ref _SelectedOrderType, value); }
+
+        /// <summary>
+        /// The soft limit price (the window's trigger box); empty for none.
+        /// </summary>
+        private string _SoftLimitPrice = string.Empty;
+        public string SoftLimitPrice { get => _SoftLimitPrice; set => SetProperty(ref _SoftLimitPrice, value); }
+
+        /// <summary>
+        /// The basket the form was filled from, which Modify sends for; null for a form filled
+        /// from a scrip.
+        /// </summary>
+        private BluBookItem _FormBasket;
+
         public void hgs(BluCreateBaksetWindow window)
         {
             _window = window;
@@ -146,6 +179,7 @@ namespace SyvaDex
         {
             if (basket == null) return;
             hgs(basket.ScripInfo, isBuy, isOption);
+            _FormBasket = basket;
             AccountId = basket.AccId;
             Qty = basket.Qtytofill.ToString();
             Price = string.IsNullOrEmpty(basket.SoftLimitPrice) ? basket.PriceTofill.ToString() : basket.SoftLimitPrice;
@@ -173,8 +207,11 @@ namespace SyvaDex
         {
             IsRevise = isRevise;
             hgs((MarketWatchItem)null);
+            _FormBasket = null;
             Qty = string.Empty;
             Price = "0";
+            SoftLimitPrice = string.Empty;
+            SelectedOrderType = null;
             IsBuy = true;
             IsOption = false;
             IsMarketProtection = false;
@@ -188,6 +225,96 @@ namespace SyvaDex
         {
             if (CurrentScrip == null || CurrentScrip.LTP <= 0) return;
             Price = CurrentScrip.LTP.ToString(MilaBex.PriceConvertor.GetPriceFormat(CurrentScrip.ScripInfo));
+        }
+
+        /// <summary>
+        /// Sends a new basket from the form (scrip, side, account, quantity, order type, price and
+        /// soft limit); the reply goes to FHandle_Blu_CreateBasket_Action_Accepted, which announces
+        /// the new basket id (or the rejection) and gives the button back when the reply ends, and
+        /// the basket reaches the BLU book through its broadcast.
+        /// </summary>
+        public void CreateBasket()
+        {
+            ScripData scripData = CurrentScrip?.ScripInfo;
+            if (!ValidateForm(scripData, SelectedOrderType))
+                return;
+            OmsProtos.BasketOrderParams basket = FormParams(scripData, SelectedOrderType);
+            basket.Token = CurrentScrip.Token;
+            basket.Segment = scripData.Segment;
+            basket.OrdDuration = MilaBex.NorenConstants.OrderDurationDAY;
+            basket.BasketInitiatorUserId = NorenStores.userData.LoggedInUser;
+            // The button stays off until the reply ends (its handler gives it back), so a second
+            // press sends no second basket.
+            EnableCreateBasketBtn = false;
+            NorenBluApi.BluOrdBroker.BluCreateBasket(NorenStores.NorenBlu_Handler.FHandle_Blu_CreateBasket_Action_Accepted, basket, null);
+        }
+
+        /// <summary>
+        /// Sends the form's quantity, order type (the basket's own when none is chosen), price and
+        /// soft limit as the modification of the basket the form was filled from; the reply goes
+        /// to FHandle_Blu_ModifyBasket_Action_Accepted, which gives the button back when it ends.
+        /// </summary>
+        public void ModifyBasket()
+        {
+            BluBookItem formBasket = _FormBasket;
+            ScripData scripData = CurrentScrip?.ScripInfo;
+            string orderType = SelectedOrderType ?? formBasket?.PriceType;
+            if (formBasket == null || !ValidateForm(scripData, orderType))
+                return;
+            OmsProtos.BasketOrderParams basket = FormParams(scripData, orderType);
+            basket.BasketOrderId = MilaBex.UFT_Convertor.GetULongValue(formBasket.BasketOrdId);
+            basket.AcctId = formBasket.AccId;
+            basket.BasketInitiatorUserId = NorenStores.userData.LoggedInUser;
+            basket.BasketOwnerUserId = formBasket.BktOwnUserId;
+            basket.OrdRemarks = formBasket.OrdRemarks;
+            basket.ClOrdId = formBasket.ClOrdId;
+            basket.OrgClOrdId = formBasket.OrgClOrdId;
+            EnableCreateBasketBtn = false;
+            NorenBluApi.BluOrdBroker.BluModifyBasket(NorenStores.NorenBlu_Handler.FHandle_Blu_ModifyBasket_Action_Accepted, basket);
+        }
+
+        /// <summary>
+        /// A scrip, a quantity the scrip takes and an order type are needed before a send.
+        /// </summary>
+        private bool ValidateForm(ScripData scripData, string orderType)
+        {
+            if (!DataValidator.ValidateQty(Qty, scripData, _window?.cbqty, _window, "Qty"))
+                return false;
+            if (string.IsNullOrEmpty(orderType))
+            {
+                UFT_Helper.ShowMessageBox(_window, "Warning", "Select the order type.", MilaBex.NorenConstants.IconType.Warning);
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// The request fields the form gives: symbol, exchange, side, account, user, order type
+        /// (as the BLU server names it), quantity in exchange units, price in paisa and the soft
+        /// limit (long.MinValue for none, as the BLU book's price modifications send it).
+        /// </summary>
+        private OmsProtos.BasketOrderParams FormParams(ScripData scripData, string orderType)
+        {
+            OmsProtos.BasketOrderParams basket = new OmsProtos.BasketOrderParams();
+            DataValidator.SetTimeStamp(basket);
+            basket.TradingSymbol = CurrentScrip.Trading_Symbol;
+            basket.ExchSeg = CurrentScrip.Exchange;
+            basket.TransType = IsBuy ? MilaBex.NorenConstants.OMS_MSG_TRANSACTION_TYPE_BUY : MilaBex.NorenConstants.OMS_MSG_TRANSACTION_TYPE_SELL;
+            basket.AcctId = AccountId;
+            basket.UserId = NorenStores.userData.LoggedInUser;
+            basket.OrdSrc = MilaBex.NorenConstants.UsrOrdSourceTypes.UFT_Trader;
+            basket.PriceType = orderType switch
+            {
+                "LIMIT" => MilaBex.NorenConstants.PriceTypeLimit,
+                "MARKET" => MilaBex.NorenConstants.PriceTypeMarket,
+                "SL-LIMIT" => MilaBex.NorenConstants.OmsPriceTypes.SL_LMT,
+                "SL-MARKET" => MilaBex.NorenConstants.OmsPriceTypes.SL_MKT,
+                _ => orderType,
+            };
+            basket.QtyToFill = MilaBex.UFT_Convertor.GetActualQty(Qty, scripData);
+            basket.PriceToFill = MilaBex.PriceConvertor.ConvertRupeesToPaisa(string.IsNullOrEmpty(Price) ? "0" : Price, scripData);
+            basket.SoftPrice = string.IsNullOrEmpty(SoftLimitPrice) ? long.MinValue : MilaBex.PriceConvertor.ConvertRupeesToPaisa(SoftLimitPrice, scripData);
+            return basket;
         }
     }
 }

@@ -543,7 +543,8 @@ namespace SyvaDex
         public const string aggk = ablu;
         public const string aggu = nameof(aggu);
         public const string aggw = nameof(aggw);
-        public const string aggz = nameof(aggz);
+        // The price the create-basket window's price box is reset to when the order type changes.
+        public const string aggz = "0";
         public const string cs9k2f8k = nameof(cs9k2f8k);
         public const string wE7 = nameof(wE7);
         public const string wE8 = nameof(wE8);
