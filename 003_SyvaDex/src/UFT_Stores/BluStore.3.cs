@@ -516,7 +516,7 @@ namespace SyvaDex.UFT_Stores
             // sub-line.
             if (l.LineOwnerUserId != NorenStores.userData.LoggedInUser && l.SubLineOwnerUserId != NorenStores.userData.LoggedInUser)
             {
-                UpdateBluItem(l);
+                RemoveLineFromTable(l);
             }
 
 

@@ -399,19 +399,6 @@ namespace SyvaDex.UFT_Stores
         }
 
         /// <summary>
-        /// A line broadcast of someone else's line also carries its basket's values: the basket
-        /// row, when known, is updated from it.
-        /// </summary>
-        private void UpdateBluItem(OmsProtos.BluBroadcastParams l)
-        {
-            if (l == null) return;
-            if (BluDict.TryGetValue(l.BasketOrderId, out BluBookItem basket) && basket != null)
-            {
-                SendChangedBLUToMap(basket, l, true);
-            }
-        }
-
-        /// <summary>
         /// Recomputes the fill percentage of the basket and of its lines.
         /// </summary>
         private void UpdateOrderFillStatus(string basketOrdID)

@@ -188,7 +188,7 @@ namespace OmsServer
     
         /// <summary>
         /// A sub-line under a line of a basket (the custom basket group places them): numbered
-        /// after the line's other sub-lines, kept with the basket's lines and told to the Blu
+        /// after the line's other sub-lines, carrying its line's owner, kept with the basket's lines and told to the Blu
         /// subscribers; a line the basket does not have is rejected.
         /// </summary>
         void CreateSubLine(CozyServerRequest req)
@@ -206,6 +206,7 @@ namespace OmsServer
                     p.SubLineOrderId = (ulong)basket.Lines.Count(l => l.LineOrderId == p.LineOrderId && l.SubLineOrderId != 0) + 1;
                     if (string.IsNullOrEmpty(p.SubLineOwnerUserId))
                         p.SubLineOwnerUserId = p.UserId;
+                    p.LineOwnerUserId = basket.Lines.First(l => l.LineOrderId == p.LineOrderId && l.SubLineOrderId == 0).LineOwnerUserId;
                     p.NorenTimeStamp = OrderStore.Now();
                     basket.Lines.Add(p);
                 }

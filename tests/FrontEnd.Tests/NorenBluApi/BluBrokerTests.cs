@@ -145,7 +145,7 @@ namespace FrontEnd.Tests.NorenBluApi
             var ack = Collect<BasketOrderAck>(cb => BluOrdBroker.BluCreateSubLine(cb, sub)).Rows.Single();
             Assert.Equal((TradingServer.StatusBluOk, lineAck.LineOrderId), (ack.ReqStatus, ack.LineOrderId));
             var cast = NextBroadcast(lineCasts, b => b.BasketOrderId == id && b.SubLineOrderId == ack.SubLineOrderId && ack.SubLineOrderId != 0);
-            Assert.Equal((User, 10L), (cast.SubLineOwnerUserId, cast.QtyToFill));
+            Assert.Equal((User, User, 10L), (cast.LineOwnerUserId, cast.SubLineOwnerUserId, cast.QtyToFill));
         }
 
         /// <summary>The basket query (bGtBskt): the basket as created, with what its line takes of it and the rest.</summary>
