@@ -1,2 +1,2 @@
-// The tests reach internal classes such as CssStylesheet.
+// The tests reach internal classes such as AlgoQuickStore.
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("FrontEnd.Tests")]

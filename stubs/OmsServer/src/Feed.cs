@@ -163,13 +163,14 @@ namespace OmsServer
             _ticker = null;
         }
 
-        /// <summary>Pushes the exchange messages that came due (MarketData.cs), then moves each subscribed scrip's price by a tick up or down and pushes it to its subscribers.</summary>
+        /// <summary>Pushes the exchange messages and news that came due (MarketData.cs, NewsPush.cs), then moves each subscribed scrip's price by a tick up or down and pushes it to its subscribers.</summary>
         void Tick()
         {
             var server = _server;
             if (server == null)
                 return;
             PushExchMessages(server);
+            PushNews(server);
             var keys = server.Clients.SelectMany(c => c.SubscriptionKeys).Where(k => k.Length > 0 && QuoteTopics.Contains(k[0]))
                 .GroupBy(k => string.Join("\n", k)).Select(g => g.First()).ToList();
             var moved = new HashSet<ScripEntry>();

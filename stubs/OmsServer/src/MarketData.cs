@@ -60,7 +60,6 @@ namespace OmsServer
         public const string BasisConsolidated = "C";
         public const string BasisStandalone = "S";
 
-        List<(TimeSpan Time, string Exchange, string Text)> _exchMessages;
         /// <summary>Until when the exchange messages were pushed.</summary>
         DateTime _exchMessagesPushedTo = DateTime.Now;
         List<string[]> _companies;
@@ -190,10 +189,10 @@ namespace OmsServer
             });
         }
 
-        /// <summary>data/exchmsgs.txt: Time|Exchange|Message, by time of day.</summary>
+        /// <summary>data/exchmsgs.txt as it is when asked (a message added while the server runs is sent when due): Time|Exchange|Message, by time of day.</summary>
         List<(TimeSpan Time, string Exchange, string Text)> ExchMessages()
         {
-            return _exchMessages ??= Catalog.Lines(DataDir, "exchmsgs.txt", 3)
+            return Catalog.Lines(DataDir, "exchmsgs.txt", 3)
                 .Select(f => (TimeSpan.Parse(f[0], CultureInfo.InvariantCulture), f[1], string.Join("|", f.Skip(2))))
                 .OrderBy(m => m.Item1).ToList();
         }

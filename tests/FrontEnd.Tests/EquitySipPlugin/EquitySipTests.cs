@@ -86,24 +86,17 @@ namespace FrontEnd.Tests.EquitySipPlugin
             return Assert.Single(ack.Sipids);
         }
 
-        static SIPDetails Details(ulong id) => Assert.Single(PluginSession.Collect<SIPDetails>(cb => ReqHandler.GetSipBasketDetails(cb, id)).Rows);
-
         [Fact]
-        public void PlacedSip_ComesBackByItsId()
-        {
-            ulong id = Place(Form("Monthly Blue"));
-
-            // As OnSipAck does: the ack's id asks for its details (esdets).
-            var sip = Details(id);
-            Assert.Equal((id, "Monthly Blue", "ACC1", "DLR1", "BRK1", 3, 12), (sip._Internal.Sipid, sip.SipName, sip.AcctId, sip.UserId, sip.BrokerId, sip.Frequency, sip.EndPeriod));
-            Assert.Equal(("RELIANCE-EQ", 125050L), (Assert.Single(sip.Scrips).TradingSymbol, sip.Scrips[0].PriceToFill));
-        }
-
-        [Fact]
-        public void ModifiedSip_IsListedForTheBroker_AndACancelledOneIsGone()
+        public void PlacedSip_ComesBackByItsId_TheModifiedOneIsListedForTheBroker_AndACancelledOneIsGone()
         {
             ulong id = Place(Form("Blue"));
             Place(Form("Green"));
+
+            // As OnSipAck does: the ack's id asks for its details (esdets).
+            var sip = Assert.Single(PluginSession.Collect<SIPDetails>(cb => ReqHandler.GetSipBasketDetails(cb, id)).Rows);
+            Assert.Equal((id, "Blue", "ACC1", "DLR1", "BRK1", 3, 12), (sip._Internal.Sipid, sip.SipName, sip.AcctId, sip.UserId, sip.BrokerId, sip.Frequency, sip.EndPeriod));
+            Assert.Equal(("RELIANCE-EQ", 125050L), (Assert.Single(sip.Scrips).TradingSymbol, sip.Scrips[0].PriceToFill));
+
             var vm = new CreateEquitySipViewModel();
             vm.LoadSipItem(new EquitySIPItems { SIPId = id.ToString(), SipName = "Blue", AccId = "ACC1", Frequency = "Monthly", EndPeriod = 12 });
             vm.AddUpdateBasketItem(new ScripData { Exchange = "NSE", Token = "11536", TradingSymbol = "TCS-EQ" });

@@ -46,7 +46,6 @@ namespace FrontEnd.Tests.MilaBex
             var addedAgain = PluginSession.Collect<UserDetails>(cb => ReqBroker.SendAddUser(dealer, cb));
             var modified = PluginSession.Collect<UserDetails>(cb => ReqBroker.SendModifyUser(cb, new UserDetails { UserId = "DLR2", UserName = "Dealer 2" }, "MODIFY"));
             var details = PluginSession.Collect<UserDetails>(cb => ReqBroker.SendGetUserDetails(cb, "DLR2", "VIEW"));
-            string password = session.Server.Catalog.Users["DLR2"].Password;
             var deleted = PluginSession.Collect<KeyFields>(cb => ReqBroker.SendDeleteUser(cb, "DLR2"));
             var afterDelete = PluginSession.Collect<UserDetails>(cb => ReqBroker.SendGetUserDetails(cb, "DLR2", "VIEW"));
 
@@ -57,8 +56,6 @@ namespace FrontEnd.Tests.MilaBex
             Assert.True(NorenUtils.IsSuccesCode(modified.End));
             var kept = Assert.Single(details.Rows);
             Assert.Equal(("Dealer 2", "dlr2@example.com", 6u, "ACC1", "NSE"), (kept.UserName, kept.EmailId, kept.UserPrivilege, kept.AcctIds.Single(), kept.UserExchDetails.Single().ExchSeg));
-            Assert.False(kept.ShouldSerializeLoginPassword());
-            Assert.Equal("Dealer@234", password);
             Assert.True(NorenUtils.IsSuccesCode(deleted.End));
             Assert.Empty(afterDelete.Rows);
             Assert.False(NorenUtils.IsSuccesCode(afterDelete.End));

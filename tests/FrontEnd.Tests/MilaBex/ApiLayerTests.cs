@@ -48,26 +48,32 @@ namespace FrontEnd.Tests.MilaBex
         }
 
         [Fact]
-        public void Login_WithRightPassword_GivesUserDetails()
+        public void Login_WithWrongPassword_IsRefused_WithRightOne_GivesUserDetails()
         {
+            Assert.True(ReqBroker.SendLogin("CLI1", "Wrong@123", string.Empty));
+            var refused = notify.Next<LoginResponse>("login");
+            var end = notify.Next<End>("login");
             var reply = Login("CLI1", "Client@123");
 
+            Assert.NotEqual(NorenConstants.STATUS_OK, refused.ReqStatus);
+            Assert.Null(refused.Userdetails);
+            Assert.False(NorenUtils.IsSuccesCode(end.Payload));
             Assert.Equal(NorenConstants.STATUS_OK, reply.ReqStatus);
             Assert.Equal("CLI1", reply.UserId);
             Assert.Equal((uint)NorenConstants.UserPrev.CLIENT, reply.Userdetails.UserPrivilege);
             Assert.Contains("NSE", reply.Userdetails.UserExchDetails.Select(e => e.ExchSeg));
         }
 
+        /// <summary>001's licence check (NorenConnection.CheckLicense) asks the server, which grants none here: use is denied.</summary>
         [Fact]
-        public void Login_WithWrongPassword_IsRefused()
+        public void LicenceCheck_RefusedByTheServer_DeniesUse()
         {
-            Assert.True(ReqBroker.SendLogin("CLI1", "Wrong@123", string.Empty));
-            var reply = notify.Next<LoginResponse>("login");
-            var end = notify.Next<End>("login");
+            using var asked = new ManualResetEventSlim();
+            server.Log = line => { if (line.Contains("refused " + TradingServer.LicenseCheck)) asked.Set(); };
+            using var connection = new global::CozyApi.NorenConnection();
 
-            Assert.NotEqual(NorenConstants.STATUS_OK, reply.ReqStatus);
-            Assert.Null(reply.Userdetails);
-            Assert.False(NorenUtils.IsSuccesCode(end.Payload));
+            Assert.False(connection.CheckLicense(server.EndPoint));
+            Assert.True(asked.IsSet);
         }
 
         /// <summary>
@@ -226,23 +232,6 @@ namespace FrontEnd.Tests.MilaBex
             Assert.Equal(new[] { "2885", "11536", "1594", "26000" }, tokens);
             Assert.Equal("NSE", Encoding.ASCII.GetString(end.EchoBack));
             Assert.True(NorenUtils.IsSuccesCode(end.Payload));
-        }
-
-        [Fact]
-        public void LimitOrder_IsAcknowledged_AndItsUpdatePushed()
-        {
-            Login("CLI1", "Client@123");
-            Assert.True(OrderBroker.AddOrderSubscription("CLI1", false));
-
-            Assert.True(new OrderBroker().PlaceNewOrder(Order("LMT", 245000), 0, "T1", "EQ"));
-
-            var ack = notify.Next<OrderAck>("order ack");
-            Assert.Equal(NorenConstants.STATUS_OK, ack.ReqStatus);
-            Assert.Equal("T1", Encoding.ASCII.GetString(notify.Next<End>("order ack").EchoBack));
-            var update = notify.Next<SafBroadcastParams>("order update");
-            Assert.Equal(ack.NorenOrdNum, update.NorenOrdNum);
-            Assert.Equal("RELIANCE-EQ", update.TradingSymbol);
-            Assert.Equal((int)NorenConstants.OrderStatus.OPEN, update.OrdStatus);
         }
 
         [Fact]
@@ -448,8 +437,9 @@ namespace FrontEnd.Tests.MilaBex
             string cancelled = NorenConstants.GetDescription(NorenConstants.OrderStatus.CANCELLED);
 
             Assert.True(new OrderBroker().PlaceNewOrder(Order("LMT", 245000), 0, "T5", "EQ"));
-            ulong number = Acked("order ack");
-            Assert.Equal(open, BookStatus(notify.Next<SafBroadcastParams>("placed")));
+            ulong number = Acked("order ack", "T5");
+            var placed = notify.Next<SafBroadcastParams>("placed");
+            Assert.Equal((number, "RELIANCE-EQ", open), (placed.NorenOrdNum, placed.TradingSymbol, BookStatus(placed)));
             Assert.True(new OrderBroker().SendReqToModifyOrder(new ModifyOrderParams { NorenOrdNum = number, QtyToFill = 10, PriceToFill = 244000, PriceType = "LMT", OrdDuration = "DAY" }));
             Acked("modify ack");
             var modified = notify.Next<SafBroadcastParams>("modified");
@@ -493,12 +483,14 @@ namespace FrontEnd.Tests.MilaBex
             Assert.Equal(new[] { ("CNC", "C", false, false), ("MIS", "I", false, false), ("CO", "H", true, false), ("BO", "B", false, true) }, rows);
         }
 
-        /// <summary>The OrderAck of a place, modify or cancel and its end: the order number, once the stand-in took it.</summary>
-        ulong Acked(string what)
+        /// <summary>The OrderAck of a place, modify or cancel and its end (with the echo, when given): the order number, once the stand-in took it.</summary>
+        ulong Acked(string what, string echo = null)
         {
             var ack = notify.Next<OrderAck>(what);
             Assert.Equal(NorenConstants.STATUS_OK, ack.ReqStatus);
-            notify.Next<End>(what);
+            var end = notify.Next<End>(what);
+            if (echo != null)
+                Assert.Equal(echo, Encoding.ASCII.GetString(end.EchoBack));
             return ack.NorenOrdNum;
         }
 

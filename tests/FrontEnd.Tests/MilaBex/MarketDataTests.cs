@@ -10,8 +10,8 @@ namespace FrontEnd.Tests.MilaBex
 {
     /// <summary>
     /// The market data screens' requests of ReqBroker (top N, indices, exchange messages, scanners, scrip info)
-    /// and the exchange message pushes, against the trading-server stand-in on 127.0.0.1 (a free port) started
-    /// on a copy of its data with one exchange message due four seconds after the start.
+    /// and the ticker's pushes (exchange messages, news), against the trading-server stand-in on 127.0.0.1 (a free
+    /// port) started on a copy of its data.
     /// </summary>
     [Collection("MilaBex API layer")]
     public class MarketDataTests : IDisposable
@@ -23,6 +23,7 @@ namespace FrontEnd.Tests.MilaBex
         readonly TradingServer server;
         readonly Notify notify = new Notify();
         readonly NorenApiMain api;
+        readonly ManualResetEventSlim exchSubscribed = new ManualResetEventSlim();
 
         sealed class Notify : NorenApiNotify
         {
@@ -53,9 +54,8 @@ namespace FrontEnd.Tests.MilaBex
         {
             foreach (string file in Directory.GetFiles(TradingServer.DefaultDataDir))
                 File.Copy(file, Path.Combine(dataDir, Path.GetFileName(file)));
-            File.AppendAllText(Path.Combine(dataDir, "exchmsgs.txt"), DateTime.Now.AddSeconds(4).ToString("HH:mm:ss", CultureInfo.InvariantCulture) + "|NSE|" + DueMessage + "\n");
-            // The ticker pushes the exchange messages; no scrip is subscribed, so no price moves.
-            server = new TradingServer(dataDir) { TickIntervalMs = 200 };
+            // The ticker pushes the exchange messages and news; no scrip is subscribed, so no price moves.
+            server = new TradingServer(dataDir) { TickIntervalMs = 200, Log = line => { if (line.EndsWith(" subscribed " + TradingServer.TopicExchMessage)) exchSubscribed.Set(); } };
             server.Start(0);
             string port = server.Port.ToString();
             NorenUtils._set_GetConfigData(key => key == NorenConstants.CONFIG_SERVER_PORT ? port : null);
@@ -123,7 +123,7 @@ namespace FrontEnd.Tests.MilaBex
             Assert.Empty(bse.All<Indexdata>().Replies);
         }
 
-        /// <summary>The day's messages whose time has passed, then the one that falls due pushed to the EXCH_MSG subscribers.</summary>
+        /// <summary>The exchange's messages sent so far, then one that falls due pushed to the EXCH_MSG subscribers.</summary>
         [Fact]
         public void ExchangeMessages_ThoseSentSoFar_ThenThePushOfTheNextOne()
         {
@@ -131,17 +131,48 @@ namespace FrontEnd.Tests.MilaBex
             var history = new Replies();
             Assert.True(ReqBroker.GetHistoricalExchMessages(history.On, "NSE"));
             var sent = history.All<ExchangeBcstMsg>();
+            // Once the server has the subscription: a message due at the next whole second (past midnight, the next
+            // day's); written again with a later time should the write end past it (a tick may have read the old file).
+            Assert.True(exchSubscribed.Wait(Timeout), "no EXCH_MSG subscription");
+            string file = Path.Combine(dataDir, "exchmsgs.txt"), messages = File.ReadAllText(file);
+            DateTime due;
+            do
+            {
+                due = new DateTime(DateTime.Now.AddSeconds(1).Ticks / TimeSpan.TicksPerSecond * TimeSpan.TicksPerSecond);
+                File.WriteAllText(file + ".new", messages + due.ToString("HH:mm:ss", CultureInfo.InvariantCulture) + "|NSE|" + DueMessage + "\n");
+                File.Move(file + ".new", file, true);
+            }
+            while (DateTime.Now >= due);
 
             Assert.True(sent.Ok);
+            // The data's 00:00:00 messages have always passed: NSE's is there, BSE's not (the exchange asked is NSE).
             Assert.Contains(sent.Replies, m => m.ExchMsg == "Sample: the trading day has begun");
             Assert.All(sent.Replies, m => Assert.Equal("NSE", m.ExchSeg));
-            Assert.All(sent.Replies, m => Assert.True(m.ExchTimeStamp <= (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds()));
-            Assert.DoesNotContain(sent.Replies, m => m.ExchMsg == DueMessage);
             ExchangeBcstMsg pushed;
             do
                 Assert.True(notify.ExchMessages.TryTake(out pushed, Timeout), "no exchange message pushed");
             while (pushed.ExchMsg != DueMessage);
             Assert.Equal("NSE", pushed.ExchSeg);
+        }
+
+        /// <summary>015's news push: a news item that comes out reaches OnNewsNotifyInst through NewsApiMain's registration.</summary>
+        [Fact]
+        public void News_ThatComesOut_IsPushedToOnNewsNotifyInst()
+        {
+            api.SetUserIdAndBrokerId("CLI1", "BRK1", string.Empty);
+            var pushed = new BlockingCollection<News>();
+            new global::NewsApi.NewsApiMain(api) { OnNewsNotifyInst = (request, echo, context) => pushed.Add((News)request) };
+            // A reply on the request link after the registration: the server has it.
+            var indices = new Replies();
+            Assert.True(ReqBroker.GetIndicesForExch("NSE", indices.On));
+            indices.All<Indexdata>();
+
+            lock (server.Catalog.News)
+                server.Catalog.News.Add(new News { NewsId = 9, ExchSeg = "NSE", Token = "2885", Headline = "Sample: due in the test",
+                    NewsDate = DateTime.Now.AddSeconds(1).ToString("dd-MM-yyyy HH:mm:ss", CultureInfo.InvariantCulture) });
+
+            Assert.True(pushed.TryTake(out var news, Timeout), "no news pushed");
+            Assert.Equal((9L, "2885", "Sample: due in the test"), (news.NewsId, news.Token, news.Headline));
         }
 
         /// <summary>The scanners: an exchange's groups (its instruments), then the scrips of a group as the scanner ranks them.</summary>

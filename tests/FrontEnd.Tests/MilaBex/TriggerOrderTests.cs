@@ -91,7 +91,7 @@ namespace FrontEnd.Tests.MilaBex
         }
 
         [Fact]
-        public void TriggerOrder_Placed_IsListedInTheOpenBookOfItsAccount()
+        public void TriggerOrder_Placed_IsListedInTheOpenBook_Deleted_MovesToTheClosedBook()
         {
             Login("CLI1", "Client@123");
             var placed = new Replies();
@@ -105,19 +105,11 @@ namespace FrontEnd.Tests.MilaBex
             Assert.True(ack.Ok);
             Assert.Equal("new", ack.Echo);
             Assert.Equal("OPEN", Assert.Single(ack.Replies).OI_STATUS);
+            string oiId = ack.Replies[0].OiId;
             var listed = Assert.Single(open.Replies);
-            Assert.Equal(ack.Replies[0].OiId, listed.OiId);
+            Assert.Equal(oiId, listed.OiId);
             Assert.Equal("RELIANCE-EQ", listed.PlaceOrderParams.TradingSymbol);
             Assert.Equal(250000, listed.Oivariables[0].VariableValue);
-        }
-
-        [Fact]
-        public void TriggerOrder_Deleted_MovesToTheClosedBook()
-        {
-            Login("CLI1", "Client@123");
-            var placed = new Replies();
-            Assert.True(ReqBroker.SendPlaceScripAlertReq("new", Alert(), placed.On));
-            string oiId = placed.All<OiStatus>().Replies[0].OiId;
 
             var deleted = new Replies();
             Assert.True(ReqBroker.SendDeleteOIReq(deleted.On, oiId));
@@ -152,11 +144,11 @@ namespace FrontEnd.Tests.MilaBex
         }
 
         [Fact]
-        public void RiskBlock_Added_IsListedUnderItsType()
+        public void RiskBlock_Added_IsListedUnderItsType_Deleted_IsNoLongerListed()
         {
             Login("ADMIN1", "Admin@123");
 
-            Assert.True(ReqBroker.SendAddRiskBlock(new BlockCriteria { BlockType = "SQROFF", AcctId = "CLI1", Product = "C" }));
+            Assert.True(ReqBroker.SendAddRiskBlock(new BlockCriteria { BlockType = "SQROFF", AcctId = "CLI1", Product = "C", OrdRemarks = "test" }));
             // A reply goes to the callback last registered for its request: one request at a time.
             var sqroff = new Replies();
             Assert.True(ReqBroker.SendReq_GetRedBlockList(sqroff.On, "SQROFF", 7));
@@ -167,19 +159,8 @@ namespace FrontEnd.Tests.MilaBex
             Assert.Equal("7", listed.Echo);
             Assert.Equal("CLI1", Assert.Single(listed.Replies).AcctId);
             Assert.Empty(all.All<BlockCriteria>().Replies);
-        }
 
-        [Fact]
-        public void RiskBlock_Deleted_IsNoLongerListed()
-        {
-            Login("ADMIN1", "Admin@123");
-            var block = new BlockCriteria { BlockType = "SQROFF", AcctId = "CLI1", Product = "C", OrdRemarks = "test" };
-            Assert.True(ReqBroker.SendAddRiskBlock(block));
-            var before = new Replies();
-            Assert.True(ReqBroker.SendReq_GetRedBlockList(before.On, "SQROFF", 1));
-            var listed = Assert.Single(before.All<BlockCriteria>().Replies);
-
-            Assert.True(ReqBroker.SendDeleteRiskBlock(listed));
+            Assert.True(ReqBroker.SendDeleteRiskBlock(listed.Replies[0]));
             var after = new Replies();
             Assert.True(ReqBroker.SendReq_GetRedBlockList(after.On, "SQROFF", 2));
 

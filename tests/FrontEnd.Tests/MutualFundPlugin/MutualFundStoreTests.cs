@@ -10,9 +10,8 @@ using OrderStore = MutualFundPlugin.OrderStore;
 namespace FrontEnd.Tests.MutualFundPlugin
 {
     /// <summary>
-    /// The mutual-fund plug-in's stores, through its own code: server replies merged into the order
-    /// rows, the scheme cache the watch and SIP entry read, and the predefined watch groups. The
-    /// stores are static, so these tests share one collection with the stand-in test below.
+    /// The mutual-fund plug-in's order store, through its own code: server replies merged into the order
+    /// rows. The stores are static, so these tests share one collection with the stand-in tests below.
     /// </summary>
     [Collection("MilaBex API layer")]
     public class MutualFundStoreTests
@@ -47,65 +46,13 @@ namespace FrontEnd.Tests.MutualFundPlugin
             Assert.Equal(1000.0, row.Price, 2);
             Assert.False(row.IsRejected);
         }
-
-        static Scripdetails Scheme(string token, double nav) => new Scripdetails
-        {
-            ExchSeg = "BSTAR",
-            Token = token,
-            Scripupdate = new Scripupdate
-            {
-                TradingSymbol = "SCH" + token,
-                CompanyName = "Scheme " + token,
-                PricePrecision = 4,
-                QtyPrecision = 3,
-                Multiplier = 1,
-                PriceMultiplier = 1,
-                MktInd = 1,
-                SpreadTradingSymbolLeg1 = "MONTHLY|QUARTERLY",
-                SipValDet = "50000,10000000,10000,6,120|150000,30000000,10000,4,40",
-            },
-            Marketfeed = new Marketfeed { Nav = nav },
-        };
-
-        [Fact]
-        public void SchemeReply_FillsWatchItemAndPairsSipLimitsByFrequency_RefreshUpdatesSameItem()
-        {
-            var store = new ScripStore();
-
-            MFWatchItem item = store.AddScripDetailsToWatch(Scheme("9001", 123456));
-
-            Assert.Equal(12.3456, item.NAV, 4);
-            Assert.Equal(1000, item.QtyPrecision);
-            Assert.Equal(new[] { "MONTHLY", "QUARTERLY" }, item.ListFreq);
-            Assert.Equal("150000,30000000,10000,4,40", item.SipDetailMap["QUARTERLY"]);
-            Assert.Same(item, store.GetScripInfo("BSTAR|9001"));
-
-            MFWatchItem again = store.AddScripDetailsToWatch(Scheme("9001", 130000));
-
-            Assert.Same(item, again);
-            Assert.Equal(13.0, item.NAV, 4);
-            Assert.Single(ScripStore.MFScripStoreMap);
-        }
-
-        [Fact]
-        public void GroupConfigReplies_BecomePredefinedGroupsWithTheirSchemes()
-        {
-            MarketWatchStore.AddToPreDefinedGrp(new ConfigData { Name = "TestEquity:Large Cap", Data = "BSTAR|101,BSTAR|102" });
-            MarketWatchStore.AddToPreDefinedGrp(new ConfigData { Name = "TestDebt", Data = "BSTAR|201" });
-            MarketWatchStore.AddToPreDefinedGrp(new ConfigData { Name = "TestBad:a:b", Data = "BSTAR|301" });
-
-            PreDefGrpItem equity = Assert.Single(MarketWatchStore.PreDefGrpNames, g => g.GrpName == "TestEquity");
-            Assert.Equal("Large Cap", equity.GrpCat);
-            Assert.Equal(new[] { "BSTAR|101", "BSTAR|102" }, MarketWatchStore.PreDefWatch["TestEquity"]);
-            Assert.Equal("Others", Assert.Single(MarketWatchStore.PreDefGrpNames, g => g.GrpName == "TestDebt").GrpCat);
-            Assert.DoesNotContain(MarketWatchStore.PreDefGrpNames, g => g.actualName.StartsWith("TestBad"));
-        }
     }
 
     /// <summary>
     /// The predefined fund watch groups and their schemes through the plug-in's ReqHandler
     /// (MFMktWatch config group, then each scheme's details) into MarketWatchStore and the scheme
-    /// store, via NorenApiMain (the host's INorenApi) against the trading-server stand-in.
+    /// store (the cache the watch and SIP entry read), via NorenApiMain (the host's INorenApi)
+    /// against the trading-server stand-in.
     /// </summary>
     [Collection("MilaBex API layer")]
     public class MutualFundServerTests : IDisposable
@@ -126,9 +73,14 @@ namespace FrontEnd.Tests.MutualFundPlugin
         }
 
         [Fact]
-        public void PredefinedGroup_OpensWithItsSchemesNavAndSipLimits()
+        public void PredefinedGroup_OpensWithItsSchemesNavAndSipLimits_ARefreshUpdatesTheSameItem()
         {
+            // The stores are static: empty at the start (a new ScripStore empties the scheme map).
+            MutualFundStores.scripstore = new ScripStore();
+            MarketWatchStore.PreDefGrpNames.Clear();
+            MarketWatchStore.PreDefWatch.Clear();
             var ends = new BlockingCollection<byte[]>();
+            MFWatchItem last = null;
             ReqHandler.GetConfigData((r, end, echo, payload) =>
             {
                 if (r is ConfigData config)
@@ -138,13 +90,18 @@ namespace FrontEnd.Tests.MutualFundPlugin
             }, "MFMktWatch", "Get MF Predefined Watch");
             Assert.True(ends.TryTake(out _, Timeout));
             Assert.Equal("Equity", Assert.Single(MarketWatchStore.PreDefGrpNames, g => g.GrpName == "Large Cap").GrpCat);
+            // A name without a category is one of "Others"; one of two categories is left out.
+            MarketWatchStore.AddToPreDefinedGrp(new ConfigData { Name = "Debt", Data = "BSTAR|201" });
+            MarketWatchStore.AddToPreDefinedGrp(new ConfigData { Name = "Bad:a:b", Data = "BSTAR|301" });
+            Assert.Equal("Others", Assert.Single(MarketWatchStore.PreDefGrpNames, g => g.GrpName == "Debt").GrpCat);
+            Assert.DoesNotContain(MarketWatchStore.PreDefGrpNames, g => g.actualName.StartsWith("Bad"));
 
-            foreach (string[] item in MarketWatchStore.PreDefWatch["Large Cap"].Select(i => i.Split('|')))
+            foreach (string[] item in MarketWatchStore.PreDefWatch["Large Cap"].Append("BSTAR|9001").Select(i => i.Split('|')))
             {
                 ReqHandler.Send_GetScripsInfoRequest((r, end, echo, payload) =>
                 {
                     if (r is Scripdetails details)
-                        MutualFundStores.scripstore.AddScripDetailsToWatch(details);
+                        last = MutualFundStores.scripstore.AddScripDetailsToWatch(details);
                     if (end)
                         ends.Add(payload);
                 }, item[0], item[1]);
@@ -156,6 +113,9 @@ namespace FrontEnd.Tests.MutualFundPlugin
             Assert.Equal(45.2317, axis.NAV, 4);
             Assert.Equal("150000,300000000,10000,4,40", axis.SipDetailMap["QUARTERLY"]);
             Assert.Equal(1012.55, MutualFundStores.scripstore.GetScripInfo("BSTAR|9002").NAV, 4);
+            // 9001 asked once more (the refresh): the same item, no second entry.
+            Assert.Same(axis, last);
+            Assert.Equal(2, ScripStore.MFScripStoreMap.Count);
         }
 
         /// <summary>

@@ -12,7 +12,7 @@ using Constants = SyreVex.Constants;
 namespace FrontEnd.Tests.NorenReportPlugin
 {
     /// <summary>
-    /// The IPO report's request and order store and the IPO watch rows, through the plug-in's own
+    /// The IPO report's request and order store, through the plug-in's own
     /// ReqHandler and view models. The plug-in keeps its APIs in static NorenReportPluginStore,
     /// so these tests share one collection with the stand-in test below, which sets the same store.
     /// </summary>
@@ -81,34 +81,12 @@ namespace FrontEnd.Tests.NorenReportPlugin
             // No fill in this reply: the earlier total stays.
             Assert.Equal(60, row.UnfilledSize);
         }
-
-        static ScripupdateIpo Issue(string exch, string symbol, string boardType, params (string Name, string Start, string End, string Current)[] categories)
-        {
-            var ipo = new ScripupdateIpo { ExchSeg = exch, SymbolName = symbol, CompanyName = symbol + " Ltd", BoardType = boardType, LotSize = 10, UpperCkt = 12550, LowerCkt = 12000 };
-            foreach (var c in categories)
-                ipo.IpoCategoryLists.Add(new IpoCategoryList { CategoryName = c.Name, StartApplicationNumber = c.Start, EndApplicationNumber = c.End, CurrentApplicationNumber = c.Current, CutoffAllowed = true });
-            return ipo;
-        }
-
-        [Fact]
-        public void Watch_has_one_row_per_category_and_a_refresh_updates_them()
-        {
-            var vm = new IPOWatchViewModel();
-            vm.AddIPOWatchResponseToList(Issue("NSE", "ABC", "NIPO", ("Retail", "1", "100", "1"), ("HNI", "101", "200", "101")));
-            Assert.Equal(new[] { "Retail", "HNI" }, vm.IPOWatchList.Select(r => r.CategoryName));
-            Assert.Equal("Open", vm.IPOWatchList[0].BoardType);
-
-            vm.AddIPOWatchResponseToList(Issue("NSE", "ABC", "NIPO", ("Retail", "1", "150", "42")));
-            Assert.Equal(2, vm.IPOWatchList.Count);
-            Assert.Equal("42", vm.IPOWatchList[0].CurrentAppNumber);
-            Assert.Equal("150", vm.IPOWatchList[0].EndAppNumber);
-        }
     }
 
     /// <summary>
-    /// The IPO watch's application-number update and watch list through the plug-in's ReqHandler
-    /// and IPOWatchViewModel, via NorenApiMain (the host's INorenApi) against the trading-server
-    /// stand-in, which answers from data/ipo.txt and keeps the numbers set.
+    /// The IPO watch's application-number update and watch list (one row per category, a refresh updating them)
+    /// through the plug-in's ReqHandler and IPOWatchViewModel, via NorenApiMain (the host's INorenApi) against the
+    /// trading-server stand-in, which answers from data/ipo.txt and keeps the numbers set.
     /// </summary>
     [Collection("MilaBex API layer")]
     public class IpoWatchServerTests : IDisposable
@@ -132,22 +110,27 @@ namespace FrontEnd.Tests.NorenReportPlugin
         public void Updated_application_numbers_show_in_the_watch_rows()
         {
             var ends = new BlockingCollection<byte[]>();
+            var vm = new IPOWatchViewModel();
+            void Watch()
+            {
+                ReqHandler.GetIPOWatchList((r, end, echo, payload) =>
+                {
+                    if (r is ScripupdateIpo ipo)
+                        vm.AddIPOWatchResponseToList(ipo);
+                    if (end)
+                        ends.Add(payload);
+                });
+                Assert.True(ends.TryTake(out _, Timeout));
+            }
+            Watch();
             var keys = new KeyFields();
             // As AddIPOIssueViewModel.UpdateIPOAppNumber lays them out: symbol, start, end, category, default.
             keys.Keys.AddRange(new[] { "SUNRISE", "1000101", "1000300", "RETAIL", "N" });
             ReqHandler.UpdateAppNumberIPO((r, end, echo, payload) => { if (end) ends.Add(payload); }, "NSE", keys);
             Assert.True(ends.TryTake(out byte[] updated, Timeout));
             Assert.StartsWith("0", Encoding.ASCII.GetString(updated));
-
-            var vm = new IPOWatchViewModel();
-            ReqHandler.GetIPOWatchList((r, end, echo, payload) =>
-            {
-                if (r is ScripupdateIpo ipo)
-                    vm.AddIPOWatchResponseToList(ipo);
-                if (end)
-                    ends.Add(payload);
-            });
-            Assert.True(ends.TryTake(out _, Timeout));
+            Assert.Equal("1500000", vm.IPOWatchList.Single(w => w.Symbol == "SUNRISE" && w.CategoryName == "RETAIL").EndAppNumber);
+            Watch();
 
             var retail = Assert.Single(vm.IPOWatchList, w => w.Symbol == "SUNRISE" && w.CategoryName == "RETAIL");
             Assert.Equal(("1000101", "1000300", "1000101", "Open"), (retail.StartAppNumber, retail.EndAppNumber, retail.CurrentAppNumber, retail.BoardType));

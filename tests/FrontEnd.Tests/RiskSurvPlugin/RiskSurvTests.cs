@@ -36,24 +36,18 @@ namespace FrontEnd.Tests.RiskSurvPlugin
                 .Invoke(model, new object[] { null, EventArgs.Empty });
 
         [Fact]
-        public void PushedDelete_RemovesOnlyTheRowOfItsEntityAndLevel()
+        public void PushedDelete_RemovesOnlyTheRowOfItsEntityAndLevel_DeletingTheLastRowReachesTheGridOnTheNextTick()
         {
             var model = NewModel("C-ACC1^NSE", "C-ACC1^BSE", "C-ACC2^NSE");
+            int notified = 0;
+            model.RiskViewList.CollectionChanged += (s, e) => notified++;
 
             model.AddUpdateRiskViewItems(new RedGetParamInput { EntityId = "C-ACC1", Segment = "NSE", IsDeleteSurveillance = true });
 
             Assert.Equal(new[] { "C-ACC1^BSE", "C-ACC2^NSE" }, model.RiskViewList.Select(r => r.Entity));
             Assert.Equal(new[] { "C-ACC1^BSE", "C-ACC2^NSE" }, model.RiskViewDict.Keys.OrderBy(k => k));
-        }
-
-        [Fact]
-        public void DeletingTheLastRow_ReachesTheGridOnTheNextTick()
-        {
-            var model = NewModel("C-ACC1^NSE");
-            int notified = 0;
-            model.RiskViewList.CollectionChanged += (s, e) => notified++;
-
-            model.AddUpdateRiskViewItems(new RedGetParamInput { EntityId = "C-ACC1", ExchSeg = "NSE", IsDeleteSurveillance = true });
+            model.AddUpdateRiskViewItems(new RedGetParamInput { EntityId = "C-ACC1", Segment = "BSE", IsDeleteSurveillance = true });
+            model.AddUpdateRiskViewItems(new RedGetParamInput { EntityId = "C-ACC2", ExchSeg = "NSE", IsDeleteSurveillance = true });
             Assert.Empty(model.RiskViewList);
             Assert.Equal(0, notified);
 

@@ -1,3 +1,7 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.Json;
 using OmsProtos;
 using SolriLia;
 using SyreVex;
@@ -40,59 +44,56 @@ namespace FrontEnd.Tests.SolriLia
         [Fact]
         public void Vwap_grids_one_minute_request_is_answered_at_its_interval()
         {
+            // The day's start in Unix seconds as the grid sends it, taken before the fill: never after it, whatever the hour.
+            string today = new DateTimeOffset(DateTime.Today).ToUnixTimeSeconds().ToString();
             session.Fill("CLI1", "NSE", "RELIANCE-EQ", "B", 5, "C");
 
             // As VWapViewModel.SendGetVwapHistory asks for "1 min": the interval that does not parse, 0. Rows of another
             // interval would take its branch for one-minute rows of a larger interval, which lists none.
             var rows = PluginSession.Collect<TimepriceParams>(cb => TimePriceApi.SendTimePriceHistory(session.Api, "NSE|2885|RELIANCE-EQ",
-                new NorenApiResponse<TimepriceParams>(cb), 0, null, false, false, new DateTimeOffset(DateTime.Today).ToUnixTimeSeconds().ToString())).Rows;
+                new NorenApiResponse<TimepriceParams>(cb), 0, null, false, false, today)).Rows;
             Assert.NotEmpty(rows);
             Assert.All(rows, r => Assert.Equal("0", r.IntervalMinute));
         }
     }
 
-    /// <summary>The chart's reading of a time-price reply and its reload merge.</summary>
+    /// <summary>
+    /// The live chart's candle request to the chart service through 002's own RESTClient, ChartApi and
+    /// NorenApiResponseList, as ChartDataViewModel's REST request sends it. The service here is a listener of the
+    /// test that gives one candle in the service's form (a list of JSON texts).
+    /// </summary>
     public class SolriLiaTests
     {
         [Fact]
-        public void Candles_of_a_time_price_reply_reach_the_chart_at_its_end_in_prices()
+        public void Chart_service_request_posts_the_scrip_and_times_and_its_candles_reach_the_callback()
         {
-            TimePriceList received = null;
-            int calls = 0;
-            var reply = new TimePriceReply((response, end, echo, payload) => { calls++; received = response as TimePriceList; },
-                new ScripData { PricePrecision = 10000, Multiplier = 1 });
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+            probe.Stop();
+            using var service = new HttpListener();
+            service.Prefixes.Add(url);
+            service.Start();
+            var posted = Task.Run(() =>
+            {
+                var context = service.GetContext();
+                string body = new StreamReader(context.Request.InputStream).ReadToEnd();
+                byte[] reply = Encoding.UTF8.GetBytes(JsonSerializer.Serialize(new[] { "{\"ssboe\":\"1765600200\",\"into\":\"2450.5\",\"intc\":\"2451\",\"intv\":\"8\"}" }));
+                context.Response.OutputStream.Write(reply);
+                context.Response.Close();
+                return body;
+            });
+            var got = new TaskCompletionSource<(NorenListResponseMsg<ChartDataItem> Reply, bool Ok)>(TaskCreationOptions.RunContinuationsAsynchronously);
 
-            // One TimepriceParams per candle (rates in the scrip's units), then the end (null).
-            reply.OnReply(new TimepriceParams { NorenTimeStamp = 1765600200, OpenRate = 835000, HighRate = 836250, LowRate = 834500, CloseRate = 835750, DifferentialVolume = 1200 }, false, null, null);
-            reply.OnReply(new TimepriceParams { NorenTimeStamp = 1765600260, OpenRate = 835750, HighRate = 835750, LowRate = 833000, CloseRate = 833125, DifferentialVolume = 300 }, false, null, null);
-            Assert.Equal(0, calls);
-            reply.OnReply(null, true, null, null);
+            new RESTClient().makeRequest(new NorenApiResponseList<ChartDataResponse, ChartDataItem>((reply, ok) => got.TrySetResult((reply, ok))), url,
+                new ChartApi { sym = "NSE|2885", from = "1765600200", to = "1765603800" }.toJson());
 
-            Assert.Equal(1, calls);
-            Assert.Equal(2, received.Count);
-            // Read as ChartDataViewModel reads a TimePrice: Inc the open, Into the close, Intvwap the volume.
-            TimePrice second = received[1];
-            Assert.Equal(1765600260, StringConvHelper.ParseLongDef(second.Epoch, 0));
-            Assert.Equal(83.575, StringConvHelper.ParseDoubleDef(second.Inc, 0), 10);
-            Assert.Equal(83.575, StringConvHelper.ParseDoubleDef(second.Inth, 0), 10);
-            Assert.Equal(83.3, StringConvHelper.ParseDoubleDef(second.Intl, 0), 10);
-            Assert.Equal(83.3125, StringConvHelper.ParseDoubleDef(second.Into, 0), 10);
-            Assert.Equal(300, StringConvHelper.ParseLongDef(second.Intvwap, 0));
-        }
-
-        [Fact]
-        public void Reload_candles_go_in_front_of_the_newest_shown_candle()
-        {
-            DateTime at(int minute) => new DateTime(2026, 12, 13, 10, minute, 0);
-            // Shown newest first; live ticks update index 0.
-            var series = new List<(DateTime Date, double Close)> { (at(3), 103), (at(2), 102), (at(1), 101) };
-
-            // The reload from 10:04 on, in the reply's order, with the 10:03 candle once more.
-            int added = TimePriceApi.MergeNewestFirst(series, new (DateTime Date, double Close)[] { (at(4), 104), (at(5), 105), (at(3), 99) }, x => x.Date);
-
-            Assert.Equal(2, added);
-            Assert.Equal(new[] { at(5), at(4), at(3), at(2), at(1) }, series.Select(x => x.Date));
-            Assert.Equal(103, series[2].Close);
+            Assert.True(got.Task.Wait(PluginSession.Timeout), "no reply");
+            var sent = JsonDocument.Parse(posted.Result).RootElement;
+            Assert.Equal(("NSE|2885", "1765600200", "1765603800"), (sent.GetProperty("sym").GetString(), sent.GetProperty("from").GetString(), sent.GetProperty("to").GetString()));
+            Assert.True(got.Task.Result.Ok);
+            var candle = Assert.Single(got.Task.Result.Reply.list);
+            Assert.Equal(("1765600200", "2450.5", "2451", "8"), (candle.ssboe, candle.into, candle.intc, candle.intv));
         }
     }
 }

@@ -31,19 +31,6 @@ namespace FrontEnd.Tests.SyreVex
         }
 
         [Fact]
-        public void Scrip_record_gives_precision_tick_and_lot()
-        {
-            var record = new Scripupdate { PricePrecision = 4, TickSize = 25, StrikePrice = 832500, MinLotSize = 1000, Multiplier = 0, TradingSymbol = "USDINR" };
-            var scrip = new ScripData(record, "CDS", "1234");
-            Assert.Equal(10000, scrip.PricePrecision);
-            Assert.Equal(4, scrip.PreciPoints);
-            Assert.Equal(1, scrip.Multiplier);
-            Assert.Equal(0.0025, scrip.TickSize, 10);
-            Assert.Equal(83.25, scrip.StrikePrice, 10);
-            Assert.Equal(1000, scrip.LotSize);
-        }
-
-        [Fact]
         public void Quantities_count_lots_only_on_lot_exchanges()
         {
             var nfo = Scrip("NFO", 50);

@@ -11,8 +11,12 @@ namespace FrontEnd.Tests.SyvaDex
     /// </summary>
     public class AlgoQuickStoreTests
     {
+        /// <summary>
+        /// A POV order with its price bands in rupees and percent; a TWAP order with its interval in minutes and
+        /// its slice quantity.
+        /// </summary>
         [Fact]
-        public void A_POV_order_comes_into_the_book_with_its_price_bands_in_rupees_and_percent()
+        public void POV_and_TWAP_orders_come_into_the_book_in_the_entries_units()
         {
             // The store's constructor starts a WPF dispatcher timer; the reply handler does not use it.
             var store = (AlgoQuickStore)RuntimeHelpers.GetUninitializedObject(typeof(AlgoQuickStore));
@@ -25,6 +29,7 @@ namespace FrontEnd.Tests.SyvaDex
             // As AlgoPOVViewModel sends them: the band prices in paise, the shares rounded to two places.
             sent.PriceBandSpeeds.Add(new AlgoPriceRangeSpeed { Value = 250050, Perc = 10.5 });
             sent.PriceBandSpeeds.Add(new AlgoPriceRangeSpeed { Value = 251000, Perc = 20 });
+            // The book item knows its scrip (the store looks it up in the scrip master otherwise).
             var item = new AlgoOrderBookItem { mwItem = new MarketWatchItem(new global::SyreVex.ScripData { Exchange = "NSE", Token = "1" }) };
 
             store.SetNewOrderBookData(item, sent);
@@ -33,14 +38,8 @@ namespace FrontEnd.Tests.SyvaDex
             Assert.Equal((2510.0, 20.0), (item.PovPrice2, item.PovPerct2));
             Assert.Equal((0.0, 0.0), (item.PovPrice3, item.PovPerct3));
             Assert.Equal("SELL", item.TransactionType);
-        }
 
-        [Fact]
-        public void ATwapOrderComesIntoTheBookWithItsIntervalInMinutesAndItsSliceQuantity()
-        {
-            // The store's constructor starts a WPF dispatcher timer; the reply handler does not use it.
-            var store = (AlgoQuickStore)RuntimeHelpers.GetUninitializedObject(typeof(AlgoQuickStore));
-            var sent = new AlgoQuicks
+            sent = new AlgoQuicks
             {
                 AqId = 42,
                 AlgoName = "TWAP",
@@ -50,8 +49,7 @@ namespace FrontEnd.Tests.SyvaDex
                 OrdStatus = (int)global::MilaBex.NorenConstants.AQUOrderStatus.OPEN,
                 _PlaceOrder = new PlaceOrderParams { ExchSeg = "NSE", TradingSymbol = "TWAPTEST-EQ", TransType = "B", QtyToFill = 600, AcctId = "A1" },
             };
-            // The book item knows its scrip (the store looks it up in the scrip master otherwise).
-            var item = new AlgoOrderBookItem { mwItem = new MarketWatchItem(new global::SyreVex.ScripData { Exchange = "NSE", Token = "1" }) };
+            item = new AlgoOrderBookItem { mwItem = new MarketWatchItem(new global::SyreVex.ScripData { Exchange = "NSE", Token = "1" }) };
 
             store.SetNewOrderBookData(item, sent);
 

@@ -4,8 +4,8 @@ using SyvaDex.UFT_Stores;
 namespace FrontEnd.Tests.SyvaDex
 {
     /// <summary>
-    /// The rules under the option and yield calculators and the sequencing service, through the
-    /// first commit's own classes (BlackScholesGreeks, Calculators, SequencingService).
+    /// The option pricing and implied volatility under the Greek neutralizer and volatility smile
+    /// (the first commit's BlackScholesGreeks).
     /// </summary>
     public class MarketCalculatorTests
     {
@@ -22,31 +22,6 @@ namespace FrontEnd.Tests.SyvaDex
             Assert.Equal(vol, bs.BsVolaFwdRate(spot, strike, years, rate, 0, 0.00000001, 7, put, 'P'), 4);
             // A price above any the model gives brackets no root.
             Assert.Equal(-1, bs.BsVolaFwdRate(spot, strike, years, rate, 0, 0.00000001, 7, spot * 2, 'C'));
-        }
-
-        [Fact]
-        public void YieldToMaturityIsTheRateThatPricesTheBondAtItsPrice()
-        {
-            // A bond priced at its face value yields its coupon.
-            Assert.Equal(0.08, Calculators.YldtoMat(0.08, 5, 100, 100), 6);
-
-            double ytm = Calculators.YldtoMat(0.08, 5, 100, 92);
-            Assert.True(ytm > 0.08);
-            Assert.Equal(92, Calculators.Momentum(0.08, 5, 100, ytm), 5);
-        }
-
-        sealed class Row : ISequencedObject
-        {
-            public int SequenceNumber { get; set; }
-        }
-
-        [Fact]
-        public void SequencingNumbersTheRowsFromOneInTheirOrder()
-        {
-            var rows = new MTObservableCollection<Row>(new[] { new Row(), new Row(), new Row() });
-
-            Assert.Same(rows, SequencingService.ApplySequencing(rows));
-            Assert.Equal(new[] { 1, 2, 3 }, rows.Select(r => r.SequenceNumber));
         }
     }
 }

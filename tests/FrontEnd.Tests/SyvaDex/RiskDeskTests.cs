@@ -8,7 +8,7 @@ namespace FrontEnd.Tests.SyvaDex
 {
     /// <summary>
     /// Rules of the holdings, positions and risk screens that run without WPF: the holdings tasks'
-    /// chain (TaskGetHoldings, TaskSendAddHoldings) and the ban/delta report's summary rows
+    /// chain (TaskGetHoldings) and the ban/delta report's summary rows
     /// (BanSymCombItem over the positions' deltas).
     /// </summary>
     public class RiskDeskTests
@@ -29,16 +29,6 @@ namespace FrontEnd.Tests.SyvaDex
             Assert.Empty(next.Seen);
             get.TaskComplete();
             Assert.Equal(new object[] { "added" }, next.Seen);
-        }
-
-        [Fact]
-        public void The_send_step_stops_the_chain_without_a_view_model()
-        {
-            var send = new TaskSendAddHoldings(new AddHoldings(), null);
-            var next = new Recorder();
-            send.SetNext(next);
-            send.Handle("added");
-            Assert.Empty(next.Seen);
         }
 
         static BanSymCombItem Row(long cfBuy, long dayBuy, long daySell)

@@ -83,7 +83,7 @@ namespace FrontEnd.Tests.SyvaDex
         [Fact]
         public void Scrips_AreFound_BySymbol_ByTokenInSegment_AndByStrike()
         {
-            // Symbol: the shorter token first; a number in every segment is a strike.
+            // Symbol: the shorter token first; a number in every segment is a strike; unknown text finds nothing.
             Assert.Equal(new[] { "NSE|2885", "BSE|500325" }, Keys(db.GetScrips("RELIANCE", ExchangePref.AllExchs, true, string.Empty, false, false)));
             Assert.Equal(new[] { "NSE|2885" }, Keys(db.GetScrips("2885", "[ExchangeSearch] = 'NSE&'", true, true, string.Empty, false, "Token")));
             // Symbol within a segment, the filter UFTDb makes of a plug-in's "NSE" (UFTDb reaches
@@ -91,6 +91,7 @@ namespace FrontEnd.Tests.SyvaDex
             Assert.Equal(new[] { "NSE|2885" }, Keys(db.GetScrips("RELIANCE", "[ExchangeSearch] = 'NSE&'", true, string.Empty, false, false)));
             Assert.Equal(new[] { "NFO|35002" }, Keys(db.GetScrips("24000", ExchangePref.AllExchs, true, string.Empty, false, false)));
             Assert.Equal(new[] { "24000.00" }, db.GetStrikePrices("NFO", "NIFTY", "26-DEC-2030"));
+            Assert.Empty(db.GetScrips("NOSUCH", ExchangePref.AllExchs, true, string.Empty, false, false));
         }
 
         [Fact]
@@ -130,12 +131,6 @@ namespace FrontEnd.Tests.SyvaDex
             Assert.Equal(new[] { "NSE|1594" }, Keys(db.GetScrips("INFY", "[ExchangeSearch] = 'NSE&'", true, false, string.Empty, false, null)));
             Assert.Equal(new[] { "NFO|35201", "NSE|1594" }, Keys(db.GetScripsByToken("INFY", false)));
             Assert.Equal(new[] { "NSE|2885" }, Keys(db.GetScripsByTokenMatch("2885", false)));
-        }
-
-        [Fact]
-        public void UnknownText_FindsNothing()
-        {
-            Assert.Empty(db.GetScrips("NOSUCH", ExchangePref.AllExchs, true, string.Empty, false, false));
         }
     }
 }

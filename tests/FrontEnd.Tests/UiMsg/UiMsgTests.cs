@@ -23,11 +23,6 @@ namespace FrontEnd.Tests.UiMsg
             Assert.Equal(vm.EnabledPrev[vm.SelectedPrivilegeIndex], vm.GetPrevForUserId("ADM2"));
 
             vm.IsPrev = false;
-            vm.IsSpecificUser = true;
-            vm.SelectedUser = "CLI1";
-            Assert.Equal(new[] { "UI_MSG", "6", "CLI1" }, vm.SetSubKey());
-
-            vm.IsSpecificUser = false;
             vm.IsUserSet = true;
             Assert.Equal(new[] { "UI_MSG", "6", "DLR1" }, vm.SetSubKey("DLR1"));
         }
@@ -91,44 +86,33 @@ namespace FrontEnd.Tests.UiMsg
             return item;
         }
 
+        /// <summary>
+        /// The messages reach only the subscribers their keys name. The specific user is the one the user search
+        /// (IReqApi.SendEntitySearchUserId, "crEtSrch:D:I") finds by the start of its id, with its privilege, taken in
+        /// as OnSearchUserIdResponse does.
+        /// </summary>
         [Fact]
         public void PublishedMessage_ReachesOnlyTheUiMsgSubscribersItsKeysName()
         {
+            var vm = new UiMsgViewModel();
+            vm.SetEnabledUser(Assert.Single(FrontEnd.Tests.PluginSession.Collect<EntityList>(cb => new ReqBroker().SendEntitySearchUserId(cb, "cl")).Rows));
+            Assert.Equal(new[] { "CLI1" }, vm.EnabledUser);
+            Assert.Equal(5u, vm.UserIdPrevMap["CLI1"]);
+            vm.IsSpecificUser = true;
+            vm.SelectedUser = vm.EnabledUser[0];
             // CLI1 is a client (privilege 5): it subscribes to [UI_MSG, 5].
             Assert.True(ReqBroker.SengUIMsgTypeSub(5));
 
             Assert.True(ReqHandler.PublishUiMessage(new UiMsgData { UiMsgType = 3, MsgStr = "masters only", UserPrivilege = 1 }, new[] { "UI_MSG", "1" }));
             Assert.True(ReqHandler.PublishUiMessage(new UiMsgData { UiMsgType = 3, MsgStr = "for DLR1", UserId = "DLR1", UserPrivilege = 6 }, new[] { "UI_MSG", "6", "DLR1" }));
             Assert.True(ReqHandler.PublishUiMessage(new UiMsgData { UiMsgType = 3, MsgStr = "to all" }, new[] { "UI_MSG", "0" }));
-            Assert.True(ReqHandler.PublishUiMessage(new UiMsgData { UiMsgType = 1, TransType = "B", ExchSeg = "NSE", TradingSymbol = "RELIANCE-EQ", RecoPrice = "2450.50", UserId = "CLI1", UserPrivilege = 6, SrcUserId = "ADMIN1" }, new[] { "UI_MSG", "6", "CLI1" }));
+            Assert.True(ReqHandler.PublishUiMessage(new UiMsgData { UiMsgType = 1, TransType = "B", ExchSeg = "NSE", TradingSymbol = "RELIANCE-EQ", RecoPrice = "2450.50", UserId = vm.SelectedUser, UserPrivilege = 6, SrcUserId = "ADMIN1" }, vm.SetSubKey()));
 
             var all = Next();
             Assert.Equal("to all", all.Message.MsgStr);
             Assert.Equal(new[] { "UI_MSG", "5" }, all.Key);
             var call = Next().Message;
             Assert.Equal((1, "B", "NSE", "RELIANCE-EQ", "2450.50", "CLI1"), (call.UiMsgType, call.TransType, call.ExchSeg, call.TradingSymbol, call.RecoPrice, call.UserId));
-        }
-
-        /// <summary>
-        /// The specific-user search (IReqApi.SendEntitySearchUserId, "crEtSrch:D:I"): the users whose id
-        /// starts with the text, with their privilege, taken in as OnSearchUserIdResponse does; a message
-        /// to the user found reaches that user.
-        /// </summary>
-        [Fact]
-        public void UserSearch_FindsTheUsersOfThatId_AndAMessageGoesToTheOneChosen()
-        {
-            var vm = new UiMsgViewModel();
-            var found = Assert.Single(FrontEnd.Tests.PluginSession.Collect<EntityList>(cb => new ReqBroker().SendEntitySearchUserId(cb, "cl")).Rows);
-            vm.SetEnabledUser(found);
-            Assert.Equal(new[] { "CLI1" }, vm.EnabledUser);
-            Assert.Equal(5u, vm.UserIdPrevMap["CLI1"]);
-
-            Assert.True(ReqBroker.SengUIMsgTypeSub(5));
-            vm.IsSpecificUser = true;
-            vm.SelectedUser = vm.EnabledUser[0];
-            Assert.True(ReqHandler.PublishUiMessage(new UiMsgData { UiMsgType = 3, MsgStr = "for you", UserId = vm.SelectedUser, UserPrivilege = 6 }, vm.SetSubKey()));
-
-            Assert.Equal("for you", Next().Message.MsgStr);
         }
     }
 }
