@@ -246,9 +246,12 @@ namespace FrontEnd.Tests.MilaBex
             notify.Next<End>("order ack");
             Assert.Equal((int)NorenConstants.OrderStatus.OPEN, notify.Next<SafBroadcastParams>("open update").OrdStatus);
             var done = notify.Next<SafBroadcastParams>("complete update");
+            // The update that reports the fill is also the live trade the trade book takes (OnFillUpdate(SafBroadcastParams)).
+            var trade = notify.Next<Trade>("trade").Order;
             var fill = notify.Next<FillBroadcastParams>("fill");
             Assert.Equal((int)NorenConstants.OrderStatus.COMPLETE, done.OrdStatus);
             Assert.Equal(5, done.TotalFillQty);
+            Assert.Equal((ack.NorenOrdNum, fill.FillId, 5L, 245050L), (trade.NorenOrdNum, trade.FillId, trade.FillQty, trade.FillPrice));
             Assert.Equal(ack.NorenOrdNum, fill.NorenOrdNum);
             Assert.Equal(5, fill.FillQty);
             Assert.Equal(245050, fill.FillPrice);
@@ -561,6 +564,11 @@ namespace FrontEnd.Tests.MilaBex
             public Scripdetails Details;
         }
 
+        sealed class Trade
+        {
+            public SafBroadcastParams Order;
+        }
+
         /// <summary>Queues what the API layer tells it; Next waits for the next item.</summary>
         sealed class Notify : NorenApiNotify
         {
@@ -591,6 +599,9 @@ namespace FrontEnd.Tests.MilaBex
 
             public override void OnFillUpdate(FillBroadcastParams fill, string[] subscriptionKey)
                 => items.Add(fill);
+
+            public override void OnFillUpdate(SafBroadcastParams trade, string[] subscriptionKey)
+                => items.Add(new Trade { Order = trade });
 
             public override void OnTLFeedUpdate(Msg tlFeed, string[] subscriptionKey)
                 => items.Add(new Quote { Key = subscriptionKey, Details = UFT_Convertor.ProtoDeSerializer<Scripdetails>(tlFeed.Data, tlFeed.Offset, tlFeed.Size, true) });
