@@ -219,11 +219,11 @@ namespace SyvaDex
         /// <summary>
         /// The exchange user info of a dealer's exchange row: letters and digits only (it travels
         /// as one field of the exchange's order messages). Anything else is refused with a
-        /// message naming the segment.
+        /// message naming the segment; an empty one is not (the add form asks for it first).
         /// </summary>
         public static bool ValidateExchUserInfo(string exchSeg, string exchUserInfo)
         {
-            if (!string.IsNullOrWhiteSpace(exchUserInfo) && exchUserInfo.Trim().All(char.IsLetterOrDigit))
+            if (string.IsNullOrWhiteSpace(exchUserInfo) || exchUserInfo.Trim().All(char.IsLetterOrDigit))
                 return true;
 
             UFT_Helper.ShowMessageBox(null, "Exchange User Info", "The exchange user info of " + exchSeg + " may hold letters and digits only.", MilaBex.NorenConstants.IconType.Warn);

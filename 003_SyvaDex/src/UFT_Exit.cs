@@ -146,7 +146,7 @@ internal static class UFT_Exit
             restart = true;
             // Settings are reset and the cache cleared only when the app is ready or at the login
             // stage; in other states it relaunches without touching stored settings.
-            if (NorenStores.AppStatus == AppStatus.APP_READY || NorenStores.AppStatus == AppStatus.ATTEMPT_LOGIN || NorenStores.AppStatus == AppStatus.LOGIN_FAILED) {
+            if (NorenStores.AppStatus == AppStatus.Ready || NorenStores.AppStatus == AppStatus.ATTEMPT_LOGIN || NorenStores.AppStatus == AppStatus.LOGIN_FAILED) {
                 NorenStores.settingsStore.SaveSettings();
                 NorenStores.basketOrderViewModel?.ClearAll();
                 UFT_SettingStore.ResetToDefaultSettingsAndSave(); 
