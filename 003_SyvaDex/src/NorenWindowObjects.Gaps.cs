@@ -177,6 +177,8 @@ namespace SyvaDex
                         (CreateMagBasketWin.RoleKey, typeof(CreateMagBasketWin)),
                         (SliceOrderWindow.RoleKey, typeof(SliceOrderWindow)),
                         (BluCreateSpreadWindow.RoleKey, typeof(BluCreateSpreadWindow)),
+                        // A new basket: opened with no row, OnShowWindow fills the form from the selected scrip as a buy.
+                        (BluCreateBaksetWindow.RoleKey, typeof(BluCreateBaksetWindow)),
                         (BluVWAPStats.RoleKey, typeof(BluVWAPStats)),
                         (AlgoAveragingOE.RoleKey, typeof(AlgoAveragingOE)),
                         (AlgoPOVOrderEntry.RoleKey, typeof(AlgoPOVOrderEntry)),
