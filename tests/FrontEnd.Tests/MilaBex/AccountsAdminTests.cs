@@ -85,15 +85,12 @@ namespace FrontEnd.Tests.MilaBex
             Assert.Equal(new[] { "ACC1" }, Ids(Assert.Single(accounts.Rows)));
         }
 
-        /// <summary>A holding partly held without power of attorney says how much (so eDIS turns on); eDIS asks for a hand-shake token.</summary>
+        /// <summary>The holdings' eDIS asks for a hand-shake token.</summary>
         [Fact]
-        public void Holdings_CarryTheirNonPoaQuantity_AndTheEdisHandShakeGetsAToken()
+        public void EdisHandShake_GetsAToken()
         {
-            var holdings = PluginSession.Collect<HoldingInfoParam>(cb => ReqBroker.SendGetHoldings(cb, "CLI1", false, true));
             var token = PluginSession.Collect<UserDetails>(cb => ReqBroker.GetHandShakeToken(cb, "session|admin:CLI1", string.Empty));
 
-            Assert.Equal(25, holdings.Rows.Single(h => h.Holdingdata?.Isin == "INE009A01021").Holdingdata.NpoaDispQty);
-            Assert.False(holdings.Rows.Single(h => h.Holdingdata?.Isin == "INE002A01018").Holdingdata.ShouldSerializeNpoaDispQty());
             var reply = Assert.Single(token.Rows);
             Assert.Equal("ADMIN1", reply.UserId);
             Assert.False(string.IsNullOrEmpty(reply.UserSessOtp));

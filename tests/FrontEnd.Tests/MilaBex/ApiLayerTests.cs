@@ -77,20 +77,25 @@ namespace FrontEnd.Tests.MilaBex
         }
 
         /// <summary>
-        /// 003's LoginHelper sends its start-up requests strictly one after another, the next only
-        /// once the previous reply has closed: a request that never closes stalls the login.
+        /// 003's LoginHelper sends its start-up requests strictly one after another, the next only once the previous
+        /// reply has closed: a request that never closes stalls the login. The role holds the rule names the start-up
+        /// checks under hidden names, as the hidden-string stand-in gives them (order, trade and OFS recovery, the BLU
+        /// module, its baskets and lines, position alerts, net positions); the privilege's config (group: a hidden name
+        /// and the privilege) carries the algo permission in the form UserData.ReadAdditionalConfig splits it.
         /// </summary>
         [Fact]
         public void StartupRequests_EachClose_InLoginHelpersOrder()
         {
             Login("ADMIN1", "Admin@123");
+            string priv = NorenConstants.GetDescription(NorenConstants.UserPrev.ADMIN);
+            var rows = new List<object>();
             var steps = new (string Name, Func<global::SyreVex.OnResponse, bool> Send)[]
             {
                 ("role info", cb => ReqBroker.SendRequestToGetRoleInfo("ADMIN", "role", cb)),
                 ("products", ReqBroker.SendReqToGetProductsInfo),
                 ("PRO accounts", ReqBroker.GetProAccounts),
                 ("clients", ReqBroker.SendReqToGetClients),
-                ("config", cb => ReqBroker.GetConfigData(cb, "name", "group", string.Empty)),
+                ("config", cb => ReqBroker.GetConfigData(cb, priv, global::SyvaDex.n.cor(-184455689) + priv, string.Empty)),
                 ("online users", ReqBroker.GetOnlineUsers),
                 ("order recovery", cb => ReqBroker.Send_Order_RecoveryReq(cb, 1, null, 0)),
                 ("trade recovery", cb => ReqBroker.Send_Trade_RecoveryReq(cb, 1, null, 0)),
@@ -98,9 +103,16 @@ namespace FrontEnd.Tests.MilaBex
             foreach (var step in steps)
             {
                 using var closed = new ManualResetEventSlim();
-                Assert.True(step.Send((reply, isEnd, echo, payload) => { if (isEnd) closed.Set(); }), step.Name);
+                Assert.True(step.Send((reply, isEnd, echo, payload) => { if (isEnd) closed.Set(); else rows.Add(reply); }), step.Name);
                 Assert.True(closed.Wait(Timeout), step.Name + " never closed");
             }
+
+            var items = rows.OfType<RoleData>().Single().RoleItems.Select(i => i.Item).ToHashSet();
+            foreach (int id in new[] { -184478126, -184478086, -184478098, -184455534, -184456887, -184413480, -184458093, -184455571, -184455655 })
+                Assert.Contains(global::SyvaDex.n.cor(id), items);
+            var algos = Assert.Single(rows.OfType<ConfigData>(), i => i.Name == global::SyvaDex.StringPool.Text(-184044227)).Data.Split('|')
+                .Select(entry => entry.Split(':')).ToDictionary(parts => parts[0], parts => parts[1].Split('^'));
+            Assert.Contains("NSE", algos["TWAP"]);
         }
 
         /// <summary>
@@ -119,41 +131,6 @@ namespace FrontEnd.Tests.MilaBex
             Assert.False(NorenUtils.IsSuccesCode(wrongEnd.Payload));
             Assert.Equal(NorenConstants.STATUS_OK, Assert.Single(right).ReqStatus);
             Assert.True(NorenUtils.IsSuccesCode(rightEnd.Payload));
-        }
-
-        /// <summary>
-        /// The user's role as LoginHelper asks for it: its items hold the rule names the start-up
-        /// checks under hidden names, as the hidden-string stand-in gives them (order, trade and
-        /// OFS recovery, the BLU module, its baskets and lines, position alerts, net positions).
-        /// </summary>
-        [Fact]
-        public void RoleInfo_GrantsTheHiddenStartupRules()
-        {
-            Login("CLI1", "Client@123");
-
-            var (roles, _) = Collect<RoleData>(cb => ReqBroker.SendRequestToGetRoleInfo("CLIENT", "role", cb));
-
-            var items = Assert.Single(roles).RoleItems.Select(i => i.Item).ToHashSet();
-            foreach (int id in new[] { -184478126, -184478086, -184478098, -184455534, -184456887, -184413480, -184458093, -184455571, -184455655 })
-                Assert.Contains(global::SyvaDex.n.cor(id), items);
-        }
-
-        /// <summary>
-        /// The privilege's config as LoginHelper asks for it (name: the privilege, group: a hidden
-        /// name and the privilege) carries the algo permission under its hidden name, in the form
-        /// UserData.ReadAdditionalConfig splits: algo, then its exchanges.
-        /// </summary>
-        [Fact]
-        public void PrivilegeConfig_CarriesTheAlgoPermission()
-        {
-            Login("CLI1", "Client@123");
-            string priv = NorenConstants.GetDescription(NorenConstants.UserPrev.CLIENT);
-
-            var (items, _) = Collect<ConfigData>(cb => ReqBroker.GetConfigData(cb, priv, global::SyvaDex.n.cor(-184455689) + priv, string.Empty));
-
-            var algos = Assert.Single(items, i => i.Name == global::SyvaDex.StringPool.Text(-184044227)).Data.Split('|')
-                .Select(entry => entry.Split(':')).ToDictionary(parts => parts[0], parts => parts[1].Split('^'));
-            Assert.Contains("NSE", algos["TWAP"]);
         }
 
         /// <summary>
@@ -234,11 +211,17 @@ namespace FrontEnd.Tests.MilaBex
             Assert.True(NorenUtils.IsSuccesCode(end.Payload));
         }
 
+        /// <summary>An order on an exchange the user has not enabled is refused; a market order fills at the last price.</summary>
         [Fact]
         public void MarketOrder_FillsAtLastPrice_AndFillIsPushed()
         {
             Login("CLI1", "Client@123");
             Assert.True(OrderBroker.AddOrderSubscription("CLI1", false));
+            var future = Order("LMT", 2415000, "B", "NIFTY30DECFUT", 75);
+            future.ExchSeg = "NFO";
+            Assert.True(new OrderBroker().PlaceNewOrder(future, 0, "T3", "FUTIDX"));
+            Assert.NotEqual(NorenConstants.STATUS_OK, notify.Next<OrderAck>("refused ack").ReqStatus);
+            Assert.False(NorenUtils.IsSuccesCode(notify.Next<End>("refused ack").Payload));
 
             Assert.True(new OrderBroker().PlaceNewOrder(Order("MKT", 0), 0, "T2", "EQ"));
 
@@ -255,21 +238,6 @@ namespace FrontEnd.Tests.MilaBex
             Assert.Equal(ack.NorenOrdNum, fill.NorenOrdNum);
             Assert.Equal(5, fill.FillQty);
             Assert.Equal(245050, fill.FillPrice);
-        }
-
-        [Fact]
-        public void Order_OnExchangeNotEnabled_IsRefused()
-        {
-            Login("CLI1", "Client@123");
-            var order = Order("LMT", 2415000);
-            order.ExchSeg = "NFO";
-            order.TradingSymbol = "NIFTY30DECFUT";
-            order.QtyToFill = 75;
-
-            Assert.True(new OrderBroker().PlaceNewOrder(order, 0, "T3", "FUTIDX"));
-
-            Assert.NotEqual(NorenConstants.STATUS_OK, notify.Next<OrderAck>("order ack").ReqStatus);
-            Assert.False(NorenUtils.IsSuccesCode(notify.Next<End>("order ack").Payload));
         }
 
         [Fact]

@@ -18,28 +18,17 @@ namespace FrontEnd.Tests.MilaBex
             return (reply.Rows, NorenUtils.IsSuccesCode(reply.End));
         }
 
+        /// <summary>
+        /// The broker level funds window: the funds set are given back with the cash mapped to the broker's accounts; its
+        /// allocation steps: BOD status, allocate, online status, timer, pay-ins, T-1 margin.
+        /// </summary>
         [Fact]
-        public void BrokerFunds_Set_AreGivenBackWithTheCashMappedToTheBrokersAccounts()
+        public void BrokerFunds_SetAndAllocated_LetTheTimerRunAndThePayinsGo()
         {
             using var session = new PluginSession("ADMIN1", "Admin@123", "BRK1");
 
             var set = Send<BrkDepositLimits>(cb => ReqBroker.SendSetBrokerLvlFundsReq(cb, new BrkDepositLimits { CashDeposits = 5000000, FoDeposits = 0, Unallocated = 2000000 }));
             var get = Send<BrkDepositLimits>(ReqBroker.SendGetBrokerLvlFundsReq);
-
-            Assert.True(set.Ok);
-            var funds = Assert.Single(get.Rows);
-            Assert.Equal((5000000d, 2000000d, 0d), (funds.CashDeposits, funds.Unallocated, funds.UnallocatedUsed));
-            // data/limits.txt, in paise: the client user CLI1 100000, the pro accounts ACC1 and ACC2 500000 + 250000.
-            Assert.Equal((10000000d, 75000000d), (funds.CashCliMapped, funds.CashProMapped));
-        }
-
-        /// <summary>The window's allocation steps: BOD status, allocate, online status, timer, pay-ins, T-1 margin.</summary>
-        [Fact]
-        public void BrokerFunds_Allocated_LetTheTimerRunAndThePayinsGo()
-        {
-            using var session = new PluginSession("ADMIN1", "Admin@123", "BRK1");
-            Send<BrkDepositLimits>(cb => ReqBroker.SendSetBrokerLvlFundsReq(cb, new BrkDepositLimits { CashDeposits = 5000000, Unallocated = 2000000 }));
-
             var early = Send<Ack>(ReqBroker.SendPushPayinsReq);
             var before = Send<Ack>(ReqBroker.GetBODAllocStatus);
             var allocate = Send<Ack>(ReqBroker.AllocateBOD);
@@ -51,6 +40,11 @@ namespace FrontEnd.Tests.MilaBex
             var drop = Send<Ack>(ReqBroker.DropT1MarginReq);
             var dropAgain = Send<Ack>(ReqBroker.DropT1MarginReq);
 
+            Assert.True(set.Ok);
+            var funds = Assert.Single(get.Rows);
+            Assert.Equal((5000000d, 2000000d, 0d), (funds.CashDeposits, funds.Unallocated, funds.UnallocatedUsed));
+            // data/limits.txt, in paise: the client user CLI1 100000, the pro accounts ACC1 and ACC2 500000 + 250000.
+            Assert.Equal((10000000d, 75000000d), (funds.CashCliMapped, funds.CashProMapped));
             Assert.False(early.Ok);
             Assert.Equal(TradingServer.StatusBodNotAllocated, Assert.Single(before.Rows).ReqStatus);
             Assert.True(allocate.Ok);

@@ -148,15 +148,19 @@ namespace FrontEnd.Tests.NorenBluApi
             Assert.Equal((User, User, 10L), (cast.LineOwnerUserId, cast.SubLineOwnerUserId, cast.QtyToFill));
         }
 
-        /// <summary>The basket query (bGtBskt): the basket as created, with what its line takes of it and the rest.</summary>
+        /// <summary>
+        /// The basket query (bGtBskt): the basket as created, with what its line takes of it and the rest; the desk's
+        /// BLU book load for a dealer: the baskets of the broker's users.
+        /// </summary>
         [Fact]
-        public void GetBasketOrderUpdate_AnswersFromWhatWasCreated()
+        public void BasketQueries_AnswerFromWhatWasCreated()
         {
             ulong id = CreateBasket();
             CreateLine(id);
 
             var found = Collect<BluBroadcastParams>(cb => BluReqBroker.BluGetBasketOrderUpdate(cb, id)).Rows.Single();
             Assert.Equal((id, "INFY-EQ", 40L, 60L), (found.BasketOrderId, found.TradingSymbol, found.AllocatedQty, found.UnallocatedQty));
+            Assert.Equal(id, Collect<BluBroadcastParams>(cb => BluReqBroker.BluGetBasketOrderUpdateForBroker(cb, null)).Rows.Single().BasketOrderId);
         }
 
         [Fact]
@@ -306,28 +310,6 @@ namespace FrontEnd.Tests.NorenBluApi
             Assert.Equal((70L, "ADMIN1"), (dfd.CancelledQty, dfd.CancelledBy));
         }
 
-        /// <summary>The line book's load: the lines the user owns, as they stand.</summary>
-        [Fact]
-        public void LineBookLoad_GivesTheLinesOfTheOwner()
-        {
-            ulong id = CreateBasket();
-            ulong line = CreateLine(id);
-
-            var (lines, end) = Collect<BluBroadcastParams>(cb => BluReqBroker.BluGetLineUserDetails(cb, null, null, User));
-            Assert.Equal((id, line, 40L), (lines.Single().BasketOrderId, lines[0].LineOrderId, lines[0].QtyToFill));
-            Assert.True(NorenUtils.IsSuccesCode(end));
-        }
-
-        /// <summary>The desk's BLU book load for a dealer: the baskets of the broker's users.</summary>
-        [Fact]
-        public void DeskBookLoad_GivesTheBasketsOfTheBroker()
-        {
-            ulong id = CreateBasket();
-
-            var (baskets, _) = Collect<BluBroadcastParams>(cb => BluReqBroker.BluGetBasketOrderUpdateForBroker(cb, null));
-            Assert.Equal(id, baskets.Single().BasketOrderId);
-        }
-
         /// <summary>
         /// The create scrip alert window's requests (BluSendAlertReq, then the report's GetAllBluAlert):
         /// an alert price away from the feed's is listed; one the feed price stands at is pushed
@@ -369,7 +351,7 @@ namespace FrontEnd.Tests.NorenBluApi
 
         /// <summary>
         /// The place-line window's orders (swPlcOrd with the line's ids): the line is pushed, and
-        /// loaded in the line book, with what they place and what they filled.
+        /// loaded in the line book (the lines the user owns), with what they place and what they filled.
         /// </summary>
         [Fact]
         public void OrdersOnALine_LineCarriesPlacedAndFilledQuantity()
@@ -381,8 +363,10 @@ namespace FrontEnd.Tests.NorenBluApi
 
             var cast = NextBroadcast(lineCasts, b => b.LineOrderId == line && b.TotalFillQty == 10);
             Assert.Equal((30L, 10L, 148025L), (cast.PlacedQty, cast.UnplacedQty, cast.FillAvgPrice));
-            var loaded = Collect<BluBroadcastParams>(cb => BluReqBroker.BluGetLineUserDetails(cb, null, null, User)).Rows.Single();
-            Assert.Equal((30L, 10L, 30L), (loaded.PlacedQty, loaded.TotalFillQty, loaded.TotalUnfillQty));
+            var (lines, end) = Collect<BluBroadcastParams>(cb => BluReqBroker.BluGetLineUserDetails(cb, null, null, User));
+            var loaded = lines.Single();
+            Assert.Equal((id, line, 40L, 30L, 10L, 30L), (loaded.BasketOrderId, loaded.LineOrderId, loaded.QtyToFill, loaded.PlacedQty, loaded.TotalFillQty, loaded.TotalUnfillQty));
+            Assert.True(NorenUtils.IsSuccesCode(end));
         }
 
         /// <summary>

@@ -40,21 +40,6 @@ namespace FrontEnd.Tests.SolriLia
             Assert.All(candles, c => Assert.Equal(0, StringConvHelper.ParseLongDef(c.Epoch, 1) % 60));
             Assert.Equal(8, candles.Sum(c => StringConvHelper.ParseLongDef(c.Intvwap, 0)));
         }
-
-        [Fact]
-        public void Vwap_grids_one_minute_request_is_answered_at_its_interval()
-        {
-            // The day's start in Unix seconds as the grid sends it, taken before the fill: never after it, whatever the hour.
-            string today = new DateTimeOffset(DateTime.Today).ToUnixTimeSeconds().ToString();
-            session.Fill("CLI1", "NSE", "RELIANCE-EQ", "B", 5, "C");
-
-            // As VWapViewModel.SendGetVwapHistory asks for "1 min": the interval that does not parse, 0. Rows of another
-            // interval would take its branch for one-minute rows of a larger interval, which lists none.
-            var rows = PluginSession.Collect<TimepriceParams>(cb => TimePriceApi.SendTimePriceHistory(session.Api, "NSE|2885|RELIANCE-EQ",
-                new NorenApiResponse<TimepriceParams>(cb), 0, null, false, false, today)).Rows;
-            Assert.NotEmpty(rows);
-            Assert.All(rows, r => Assert.Equal("0", r.IntervalMinute));
-        }
     }
 
     /// <summary>

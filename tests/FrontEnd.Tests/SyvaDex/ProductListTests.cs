@@ -8,8 +8,10 @@ namespace FrontEnd.Tests.SyvaDex
     /// The product list the OFS and trigger entries offer (UserData.GetProductTypes in the Regular mode, as the
     /// other order entries ask it): the user's products, named as UserData.BuildExchProducts names the codes the
     /// server gives, kept to those of the segment, and sent back as their codes (the OFS entry converts with
-    /// UFTDataForm.Normal, the trigger entry with Library). The products are the stand-in's (data/products.txt).
+    /// UFTDataForm.Normal, the trigger entry with Library). The products are the stand-in's (data/products.txt), kept
+    /// in ExchProd_Data's static tables, which ApiLayerTests fills too: hence its collection.
     /// </summary>
+    [Collection("MilaBex API layer")]
     public class ProductListTests
     {
         [Fact]

@@ -80,57 +80,43 @@ namespace FrontEnd.Tests.SyvaDex
 
         static string[] Keys(List<object> items) => items.Cast<MarketWatchItem>().Select(i => i.Exchange + "|" + i.Token).ToArray();
 
+        /// <summary>
+        /// As the search boxes ask (ScripSearchBox and UFTDb need WPF): by symbol (the shorter token first), by token
+        /// in a segment, a number in every segment as a strike, unknown text nothing; the search box's symbol-name
+        /// mode, then its lookups without autocomplete (by rank).
+        /// </summary>
         [Fact]
         public void Scrips_AreFound_BySymbol_ByTokenInSegment_AndByStrike()
         {
-            // Symbol: the shorter token first; a number in every segment is a strike; unknown text finds nothing.
             Assert.Equal(new[] { "NSE|2885", "BSE|500325" }, Keys(db.GetScrips("RELIANCE", ExchangePref.AllExchs, true, string.Empty, false, false)));
             Assert.Equal(new[] { "NSE|2885" }, Keys(db.GetScrips("2885", "[ExchangeSearch] = 'NSE&'", true, true, string.Empty, false, "Token")));
-            // Symbol within a segment, the filter UFTDb makes of a plug-in's "NSE" (UFTDb reaches
-            // NorenStores, which needs WPF).
+            // Symbol within a segment, the filter UFTDb makes of a plug-in's "NSE".
             Assert.Equal(new[] { "NSE|2885" }, Keys(db.GetScrips("RELIANCE", "[ExchangeSearch] = 'NSE&'", true, string.Empty, false, false)));
             Assert.Equal(new[] { "NFO|35002", "NFO|35003" }, Keys(db.GetScrips("24000", ExchangePref.AllExchs, true, string.Empty, false, false)));
             Assert.Equal(new[] { "24000.00" }, db.GetStrikePrices("NFO", "NIFTY", "26-DEC-2030"));
             Assert.Empty(db.GetScrips("NOSUCH", ExchangePref.AllExchs, true, string.Empty, false, false));
+            Assert.Equal(new[] { "NSE|1594" }, Keys(db.GetScrips("INFY", "[ExchangeSearch] = 'NSE&'", true, false, string.Empty, false, null)));
+            Assert.Equal(new[] { "NFO|35201", "NSE|1594" }, Keys(db.GetScripsByToken("INFY", false)));
+            Assert.Equal(new[] { "NSE|2885" }, Keys(db.GetScripsByTokenMatch("2885", false)));
         }
 
+        /// <summary>
+        /// A contract by its parts (GetTokenSeg), as ScripsStore.GetDerivative asks for an option (it reaches
+        /// NorenStores, which needs WPF): the strike as double.ToString() or the strike list gives it; then as
+        /// AddScripControl's instrument row asks for a future (it needs WPF): the expiries, the expiry's option types,
+        /// their strikes, then the contract; the spread of the same expiry is no second match.
+        /// </summary>
         [Fact]
-        public void Derivative_IsFound_ByItsParts()
+        public void Contracts_AreFound_ByTheirParts()
         {
-            // A put beside the stand-in's call, at the same strike and expiry.
-            Scripupdate put = Download("NFO").Single(s => s.Token == "35002").Scripupdate;
-            put.OptionType = "PE";
-            db.InsertScrip(new MarketWatchItem(new ScripData(put, "NFO", "35003")));
-
-            // As ScripsStore.GetDerivative asks (it reaches NorenStores, which needs WPF): exchange,
-            // symbol, instrument, option type, the strike (as double.ToString() or the strike list
-            // gives it) and the expiry.
             Assert.Equal("NFO|35002", db.GetTokenSeg("NFO", null, "NIFTY", "OPTIDX", "CE", null, "24000", "26-DEC-2030"));
             Assert.Equal("NFO|35003", db.GetTokenSeg("NFO", null, "NIFTY", "OPTIDX", "PE", null, "24000.00", "26-DEC-2030"));
             Assert.Equal(string.Empty, db.GetTokenSeg("NFO", null, "NIFTY", "OPTIDX", "CE", null, "24100", "26-DEC-2030"));
             Assert.Equal(string.Empty, db.GetTokenSeg("NFO", null, "NIFTY", "OPTIDX", "CE", null, "24000", "25-DEC-2031"));
-        }
-
-        [Fact]
-        public void Future_IsFound_ThroughTheAddScripControlsLists()
-        {
-            // As AddScripControl's instrument row asks for a future (it needs WPF): the expiries, the
-            // expiry's option types, their strikes, then the contract; the spread of the same expiry
-            // is no second match.
             Assert.Equal(new[] { "26-DEC-2030", "30-JAN-2031" }, db.GetExpiryDates("NFO", "NIFTY", "FUTIDX", string.Empty));
             Assert.Equal(new[] { "XX" }, db.GetOptionTypes("NFO", "NIFTY", "FUTIDX", "26-DEC-2030"));
             Assert.Equal(new[] { "0.00" }, db.GetStrikePrices("NFO", "NIFTY", "FUTIDX", "26-DEC-2030", "XX"));
             Assert.Equal("NFO|35001", db.GetTokenSeg("NFO", null, "NIFTY", "FUTIDX", "XX", null, "0.00", "26-DEC-2030"));
-        }
-
-        [Fact]
-        public void ScripSearchBox_Searches_FindTheTypedText()
-        {
-            // As ScripSearchBox calls them (it needs WPF): the typed text, the box's exchange
-            // filter, no expPrefix. Symbol-name mode, then the lookups without autocomplete (by rank).
-            Assert.Equal(new[] { "NSE|1594" }, Keys(db.GetScrips("INFY", "[ExchangeSearch] = 'NSE&'", true, false, string.Empty, false, null)));
-            Assert.Equal(new[] { "NFO|35201", "NSE|1594" }, Keys(db.GetScripsByToken("INFY", false)));
-            Assert.Equal(new[] { "NSE|2885" }, Keys(db.GetScripsByTokenMatch("2885", false)));
         }
     }
 }
