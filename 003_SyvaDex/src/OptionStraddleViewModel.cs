@@ -2018,6 +2018,7 @@ namespace SyvaDex
             Exchange = ob.Exchange;
             currentObItem = ob;
             CallCurrentScrip = ScripsStore.GetByTradingSymbol(Exchange, ob.TradingSymbol);
+            StraddleWin.editBox4.SetScripInfo(CallCurrentScrip?.ScripInfo);
             PutCurrentScrip = ScripsStore.GetByTradingSymbol(Exchange, ob.TradingSymbolLeg2);
 
             StraddleWin.scripSearchBox.SetScrip(CallCurrentScrip, false);
