@@ -432,6 +432,7 @@ namespace SyvaDex
         {
             NorenStores.newsHandlerData = new NewsHandlerData();
             NorenStores.newsApiMain = new NewsApiMain(NorenStores.Noren_ApiMain);
+            NorenStores.newsApiMain.OnNewsNotifyInst = NorenStores.newsHandlerData.Setting_NewsNotification_HandleData;
         }
 
         public void NavigateToBridge(bool bRunApp)

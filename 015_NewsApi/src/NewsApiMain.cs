@@ -32,7 +32,11 @@ namespace NewsApi
         /// </summary>
         public OnResponse OnNewsResponseInst = null;
 
-        public OnRequest OnNewsNotifyInst = null;
+        /// <summary>
+        /// Takes a pushed News in the shape of the terminal's news handlers (not the end of a
+        /// response, so not an error).
+        /// </summary>
+        public OnResponse OnNewsNotifyInst = null;
 
         public NewsApiMain(NorenApiMain apiMain)
         {
@@ -52,7 +56,7 @@ namespace NewsApi
 
         void OnNewsNotify(IExtensible Request, byte[] EchoBack, object ReqContext)
         {
-            OnNewsNotifyInst?.Invoke(Request, EchoBack, ReqContext);
+            OnNewsNotifyInst?.Invoke(Request, false, EchoBack, null);
         }
     }
 }

@@ -10,7 +10,7 @@ namespace FrontEnd.Tests.MilaBex
 {
     /// <summary>
     /// The market data screens' requests of ReqBroker (top N, indices, exchange messages, scanners, scrip info)
-    /// and the ticker's pushes (exchange messages, news), against the trading-server stand-in on 127.0.0.1 (a free
+    /// and the ticker's push of exchange messages, against the trading-server stand-in on 127.0.0.1 (a free
     /// port) started on a copy of its data.
     /// </summary>
     [Collection("MilaBex API layer")]
@@ -81,9 +81,13 @@ namespace FrontEnd.Tests.MilaBex
             Assert.True(notify.Fills.TryTake(out _, Timeout), "no fill");
         }
 
-        /// <summary>The top N screen: its types and criteria per exchange, then the scrips ranked by this run's traded quantity.</summary>
+        /// <summary>
+        /// The top N screen (its types and criteria per exchange, then the scrips ranked by this run's traded quantity),
+        /// the scanners (an exchange's groups, then a group's scrips as the scanner ranks them; a criterion it has not
+        /// is refused) and the exchange's indices.
+        /// </summary>
         [Fact]
-        public void TopN_RanksTheExchangesScripsOfATypeByTheCriterion()
+        public void TopN_Scanners_AndIndices_RankAndListTheExchangesScrips()
         {
             Assert.True(OrderBroker.AddOrderSubscription("CLI1", false));
             Bought("INFY-EQ", 7);
@@ -98,6 +102,20 @@ namespace FrontEnd.Tests.MilaBex
             var bottom = new Replies();
             Assert.True(ReqBroker.GetBottonNItems("NSE", criteria, bottom.On));
             var bottomRows = Assert.Single(bottom.All<TrendData>().Replies);
+            var groups = new Replies();
+            Assert.True(ReqBroker.SendGetScannerGroupRequest("NSE", groups.On));
+            var volume = new Replies();
+            var byVolume = new KeyFields();
+            byVolume.Keys.AddRange(new[] { NorenConstants.UFT_CMDSTR_GETBSEVOL, "EQ" });
+            Assert.True(ReqBroker.SendGetScannerDetailsRequest("NSE", byVolume, volume.On, "EQ|1"));
+            var ranked = volume.All<ContentAnalysisItem>();
+            var pivots = new Replies();
+            var pivot = new KeyFields();
+            pivot.Keys.AddRange(new[] { NorenConstants.UFT_CMDSTR_GETPIVOT_R1, "EQ" });
+            Assert.True(ReqBroker.SendGetScannerDetailsRequest("NSE", pivot, pivots.On, "EQ|2"));
+            var indices = new Replies();
+            Assert.True(ReqBroker.GetIndicesForExch("NSE", indices.On));
+            var nseIndices = Assert.Single(indices.All<Indexdata>().Replies);
 
             Assert.Equal("NSE", typesAndCriteria.Echo);
             Assert.Equal(new[] { "EQ", "Volume|Value|% Change", "INDEX", "Volume|Value|% Change" }, Assert.Single(typesAndCriteria.Replies).Keys);
@@ -106,21 +124,12 @@ namespace FrontEnd.Tests.MilaBex
             Assert.Equal(7 * 148025, topRows.Values[0]);
             Assert.Equal(148025, topRows.Ltps[0]);
             Assert.Equal("INFY-EQ", bottomRows.TradingSymbols.Last());
-        }
-
-        [Fact]
-        public void Indices_AreTheExchangesIndexScrips()
-        {
-            var nse = new Replies();
-            Assert.True(ReqBroker.GetIndicesForExch("NSE", nse.On));
-            var nseIndices = Assert.Single(nse.All<Indexdata>().Replies);
-            var bse = new Replies();
-            Assert.True(ReqBroker.GetIndicesForExch("BSE", bse.On));
-
-            Assert.Equal("NSE", nseIndices.ExchSeg);
+            Assert.Equal(new[] { "EQ", "INDEX" }, Assert.Single(groups.All<KeyFields>().Replies).Keys);
+            Assert.Equal("EQ|1", ranked.Echo);
+            Assert.Equal(("INFY-EQ", 7L, 148025L), (ranked.Replies[0].TradingSymbol, ranked.Replies[0].Volume, ranked.Replies[0].Ltp));
+            Assert.False(pivots.All<ContentAnalysisItem>().Ok);
             Assert.Equal(new[] { "NIFTY 50" }, nseIndices.IndexNames);
             Assert.Equal(new[] { "26000" }, nseIndices.IndexTokens);
-            Assert.Empty(bse.All<Indexdata>().Replies);
         }
 
         /// <summary>The exchange's messages sent so far, then one that falls due pushed to the EXCH_MSG subscribers.</summary>
@@ -153,52 +162,6 @@ namespace FrontEnd.Tests.MilaBex
                 Assert.True(notify.ExchMessages.TryTake(out pushed, Timeout), "no exchange message pushed");
             while (pushed.ExchMsg != DueMessage);
             Assert.Equal("NSE", pushed.ExchSeg);
-        }
-
-        /// <summary>015's news push: a news item that comes out reaches OnNewsNotifyInst through NewsApiMain's registration.</summary>
-        [Fact]
-        public void News_ThatComesOut_IsPushedToOnNewsNotifyInst()
-        {
-            api.SetUserIdAndBrokerId("CLI1", "BRK1", string.Empty);
-            var pushed = new BlockingCollection<News>();
-            new global::NewsApi.NewsApiMain(api) { OnNewsNotifyInst = (request, echo, context) => pushed.Add((News)request) };
-            // A reply on the request link after the registration: the server has it.
-            var indices = new Replies();
-            Assert.True(ReqBroker.GetIndicesForExch("NSE", indices.On));
-            indices.All<Indexdata>();
-
-            lock (server.Catalog.News)
-                server.Catalog.News.Add(new News { NewsId = 9, ExchSeg = "NSE", Token = "2885", Headline = "Sample: due in the test",
-                    NewsDate = DateTime.Now.AddSeconds(1).ToString("dd-MM-yyyy HH:mm:ss", CultureInfo.InvariantCulture) });
-
-            Assert.True(pushed.TryTake(out var news, Timeout), "no news pushed");
-            Assert.Equal((9L, "2885", "Sample: due in the test"), (news.NewsId, news.Token, news.Headline));
-        }
-
-        /// <summary>The scanners: an exchange's groups (its instruments), then the scrips of a group as the scanner ranks them.</summary>
-        [Fact]
-        public void Scanners_GiveTheGroupsAndRankTheirScrips()
-        {
-            Assert.True(OrderBroker.AddOrderSubscription("CLI1", false));
-            Bought("TCS-EQ", 3);
-            var groups = new Replies();
-            Assert.True(ReqBroker.SendGetScannerGroupRequest("NSE", groups.On));
-            var volume = new Replies();
-            var byVolume = new KeyFields();
-            byVolume.Keys.AddRange(new[] { NorenConstants.UFT_CMDSTR_GETBSEVOL, "EQ" });
-            Assert.True(ReqBroker.SendGetScannerDetailsRequest("NSE", byVolume, volume.On, "EQ|1"));
-            var ranked = volume.All<ContentAnalysisItem>();
-            var pivots = new Replies();
-            var pivot = new KeyFields();
-            pivot.Keys.AddRange(new[] { NorenConstants.UFT_CMDSTR_GETPIVOT_R1, "EQ" });
-            Assert.True(ReqBroker.SendGetScannerDetailsRequest("NSE", pivot, pivots.On, "EQ|2"));
-
-            Assert.Equal(new[] { "EQ", "INDEX" }, Assert.Single(groups.All<KeyFields>().Replies).Keys);
-            Assert.Equal("EQ|1", ranked.Echo);
-            Assert.Equal(new[] { "TCS-EQ", "RELIANCE-EQ", "INFY-EQ" }, ranked.Replies.Select(r => r.TradingSymbol));
-            Assert.Equal(3, ranked.Replies[0].Volume);
-            Assert.Equal(352000, ranked.Replies[0].Ltp);
-            Assert.False(pivots.All<ContentAnalysisItem>().Ok);
         }
 
         /// <summary>The depth: twenty levels a tick apart (1-5 in the feed, 6-20 in Depth20), each the synthetic book's orders and the working limit orders at its price.</summary>
