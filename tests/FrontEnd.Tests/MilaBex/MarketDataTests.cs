@@ -164,6 +164,28 @@ namespace FrontEnd.Tests.MilaBex
             Assert.Equal("NSE", pushed.ExchSeg);
         }
 
+        /// <summary>015's news push: a news item that comes out reaches OnNewsNotifyInst, as the terminal's handler
+        /// takes it (not an error), through NewsApiMain's registration. SyvaDex's own assignment (LoginWindow) and
+        /// handler need WPF.</summary>
+        [Fact]
+        public void News_ThatComesOut_IsPushedToOnNewsNotifyInst()
+        {
+            api.SetUserIdAndBrokerId("CLI1", "BRK1", string.Empty);
+            var pushed = new BlockingCollection<(News, bool)>();
+            new global::NewsApi.NewsApiMain(api) { OnNewsNotifyInst = (request, err, echo, payload) => pushed.Add(((News)request, err)) };
+            // A reply on the request link after the registration: the server has it.
+            var indices = new Replies();
+            Assert.True(ReqBroker.GetIndicesForExch("NSE", indices.On));
+            indices.All<Indexdata>();
+
+            lock (server.Catalog.News)
+                server.Catalog.News.Add(new News { NewsId = 9, ExchSeg = "NSE", Token = "2885", Headline = "Sample: due in the test",
+                    NewsDate = DateTime.Now.AddSeconds(1).ToString("dd-MM-yyyy HH:mm:ss", CultureInfo.InvariantCulture) });
+
+            Assert.True(pushed.TryTake(out var news, Timeout), "no news pushed");
+            Assert.Equal((9L, false), (news.Item1.NewsId, news.Item2));
+        }
+
         /// <summary>The depth: twenty levels a tick apart (1-5 in the feed, 6-20 in Depth20), each the synthetic book's orders and the working limit orders at its price.</summary>
         [Fact]
         public void Depth_HasTwentyLevels_WithTheWorkingOrdersAtTheirPrice()
