@@ -16,6 +16,15 @@ namespace SyvaDex
         public BlockOrderEntryViewModel()
         {
             cmdDefaultBtn = new RelayCommand(PlaceOrder);
+            // The product list follows the form's scrip: the products the user may send on its
+            // exchange, the first picked, as the order entry loads them.
+            PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName != nameof(CurrentScrip))
+                    return;
+                Products = NorenStores.userData.GetProductTypes(CurrentScrip?.Exchange, UFTConstants.OrderMode.Regular, false, false, false, string.Empty);
+                SelectedProduct = Products.FirstOrDefault();
+            };
         }
 
         /// <summary>
@@ -46,6 +55,15 @@ namespace SyvaDex
         /// The sell button: the other side of IsBuy.
         /// </summary>
         public bool IsSell { get => !IsBuy; set => IsBuy = !value; }
+
+        /// <summary>
+        /// The products the product list offers, and the one chosen, which the order carries.
+        /// </summary>
+        private List<string> _Products;
+        public List<string> Products { get => _Products; set => SetProperty(ref _Products, value); }
+
+        private string _SelectedProduct;
+        public string SelectedProduct { get => _SelectedProduct; set => SetProperty(ref _SelectedProduct, value); }
 
         private string _Remarks;
         public string Remarks { get => _Remarks; set => SetProperty(ref _Remarks, value); }
@@ -140,7 +158,7 @@ namespace SyvaDex
 
         /// <summary>
         /// The submit button: a block deal at the form's price (LMT, as Place line pro's block
-        /// place sends it) on the form's scrip, side, quantity and remarks. Opened on a line (not in
+        /// place sends it) on the form's scrip, side, quantity, product and remarks. Opened on a line (not in
         /// BL mode, FromBLMode), the order carries the line's account and ids as Place line pro sends
         /// them; else the account picked in the client box, as a PRO or client order.
         /// </summary>
@@ -163,7 +181,7 @@ namespace SyvaDex
             po.QtyToFill = qty;
             po.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(Price, scrip);
             po.PriceType = PlcConstants.OrdTypeLMT;
-            po.Product = "C";
+            po.Product = ExchProd_Data.ConvertProduct(SelectedProduct, NorenConstants.UFTDataForm.Code);
             po.OrdDuration = NorenConstants.OrderDurationDAY;
             po.OrdRemarks = Remarks;
             po.CustFirm = IsPro ? PlcConstants.CUST_DT_CODE : PlcConstants.CUST_CODE;

@@ -142,14 +142,19 @@ namespace SyvaDex
         }
 
         /// <summary>
-        /// The scrip the basket is created for; its exchange becomes the form's exchange and the
-        /// quantity and price boxes take its lot and tick data.
+        /// The scrip the basket is created for; its exchange becomes the form's exchange, the
+        /// search box shows it (no scrip clears the box) and the quantity and price boxes take its
+        /// lot and tick data.
         /// </summary>
         public void hgs(MarketWatchItem scrip)
         {
             CurrentScrip = scrip;
             if (scrip != null)
                 Exchange = scrip.Exchange;
+            if (scrip == null)
+                _window?.SBoxScrip.ResetWatchScrip();
+            else
+                _window?.SBoxScrip.SetScrip(scrip, false);
             _window?.cbqty.SetScripInfo(scrip?.ScripInfo);
             _window?.txt_OrdPrice.SetScripInfo(scrip?.ScripInfo);
         }

@@ -162,7 +162,9 @@ namespace SyvaDex
             po.QtyToFill = qtyToFill;
             po.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(price, scrip.ScripInfo);
             po.PriceType = po.PriceToFill > 0 ? PlcConstants.OrdTypeLMT : PlcConstants.OrdTypeMKT;
-            po.Product = "C";
+            // The page has no product control: the first product the user may send on the leg's
+            // exchange, as the order entry picks it.
+            po.Product = ExchProd_Data.ConvertProduct(NorenStores.userData.GetProductTypes(scrip.Exchange, UFTConstants.OrderMode.Regular, false, false, false, string.Empty).FirstOrDefault(), NorenConstants.UFTDataForm.Code);
             po.OrdDuration = NorenConstants.OrderDurationDAY;
             po.CustFirm = line == null || line.CustFirm == PlcConstants.CUST_CODE ? PlcConstants.CUST_CODE : PlcConstants.CUST_DT_CODE;
             po.UserId = NorenStores.userData.LoggedInUser;

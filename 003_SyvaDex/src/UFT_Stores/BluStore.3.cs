@@ -24,6 +24,13 @@ namespace SyvaDex.UFT_Stores
 
             string[] accParams = null;
 
+            // The row takes its scrip from the broadcast's exchange and symbol, as the basket row
+            // and the accept/reject window's line rows do (an NFO line's symbol is the scrip's
+            // unique key, a contract's trading symbol), before the quantities and prices below
+            // convert with it.
+            if (h.ScripInfo == null)
+                h.ScripInfo = ScripsStore.GetByTradingSymbol(l.ExchSeg, l.TradingSymbol);
+
             if (h.ScripInfo != null)
             {
                 lineStore = h.ScripInfo.ScripInfo;

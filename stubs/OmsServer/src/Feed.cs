@@ -132,10 +132,7 @@ namespace OmsServer
                 Multiplier = 1,
                 UpdateTime = updateTime,
             };
-            // A listing without expiry shares its symbol as the key that pairs it with its listings
-            // on the other exchanges (the snap quotes' NSE/BSE pair).
-            if (string.IsNullOrEmpty(scrip.Expiry))
-                update.UniqueKey = scrip.Symbol;
+            update.UniqueKey = UniqueKeyOf(scrip);
             if (scrip.UndToken != null)
             {
                 update.UndExchSeg = scrip.UndExchange;

@@ -148,10 +148,16 @@ namespace OmsServer
             });
         }
 
-        /// <summary>The unique key the scrip master gives the scrip (Feed.cs): a listing without expiry has its symbol, which pairs its listings.</summary>
+        /// <summary>
+        /// The unique key the scrip master gives the scrip (Feed.cs): a listing without expiry has its
+        /// symbol, which pairs it with its listings on the other exchanges (the snap quotes' NSE/BSE
+        /// pair); a contract with an expiry, listed once, its trading symbol (the BLU create-line
+        /// window sends an NFO line with the scrip's unique key as its symbol, and the terminal finds
+        /// a line's scrip by its exchange and symbol).
+        /// </summary>
         static string UniqueKeyOf(ScripEntry scrip)
         {
-            return scrip != null && string.IsNullOrEmpty(scrip.Expiry) ? scrip.Symbol : null;
+            return scrip == null ? null : string.IsNullOrEmpty(scrip.Expiry) ? scrip.Symbol : scrip.TradingSymbol;
         }
 
         static bool ExpiresBy(ScripEntry scrip, DateTime last)
