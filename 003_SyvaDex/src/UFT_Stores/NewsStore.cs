@@ -28,7 +28,7 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         public bool RequestForNewsRefreshTime()
         {
-            return SendNewsRequest(new News(), NorenStores.newsHandlerData.NewsRefreshTime_HandleData);
+            return SendNewsRequest(NorenStores.newsApiMain, new News(), NorenStores.newsHandlerData.NewsRefreshTime_HandleData);
         }
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         public bool RequestForNewsSubscription(string exchange)
         {
-            return SendNewsRequest(new News { ExchSeg = exchange }, NorenStores.newsHandlerData.Setting_NewsSubscriptionList_HandleData);
+            return SendNewsRequest(NorenStores.newsApiMain, new News { ExchSeg = exchange }, NorenStores.newsHandlerData.Setting_NewsSubscriptionList_HandleData);
         }
 
         /// <summary>
@@ -74,9 +74,8 @@ namespace SyvaDex.UFT_Stores
             NewsList.Insert(0, item);
         }
 
-        private static bool SendNewsRequest(News request, SyreVex.OnResponse onReply)
+        internal static bool SendNewsRequest(NewsApiMain newsApi, News request, SyreVex.OnResponse onReply)
         {
-            NewsApiMain newsApi = NorenStores.newsApiMain;
             if (newsApi?.m_NorenApiMain == null)
                 return false;
             newsApi.OnNewsResponseInst = onReply;

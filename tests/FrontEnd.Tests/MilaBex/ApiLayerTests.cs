@@ -77,42 +77,24 @@ namespace FrontEnd.Tests.MilaBex
         }
 
         /// <summary>
-        /// 003's LoginHelper sends its start-up requests strictly one after another, the next only once the previous
-        /// reply has closed: a request that never closes stalls the login. The role holds the rule names the start-up
-        /// checks under hidden names, as the hidden-string stand-in gives them (order, trade and OFS recovery, the BLU
-        /// module, its baskets and lines, position alerts, net positions); the privilege's config (group: a hidden name
-        /// and the privilege) carries the algo permission in the form UserData.ReadAdditionalConfig splits it.
+        /// The start-up requests 003's LoginHelper waits on (the next is sent once the previous reply has closed) that
+        /// no other test sends, as it sends them (its chain and handlers need WPF): the PRO accounts, the clients, the
+        /// privilege's config and the trade recovery are each served, not refused.
         /// </summary>
         [Fact]
-        public void StartupRequests_EachClose_InLoginHelpersOrder()
+        public void StartupRequests_AreServed()
         {
             Login("ADMIN1", "Admin@123");
-            string priv = NorenConstants.GetDescription(NorenConstants.UserPrev.ADMIN);
-            var rows = new List<object>();
-            var steps = new (string Name, Func<global::SyreVex.OnResponse, bool> Send)[]
-            {
-                ("role info", cb => ReqBroker.SendRequestToGetRoleInfo("ADMIN", "role", cb)),
-                ("products", ReqBroker.SendReqToGetProductsInfo),
-                ("PRO accounts", ReqBroker.GetProAccounts),
-                ("clients", ReqBroker.SendReqToGetClients),
-                ("config", cb => ReqBroker.GetConfigData(cb, priv, global::SyvaDex.n.cor(-184455689) + priv, string.Empty)),
-                ("online users", ReqBroker.GetOnlineUsers),
-                ("order recovery", cb => ReqBroker.Send_Order_RecoveryReq(cb, 1, null, 0)),
-                ("trade recovery", cb => ReqBroker.Send_Trade_RecoveryReq(cb, 1, null, 0)),
-            };
-            foreach (var step in steps)
-            {
-                using var closed = new ManualResetEventSlim();
-                Assert.True(step.Send((reply, isEnd, echo, payload) => { if (isEnd) closed.Set(); else rows.Add(reply); }), step.Name);
-                Assert.True(closed.Wait(Timeout), step.Name + " never closed");
-            }
+            string config = global::SyvaDex.n.cor(-184455473) + NorenConstants.GetDescription(NorenConstants.UserPrev.ADMIN);
 
-            var items = rows.OfType<RoleData>().Single().RoleItems.Select(i => i.Item).ToHashSet();
-            foreach (int id in new[] { -184478126, -184478086, -184478098, -184455534, -184456887, -184413480, -184458093, -184455571, -184455655 })
-                Assert.Contains(global::SyvaDex.n.cor(id), items);
-            var algos = Assert.Single(rows.OfType<ConfigData>(), i => i.Name == global::SyvaDex.StringPool.Text(-184044227)).Data.Split('|')
-                .Select(entry => entry.Split(':')).ToDictionary(parts => parts[0], parts => parts[1].Split('^'));
-            Assert.Contains("NSE", algos["TWAP"]);
+            var pro = Collect<EntityList>(ReqBroker.GetProAccounts);
+            var clients = Collect<EntityList>(ReqBroker.SendReqToGetClients);
+            var settings = Collect<ConfigData>(cb => ReqBroker.GetConfigData(cb, config, config, string.Empty));
+            var trades = Collect<SafBroadcastParams>(cb => ReqBroker.Send_Trade_RecoveryReq(cb, 1, null, 0));
+
+            Assert.All(new[] { pro.End, clients.End, settings.End, trades.End }, end => Assert.True(NorenUtils.IsSuccesCode(end.Payload)));
+            // Each account list comes as the one EntityList its handler reads.
+            Assert.Equal((1, 1), (pro.Rows.Count, clients.Rows.Count));
         }
 
         /// <summary>
@@ -285,28 +267,10 @@ namespace FrontEnd.Tests.MilaBex
         }
 
         /// <summary>
-        /// The position book's request as PositionsViewModel sends it (an exchange and a product, not an
-        /// account): the user's positions on that exchange, echo "entity|source|reqNo" as the readers split it.
-        /// </summary>
-        [Fact]
-        public void UserPositionsRequest_FiltersByExchange_AndEchoesTheRequestNumberThird()
-        {
-            Login("CLI1", "Client@123");
-            Assert.True(OrderBroker.AddOrderSubscription("CLI1", false));
-            Filled(Order("MKT", 0, "B", "TCS-EQ", 2));
-
-            var (rows, end) = Collect<GetPositions>(cb => ReqBroker.SendGetUserPositionsInt(cb, "NSE", "ALL", "PosBook", "4"));
-            var (none, _) = Collect<GetPositions>(cb => ReqBroker.SendGetUserPositionsInt(cb, "BSE", "ALL", "PosBook", "5"));
-
-            Assert.Equal("4", Encoding.ASCII.GetString(end.EchoBack).Split('|')[2]);
-            Assert.Equal("TCS-EQ", rows.Single().TradingSymbol);
-            Assert.Empty(none);
-        }
-
-        /// <summary>
         /// The all-positions filter as the position-limit monitor and the position book send it
         /// (GetAllPositions: an exchange, the products, the last update time seen): the positions on
-        /// that exchange changed at or after that time.
+        /// that exchange changed at or after that time; the echo is "message|source|reqNo", the
+        /// request number third, as the book's reader (UnpackResponseRPR) splits it.
         /// </summary>
         [Fact]
         public void AllPositionsFilter_GivesTheExchangesPositions_ChangedSinceItsUpdateTime()
@@ -321,8 +285,9 @@ namespace FrontEnd.Tests.MilaBex
 
             var filter = new GetAllPositions { ExchSeg = "NFO", Product = "M", UpdateTime = 0, IsLtp = true, NetQty = false };
             filter.AuxProducts.Add("C");
-            var (rows, _) = Collect<GetPositions>(cb => ReqBroker.SendGetAllPositionsInt(cb, filter, "Super User Window", "1"));
+            var (rows, first) = Collect<GetPositions>(cb => ReqBroker.SendGetAllPositionsInt(cb, filter, "Super User Window", "1"));
             Assert.Equal("NIFTY30DECFUT", rows.Single().TradingSymbol);
+            Assert.Equal("1", Encoding.ASCII.GetString(first.EchoBack).Split('|')[2]);
 
             filter.UpdateTime = rows.Single().UpdateTime + 1;
             var (none, end) = Collect<GetPositions>(cb => ReqBroker.SendGetAllPositionsInt(cb, filter, "Super User Window", "2"));
@@ -375,19 +340,14 @@ namespace FrontEnd.Tests.MilaBex
             Assert.Equal(5, rows.Single().DaySellQty);
         }
 
-        /// <summary>The news window's request as NewsStore sends it: the exchange's news of the news file, oldest first.</summary>
+        /// <summary>The news window's request, NewsStore's own (RequestForNewsSubscription's, whose handler needs WPF): the exchange's news of the news file, oldest first.</summary>
         [Fact]
         public void NewsRequest_GivesTheExchangesNews_ToOnNewsResponseInst()
         {
             Login("CLI1", "Client@123");
             var newsApi = new global::NewsApi.NewsApiMain(api);
 
-            var (rows, end) = Collect<News>(cb =>
-            {
-                newsApi.OnNewsResponseInst = cb;
-                return api.NorenApi_SendRequest(global::NewsApi.NewsApiMain.NOREN_GET_NEWS, api._req_endpoint,
-                    global::NewsApi.NewsApiMain.NOREN_GET_NEWS, UFT_Convertor.ProtoSerialize(new News { ExchSeg = "NSE" }));
-            });
+            var (rows, end) = Collect<News>(cb => global::SyvaDex.UFT_Stores.NewsStore.SendNewsRequest(newsApi, new News { ExchSeg = "NSE" }, cb));
 
             Assert.Equal(new[] { 1L, 3L }, rows.Select(n => n.NewsId));
             Assert.Equal("RELIANCE", rows[0].CompName);

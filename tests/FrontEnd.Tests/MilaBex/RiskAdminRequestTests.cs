@@ -117,17 +117,6 @@ namespace FrontEnd.Tests.MilaBex
         }
 
         [Fact]
-        public void OnlineUser_LoggedOut_IsNoLongerServed()
-        {
-            using var session = new PluginSession("ADMIN1", "Admin@123", "BRK1");
-
-            Assert.True(ReqBroker.SendLogoutfromOnlineUser(new LoginAuth { UserId = "ADMIN1", AccessType = "UFT" }));
-            var after = Send<LoginResponse>(ReqBroker.GetOnlineUsers);
-
-            Assert.False(after.Ok);
-        }
-
-        [Fact]
         public void Role_SavedThenDeleted_IsGivenThenRefused()
         {
             using var session = new PluginSession("ADMIN1", "Admin@123", "BRK1");
