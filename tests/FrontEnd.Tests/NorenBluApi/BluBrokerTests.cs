@@ -56,15 +56,17 @@ namespace FrontEnd.Tests.NorenBluApi
             NorenUtils._set_GetConfigData(key => key == NorenConstants.CONFIG_SERVER_PORT ? port : null);
             api = new NorenApiMain("BluTest", notify, User, false);
             Assert.True(api.CreateConnection());
-            Assert.True(ReqBroker.SendLogin(User, "Dealer@123", string.Empty));
-            Assert.Equal(NorenConstants.STATUS_OK, Await(notify.Login.Task).ReqStatus);
-            api.SetUserIdAndBrokerId(User, "BRK1", "MUMBAI");
 
+            // The line subscription goes on the request link and the BLU requests on the order link: made before the
+            // login, whose reply comes back on the request link after it, it is in place before any line is pushed.
             blu = new NorenBluApiMain(api);
             blu.OnBluUpatesInst = (message, key) => basketCasts.Add((BluBroadcastParams)message);
             blu.OnBluLineUpatesInst = (message, key) => lineCasts.Add((BluBroadcastParams)message);
             BluOrdBroker.AddBluSubscription();
             BluReqBroker.AddBluLineSubscription();
+            Assert.True(ReqBroker.SendLogin(User, "Dealer@123", string.Empty));
+            Assert.Equal(NorenConstants.STATUS_OK, Await(notify.Login.Task).ReqStatus);
+            api.SetUserIdAndBrokerId(User, "BRK1", "MUMBAI");
         }
 
         public void Dispose()
@@ -216,14 +218,17 @@ namespace FrontEnd.Tests.NorenBluApi
 
         /// <summary>
         /// The reassign window's basket owner change, offered to the new owner's terminal (the
-        /// accept/reject window's notice registration) and accepted there: the basket is pushed
+        /// accept/reject window's notice registration): rejected there, the basket keeps its owner, as
+        /// the outcome told to the new owner shows; offered again and accepted, the basket is pushed
         /// with its new owner.
         /// </summary>
         [Fact]
-        public void ReassignBasket_AcceptedByNewOwner_OwnerChanges()
+        public void ReassignBasket_RejectedKeepsOwner_AcceptedChangesIt()
         {
             var offers = new BlockingCollection<(BasketOrderParams Offer, List<Msg> Msg)>();
+            var outcomes = new BlockingCollection<BasketOrderParams>();
             blu.OnNotifyAssignBasketReqInst = (request, echo, msg) => offers.Add(((BasketOrderParams)request, (List<Msg>)msg));
+            blu.OnAssignBasketRequestInst = (request, echo, msg) => outcomes.Add((BasketOrderParams)request);
             blu.InitializeRegisterResponse();
             blu.AddRegistration();
             var p = Basket();
@@ -232,37 +237,22 @@ namespace FrontEnd.Tests.NorenBluApi
 
             var change = Basket(id);
             change.BasketOwnerUserId = User;
-            Assert.Equal(TradingServer.StatusBluOk, Collect<BasketOrderAck>(cb => BluOrdBroker.BluModifyBasketAssignedUser(cb, change)).Rows.Single().ReqStatus);
-            Assert.True(offers.TryTake(out var offer, Timeout), "no offer");
-            Assert.Equal(User, offer.Offer.BasketOwnerUserId);
+            List<Msg> Offer()
+            {
+                Assert.Equal(TradingServer.StatusBluOk, Collect<BasketOrderAck>(cb => BluOrdBroker.BluModifyBasketAssignedUser(cb, change)).Rows.Single().ReqStatus);
+                Assert.True(offers.TryTake(out var offer, Timeout), "no offer");
+                Assert.Equal(User, offer.Offer.BasketOwnerUserId);
+                return offer.Msg;
+            }
+
+            var reject = new BasketOrderAck { BasketOrderId = id, ReqStatus = NorenConstants.BasketOrderConfirmationRejected, RejReason = "busy" };
+            BluOrdBroker.SendAssignBasketResponse("Basket Assign: " + id, reject, Offer(), blu.sBasketAssignReg);
+            Assert.True(outcomes.TryTake(out var outcome, Timeout), "no outcome");
+            Assert.Equal("ADMIN1", outcome.BasketOwnerUserId);
 
             var accept = new BasketOrderAck { BasketOrderId = id, ReqStatus = NorenConstants.BasketOrderConfirmationAccepted, BasketOwnerUserId = User };
-            BluOrdBroker.SendAssignBasketResponse("Basket Assign: " + id, accept, offer.Msg, blu.sBasketAssignReg);
+            BluOrdBroker.SendAssignBasketResponse("Basket Assign: " + id, accept, Offer(), blu.sBasketAssignReg);
             NextBroadcast(basketCasts, b => b.BasketOrderId == id && b.BasketOwnerUserId == User);
-        }
-
-        /// <summary>A line owner change the new owner rejects: the line keeps its owner, as the outcome told to the new owner shows.</summary>
-        [Fact]
-        public void ReassignLine_Rejected_KeepsOwner()
-        {
-            var offers = new BlockingCollection<(BasketOrderParams Offer, List<Msg> Msg)>();
-            var outcomes = new BlockingCollection<BasketOrderParams>();
-            blu.OnNotifyAssignBasketLineReqInst = (request, echo, msg) => offers.Add(((BasketOrderParams)request, (List<Msg>)msg));
-            blu.OnAssignBasketLineRequestInst = (request, echo, msg) => outcomes.Add((BasketOrderParams)request);
-            blu.InitializeRegisterResponse();
-            blu.AddRegistration();
-            ulong id = CreateBasket();
-            var line = Basket(id);
-            line.LineOwnerUserId = "ADMIN1";
-            line.LineOrderId = Collect<BasketOrderAck>(cb => BluOrdBroker.BluCreateLine(cb, line)).Rows.Single().LineOrderId;
-
-            line.LineOwnerUserId = User;
-            Collect<BasketOrderAck>(cb => BluOrdBroker.BluModifyBasketLineAssignedUser(cb, line));
-            Assert.True(offers.TryTake(out var offer, Timeout), "no offer");
-            var reject = new BasketOrderAck { BasketOrderId = id, LineOrderId = line.LineOrderId, ReqStatus = NorenConstants.BasketOrderConfirmationRejected, RejReason = "busy" };
-            BluOrdBroker.SendAssignBasketResponse("Line Assign", reject, offer.Msg, blu.sBasketLineAssignReg);
-            Assert.True(outcomes.TryTake(out var outcome, Timeout), "no outcome");
-            Assert.Equal("ADMIN1", outcome.LineOwnerUserId);
         }
 
         ulong CreateLine(ulong basketOrderId)
