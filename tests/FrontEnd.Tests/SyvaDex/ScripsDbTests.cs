@@ -92,7 +92,8 @@ namespace FrontEnd.Tests.SyvaDex
             Assert.Equal(new[] { "NSE|2885" }, Keys(db.GetScrips("2885", "[ExchangeSearch] = 'NSE&'", true, true, string.Empty, false, "Token")));
             // Symbol within a segment, the filter UFTDb makes of a plug-in's "NSE".
             Assert.Equal(new[] { "NSE|2885" }, Keys(db.GetScrips("RELIANCE", "[ExchangeSearch] = 'NSE&'", true, string.Empty, false, false)));
-            Assert.Equal(new[] { "NFO|35002", "NFO|35003" }, Keys(db.GetScrips("24000", ExchangePref.AllExchs, true, string.Empty, false, false)));
+            // A contract's rank counts down the seconds to its expiry as it is inserted, so the two legs' order is the clock's.
+            Assert.Equal(new[] { "NFO|35002", "NFO|35003" }, Keys(db.GetScrips("24000", ExchangePref.AllExchs, true, string.Empty, false, false)).Order());
             Assert.Equal(new[] { "24000.00" }, db.GetStrikePrices("NFO", "NIFTY", "26-DEC-2030"));
             Assert.Empty(db.GetScrips("NOSUCH", ExchangePref.AllExchs, true, string.Empty, false, false));
             Assert.Equal(new[] { "NSE|1594" }, Keys(db.GetScrips("INFY", "[ExchangeSearch] = 'NSE&'", true, false, string.Empty, false, null)));
