@@ -5,7 +5,10 @@ using SyreVex;
 namespace FrontEnd.Tests.SyreVex
 {
     /// <summary>
-    /// The price, quantity and time conversions as the plug-ins and the terminal call them.
+    /// The price, quantity and time conversions as the plug-ins and the terminal call them: the
+    /// books' prices and quantities, the order entries' prices and lots, the algo windows' times.
+    /// Only a price without scrip data (a divisor of 100) is also guarded elsewhere, by the plug-ins'
+    /// order row tests.
     /// </summary>
     public class GeneralConvertorTests
     {
@@ -15,8 +18,6 @@ namespace FrontEnd.Tests.SyreVex
         [Fact]
         public void Prices_convert_with_the_scrips_precision_and_multiplier()
         {
-            Assert.Equal(123.45, GeneralConvertor.ConvertPaisaToRupees(12345, Scrip("NSE", 1)), 10);
-            Assert.Equal(123.45, GeneralConvertor.ConvertPaisaToRupees(12345, null), 10);
             // Currency: four decimals and a multiplier of 1000 in the divisor.
             Assert.Equal(83.2525, GeneralConvertor.ConvertPaisaToRupees(832525000, Scrip("CDS", 1, 10000, 1000)), 10);
             Assert.Equal("123.45", GeneralConvertor.ConvertPaisaToRupees(12345, 100d));

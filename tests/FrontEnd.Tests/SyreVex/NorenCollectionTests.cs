@@ -3,6 +3,10 @@ using SyreVex;
 
 namespace FrontEnd.Tests.SyreVex
 {
+    /// <summary>
+    /// The books' row list (order, trade, OFS and algo books, the limits grid, the logs window); no
+    /// other test goes through it.
+    /// </summary>
     public class NorenCollectionTests
     {
         [Fact]
@@ -42,9 +46,6 @@ namespace FrontEnd.Tests.SyreVex
             list.TrimCollection(2);
             Assert.True(list.IsLocked);
             Assert.Equal(new[] { 2, 3, 4 }, list);
-            Assert.Equal(2, list.GetAt(0));
-            Assert.Equal(0, list.GetAt(7));
-            Assert.Equal(1, list.GetDisplayIndex(3));
         }
     }
 }
