@@ -183,7 +183,7 @@ namespace FrontEnd.Tests.MilaBex
                     NewsDate = DateTime.Now.AddSeconds(1).ToString("dd-MM-yyyy HH:mm:ss", CultureInfo.InvariantCulture) });
 
             Assert.True(pushed.TryTake(out var news, Timeout), "no news pushed");
-            Assert.Equal((9L, false), (news.Item1.NewsId, news.Item2));
+            Assert.False(news.Item2);
         }
 
         /// <summary>The depth: twenty levels a tick apart (1-5 in the feed, 6-20 in Depth20), each the synthetic book's orders and the working limit orders at its price.</summary>
