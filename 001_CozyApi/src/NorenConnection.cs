@@ -18,7 +18,7 @@ namespace CozyApi
             Connectionstring = this.SendReceive(tosend, tosend.Length, 0);
             // The connection is disposed after one exchange, so each call opens a new socket.
             this.Dispose();
-            return false;
+            return !string.IsNullOrEmpty(Connectionstring);
         }
 
 
