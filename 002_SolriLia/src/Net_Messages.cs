@@ -230,7 +230,7 @@ namespace SolriLia
                 {
                     Console.WriteLine("responseMessage.Exception.InnerException={0}", responseMessage.Exception.InnerException);
                 }
-                if (responseMessage.IsCompleted)
+                if (responseMessage.IsCompletedSuccessfully)
                 {
                     data = await responseMessage.Result.Content.ReadAsStringAsync();
                     Console.WriteLine("status=" + data);
