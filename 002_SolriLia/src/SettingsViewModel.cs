@@ -151,9 +151,8 @@ namespace SolriLia
             IntervalsSource.Add(new ChartIntervalItem() { Caption = "Sec_30", MeasureUnit = DateTimeMeasureUnit.Second, MeasureUnitMultiplier = 30});
             IntervalsSource.Add(new ChartIntervalItem() { Caption = "Min_1", MeasureUnit = DateTimeMeasureUnit.Minute, MeasureUnitMultiplier = 1});
             IntervalsSource.Add(new ChartIntervalItem() { Caption = "Min_2", MeasureUnit = DateTimeMeasureUnit.Minute, MeasureUnitMultiplier = 2});
-            // Caption and multiplier differ here; the chart gets the multiplier, so Min_3 yields
-            // four-minute bars.
-            IntervalsSource.Add(new ChartIntervalItem() { Caption = "Min_3", MeasureUnit = DateTimeMeasureUnit.Minute, MeasureUnitMultiplier = 4});
+            // The chart gets the multiplier, so Min_3 yields three-minute bars.
+            IntervalsSource.Add(new ChartIntervalItem() { Caption = "Min_3", MeasureUnit = DateTimeMeasureUnit.Minute, MeasureUnitMultiplier = 3});
             IntervalsSource.Add(new ChartIntervalItem() { Caption = "Hour_1", MeasureUnit = DateTimeMeasureUnit.Hour, MeasureUnitMultiplier = 1});
         }
 
