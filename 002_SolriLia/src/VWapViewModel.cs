@@ -26,7 +26,7 @@ namespace SolriLia
         ObservableCollection<VWapItem> _VWapList = new ObservableCollection<VWapItem>();
         /// <summary>
         /// Every received row is added here in arrival order and re-sorted by Timestamp; VWapList
-        /// is rebuilt from it or from _tvList.
+        /// is rebuilt from it.
         /// </summary>
         List<VWapItem> _OneMinVWapList = new List<VWapItem>();
         List<VWapItem> _tvList = new List<VWapItem>();
@@ -103,7 +103,7 @@ namespace SolriLia
         }
 
         /// <summary>
-        /// Asks for rows from one minute after the first row's timestamp; nothing is requested
+        /// Asks for rows from one minute after the last row's timestamp; nothing is requested
         /// while the list is empty.
         /// </summary>
         private void TimerObj_Tick(object sender, EventArgs e)
@@ -116,8 +116,8 @@ namespace SolriLia
                 _tvList?.Clear(); // Clear the previously stored list
                 if (VWapList != null && VWapList.Count  > 0)
                 {
-                    var firstItem = VWapList.FirstOrDefault();
-                    DateTime dt = firstItem.Timestamp;
+                    var lastItem = VWapList.LastOrDefault();
+                    DateTime dt = lastItem.Timestamp;
                     dt = dt.AddMinutes(1);
                     // The cast treats dt in the local offset when dt is Local or Unspecified.
                     long unixTimestamp = ((DateTimeOffset)dt).ToUnixTimeSeconds();
@@ -411,7 +411,7 @@ namespace SolriLia
                                             break;
                                         }
                                     }
-                                    AddToList(_tvList);
+                                    AddToList(_OneMinVWapList);
 
                                 }
                             
