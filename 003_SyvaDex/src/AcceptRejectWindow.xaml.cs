@@ -33,7 +33,7 @@ namespace SyvaDex
             var info = ((DevExpress.Xpf.Grid.TableView)((UFT_DataGrid)sender).View).CalcHitInfo(e.OriginalSource as System.Windows.DependencyObject);
             // Only a click on the header of the leftmost visible column toggles; moving that
             // column elsewhere changes which header does this.
-            if (info.HitTest == DevExpress.Xpf.Grid.TableViewHitTest.ColumnHeaderPanel && info.Column.ActualVisibleIndex == 0)
+            if (info.HitTest == DevExpress.Xpf.Grid.TableViewHitTest.ColumnHeaderPanel && info.Column != null && info.Column.ActualVisibleIndex == 0)
             {
                 // Only the selected row's CheckState is flipped, and nothing happens when no row
                 // is selected.
