@@ -9,12 +9,12 @@ namespace SyvaDex
 {
     /// <summary>
     /// Numeric values are passed straight to native code, so they must not be renumbered; note
-    /// ACCENT_DISABLED is 1, not 0.
+    /// ACCENT_DISABLED is 0.
     /// </summary>
     internal enum AccentState
     {
-        ACCENT_DISABLED = 1,
-        ACCENT_ENABLE_GRADIENT = 0,
+        ACCENT_DISABLED = 0,
+        ACCENT_ENABLE_GRADIENT = 1,
         ACCENT_ENABLE_TRANSPARENTGRADIENT = 2,
         ACCENT_ENABLE_BLURBEHIND = 3,
         ACCENT_INVALID_STATE = 4
