@@ -324,8 +324,8 @@ namespace SyvaDex
             }
         }
         /// <summary>
-        /// Returns without sending if validation fails. Any exception is swallowed, so nothing is
-        /// shown and the fields are kept.
+        /// Returns without sending if validation fails. Any exception is shown as an error message
+        /// and the fields are kept.
         /// </summary>
         void AddHoldings()
         {
@@ -360,7 +360,10 @@ namespace SyvaDex
                 ClearFields();
 
             }
-            catch { }
+            catch (System.Exception ex)
+            {
+                UFT_Helper.ShowMessageBox((System.Windows.Window)objAddNonPOAHoldings, "Err_Info", ex.Message, NorenConstants.IconType.MessageBoxError);
+            }
         }
 
         /// <summary>
