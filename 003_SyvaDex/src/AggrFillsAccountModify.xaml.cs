@@ -51,7 +51,7 @@ public sealed partial class AggrFillsAccountModify : WindowBase
             return; 
         }
 
-        if (args != null && args.Length > 1)
+        if (args != null && args.Length > 1 && (bool)args[1])
         {
             m_Vm.IsTradeBust = (bool)args[1];
             m_Vm.TitleName = "TradeBust Aggregated Fills";
