@@ -896,9 +896,13 @@ namespace SyvaDex
                 }
                 this.LastSelectedClient = Client;
             }
-            // The timestamp is taken after the request is sent and is updated even when no request
-            // went out (non-admin with no client selected), so the next poll asks only for changes
-            // since this tick.
+            else
+            {
+                return;
+            }
+            // The timestamp is taken after the request is sent and is updated only when a request
+            // went out (not for a non-admin with no client selected), so the next poll asks only
+            // for changes since this tick.
             this.LastRequestSentTime = (ulong)DateTimeOffset.Now.ToUnixTimeSeconds();
         }
         #endregion
