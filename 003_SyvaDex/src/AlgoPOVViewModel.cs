@@ -506,10 +506,9 @@ namespace SyvaDex
                 Token = string.Empty;
             }
 
-            // The null-conditional covers a null scrip only. A scrip with null ScripInfo would
-            // still throw here.
-            if (CurrentScrip?.ScripInfo.OptionType == EXCH_CODES.Comdty.CE.ToString()
-                        || CurrentScrip?.ScripInfo.OptionType == EXCH_CODES.Comdty.PE.ToString())
+            // The null-conditionals cover both a null scrip and a scrip with null ScripInfo.
+            if (CurrentScrip?.ScripInfo?.OptionType == EXCH_CODES.Comdty.CE.ToString()
+                        || CurrentScrip?.ScripInfo?.OptionType == EXCH_CODES.Comdty.PE.ToString())
             {
                 this.MppInfoText = AlgoQuickStore.GetTradeDescription(true, selectedTransType);
             }
