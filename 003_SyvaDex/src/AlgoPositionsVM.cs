@@ -862,7 +862,7 @@ namespace SyvaDex
             foreach (var positionItem in PositionsList)
             {
                 // Only open positions with the same expiry as the selected row, with underlying
-                // set, whose OptionType is "E" or "P", and whose underlying is the same instance
+                // set, whose OptionType is "CE" or "PE", and whose underlying is the same instance
                 // as the selected row's are graphed.
                 if (positionItem.NetQty == 0) continue;
                 if (positionItem.mwItem?.ScripInfo?.ExpiryDate != selScripExpDate) continue;
@@ -870,7 +870,7 @@ namespace SyvaDex
                 {
                     if (positionItem.mwItem?.UndScrip != null)
                     {
-                        if (positionItem.mwItem.OptionType == "E" || positionItem.mwItem.OptionType == "P")
+                        if (positionItem.mwItem.OptionType == "CE" || positionItem.mwItem.OptionType == "PE")
                         {
                             if (positionItem.mwItem.UndScrip == UndScrip)
                             {
