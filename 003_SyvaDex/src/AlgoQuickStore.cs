@@ -71,8 +71,7 @@ namespace SyvaDex
         static NorenCollection<AlgoOrderBookItem> _orderBookCPT;
         /// <summary>
         /// Keyed by the server's AqId. An id is added only once, when UpdateOrderBook first sees
-        /// it, and it is never removed here. ClearOrderBooks empties the ten collections but leaves
-        /// this map filled.
+        /// it. ClearOrderBooks empties the ten collections and this map together.
         /// </summary>
         public static Dictionary<ulong, AlgoOrderBookItem> dictAlgoOrderBookItem;
 
@@ -361,11 +360,12 @@ namespace SyvaDex
         }
 
         /// <summary>
-        /// Only the collections are emptied. dictAlgoOrderBookItem keeps its entries, so a later
-        /// update for a known AqId goes to an item that no book shows anymore.
+        /// The collections and dictAlgoOrderBookItem are emptied together, so a later update for
+        /// a previously known AqId is added to its book again.
         /// </summary>
         public void ClearOrderBooks()
         {
+            dictAlgoOrderBookItem.Clear();
             AlgoQuickStore.GetOpenOrderBook().Clear();
             AlgoQuickStore.GetTslOrderBook().Clear();
             AlgoQuickStore.GetOptionsAlgoOrderBook().Clear();
