@@ -165,7 +165,8 @@ public sealed partial class App : Application
                     }
                     catch (AbandonedMutexException)
                     {
-                        return false;
+                        flag3 = true;
+                        break;
                     }
                 }
                 if (!flag3)
