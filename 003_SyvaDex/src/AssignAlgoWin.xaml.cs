@@ -64,18 +64,19 @@ namespace SyvaDex
             _vm.responses();
         }
         /// <summary>
-        /// A press on a row in the first column, the check column, flips SelectedAlgoNm. The
-        /// handler runs in the preview phase, so it acts on whichever row was selected before this
-        /// click takes effect.
+        /// A press on a row in the first column, the check column, flips that row. The handler
+        /// runs in the preview phase, so it acts on the row under the pointer rather than on the
+        /// row selected before this click.
         /// </summary>
         private void dgAssignUser_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
             var hi = ((DevExpress.Xpf.Grid.TableView)(sender as UFT_DataGrid).View).CalcHitInfo((e.OriginalSource as DependencyObject));
-            if (hi.HitTest == DevExpress.Xpf.Grid.TableViewHitTest.Row && hi.Column.ActualVisibleIndex == 0)
+            if (hi.HitTest == DevExpress.Xpf.Grid.TableViewHitTest.RowCell && hi.Column.ActualVisibleIndex == 0)
             {
-                if (_vm.SelectedAlgoNm != null)
+                var clicked = (sender as UFT_DataGrid).GetRow(hi.RowHandle) as AlgoSet;
+                if (clicked != null)
                 {
-                    _vm.SelectedAlgoNm.CheckState = !_vm.SelectedAlgoNm.CheckState;
+                    clicked.CheckState = !clicked.CheckState;
                 }
             }
         }

@@ -79,6 +79,8 @@ namespace DevExpress.Xpf.Grid
 
         public int GetRowHandleByVisibleIndex(int visibleIndex) => visibleIndex;
 
+        public object GetRow(int rowHandle) => rowHandle >= 0 && rowHandle < VisibleRowCount ? VisibleItems[rowHandle] : null;
+
         public void SelectAll()
         {
             if (SelectedItems == null) return;
