@@ -774,6 +774,7 @@ namespace SyvaDex
         public void InitializeVwap()
         {
             ResetState();
+            UpdateExecQuantities();
             EnableVWAPButton = false;
             BluVWAPList.Clear();
             BLuVWAPMap.Clear();
