@@ -62,17 +62,23 @@ namespace SyvaDex
             // been supplied.
             if (resp.IsSuccessStatusCode)
             {
+                bool parsed = false;
                 try
                 {
                     resNoren = JsonSerializer.Deserialize<T>(data);
+                    parsed = true;
                     onResRcvd?.Invoke(resNoren);
                     onResponse.Invoke(resNoren, true);
                 }
                 catch (System.Exception e)
                 {
-                    // A body that fails to parse is only logged, so onResponse is never called for
-                    // it.
+                    // A body that fails to parse is logged and reported to onResponse as a failure.
                     System.Console.WriteLine("Serialization Error! - " + e.ToString());
+                    if (!parsed)
+                    {
+                        resNoren.EMsg = e.Message;
+                        onResponse.Invoke(resNoren, false);
+                    }
                 }
             }
             else
