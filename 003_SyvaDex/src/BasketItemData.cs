@@ -334,6 +334,8 @@ namespace SyvaDex
       {
         if (object.Equals(_mwScripInfo, value))
           return;
+        if (_mwScripInfo != null)
+          _mwScripInfo.PropertyChanged -= MwScripInfo_PropertyChanged;
         _mwScripInfo = value;
         RaisePropertyChanged(nameof(StrikePrice));
         RaisePropertyChanged(nameof(Exchange));
