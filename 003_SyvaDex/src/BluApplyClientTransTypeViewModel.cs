@@ -138,8 +138,8 @@ namespace SyvaDex
                 UFT_Helper.ShowMessageBox(mwBluApplyClientTransTypeWin, UFTConstants.cap_warning, "Please verify the MTM related fields");               
             }
 
-            // The dialog closes after a single pass, so in the same-account mode only the first
-            // account group is applied before Close is called.
+            // The dialog closes after a single pass, so in the same-account mode all account
+            // groups are passed in together before Close is called.
             NorenStores.bluUploadViewModel?.RefilterBlotter(); // for manual refresh
             mwBluApplyClientTransTypeWin.Close();
             bluwin.dgBasket.Focus();
@@ -217,13 +217,13 @@ namespace SyvaDex
                         if (strfinaltrn.Contains(selectitem.AccountId) == false)
                         {
                             strfinaltrn.Add(selectitem.AccountId);
-                            // Rows are matched against the full list, not the selection, so
-                            // unselected rows with the same account are included as long as they
-                            // are checked.
-                            ChangeItmInCollection = new ObservableCollection<MultiLU_ItemData>(BluItems.Where(d => d.AccountId == selectitem.AccountId).ToList());
-                            ApplyAtClientTransType(ChangeItmInCollection);
                         }
                     }
+                    // Rows are matched against the full list, not the selection, so
+                    // unselected rows with the same account are included as long as they
+                    // are checked.
+                    ChangeItmInCollection = new ObservableCollection<MultiLU_ItemData>(BluItems.Where(d => strfinaltrn.Contains(d.AccountId)).ToList());
+                    ApplyAtClientTransType(ChangeItmInCollection);
                 }
 
             }
@@ -248,10 +248,10 @@ namespace SyvaDex
                         if (strfinaltrn.Contains(selectitem.AccountId) == false)
                         {
                             strfinaltrn.Add(selectitem.AccountId);
-                            ChangeBasketItmInCollection = new ObservableCollection<BasketItemData>(NormalBasketItems.Where(d => d.AccountId == selectitem.AccountId).ToList());
-                            ApplyAtClientTransType(ChangeBasketItmInCollection);
                         }
                     }
+                    ChangeBasketItmInCollection = new ObservableCollection<BasketItemData>(NormalBasketItems.Where(d => strfinaltrn.Contains(d.AccountId)).ToList());
+                    ApplyAtClientTransType(ChangeBasketItmInCollection);
                 }
             }
         }
