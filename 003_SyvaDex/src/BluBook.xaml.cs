@@ -41,9 +41,9 @@ namespace SyvaDex
 
             string autoCloseOnEsc = UFTConfig.GetConfigValue("AutoCloseOnEsc")?.ToString().Trim();
 
-            // Esc closes the window unless AutoCloseOnEsc is set to a true value; an empty or
+            // Esc closes the window when AutoCloseOnEsc is set to a true value; an empty or
             // missing tag keeps closing on Esc.
-            CloseOnEsc = string.IsNullOrWhiteSpace(autoCloseOnEsc) || !GeneralConvertor.GetBoolValue(autoCloseOnEsc);
+            CloseOnEsc = string.IsNullOrWhiteSpace(autoCloseOnEsc) || GeneralConvertor.GetBoolValue(autoCloseOnEsc);
         }
 
         public static string RoleKey => "BluBook";
