@@ -77,9 +77,9 @@ namespace SyvaDex
                     txt_Disclosed_Quantity.IsTextEditable = true;
                     break;
                 case "SL-LMT":
-                    // SL-LMT disables the trigger price yet keeps disclosed quantity editable.
-                    txt_Trigger_Price.IsEnabled = false;//SL-LMT
-                    txt_Trigger_Price.IsTextEditable = false;
+                    // SL-LMT enables the trigger price and keeps disclosed quantity editable.
+                    txt_Trigger_Price.IsEnabled = true;//SL-LMT
+                    txt_Trigger_Price.IsTextEditable = true;
                     txt_Disclosed_Quantity.IsTextEditable = true;
                     break;
             }
