@@ -85,6 +85,11 @@ namespace SyvaDex
             // Do Iteration
             foreach (LineBookItem sLine in lineBook.SubLineData)
             {
+                if (sLine.ScripInfo == null || sLine.ScripInfo.ScripInfo == null)
+                {
+                    UFT_Helper.ShowMessageBox(null, "Scrip Details Not Found", "Unable to Find " + sLine.ExchSeg + " " + sLine.TradSym, NorenConstants.IconType.Error);
+                    continue;
+                }
                 allocatedFQty = 0;
                 actualQty = 0;
                 lotSize = sLine.ScripInfo.ScripInfo.LotSize;
@@ -333,7 +338,7 @@ namespace SyvaDex
 
                     // Unallocated quantity on the line absorbs the reduction first. Only the part
                     // beyond it, leaveQty - OrgUnAlocQty, is spread over the sub-lines.
-                    if (sLine.OrgUnAlocQty > leaveQty)
+                    if (sLine.OrgUnAlocQty >= leaveQty)
                     {
                         sLine.UnAllocatedQty = sLine.OrgUnAlocQty - leaveQty;
                         if (sLine.UnAllocatedQty < 0)
