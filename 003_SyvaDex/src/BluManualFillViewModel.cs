@@ -1020,9 +1020,9 @@ namespace SyvaDex
         public bool ValidationFromLineBook()
         {
             bool isLimitPriceType = false;
-            // The cap is only enforced when AvailableQty is non-zero. If AvailableQty is 0, any
-            // quantity passes this check.
-            if (AvailableQty != 0 && MilaBex.UFT_Convertor.GetLongValue(Qty) > AvailableQty)
+            // The entered quantity may not exceed AvailableQty. If AvailableQty is 0, any
+            // positive quantity fails this check.
+            if (MilaBex.UFT_Convertor.GetLongValue(Qty) > AvailableQty)
             {
                 UFT_Helper.ShowMessageBox(researchWin, $"{NorenConstants.Error}!", $"{NorenConstants.QtyToBeFilledCanNotBeGreaterThan}{AvailableQty}", MilaBex.NorenConstants.IconType.Error);
                 return false;
