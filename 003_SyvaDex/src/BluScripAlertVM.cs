@@ -463,7 +463,7 @@ namespace SyvaDex
                 {
                     var canUpdate = CheckForBookItemExpiry(SelectedBluItem, null, SelectAlert);
 
-                    if (canUpdate.ToString() == "-")
+                    if (canUpdate == 0)
                     {
                         if (SelectAlert == "UpdationAlert")
                         {
@@ -530,7 +530,7 @@ namespace SyvaDex
                 if (_SelectedLineItem != null)
                 {
                     var canUpdate = CheckForBookItemExpiry(null, SelectedLineItem, SelectAlert);
-                    if (canUpdate.ToString() == "-")
+                    if (canUpdate == 0)
                     {
                         if (SelectAlert == "UpdationAlert")
                         {
