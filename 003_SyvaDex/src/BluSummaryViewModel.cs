@@ -1268,7 +1268,7 @@ namespace SyvaDex
                 // The unique key is preferred for the same-scrip test. When the first item has
                 // none, the else branch compares Trading_Symbol instead. Items whose scrip info is
                 // null are skipped in both branches and do not count towards the totals.
-                string TradingSymbol = Items[0]?.ScripInfo?.ScripInfo.UniqueKey;
+                string TradingSymbol = Items[0]?.ScripInfo?.ScripInfo?.UniqueKey;
                 List<ulong> BasketSeqRcdArr = new List<ulong>();
                 if (!String.IsNullOrEmpty(TradingSymbol))
                 {
@@ -1493,6 +1493,22 @@ namespace SyvaDex
             this.SecExch= CONST.SYMBOL_NOEXCH;
             this.PriTrdAmt = 0;
             this.SecTrdAmt = 0;
+
+            this.strTradeAmt = CONST.SYMBOL_NOVALUE;
+            this.strTotValue = CONST.SYMBOL_NOVALUE;
+            this.strBuyTradeAmt = CONST.SYMBOL_NOVALUE;
+            this.strBuyTotValue = CONST.SYMBOL_NOVALUE;
+            this.strSellTradeAmt = CONST.SYMBOL_NOVALUE;
+            this.strSellTotValue = CONST.SYMBOL_NOVALUE;
+            this.strPriTrdAmt = CONST.SYMBOL_NOVALUE;
+            this.strSecTrdAmt = CONST.SYMBOL_NOVALUE;
+
+            this.TradeAmtUSD = 0;
+            this.TotValeUSD = 0;
+            this.BuyTradeAmtUSD = 0;
+            this.SellTradeAmtUSD = 0;
+            this.BuyTotValeUSD = 0;
+            this.SellTotValeUSD = 0;
         }
 
 
@@ -1573,6 +1589,7 @@ namespace SyvaDex
             // is.
             if (NonBaskt == false)
             {
+                NonBaskt = true;
                 foreach (var item in Items)
                 {
                     if (item == null || String.IsNullOrEmpty(item.SubLineOrdId) == false)
