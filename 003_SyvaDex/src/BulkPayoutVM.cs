@@ -30,6 +30,7 @@ namespace SyvaDex
 
         private BulkPayoutWin payoutWin;
         private bool isUploadMode = true;
+        private bool payoutPending = false;
         private int totalCount = 0;
         private int successCount = 0;
         private int errorCount = 0;
@@ -193,8 +194,9 @@ namespace SyvaDex
             }
             else
             {
-                if (this.BulkPayoutList == null)
+                if (this.BulkPayoutList == null || this.payoutPending)
                     return;
+                this.payoutPending = true;
                 foreach (BulkPayoutItem bulkPayoutItem in this.BulkPayoutList)
                 {
                     CashTranData cashTranData = new CashTranData();
@@ -228,6 +230,7 @@ namespace SyvaDex
 
                     BtnName = "Upload";
                     isUploadMode = true;
+                    payoutPending = false;
                     ClrBtnVis = Visibility.Collapsed;
                     BulkPayoutList.Clear();
 
@@ -264,7 +267,8 @@ namespace SyvaDex
 
         /// <summary>
         /// bDir tells whether batchFilePath is a folder or a file. The folder only has to hold at
-        /// least one .csv file, and the path given is what gets parsed.
+        /// least one .csv file. For a folder every .csv file in it is parsed; otherwise the path
+        /// given is what gets parsed.
         /// </summary>
         public void SetBatchFile(string batchFilePath,bool bDir)
         {
@@ -302,7 +306,13 @@ namespace SyvaDex
                     return;
                 }
 
-                LoadCsvFile(batchFilePath);
+                if (bDir)
+                {
+                    foreach (string file in files)
+                        LoadCsvFile(file);
+                }
+                else
+                    LoadCsvFile(batchFilePath);
             }
             catch (Exception ex)
             {
@@ -392,6 +402,7 @@ namespace SyvaDex
             BulkPayoutList.Clear();
             BtnName = "Upload";
             isUploadMode = true;
+            payoutPending = false;
             ClrBtnVis = Visibility.Collapsed;
         }
 
