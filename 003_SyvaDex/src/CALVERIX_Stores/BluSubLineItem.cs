@@ -32,10 +32,30 @@ namespace SyvaDex.UFT_Stores
             }
         }
         /// <summary>
-        /// Each item builds its own BitmapImage from this fixed absolute path when it is
-        /// constructed. The image is not frozen, so it belongs to the thread that creates the item.
+        /// Every item starts with one shared, frozen BitmapImage loaded once from this fixed
+        /// absolute path. When the file cannot be loaded the icon starts as null.
         /// </summary>
-        ImageSource bluUnderLineIcon = new BitmapImage(new Uri(@"C:\Projects\SolviBex\Icons\BluUnderline.gif", UriKind.Absolute));
+        ImageSource bluUnderLineIcon = defaultUnderLineIcon;
+
+        static readonly ImageSource defaultUnderLineIcon = LoadUnderLineIcon();
+
+        private static ImageSource LoadUnderLineIcon()
+        {
+            try
+            {
+                var image = new BitmapImage();
+                image.BeginInit();
+                image.UriSource = new Uri(@"C:\Projects\SolviBex\Icons\BluUnderline.gif", UriKind.Absolute);
+                image.CacheOption = BitmapCacheOption.OnLoad;
+                image.EndInit();
+                image.Freeze();
+                return image;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
         public string TradSym
         {
             get { return tradSym;}
