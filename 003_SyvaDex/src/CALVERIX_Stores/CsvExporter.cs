@@ -38,9 +38,9 @@ public sealed class CsvExporter {
     {
         wrapperFormat ??= "{0}";
         string wValue = string.Format(wrapperFormat, value);
-        wValue        = wValue?.Replace(_splitter, "﹖");
-        string value2 = wValue.Replace(_splitter, string.Format("﹖{0}", _splitter));
-        value2 = value2?.Replace("﹖", _splitter);
+        bool quoted   = _splitter.Length > 0 && wValue.Contains(_splitter);
+        string value2 = quoted ? wValue.Replace("\"", "\"\"") : wValue;
+        value2 = quoted ? string.Format("\"{0}\"", value2) : value2;
         _builder.Append(value2);
         _builder.Append(_splitter);
     }
