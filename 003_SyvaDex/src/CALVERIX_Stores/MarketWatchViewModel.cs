@@ -896,7 +896,7 @@ namespace SyvaDex.UFT_Stores
             // The same list instance is handed to NorenStores.CopiedItems. A later copy clears and
             // refills it, which also changes what an earlier, unpasted copy refers to.
             this.CopiedItems.Clear();
-            foreach (MarketWatchItem item in SelectedItems)
+            foreach (MarketWatchItem item in this.IsTreeMapMode ? SelectedItemsCard : SelectedItems)
             {
                 this.CopiedItems.Add(item);
             }
