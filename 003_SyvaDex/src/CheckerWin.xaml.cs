@@ -50,13 +50,14 @@ public sealed partial class CheckerWin : WindowBase
     {
 
         var hitInfo = ((UFT_DgTableView)(sender as UFT_DataGrid).View).CalcHitInfo(e.OriginalSource as DependencyObject);
-        // A click on a cell of the first visible column toggles the check state of the selected
-        // row. Because this runs in PreviewMouseDown, the row toggled is the one selected before
-        // this click.
+        // A click on a cell of the first visible column toggles the check state of the clicked
+        // row. Because this runs in PreviewMouseDown, the row is taken from the hit test rather
+        // than from the selection, which has not changed yet.
         if (hitInfo.HitTest == TableViewHitTest.Cell && hitInfo.Column.ActualVisibleIndex == 0)
         {
-            if (ViewModel.SelectedUiLimits != null)
-                ViewModel.SelectedUiLimits.CheckState = !ViewModel.SelectedUiLimits.CheckState;
+            var clickedRow = (sender as UFT_DataGrid).GetRow(hitInfo.RowHandle) as UiLimits;
+            if (clickedRow != null)
+                clickedRow.CheckState = !clickedRow.CheckState;
 
         }
 
