@@ -538,12 +538,12 @@ namespace SyvaDex
         /// </summary>
         public void ApplyLineOnlyFilter()
         {
-            // ResetFilters drops IsLineFilterSet when it is on alone, so the check below sees
-            // false and the filter gets reapplied instead of toggled off. Calling ResetFilters
-            // before the check changes that toggle behaviour.
+            // ResetFilters drops IsLineFilterSet when it is on alone, so the flag is read before
+            // the call and the check below uses that earlier value to toggle.
+            bool bWasLineFilterSet = IsLineFilterSet;
             ResetFilters();
 
-            if (!IsLineFilterSet)
+            if (!bWasLineFilterSet)
             {
                 ((ColumnBase)m_win_line.LinesGrid.Columns[IN(-184349397)]).AutoFilterCriteria = ClauseType.Equals;
                 ((ColumnBase)m_win_line.LinesGrid.Columns[IN(-184349397)]).AutoFilterValue = IN(-184380490);
@@ -590,11 +590,12 @@ namespace SyvaDex
             if (SelectedItem == null)
                 return;
 
+            bool bWasLineUnderlineFilterSet = IsLineUnderlineFilterSet;
             ResetFilters();
 
             // Two columns get equality filters, so the grid shows only rows that match both the
             // basket id and the line id of the selection.
-            if (!IsLineUnderlineFilterSet)
+            if (!bWasLineUnderlineFilterSet)
             {
                 ((ColumnBase)m_win_line.LinesGrid.Columns[IN(-184322402)]).AutoFilterCriteria = ClauseType.Equals;
                 ((ColumnBase)m_win_line.LinesGrid.Columns[IN(-184322402)]).AutoFilterValue = SelectedItem.UIBasketOrdId;
