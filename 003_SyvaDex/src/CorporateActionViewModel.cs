@@ -365,9 +365,9 @@ namespace SyvaDex
 
                         string exSymData =  Encoding.ASCII.GetString(exSym);
                         UpdateDictionarywithData(exSymData, _ListCorpActData);
-                        // Filters the grid's ExDate column with the symbol text received, using
+                        // Filters the grid's Symbol column with the symbol text received, using
                         // the window's string-valued filter helper.
-                        mWin.setGridFilter("ExDate", exSymData, ClauseType.Equals);
+                        mWin.setGridFilter("Symbol", exSymData, ClauseType.Equals);
                     }
                 }
                 catch
