@@ -863,10 +863,12 @@ namespace SyvaDex
                     }
                     else
                     {
-                        // Quantities above the freeze limit are sent as several orders. The loop
-                        // count and remainder are taken here, before the freeze size is trimmed to
-                        // whole lots inside the loop. For example, total 2500 with freeze 900 and
-                        // lot 50 gives 2 orders of 900 and a remainder of 700.
+                        // Quantities above the freeze limit are sent as several orders. The freeze
+                        // size is trimmed to whole lots first, and the loop count and remainder are
+                        // taken from it. For example, total 2500 with freeze 900 and lot 50 gives
+                        // 2 orders of 900 and a remainder of 700.
+                        if (freezeAmt % thisPosition.mwItem.ScripInfo.LotSize != 0)
+                            freezeAmt -= freezeAmt % thisPosition.mwItem.ScripInfo.LotSize;
                         var orderLooping = totalQty / freezeAmt;
                         var balanceQty = totalQty % freezeAmt;
 
@@ -875,7 +877,7 @@ namespace SyvaDex
                             // If the freeze size is not a lot multiple, it is cut down to one, and
                             // the remainder is recomputed from the trimmed size. For example,
                             // freeze 920 with lot 50 becomes 900, and the remainder of 2500
-                            // becomes 700. The loop count stays at the value taken from 920.
+                            // becomes 700. The loop count is taken from the trimmed size as well.
                             if (freezeAmt % thisPosition.mwItem.ScripInfo.LotSize != 0)
                             {
                                 freezeAmt -= freezeAmt % thisPosition.mwItem.ScripInfo.LotSize;
@@ -1074,6 +1076,8 @@ namespace SyvaDex
                     }
                     else
                     {
+                        if (freezeAmt % thisPosition.mwItem.ScripInfo.LotSize != 0)
+                            freezeAmt -= freezeAmt % thisPosition.mwItem.ScripInfo.LotSize;
                         var orderLooping = totalQty / freezeAmt;
                         var balanceQty = totalQty % freezeAmt;
 
