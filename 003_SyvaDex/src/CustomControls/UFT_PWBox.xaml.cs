@@ -88,6 +88,7 @@ namespace SyvaDex.CustomControls
         internal void Clear()
         {
             pwFld.EditValue = string.Empty;
+            txtFld.EditValue = string.Empty;
         }
 
         internal void SetWaterMark(string nullText, string FieldText, string toolTip, int cx)
@@ -190,7 +191,7 @@ namespace SyvaDex.CustomControls
 
                 // Numbers-only takes precedence when both flags are set.
                 Regex regex = (NumbersOnly() ? new Regex("[^0-9]+") : new Regex("[^0-9a-zA-Z ]+"));
-                e.Handled = !regex.IsMatch(e.Text);
+                e.Handled = regex.IsMatch(e.Text);
             }
         }
 
@@ -204,7 +205,7 @@ namespace SyvaDex.CustomControls
                 }
 
                 Regex regex = (NumbersOnly() ? new Regex("[^0-9]+") : new Regex("[^0-9a-zA-Z ]+"));
-                e.Handled = !regex.IsMatch(e.Text);
+                e.Handled = regex.IsMatch(e.Text);
             }
         }
 
