@@ -81,10 +81,10 @@ namespace SyvaDex
         {
             foreach (var line in File.ReadAllLines(pszfile))
             {
-                // A line without a space throws on splits[1]; the exception is caught in
-                // fillcfgoptions, which then reports failure even though the layouts already
-                // loaded stay loaded.
+                // A line without a space, including a blank line, has no code pair and is
+                // skipped.
                 var splits = line.Split(' ');
+                if (splits.Length < 2) continue;
                 // On a duplicate code the first entry wins.
                 if (!dicTransCodes.ContainsKey(splits[0]))
                     dicTransCodes.Add(splits[0], splits[1]);
