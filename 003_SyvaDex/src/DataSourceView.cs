@@ -349,7 +349,7 @@ internal class DataSourceView<R, C> : CollectionView, IItemProperties, IEnumerat
             Array.Copy(_mapToSource, 0, transientArray, 0, _sourceCount);
             _mapToSource = transientArray;
             transientArray = new int[reallocCount + _mapToView.Length];
-            Array.Copy(_mapToView, 0, transientArray, 0, _viewCount);
+            Array.Copy(_mapToView, 0, transientArray, 0, _sourceCount);
             _mapToView = transientArray;
         }
     }
