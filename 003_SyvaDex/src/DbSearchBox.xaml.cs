@@ -94,6 +94,7 @@ namespace SyvaDex
 
         private void ShowPopupTimer_Tick(object sender, EventArgs e)
         {
+            showPopupTimer.Stop();
             onTextChanged?.Invoke();
         }
         #endregion
