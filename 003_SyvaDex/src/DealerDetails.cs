@@ -43,10 +43,10 @@ namespace SyvaDex
             // Reset on every edit so the flag describes only the latest checked cell; a failure
             // below sets it back to false.
             m_DealerDetailsViewModel.IsValidGridRows = true;
-            // The cast assumes each row is a UIUserExchDetails and that e.Value is not null;
-            // either failing throws here.
+            // The cast assumes each row is a UIUserExchDetails and throws here otherwise;
+            // a null value is treated as invalid.
             string strExchange = ((UIUserExchDetails)e.Row).ExchSeg;
-            if (DataValidator.ValidateFields(strExchange, e.Value.ToString()) == false)
+            if (e.Value == null || DataValidator.ValidateFields(strExchange, e.Value.ToString()) == false)
             {
                 // The message names the segment being edited, so an error on one row reads
                 // differently from another.
