@@ -320,12 +320,12 @@ namespace SyvaDex
             }
 
             // "\list_stop" must be tested before this branch, because it also contains "\list".
-            // The remaining text is split on single spaces: the last token is the count and the
-            // others are store names.
+            // The remaining text is split on spaces, empty tokens dropped: the last token is the
+            // count and the others are store names.
             if (strCommand.Contains("\\list"))
             {
                 //  Get input
-                subArguements = strCommand.Replace("\\list", string.Empty).Split(' ');
+                subArguements = strCommand.Replace("\\list", string.Empty).Split(' ', StringSplitOptions.RemoveEmptyEntries);
 
                 //  numer of iteration (minimum 2 values: <number_of_iteration> <str_req_list>
                 if (subArguements == null || subArguements.Length < 2)
