@@ -537,7 +537,7 @@ namespace SyvaDex
 
             // Confirmation Logic
             if (UFT_Helper.CommonMsgBoxDisplay(App.MainWindow, ResourceMessages.str_Confirmtion, string.Format(ResourceMessages.lbl_QtyReduceMsg, reducQty),
-                NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.QUESTION, isRichBox: false) != 1)
+                NorenConstants.MsgBoxButtons.OKCancel, NorenConstants.IconType.QUESTION, isRichBox: false) != 1)
             {
                 _currentView.Close();
                 return;
