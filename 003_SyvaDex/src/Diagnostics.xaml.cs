@@ -316,8 +316,8 @@ namespace SyvaDex
         }
 
         /// <summary>
-        /// Every list in the dictionary must hold four items by now: the socket meters at index 2
-        /// and the BrokerInfo at index 3. An empty endpoint is passed, so DevEndPoint is filled
+        /// Only lists that got a BrokerInfo at index 3 (the socket meters are at index 2) are
+        /// updated; the others have no row. An empty endpoint is passed, so DevEndPoint is filled
         /// from an empty endpoint.
         /// </summary>
         private void UFT_UpdateOtherConnections()
@@ -325,6 +325,8 @@ namespace SyvaDex
             foreach (var item in UFT_DiagnosticsDictInfo)
             {
                 var lstbrokInfo = item.Value;
+                if (lstbrokInfo.Count < 4)
+                    continue;
 
                 UFT_SetupBroker((BrokerInfo)lstbrokInfo[3], item.Key, (CozySocketMeters)lstbrokInfo[2], string.Empty);
             }
