@@ -228,10 +228,15 @@ namespace SyvaDex
                 {
                     ids[i] = "1A" + ids[i];
                 }
-                ReqBroker.SendUpdateExclusionList(OnUpdateExclusion, SelectedExch, ids);
-                // The baseline advances when the request is sent, not when the server confirms.
-                // After a failed update it holds the unsent ids.
-                CurExcludedClientsList = new ObservableCollection<string>(ExcludedClientsList.ToList());
+                List<string> sent = ExcludedClientsList.ToList();
+                ReqBroker.SendUpdateExclusionList((sender, isEnd, s, r) =>
+                {
+                    OnUpdateExclusion(sender, isEnd, s, r);
+                    if (isEnd && NorenUtils.IsSuccesCode(r))
+                        Application.Current.Dispatcher.Invoke(delegate { CurExcludedClientsList = new ObservableCollection<string>(sent); });
+                }, SelectedExch, ids);
+                // The baseline advances to the sent ids only when the end of the response reports
+                // success. After a failed update it keeps the previous ids.
             }
             else
             {
