@@ -148,7 +148,7 @@ namespace SyvaDex
                 var fsItem = ScripsStore.GetByTokenKeyOrDynamic(fsName.Replace("-", "|"));
 
                 if (fsItem == null)
-                    return;
+                    continue;
 
                 OnFavScripClick(fsItem);
             }
