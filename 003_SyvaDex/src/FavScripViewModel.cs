@@ -162,7 +162,7 @@ namespace SyvaDex
             string sprice = isBuy ? CurrentScrip.AskPrice1.ToString() : CurrentScrip.BidPrice1.ToString();
             // Drops ".00" so whole prices read as e.g. "250" rather than "250.00" in validation
             // and in the confirmation.
-            sprice = sprice.Replace(".00", string.Empty);
+            if (sprice.EndsWith(".00")) sprice = sprice.Substring(0, sprice.Length - 3);
             string qtyToFill = fsWin.txtQty.Text;
 
             PlaceOrderParams tempOrd = new();
@@ -223,7 +223,7 @@ namespace SyvaDex
                 } 
                 else
                 {
-                    tempOrd.PriceType = UFTConstants.NoOptionType;
+                    tempOrd.PriceType = exchPreference.defOrderType;
                 }
 
                 // Order of steps: validate, adjust, check the price band, then slice. Each check
