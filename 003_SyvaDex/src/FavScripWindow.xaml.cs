@@ -13,6 +13,8 @@ namespace SyvaDex
     {
         public FavScripViewModel vm;
 
+        private bool closingHandled;
+
         public FavScripWindow()
         {
             this.InitializeComponent();
@@ -88,11 +90,18 @@ namespace SyvaDex
         /// </summary>
         private void HandleClosing()
         {
+            if (closingHandled)
+                return;
+            closingHandled = true;
+
             if (UFTConfig.MinimizeOnHide)
                 WindowState = WindowState.Minimized;
 
             Hide();
             Visibility = Visibility.Collapsed;
+
+            if (vm.CurrentScrip == null)
+                return;
 
             string subKey = vm.CurrentScrip.Exchange + FExMast.KeySeparator + vm.CurrentScrip.Token;
             SaveWindowPoints(PluginConstants.SavedWindowLocations_WindowName + subKey, Top, Left);
