@@ -110,9 +110,9 @@ namespace SyvaDex
               {
                  if(item.Value?.Count > 0)
                  {
-                       // Only keys of the form "exchange|token" are resent. A key without exactly
-                       // one '|' is skipped.
-                       var exchAndToken = item.Key.Split('|');
+                       // Only keys of the form "exchange@token" are resent. A key without exactly
+                       // one separator is skipped.
+                       var exchAndToken = item.Key.Split(new[] { Constants.AtTheRateSymPrepare }, StringSplitOptions.None);
                        if(exchAndToken != null && exchAndToken.Length == 2)
                        {
                           ReqBroker.Send_GetScripsInfoRequest(
