@@ -216,6 +216,7 @@ namespace SyvaDex
             {
                 if (hitInfo.Column.ActualVisibleIndex == 0)
                 {
+                    objWindowViewModel.SelectedItem = (sender as UFT_DataGrid).GetRow(hitInfo.RowHandle) as UFT_Stores.FillBookItem;
                     if (objWindowViewModel.SelectedItem != null)
                     {
                         // Aggregated basket fills can never be checked from the grid. The user is
