@@ -244,11 +244,14 @@ namespace SyvaDex
         {
             this.CurrentPositinItem = posItem;
             this.WinCaption = wincaption;
+            this.CurrentScrip = null;
+            this.SelectedStrike = null;
+            this.SelectedOptionType = null;
 
             if (posItem.mwItem != null && posItem.mwItem.ScripInfo != null)
             {
                 // Only CALL or PUT positions fill the dialog. For anything else the fields stay
-                // empty and CurrentScrip is left as before.
+                // empty and CurrentScrip, strike and type stay cleared.
                 if (posItem.mwItem?.ScripInfo?.OptionType == "CALL" || posItem.mwItem?.ScripInfo?.OptionType == "PUT")
                 {
                     this.CurrentScrip = posItem.mwItem;
@@ -266,8 +269,7 @@ namespace SyvaDex
                     strikesSrc.Clear();
 
                     var ops = NorenStores.scripsDb.GetStrikePrices(posItem.ExchSeg, posItem.mwItem.ScripInfo.SymbolName, posItem.mwItem.ScripInfo.ExpiryDate);
-                    // With no strikes the list stays empty and SelectedStrike keeps its old value,
-                    // which may be null.
+                    // With no strikes the list stays empty and SelectedStrike stays null.
                     if (ops?.Count > 0)
                     {
                         foreach (var strk in ops)
