@@ -153,14 +153,14 @@ namespace SyvaDex
         }
 
         /// <summary>
-        /// Reads positionsItem.mwItem.ScripInfo before the null check further down, so a missing
-        /// mwItem or ScripInfo throws here.
+        /// Reads positionsItem.mwItem.ScripInfo only when mwItem and ScripInfo are present; a
+        /// missing one leaves the expiry as today.
         /// </summary>
         public void CalculateVollSmileList(PositionsItem positionsItem)
         {
             DateTime expirydate;
             DateTime islvalidDate = DateTime.Today;
-            if(!String.IsNullOrEmpty(positionsItem.mwItem.ScripInfo.ExchExpiryDate))
+            if(positionsItem.mwItem != null && positionsItem.mwItem.ScripInfo != null && !String.IsNullOrEmpty(positionsItem.mwItem.ScripInfo.ExchExpiryDate))
             {
                 // The exchange expiry is Unix time converted to the Indian zone; if it is empty,
                 // expiry is taken as today, which gives T = 0 unless the extra day is added.
