@@ -149,6 +149,7 @@ namespace SyvaDex
                 // values.
                 double timeToExpirationInYears = (timeToExpire.TotalDays + schemaOffset) / 365; 
 
+                GreeksUnderlying = 0;
                 if (usefuture)
                 {
                     MarketWatchItem nfoUndr = ScripsStore.GetFuture(_symbol.Exchange, _symbol.ScripInfo.SymbolName, _symbol.ExpiryDate);
