@@ -468,6 +468,10 @@ namespace SyvaDex
 		/// </summary>
 		public void unsubscribeData()
 		{
+			if (NSEmwItem != null)
+				NSEmwItem.PropertyChanged -= NSEmwData_PropertyChanged;
+			if (BSEmwItem != null)
+				BSEmwItem.PropertyChanged -= BSEmwItem_PropertyChanged;
 			string[] exchSegs;
 			string[] Tokens;
 			exchSegs = ExchSegs.Split('|');
