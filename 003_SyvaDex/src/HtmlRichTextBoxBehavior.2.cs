@@ -4,7 +4,7 @@ using System.Windows;
 
 namespace SyvaDex
 {
-    public sealed class HtmlRichTextBoxBehavior : DependencyObject
+    public sealed partial class HtmlRichTextBoxBehavior : DependencyObject
     {
         /// <summary>
         /// Lazy depth-first walk of the logical tree, each parent before its children.
