@@ -77,9 +77,8 @@ namespace SyvaDex
             myContext.IsValidGridRows = true;
             string exch = ((UIUserExchDetails)e.Row).ExchSeg;
 
-            // e.Value is converted with ToString, so a null cell value throws here instead of
-            // failing validation.
-            if (!DataValidator.AllowZeroValue(exch, e.Value.ToString()))
+            // A null cell value fails validation the same way as a disallowed zero value.
+            if (e.Value == null || !DataValidator.AllowZeroValue(exch, e.Value.ToString()))
             {
                 e.ErrorContent = "Brokerage Value of " + exch + " can not be set ZERO";
                 e.IsValid = false;
