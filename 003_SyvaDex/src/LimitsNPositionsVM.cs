@@ -657,6 +657,7 @@ namespace SyvaDex
             if (positionsByKey.ContainsKey(_posKey))
             {
                 PositionsList.Remove(positionsByKey[_posKey]);
+                DlrPositionsList.Remove(positionsByKey[_posKey]);
                 positionsByKey[_posKey] = popupdatedRow;
             }
             else
