@@ -14,7 +14,7 @@ namespace SyvaDex
     public sealed class LineBookImageSelector : TreeListNodeImageSelector
     {
         /// <summary>
-        /// This BitmapImages instances going to hold the BitmapImage based on the provided absolute URI.
+        /// This BitmapImages instances going to hold the BitmapImage based on the provided relative URI.
         /// </summary>
         private BitmapImage Loaded;
         private BitmapImage Closed;
@@ -26,9 +26,9 @@ namespace SyvaDex
             // no icon.
             try
             {
-                this.Loaded = new BitmapImage(new Uri(@"/Resources/Icons/16/Loaded.png", UriKind.Absolute));
-                this.Closed = new BitmapImage(new Uri(@"/Resources/Icons/16/Closed.png", UriKind.Absolute));
-                this.Others = new BitmapImage(new Uri(@"/Resources/Icons/16/Others.png", UriKind.Absolute));
+                this.Loaded = new BitmapImage(new Uri(@"/Resources/Icons/16/Loaded.png", UriKind.Relative));
+                this.Closed = new BitmapImage(new Uri(@"/Resources/Icons/16/Closed.png", UriKind.Relative));
+                this.Others = new BitmapImage(new Uri(@"/Resources/Icons/16/Others.png", UriKind.Relative));
             }
             catch { }
         }
