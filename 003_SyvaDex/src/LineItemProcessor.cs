@@ -51,7 +51,7 @@ namespace SyvaDex
             // takes no share.
             foreach (LineBookItem curChild in pPair.SubLineData)
             {
-                if (curChild.LineModifyCheckState)
+                if (curChild.LineModifyCheckState && lstlineBook.Contains(curChild))
                 {
                     long fillQty = 0;
                     if (curChild.OrdSrc == NorenConstants.GetDescription(NorenConstants.OrderSource.U))
@@ -88,7 +88,7 @@ namespace SyvaDex
                 long cur_childQtyToFill = 0;
                 actualfillQty = 0;
 
-                if (children.LineModifyCheckState)
+                if (children.LineModifyCheckState && lstlineBook.Contains(children))
                 {
 
                     if (children.OrdSrc == NorenConstants.GetDescription(NorenConstants.OrderSource.U))
@@ -118,8 +118,8 @@ namespace SyvaDex
                         // the total found in the first pass. If that total is 0 the division
                         // yields NaN or infinity.
                         Org_pairAllocatedQty = cur_childQtyToFill;
-                        qtyAllocated = (((double)Org_pairAllocatedQty / (double)cur_pairAllocatedQty) * (double)BasketLotSize) / children.ScripInfo.ScripInfo.LotSize;
-                        checkLessThanMinLotSize = (long)((((double)Org_pairAllocatedQty / (double)cur_pairAllocatedQty) * (double)BasketLotSize) / children.ScripInfo.ScripInfo.LotSize);
+                        qtyAllocated = cur_pairAllocatedQty == 0 ? 0.0 : (((double)Org_pairAllocatedQty / (double)cur_pairAllocatedQty) * (double)BasketLotSize) / children.ScripInfo.ScripInfo.LotSize;
+                        checkLessThanMinLotSize = cur_pairAllocatedQty == 0 ? 0 : (long)((((double)Org_pairAllocatedQty / (double)cur_pairAllocatedQty) * (double)BasketLotSize) / children.ScripInfo.ScripInfo.LotSize);
                         // The share is rounded to the nearest whole lot. Example: weight 0.5,
                         // basket 300 and lot 50 give 3.0 lots, so 150. Weight 0.6 gives 3.6 lots,
                         // so 4 lots, which is 200.
@@ -131,17 +131,20 @@ namespace SyvaDex
                         {
                             actualfillQty = checkLessThanMinLotSize * children.ScripInfo.ScripInfo.LotSize;
                         }
-                        // If the rounded share is more than the child's original quantity, the
+                        // If the rounded share is more than the child's open quantity, the
                         // child keeps only what is already placed or filled.
-                        if (children.OrgQtyToFill >= actualfillQty)
+                        if (cur_childQtyToFill >= actualfillQty)
                             children.Qtytofill = children.OrgQtyToFill - actualfillQty;
                         else
+                        {
                             children.Qtytofill = children.OrgQtyToFill - cur_childQtyToFill;
+                            actualfillQty = cur_childQtyToFill;
+                        }
                         MarketOrderCount--;
                         basketQtyToBeFilled = basketQtyToBeFilled - actualfillQty;
                     }
                 }
-                else
+                else if (!children.LineModifyCheckState)
                 {
                     // An unchecked child is reset to its full original quantity, so it is not
                     // modified at all.
@@ -309,6 +312,11 @@ namespace SyvaDex
             long TempLineUFT_Qty;
             foreach (var item in LineOrders)
             {
+                if (item.ScripInfo == null || item.ScripInfo.ScripInfo == null)
+                {
+                    UFT_Helper.ShowMessageBox(null, "Line Item", "Scrip details not found for " + item.ExchSeg + " | " + item.TradSym, NorenConstants.IconType.Error);
+                    continue;
+                }
                 if (SyreVex.ExchangePref.IsExchLoggedInLots(item.ScripInfo?.Exchange))
                 {
                     LotSize = 1;
@@ -405,6 +413,9 @@ namespace SyvaDex
                 {
                     break;
                 }
+                // A line without scrip details is skipped here; the first pass reports it.
+                if (item.ScripInfo == null || item.ScripInfo.ScripInfo == null)
+                    continue;
                 LotSize = SyreVex.ExchangePref.IsExchLoggedInLots(item.ScripInfo?.Exchange) ? 1 : item.ScripInfo.ScripInfo.LotSize;
 
                 if (strUFT_Symbol_BuySell == NorenConstants.GetDescription(NorenConstants.OrderSource.U))
