@@ -64,6 +64,9 @@ namespace SyvaDex
             cmdOrderUnlinkBlu = new RCommand<object>(cmdBLUOrderUnLinking_click);
             cmdBuyOrdEntry = new RCommand<object>(OrderBookBuyOrder_Click);
             cmdSellOrdEntry = new RCommand<object>(OrderBookSellOrder_Click);
+            cmdReGenerateOrder = new RCommand<object>(cmdReGenerateOrder_Click);
+            cmdExitOrder = new RCommand<object>(cmdExitOrder_Click);
+            cmdUpdateLimits = new RCommand<object>(cmdUpdateLimits_Click);
 
         }
 
