@@ -226,10 +226,10 @@ namespace SyvaDex
                     // A flat position has nothing to convert and is left out of the list.
                     continue;
                 }
+                pItem.TradingSymbol = position.TradingSymbol;
+                pItem.ExchSeg = position.ExchSeg;
                 if (position.mwItem != null)
                 {
-                    pItem.TradingSymbol = position.TradingSymbol;
-                    pItem.ExchSeg = position.ExchSeg;
                     // Quantities are passed through GetActualQty only when a market watch item
                     // exists to supply the scrip info.
                     pItem.FillQty = MilaBex.UFT_Convertor.GetActualQty(pItem.FillQty, position.mwItem.ScripInfo);
@@ -241,6 +241,7 @@ namespace SyvaDex
                 _prodlist = NorenStores.userData.GetProductTypes(
                     posObj.mwItem?.Exchange, UFTConstants.OrderMode.Regular, false, false, false, string.Empty);
                 SelectedProduct = null;
+                ProdList.Clear();
                 foreach (string prod in _prodlist)
                 {
                     if (exchSegList.Contains(prod))
