@@ -134,14 +134,25 @@ namespace SyvaDex.NamedPipeServer
         private void ReadCompleted(IAsyncResult result)
         {
             // A read count of zero means the client closed its end of the pipe.
-            int readCount = _Pipe.EndRead(result);
+            int readCount;
+            try
+            {
+                readCount = _Pipe.EndRead(result);
+            }
+            catch (Exception) when (_IsDisposed)
+            {
+                return;
+            }
 
             if (readCount > 0)
             {
                 Info info = (Info)result.AsyncState;
-                // Each chunk is decoded on its own, so a multi-byte UTF-8 character split across
-                // two reads is decoded incorrectly.
-                info.MessageBuilder.Append(Encoding.UTF8.GetString(info.Data, 0, readCount));
+                // The message's decoder keeps the bytes of a multi-byte UTF-8 character split
+                // across two reads until the rest arrives.
+                bool flush = _Pipe.IsMessageComplete;
+                char[] chars = new char[info.Decoder.GetCharCount(info.Data, 0, readCount, flush)];
+                int charCount = info.Decoder.GetChars(info.Data, 0, readCount, chars, 0, flush);
+                info.MessageBuilder.Append(chars, 0, charCount);
 
                 if (!_Pipe.IsMessageComplete)
                 {
@@ -283,11 +294,13 @@ namespace SyvaDex.NamedPipeServer
 
             public readonly byte[] Data;
             public readonly StringBuilder MessageBuilder;
+            public readonly Decoder Decoder;
 
             public Info()
             {
                 Data = new byte[BUFFER_SIZE];
                 MessageBuilder = new StringBuilder();
+                Decoder = Encoding.UTF8.GetDecoder();
             }
         }
     }
