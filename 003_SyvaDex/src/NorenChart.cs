@@ -191,9 +191,9 @@ namespace SyvaDex
                 {
                     bool okNoConfirm = true;
 
-                    // The handler sets okNoConfirm false only when the click count reads 1 with
+                    // The handler sets okNoConfirm false only when the click count reads 2 with
                     // Ctrl held, which passes false as the second argument to InvokeOrder.
-                    if (e.ClickCount ==  1 && Keyboard.Modifiers == ModifierKeys.Control)                                // ctrl double click
+                    if (e.ClickCount ==  2 && Keyboard.Modifiers == ModifierKeys.Control)                                // ctrl double click
                     {
                         okNoConfirm = false;
                     }
