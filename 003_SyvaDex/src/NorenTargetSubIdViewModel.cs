@@ -177,9 +177,10 @@ namespace SyvaDex
             }
             else
             {
-                // For a new account the ID goes into whatever list is shown now, and that same
-                // list becomes the account's list.
+                // For a new account the ID goes into a fresh list, and that list becomes the
+                // account's list.
                 TargetSubId = NOETargetSubIdUC._targetSubId.Text;
+                TargetSubIdList = new ObservableCollection<string>();
                 TargetSubIdList.Add(TargetSubId);
                 TargetSubIdDict.Add(AccountId, TargetSubIdList);
             }
@@ -213,6 +214,7 @@ namespace SyvaDex
         public void OnGetTargetSubIdList(OmsProtos.ConfigData ConfigData)
         {
             List<string> strList = new List<string>();
+            AccountId = ConfigData.Name;
             if (TargetSubIdDict.ContainsKey(ConfigData.Name))
             {
                 TargetSubIdList = TargetSubIdDict[ConfigData.Name];
