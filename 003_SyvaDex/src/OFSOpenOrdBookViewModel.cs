@@ -31,6 +31,7 @@ namespace SyvaDex
             cmdAcceptOrder = new(method: ExecAcceptOrder);
             cmdRejectOrder = new(method: ExecRejectOrder);
             cmdReGenerateOrder = new(method: ExecReGenerateOrder);
+            cmdExitOrder = new(method: ExecOrderExit);
             cmdOrderLinkBlu = new(method: ExecuteOrderLinkBlu);
             cmdModifyPrice = new(method: ExecuteModifyPrice);
             cmdRiskViolations = new(method: ExecuteRiskViolations);
