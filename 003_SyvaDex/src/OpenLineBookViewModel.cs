@@ -2221,8 +2221,9 @@ namespace SyvaDex
         /// </summary>
         public void ToggleLineOnlyFilter()
         {
+            bool wasLineFilterSet = IsLineFilterSet;
             ClearAllLineUnderlineFilters();
-            if (!IsLineFilterSet)
+            if (!wasLineFilterSet)
             {
                 LineBookView.lineGrid.Columns[Constants.LINE_FILTER_COLUMN].AutoFilterCriteria = ClauseType.Equals;
                 LineBookView.lineGrid.Columns[Constants.LINE_FILTER_COLUMN].AutoFilterValue = Constants.LINE_ONLY_FILTER_STR;
@@ -2272,9 +2273,10 @@ namespace SyvaDex
                 return;
             }
 
+            bool wasUnderlineFilterSet = IsLineUnderlineFilterSet;
             ClearAllLineUnderlineFilters();
 
-            if (!IsLineUnderlineFilterSet)
+            if (!wasUnderlineFilterSet)
             {
                 LineBookView.lineGrid.Columns[nameof(SelectedItem.UIBasketOrdId)].AutoFilterCriteria = ClauseType.Equals;
                 LineBookView.lineGrid.Columns[nameof(SelectedItem.UIBasketOrdId)].AutoFilterValue = SelectedItem.UIBasketOrdId;
@@ -2295,8 +2297,9 @@ namespace SyvaDex
         }
         public void ToggleViewOnlyUndOrds()
         {
+            bool wasAlgFilterSet = IsAlgLineUnderlinefilterSet;
             ClearAllLineUnderlineFilters();
-            if (!IsAlgLineUnderlinefilterSet)
+            if (!wasAlgFilterSet)
             {
                 // This is a does-not-equal filter, so it hides rows priced as algo underlines
                 // rather than showing only those.
