@@ -44,7 +44,7 @@ namespace SyvaDex
 
         private void OnPreviewKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Tab && e.KeyboardDevice.Modifiers == ModifierKeys.None)
+            if (e.Key == Key.Tab && e.KeyboardDevice.Modifiers == ModifierKeys.None && NorenStores.orderBookViewModel != null)
             {
                 // Only an unmodified Tab is taken over, so Shift+Tab and other chords keep normal
                 // focus travel. Focus is set after a delay, once activation has brought the panel
