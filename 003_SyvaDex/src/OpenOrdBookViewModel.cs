@@ -869,9 +869,8 @@ namespace SyvaDex
                 iCount += 1;
             }
 
-            // No newline is added between the header text and the first data row, so the first row
-            // is appended straight after the header text.
-            colHeaders += sBscCsv.ToString();
+            // A newline separates the header text from the first data row.
+            colHeaders += "\n" + sBscCsv.ToString();
 
             try
             {
