@@ -40,7 +40,7 @@ namespace SyvaDex
         {
             TableViewHitInfo hitInfo = RecView.CalcHitInfo(e.OriginalSource as System.Windows.DependencyObject);
 
-            if (hitInfo.HitTest == TableViewHitTest.RowIndicator && hitInfo.Column.ActualVisibleIndex == 0)
+            if (hitInfo.HitTest == TableViewHitTest.RowIndicator && hitInfo.Column != null && hitInfo.Column.ActualVisibleIndex == 0)
             {
                 //orderbook select CheckState toggle
                 if (vm.SelectedItem != null)
