@@ -716,8 +716,8 @@ public sealed partial class OptionCalculatorViewModel : BaseWinViewModel {
     private RelayCommand s_cmdCalcIV;
 
     /// <summary>
-    /// Default volatility from settings, treated as a fraction; when percent display is enabled it
-    /// is multiplied by 100. Example: a setting of 0.5 becomes 50.
+    /// Default volatility from settings, treated as a percentage; when percent display is disabled it
+    /// is divided by 100. Example: a setting of 50 becomes 0.5.
     /// </summary>
     private double getVoaltLimit()
     {
@@ -726,9 +726,9 @@ public sealed partial class OptionCalculatorViewModel : BaseWinViewModel {
         // setting.
         this.bShowVolInPerc = NorenStores.settingsStore.GetValue(UFTConstants.AppSettings.DefPerIvPercent, false);
         if (!this.bShowVolInPerc) {
-            return r;
+            return r * 0.01;
         }
-        return r * 100.0;
+        return r;
     }
 
     internal void resetFields() {
