@@ -1318,6 +1318,11 @@ namespace SyvaDex
                     return false;
                 }
 
+                if (PutCurrentScrip == null)
+                {
+                    return false;
+                }
+
                 aab._PlaceOrder = qop;
                 aab.Token = qkw.Token;
                 aab.TokenLeg2 = PutCurrentScrip.Token;
