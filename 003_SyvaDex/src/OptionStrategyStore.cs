@@ -83,9 +83,9 @@ namespace SyvaDex
         {
 
             _lines.Clear();
-            // Leg building always starts non-bullish, so ATM and OTM legs are placed from the
-            // previous leg's strike, not from the LTP.
-            isBullish = false;
+            // Leg building starts bullish, so the first ATM or OTM leg is placed from the LTP and
+            // later legs from the previous leg's strike.
+            isBullish = true;
             try
             {
                 // An unknown strategy type returns an empty list without a message; an unknown
@@ -157,10 +157,10 @@ namespace SyvaDex
                         }
                     }
 
-                    if (!isFut)
+                    if (!isFut && stgoptline.mwItem?.ScripInfo != null)
                     {
-                        // This assumes mwItem was found; when the expiry, strike or option lookup
-                        // failed, this line throws and building stops.
+                        // Lot size is set only when the expiry, strike and option lookups found
+                        // the scrip.
                         stgoptline.QLots = stgoptline.mwItem.ScripInfo.LotSize;
                     }
 
