@@ -178,7 +178,7 @@ namespace SyvaDex
             LineInfo = NorenStores.bluStore.GetBluBkLine(LineInfo.BasketOrdId, LineInfo.LineOrdId, LineInfo?.SubLineOrdId);
             // Local running balance: each linked order is subtracted below, so later orders in the
             // same batch are checked against what is left, not against the stored figure.
-            unAlloc = LineInfo.UnAllocatedQty;
+            unAlloc = LineInfo?.UnAllocatedQty ?? 0;
             
 
             foreach (var item in OrderItemsList)
