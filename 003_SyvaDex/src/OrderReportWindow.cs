@@ -229,7 +229,7 @@ namespace SyvaDex
 			if (UFT_Helper.ShowMessageBox(_otrReportWin, "By clicking OK report will be cleared", "Are you sure you want to clear?", MsgBoxButtons.OKCancel, IconType.Question, true, string.Empty) != 1) 
 				return;
 
-			GetOtrReportData();
+			ClearOrReportLists();
 		}
 
         public void ClearOrReportLists()
