@@ -154,7 +154,7 @@ public sealed class PayOffGraphViewModel : BaseWinViewModel
             DateTime maturityDate = DateTime.Today;
             // Convert.ToDateTime parses with the current culture. An empty expiry means today,
             // giving zero days before the optional extra day.
-            if (!string.IsNullOrEmpty(positionitem.mwItem.ScripInfo.ExpiryDate))
+            if (!string.IsNullOrEmpty(positionitem.mwItem?.ScripInfo?.ExpiryDate))
             {
                 maturityDate = Convert.ToDateTime(positionitem.mwItem.ScripInfo.ExpiryDate);
             }
