@@ -1373,10 +1373,10 @@ namespace SyvaDex
                                     {
                                         // The NSE leg's protection call takes po by ref and may
                                         // have rewritten its price and type. Price and type are
-                                        // therefore reset, to zero and the dialog's selected order
+                                        // therefore reset, to zero and the row's own order
                                         // type, before the BSE price is protected.
                                         po.PriceToFill = 0;
-                                        po.PriceType = SelectedOrderType;
+                                        po.PriceType = orderType;
                                         double calPrc = DataValidator.ApplyMarketProtection(ref po, bseMWItem, prot);
                                         string tempStr = calPrc.ToString();
                                     }
