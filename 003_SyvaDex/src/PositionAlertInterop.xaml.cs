@@ -73,7 +73,7 @@ namespace SyvaDex
             DevExpress.Xpf.Grid.TableViewHitInfo info = ((UFT_DgTableView)(sender as UFT_DataGrid).View).CalcHitInfo(e.OriginalSource as DependencyObject);
             if (info.HitTest == DevExpress.Xpf.Grid.TableViewHitTest.Row)
             {
-                if (info.Column.ActualVisibleIndex == 0)
+                if (info.Column != null && info.Column.ActualVisibleIndex == 0)
                 {
                     if (NorenStores.posAlertInteropViewModel.SelectedItem != null)
                     {
