@@ -244,12 +244,15 @@ public sealed partial class PositionAnalyticsViewModel : BaseWinViewModel
             // Case-1: If the Position Given is not Futuers and Positions Type, Requested for one Time.
             // Case-2: If the Position Requested before for different Positions Type Eg: previously requested for Futures and Options and Now a new request came with All.
             if (string.IsNullOrEmpty(prev_strKey) || !prev_strKey.Equals(strKey) || SelectedPosType != nameof(NorenConstants.OrdParam_Product.All) + NORENAPI_TOKEN_DELIMITER)
+            {
                 cleardata();
+                maxLastUpdateTimeStamp = 0;
+            }
             prev_strKey = strKey;
 
 
             // Only the largest UpdateTime seen is sent back, so the server returns just the
-            // positions changed since then; clearing the data below does not reset this stamp.
+            // positions changed since then; clearing the data above also resets this stamp.
             p1.UpdateTime = maxLastUpdateTimeStamp;  // Master users, will always get only updated positions
             p1.IsLtp = true;
             p1.NetQty = true;
