@@ -250,10 +250,13 @@ namespace SyvaDex
             this.CurrentFeedData = FeedScripWatcher.Add(currentScrip, this.uft_Win.GetHashCode(), true);
             this.DepthScrip = DepthScripWatcher.Calc_DepthEntry(currentScrip, this.uft_Win.GetHashCode(), true);
 
-            // Without depth data the rows are not built and the timer is not started, so the
+            // Without depth data the rows are not built and the timer is stopped, so the
             // ladder stays as it was until another symbol is set.
             if (this.CurrentScrip == null || this.DepthScrip == null)
+            {
+                this.beatTimer.Stop();
                 return;
+            }
 
             this.InitializeLaddering(this.CurrentFeedData, this.DepthScrip);
 
