@@ -1221,6 +1221,7 @@ public sealed partial class REDHoldingsViewModel : BaseTimerViewModel
         else if(this.IsPro)
         {
             this.IsProId = true;
+            this.AccountId = this.Exch_Pcode;
         }
 
         this.RequestHoldings(false);
