@@ -69,7 +69,7 @@ namespace SyvaDex
                     Console.WriteLine("HTTP Response : {0}", responseTask.Exception.InnerException);
                 }
                 string? str = string.Empty;
-                if (responseTask.IsCompleted)
+                if (responseTask.IsCompleted && !responseTask.IsFaulted && !responseTask.IsCanceled)
                 {
                     str = await responseTask.Result.Content.ReadAsStringAsync();
                     Console.WriteLine("HTTP Response : {0}", str);
