@@ -197,7 +197,7 @@ namespace SyvaDex
                 // Turning scrip mode on while SPREAD is selected shows the expiry choice with leg
                 // one preset; turning it off hides it. Unlike the order-type setter, this path
                 // does not check for BFO.
-                if (_checkScripWise == true && SelectedOrderType.Equals("SPREAD"))
+                if (_checkScripWise == true && string.Equals(SelectedOrderType, "SPREAD"))
                 {
                     isExpDateVisible = true;
                     isExpDate1 = true;
