@@ -94,7 +94,7 @@ namespace SyvaDex
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             if (value == null)
-                return false; //visible false
+                return Visibility.Collapsed; //visible false
 
             if (value is RCommand<object> isEnabledCmd)
             {
