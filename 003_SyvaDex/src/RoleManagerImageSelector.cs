@@ -29,9 +29,9 @@ namespace SyvaDex
                 // first icon assigned.
                 if (child_img == null)
                 {
-                    child_img = new BitmapImage(new Uri("/Res/Icons/feat_child.png", UriKind.Absolute));
-                    parent_expand_img = new BitmapImage(new Uri("/Res/Icons/feat_parent_expand.png", UriKind.Absolute));
-                    parent_collapse_img = new BitmapImage(new Uri("/Res/Icons/feat_parent_collapse.png", UriKind.Absolute));
+                    child_img = new BitmapImage(new Uri("/Res/Icons/feat_child.png", UriKind.Relative));
+                    parent_expand_img = new BitmapImage(new Uri("/Res/Icons/feat_parent_expand.png", UriKind.Relative));
+                    parent_collapse_img = new BitmapImage(new Uri("/Res/Icons/feat_parent_collapse.png", UriKind.Relative));
                     // Frozen images are read-only, which lets one instance be shared safely across
                     // trees and threads.
                     child_img.Freeze();
