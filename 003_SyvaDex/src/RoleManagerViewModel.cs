@@ -779,6 +779,7 @@ namespace SyvaDex
             NotifyManager.NotifyLog("Successfully Added New Role: " + this.textRoleName, false);
             // Points viewRoleName at the new role so that a following Update targets it.
             this.viewRoleName = textRoleName;
+            hsOriginalRoleItems_.Clear();
             this.winTitle = "Role Manager - " + this.viewRoleName;
 
             // Role names are re-requested so the new role appears in the list. Checks and
