@@ -775,10 +775,6 @@ namespace SyvaDex
                     // Black-Scholes here takes 'C' for a call and 'P' for a put. This branch sees
                     // only CE or PE, so anything that is not CE is a put.
                     char optionType = position.OptionType == "CE" ? 'C' : 'P';
-                    // The sell average price is the reference for put profit below. The call and
-                    // futures branches use the buy average instead.
-                    var prevPx = position.SellAvgPrice;
-
                     // Pricing runs only with a nonzero underlying price, a positive strike and a
                     // nonzero volatility. Otherwise every option figure is set to zero, so a
                     // failed input is never shown next to stale values.
@@ -839,21 +835,20 @@ namespace SyvaDex
                         }
                         else
                         {
-                            // For puts, profit is measured from the sell average price, with the
-                            // theoretical price subtracted. Example: a sell average of 40, a
-                            // theoretical price of 30 and nQty 50 give (40 − 30) × 50 = 500. A
-                            // rise in the underlying lowers the put price, so MtoM_UP values grow.
-                            MtoM = (prevPx - TheoPrice) * nQty; ;
-                            MtoM_UP2 = (prevPx - TheoPrice_UP2) * nQty;
-                            MtoM_UP4 = (prevPx - TheoPrice_UP4) * nQty;
-                            MtoM_UP6 = (prevPx - TheoPrice_UP6) * nQty;
-                            MtoM_UP8 = (prevPx - TheoPrice_UP8) * nQty;
-                            MtoM_UP10 = (prevPx - TheoPrice_UP10) * nQty;
-                            MtoM_DWN2 = (prevPx - TheoPrice_DWN2) * nQty;
-                            MtoM_DWN4 = (prevPx - TheoPrice_DWN4) * nQty;
-                            MtoM_DWN6 = (prevPx - TheoPrice_DWN6) * nQty;
-                            MtoM_DWN8 = (prevPx - TheoPrice_DWN8) * nQty;
-                            MtoM_DWN10 = (prevPx - TheoPrice_DWN10) * nQty;
+                            // For puts, profit is measured from the buy average price, as for
+                            // calls. Example: a buy average of 40, a theoretical price of 30 and
+                            // nQty 50 give (30 − 40) × 50 = −500. A negative nQty reverses the sign.
+                            MtoM = (TheoPrice - buyAvgPrice) * nQty; ;
+                            MtoM_UP2 = (TheoPrice_UP2 - buyAvgPrice) * nQty;
+                            MtoM_UP4 = (TheoPrice_UP4 - buyAvgPrice) * nQty;
+                            MtoM_UP6 = (TheoPrice_UP6 - buyAvgPrice) * nQty;
+                            MtoM_UP8 = (TheoPrice_UP8 - buyAvgPrice) * nQty;
+                            MtoM_UP10 = (TheoPrice_UP10 - buyAvgPrice) * nQty;
+                            MtoM_DWN2 = (TheoPrice_DWN2 - buyAvgPrice) * nQty;
+                            MtoM_DWN4 = (TheoPrice_DWN4 - buyAvgPrice) * nQty;
+                            MtoM_DWN6 = (TheoPrice_DWN6 - buyAvgPrice) * nQty;
+                            MtoM_DWN8 = (TheoPrice_DWN8 - buyAvgPrice) * nQty;
+                            MtoM_DWN10 = (TheoPrice_DWN10 - buyAvgPrice) * nQty;
                         }
                     }
                     else
