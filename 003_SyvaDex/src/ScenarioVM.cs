@@ -761,10 +761,8 @@ namespace SyvaDex
 				{
 					if (!string.IsNullOrEmpty(item.Position.ExpiryDate))
 					{
-						// DateTime.Parse throws on a bad date here. The incremental path uses
-						// TryParse instead.
-						DateTime dtExp = DateTime.Parse(item.Position.ExpiryDate);
-						if (dtExp > Expdate || dtExp < DateTime.Today)
+						// An unparsable date keeps the row, as on the incremental path.
+						if (DateTime.TryParse(item.Position.ExpiryDate, out DateTime dtExp) && (dtExp > Expdate || dtExp < DateTime.Today))
 							continue;
 					}
 
@@ -901,7 +899,8 @@ namespace SyvaDex
 
 			if (scenPosDict.TryGetValue(s, out var v))
 			{
-				PositionsList.Remove(v);
+				DlrPositionsList.Remove(v);
+				v.Position.Dispose();
 				scenPosDict[s] = PositionData;
 				return;
 			}
