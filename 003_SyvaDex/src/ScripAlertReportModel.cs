@@ -275,9 +275,8 @@ namespace SyvaDex
                 string content = System.IO.File.ReadAllText(filePath);
                 if (string.IsNullOrEmpty(content)) return;
 
-                // Lines are split on '\n' only. With CRLF files the trailing '\r' stays on the
-                // last field of each line.
-                string[] Lines = content.Split("\n");
+                // CRLF line endings are turned into '\n' before the lines are split on '\n'.
+                string[] Lines = content.Replace("\r\n", "\n").Split("\n");
                 if (Lines.Length == 0) return;
                 foreach (string line in Lines)
                 {
@@ -552,8 +551,8 @@ namespace SyvaDex
 
             req.Oivariables.Add(recKey);
             // Optional columns 6–9 are read only when the line is long enough. SMS and email are
-            // set only when the text parses as a .NET bool ("true"/"false"); otherwise they are
-            // left unset.
+            // set when the text parses as a .NET bool ("true"/"false") or is Y or N as written by
+            // export; otherwise they are left unset.
             if (items.Count > 6 && !string.IsNullOrEmpty(items[6]))
             {
                 req.RemarksText = items[6];
@@ -564,6 +563,10 @@ namespace SyvaDex
                 {
                     req.Sms = isSMS;
                 }
+                else if (items[7] == "Y" || items[7] == "N")
+                {
+                    req.Sms = items[7] == "Y";
+                }
 
             }
 
@@ -572,6 +575,10 @@ namespace SyvaDex
                 if (bool.TryParse(items[8], out bool isEmail))
                 {
                     req.Email = isEmail;
+                }
+                else if (items[8] == "Y" || items[8] == "N")
+                {
+                    req.Email = items[8] == "Y";
                 }
             }
 
