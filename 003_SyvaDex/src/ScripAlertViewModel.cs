@@ -489,11 +489,14 @@ namespace SyvaDex
                 oc.Oivariables.Add(oi);
                 oc.RemarksText = CroScripAlert.txtRemarks.Text.ToString();
 
-                // mw is dereferenced here without a null check, while the lines above use ?.;
+                // Precision and multiplier are set only when the scrip has info;
                 // IsAllDataValid has already dereferenced SelectedSecurity(), so a null scrip
                 // never reaches this point.
-                oc.PricePrecision = mw.ScripInfo.PreciPoints;
-                oc.Multiplier = mw.ScripInfo.Multiplier;
+                if (mw?.ScripInfo != null)
+                {
+                    oc.PricePrecision = mw.ScripInfo.PreciPoints;
+                    oc.Multiplier = mw.ScripInfo.Multiplier;
+                }
 
                 oc.SrcBrokerId = NorenStores.userData.get_LoggedInBroker();
 
