@@ -1267,7 +1267,6 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
         if (_uftDataForm == UFTDataForm.UFTAdd) return;
 
         ScripsList.Clear();
-        AssignedCats.Clear();
 
         for (int idx = 0; idx < _baskInfo.Tokens.Count; idx++)
         {
