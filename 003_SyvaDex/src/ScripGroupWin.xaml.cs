@@ -107,10 +107,10 @@ namespace SyvaDex
 
             var res = view.CalcHitInfo(e.OriginalSource as DependencyObject);
 
-            // For a hit that is not on a row, Column may be null. The HitTest check comes first so
-            // Column is read only for row hits.
-            if (res.HitTest == DevExpress.Xpf.Grid.TableViewHitTest.Row &&
-                res.Column.ActualVisibleIndex == 0)
+            // For a hit that is not on a cell, Column may be null. The HitTest check comes first so
+            // Column is read only for cell hits.
+            if (res.HitTest == DevExpress.Xpf.Grid.TableViewHitTest.RowCell &&
+                res.Column?.ActualVisibleIndex == 0)
             {
                 if (NorenStores.scripGroupViewModel.selProfile != null)
                 {
