@@ -170,6 +170,7 @@ namespace SyvaDex
 				Dictionary<string, MarketWatchItem> NewByToken = new Dictionary<string, MarketWatchItem>();
 				Dictionary<string, MarketWatchItem> NewByExchTSym = new Dictionary<string, MarketWatchItem>();
 				Dictionary<string, List<MarketWatchItem>> NewByPeerKey = new Dictionary<string, List<MarketWatchItem>>();
+				Dictionary<string, MarketWatchItem> NewByUnderlying = new Dictionary<string, MarketWatchItem>();
 
 				NorenStores.scripsDb.ExecuteCommand(Localizer.cor(-184478019));
 
@@ -218,9 +219,9 @@ namespace SyvaDex
 					if (scripInfo != null
 						&& !string.IsNullOrEmpty(scripInfo.UndToken) && !string.IsNullOrEmpty(scripInfo.UndExchSeg))
 					{
-						// ScripsByUnderlying is never cleared here, so entries persist across
-						// rebuilds and the first item seen for an underlying wins.
-						ScripsByUnderlying.TryAdd(scripInfo.UndExchSeg + "|" + scripInfo.UndToken, item);
+						// The underlying index is filled fresh on each rebuild, and the first
+						// item seen for an underlying wins.
+						NewByUnderlying.TryAdd(scripInfo.UndExchSeg + "|" + scripInfo.UndToken, item);
 					}
 
 					exchCounts[entry.Value.Exchange]++;
@@ -235,6 +236,9 @@ namespace SyvaDex
 				ScripsByToken = NewByToken.ToFrozenDictionary();
 				ScripsByExchTrdSym = NewByExchTSym.ToFrozenDictionary();
 				ScripsByPeerKey = NewByPeerKey.ToFrozenDictionary();
+				ScripsByUnderlying = NewByUnderlying;
+				DerivativeCache.Clear();
+				SymbolCache.Clear();
 
 				if (NotFoundScrips.Count > 0)
 				{
@@ -666,7 +670,7 @@ namespace SyvaDex
 				+ OptionType + "|" + Strike + "|" + Expiry;
 
 			// A miss is cached as null too, so a derivative that is not found is not looked up
-			// again, even after a rebuild.
+			// again until the next rebuild.
 			if (DerivativeCache.TryGetValue(Key, out retrow))
 			{
 				return retrow;
@@ -700,7 +704,7 @@ namespace SyvaDex
 				if (Found1 == null || Found1.Count==0)
 				{
 					// Empty results are cached as null, and callers must treat null as not found.
-					// A later rebuild does not clear this cache.
+					// A later rebuild clears this cache.
 					SymbolCache.Add(Key, null);
 					return null;
 				}
