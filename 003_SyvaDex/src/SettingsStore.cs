@@ -338,7 +338,7 @@ namespace SyvaDex
                         // Dictionary.Add throws on a duplicate key, so calling this method twice,
                         // or having two files that map to the same key, throws. The outer catch
                         // logs the error, and later files are not processed.
-                        themeFiles.Add(item,
+                        themeFiles.Add(directoryName,
                                        filename);
                         ThemeNames.Add(item,
                                        directoryName);
@@ -468,6 +468,7 @@ namespace SyvaDex
                                                  n.cor(-184507781));
             string outerhex = this.GetThemeValue(UFTConstants.aaxa,
                                                  string.Empty);
+            string themeName = selected;
 
             if (string.IsNullOrWhiteSpace(selected))
             {
@@ -492,6 +493,7 @@ namespace SyvaDex
             if (!flag)
             {
                 selected = n.cor(-184507781);
+                themeName = selected;
                 this.SetThemeValue(UFTConstants.aawz,
                                    selected,
                                    n.cor(-184507781));
@@ -500,14 +502,13 @@ namespace SyvaDex
             // Palette themes must be registered before a palette-prefixed name is assigned below.
             DevExpress.Xpf.Core.Theme.RegisterPredefinedPaletteThemes();
             // Built-in themes need no assembly load. For an add-on theme, LoadThemeAssembly looks
-            // up the combined palette-plus-name string, so it finds the file only when the palette
-            // prefix is empty.
-            if (selected != n.cor(-184507781) &&
-                selected != n.cor(-184507850) &&
-                selected != n.cor(-184507878) &&
-                selected != n.cor(-184507410))
+            // up the theme name without the palette prefix.
+            if (themeName != n.cor(-184507781) &&
+                themeName != n.cor(-184507850) &&
+                themeName != n.cor(-184507878) &&
+                themeName != n.cor(-184507410))
             {
-                this.LoadThemeAssembly(selected);
+                this.LoadThemeAssembly(themeName);
             }
 
             ApplicationThemeHelper.ApplicationThemeName = selected;
