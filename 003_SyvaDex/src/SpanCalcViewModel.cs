@@ -973,11 +973,11 @@ namespace SyvaDex
 
                     spgitem1 = spanGridDict[key];
                     // spgitem's quantities were already converted by GetActualQty in
-                    // UpdatespanCalcGrid and are passed through GetActualQty again here; the
-                    // new-row branch below stores them without that second pass.
-                    spgitem1.NetQty = UFT_Convertor.GetActualQty(spgitem.NetQty,mwitem.ScripInfo);
-                    spgitem1.openBuyQty = UFT_Convertor.GetActualQty(spgitem.openBuyQty,mwitem.ScripInfo);
-                    spgitem1.openSellQty = UFT_Convertor.GetActualQty(spgitem.openSellQty, mwitem.ScripInfo);
+                    // UpdatespanCalcGrid and are stored as they are, as in the
+                    // new-row branch below.
+                    spgitem1.NetQty = spgitem.NetQty;
+                    spgitem1.openBuyQty = spgitem.openBuyQty;
+                    spgitem1.openSellQty = spgitem.openSellQty;
                 }
 
                 // The account on the row follows the current mode: the fixed "BSE000" when
@@ -1050,8 +1050,7 @@ namespace SyvaDex
 
         /// <summary>
         /// File-import add. A new key stores the row as given, with quantities already converted; a
-        /// repeated key adds the incoming quantities onto the existing row after running them
-        /// through GetActualQty again.
+        /// repeated key adds the incoming, already converted quantities onto the existing row.
         /// </summary>
         public void AddToSpanGrid(string key, SpanGridItems itemToAdd)
         {
@@ -1072,11 +1071,11 @@ namespace SyvaDex
                 // Duplicate lines in an import file are therefore summed into one row instead of
                 // producing a second row.
                 if (itemToAdd.NetQty != 0)
-                    spgitemexist.NetQty += UFT_Convertor.GetActualQty(itemToAdd.NetQty, itemToAdd.mwitem.ScripInfo);
+                    spgitemexist.NetQty += itemToAdd.NetQty;
                 if (itemToAdd.openBuyQty != 0)
-                    spgitemexist.openBuyQty += UFT_Convertor.GetActualQty(itemToAdd.openBuyQty, itemToAdd.mwitem.ScripInfo);
+                    spgitemexist.openBuyQty += itemToAdd.openBuyQty;
                 if (itemToAdd.openSellQty != 0)
-                    spgitemexist.openSellQty += UFT_Convertor.GetActualQty(itemToAdd.openSellQty, itemToAdd.mwitem.ScripInfo);
+                    spgitemexist.openSellQty += itemToAdd.openSellQty;
             }
         }
 
@@ -1400,9 +1399,8 @@ namespace SyvaDex
             // those segments can only come from manual entry or file import.
             if (posItem.ExchSeg == "CDS" || posItem.ExchSeg == "MCD" || posItem.ExchSeg == "MCX") return;
             // For an ABS-classified segment the margin rows come from its child orders in
-            // derivative segments, not from the parent. The first child in a non-derivative
-            // segment, or any child without scrip data, ends the loop, and later children are not
-            // processed.
+            // derivative segments, not from the parent. A child in a non-derivative segment, or
+            // without scrip data, is skipped, and later children are still processed.
             if (NorenStores.userData.IsExchClassificationAbs(getPositions.ExchSeg))
             {
                 if (getPositions.ChildOrders != null)
@@ -1414,13 +1412,13 @@ namespace SyvaDex
                             if (NorenStores.userData.IsExchClassificationDer(childOrders.ExchSeg))
                             {
                                 PositionsItem childpositionItem = new PositionsItem(childOrders, posItem, false);
-                                if (childpositionItem.mwItem == null) return;
-                                if (childpositionItem.mwItem.ScripInfo == null) return;
+                                if (childpositionItem.mwItem == null) continue;
+                                if (childpositionItem.mwItem.ScripInfo == null) continue;
                                 UpdatespanCalcGrid(childpositionItem);
                             }
                             else
                             {
-                                return;
+                                continue;
                             }
                         }
                     }
