@@ -322,7 +322,7 @@ namespace SyvaDex
 
                 // ictoks[0] is the token and ictoks[1] the exchange. The rebuilt key matches the
                 // saved "token|name|exchange" entry only when KeySeparator is "|".
-                var ictoks = ictoken[SelectedItem.IndexName].Split('|');
+                var ictoks = new[] { item.Token, item.Exchange };
 
                 _datakey = ictoks[0] + UFTConstants.KeySeparator + ic + UFTConstants.KeySeparator + ictoks[1];
 
