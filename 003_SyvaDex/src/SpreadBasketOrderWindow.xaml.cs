@@ -60,7 +60,7 @@ namespace SyvaDex
         }
 
         /// <summary>
-        /// A click on a row in the first visible column flips the check state of the selected
+        /// A click on a row in the first visible column flips the check state of the clicked
         /// basket item, without needing to hit the checkbox itself.
         /// </summary>
         private void BasketDatagrid_PreviewMouseDown(object sender, MouseButtonEventArgs e)
@@ -70,9 +70,13 @@ namespace SyvaDex
             var hitInfo = gridView.CalcHitInfo(dep);
 
             if (hitInfo.HitTest == DevExpress.Xpf.Grid.TableViewHitTest.Row
-                && hitInfo.Column.ActualVisibleIndex == 0 && vmdl.SelectedBsktItem != null)
+                && hitInfo.Column != null && hitInfo.Column.ActualVisibleIndex == 0)
             {
-                vmdl.SelectedBsktItem.CheckState = !vmdl.SelectedBsktItem.CheckState;
+                var item = (sender as UFT_DataGrid).GetRow(hitInfo.RowHandle) as BasketItemData;
+                if (item != null)
+                {
+                    item.CheckState = !item.CheckState;
+                }
             }
         }
 
