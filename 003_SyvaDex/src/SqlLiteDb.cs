@@ -22,6 +22,7 @@ namespace SyvaDex
 
         public void Dispose()
         {
+            CloseConnection();
         }
 
         public void CreateConnection(SQLiteCommand sqlCmd)
