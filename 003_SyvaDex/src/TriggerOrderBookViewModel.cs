@@ -217,6 +217,10 @@ namespace SyvaDex
 
             // Both lists are cleared even when the account check below fails, so an invalid
             // account leaves an empty book.
+            foreach (var item in this.ScripAlertList)
+            {
+                UFT_Stores.MarketWatchStore.UpdateSubscription(item.mwitem1, this.GetHashCode(), true, false);
+            }
             if (this.ScripAlertList.Count > 0)
             {
                 this.ScripAlertList.Clear();
@@ -241,10 +245,14 @@ namespace SyvaDex
 
         /// <summary>
         /// Resets the book to an empty client view with refresh enabled. Market watch subscriptions
-        /// of the open rows are not released here.
+        /// of the open rows are released first.
         /// </summary>
         public void ClearAlertBookList()
         {
+            foreach (var item in this.ScripAlertList)
+            {
+                UFT_Stores.MarketWatchStore.UpdateSubscription(item.mwitem1, this.GetHashCode(), true, false);
+            }
             if (this.ScripAlertList.Count > 0)
             {
                 this.ScripAlertList.Clear();
