@@ -1555,6 +1555,7 @@ namespace SyvaDex
                     triggerOrderWin.RemarksEdit.Text = _lastRemarks;
                 }
                 OrderNumber = string.Empty;
+                IsReplace = false;
                 IsAMO = false;
                 IsOCO = false;
                 Allow_CO_BO_Modify = true;
@@ -1897,6 +1898,7 @@ namespace SyvaDex
                         IsBuy = true;
                         IsModifyMode = false;
                         IsBluModifyMode = false;
+                        IsReplace = false;
                         showAucNum = false;
                         IsCntModifyMode = false;
                         RemarkEnabled = true;
@@ -1927,6 +1929,7 @@ namespace SyvaDex
                         IsBuy = false;
                         IsModifyMode = false;
                         IsBluModifyMode = false;
+                        IsReplace = false;
                         IsCntModifyMode = false;
                         RemarkEnabled = true;
                         if (triggerOrderWin != null)
