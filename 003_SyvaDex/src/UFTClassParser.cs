@@ -827,7 +827,7 @@ namespace SyvaDex
                 childs.LegName = "LEG 1 : ";
                 childs.Token = safBroadcastParams.Token;
                 childs.TradingSymbol = safBroadcastParams.TradingSymbol;
-                childs.TransactionType = GetUITransType(safBroadcastParams.TransType, childs.Exchange);
+                childs.TransactionType = GetUITransType(safBroadcastParams.TransType, orderBookItem.Exchange);
                 childs.NorenTimeStamp = orderBookItem.NorenTimeStamp;
                 childs.lNorenTimeStamp = orderBookItem.lNorenTimeStamp;
                 childs.MLNorenTimeStamp = orderBookItem.NorenTimeStamp?.ToString();
