@@ -262,9 +262,9 @@ namespace SyvaDex
                         continue;
                     }
 
-                    // A line must split into exactly two parts on COLON. A value that itself
-                    // contains the separator gives more parts, so the whole line is skipped.
-                    string[] objStr = line.Split(new string[] { NorenConstants.COLON }, StringSplitOptions.None);
+                    // A line must split into exactly two parts on COLON. Only the first separator
+                    // splits, so a value that itself contains the separator is kept whole.
+                    string[] objStr = line.Split(new string[] { NorenConstants.COLON }, 2, StringSplitOptions.None);
 
                     if (objStr != null)
                     {
