@@ -49,15 +49,15 @@ internal static class UFT_Exit
         try
         {
             // Order is API, data queues (up to 2000 ms), optional cache clear,
-            // then WPF shutdown; any exception is logged and the remaining steps, including
-            // Shutdown, are skipped.
+            // then WPF shutdown; any exception is logged, the remaining steps are skipped and
+            // Shutdown is still called.
             NorenUtils.CloseNorenApi();
             BatchProcessorInstance.CloseAllDataProcessorQ(2000); 
             if (clearCache) NorenStores.basketOrderViewModel?.ClearAll(); 
 
             Application.Current.Shutdown();
         }
-        catch (Exception ex){ UFT_Helper.LogException(ex);}
+        catch (Exception ex){ UFT_Helper.LogException(ex); Application.Current.Shutdown(); }
     }
     #endregion
 
@@ -101,7 +101,10 @@ internal static class UFT_Exit
         if (closing)
         {
             if (type == ExitType.RESTART && !restart)
+            {
+                restart = true;
                 RestartProcess();
+            }
             
             return false;
         }
