@@ -461,9 +461,9 @@ public static partial class UFT_Helper
         }
         if (index < 0) return null;
 
-        // The column text runs from the marker up to the next '['. The marker itself starts with
-        // '[', so IndexOf here finds that same bracket and colName comes out empty.
-        openBracket = objectToolTip.IndexOf('[', index);
+        // The column text runs from the marker up to the next '['. The search starts past the
+        // marker's own opening bracket.
+        openBracket = objectToolTip.IndexOf('[', index + 1);
         if (openBracket < 0) return null;
 
         try {
@@ -1308,6 +1308,7 @@ public static partial class UFT_Helper
     {
         // Target paths come from string replacement of the source prefix. A source path that
         // appears again inside a subpath would be replaced there too.
+        Directory.CreateDirectory(targetPath);
         foreach (string dirPath in Directory.GetDirectories(sourcePath, "*", SearchOption.AllDirectories))
         {
             Directory.CreateDirectory(dirPath.Replace(sourcePath, targetPath));
@@ -2564,7 +2565,7 @@ public static partial class UFT_Helper
             }
         }
         if (!isMarket) {
-            long pricePaisa = PriceConvertor.ConvertRupeesToPaisa(price, pos.mwItem.ScripInfo);
+            long pricePaisa = PriceConvertor.ConvertRupeesToPaisa(price, item?.ScripInfo);
             if (pricePaisa > 0) {
                 // The limit price in paisa is carried in the NorenOrdNum field of the square-off
                 // request.
@@ -2652,7 +2653,7 @@ public static partial class UFT_Helper
         }
         if (isPriceFill)
         {
-            long priceToFillLong = PriceConvertor.ConvertRupeesToPaisa(priceToFill, obj.mwItem.ScripInfo);
+            long priceToFillLong = PriceConvertor.ConvertRupeesToPaisa(priceToFill, (scripInfo ?? obj.mwItem)?.ScripInfo);
 
             if (priceToFillLong > 0)
             {
