@@ -93,6 +93,8 @@ namespace SyvaDex
                 {
                     if (w.IsActive)
                         return;
+                    if (!string.IsNullOrWhiteSpace(this.Text))
+                        _savedText = this.Text;
                     this.Text = string.Empty;
                     txtStatus = 1;
                     return;
@@ -102,6 +104,8 @@ namespace SyvaDex
                 {
                     if (d.IsActive)
                         return;
+                    if (!string.IsNullOrWhiteSpace(this.Text))
+                        _savedText = this.Text;
                     this.Text = string.Empty;
                     txtStatus = 1;
                 }
