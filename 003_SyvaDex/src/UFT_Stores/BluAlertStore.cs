@@ -1503,7 +1503,7 @@ namespace SyvaDex.UFT_Stores
             {
                 return;
             }
-            var MaxQty = (GetQtyFillMktCapPer() * LineItem.ScripInfo.feedInfo.IssueCap) / 100;
+            var MaxQty = (GetQtyFillMktCapPer() * (LineItem.ScripInfo.feedInfo?.IssueCap ?? 0)) / 100;
 
             if (BluAlertEntryChconditionCheck(LineItem, GetBluOrderKey(LineItem)))
             {
