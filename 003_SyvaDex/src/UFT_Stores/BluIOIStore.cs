@@ -180,7 +180,7 @@ namespace SyvaDex.UFT_Stores
         item.FillAvgPrice = PriceConvertor.ConvertPaisaToRupees(e.FillAvgPrice, scripData);
 
       if (e.ShouldSerializeTotalFillAmt())
-        item.TotFillAmt = e.TotalFillAmt;
+        item.TotFillAmt = e.TotalFillAmt / 100;
 
       if (e.ShouldSerializeRejReason())
         item.RejReason = e.RejReason;
