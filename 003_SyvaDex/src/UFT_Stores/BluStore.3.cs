@@ -50,14 +50,13 @@ namespace SyvaDex.UFT_Stores
             h.TransType = UFT_Convertor.GetUITransType(l.TransType, l.ExchSeg);
             h.PriceType = l.PriceType;
             h.AccId = l.AcctId;
-            // The master map supplies rounding for the account. The check is on Length > 2 but
-            // index 3 is read, so a three-element entry takes the precision from index 2 and then
-            // reads past the end.
+            // The master map supplies rounding for the account. A three-element entry supplies
+            // only the precision from index 2; the rounding at index 3 is read when present.
             accParams = GetAcctIdMasterMap(h.ExchSeg, h.AccId);
             if (null != accParams && accParams.Length > 2)
             {
                 h.RoundPreci = UFT_Convertor.GetIntValue(accParams[2]);
-                h.Round = accParams[3];
+                if (accParams.Length > 3) h.Round = accParams[3];
             }
             else if (lineStore != null)
             {
