@@ -69,6 +69,7 @@ namespace SyvaDex.UFT_Stores
                             dctSelLineOrd.Add(UniqueLineOrderKey, subOrder);
                         }
                     }
+                    UniqueLineOrderKey = lineItem.BasketOrdId + "|" + lineItem.LineOrdId;
                 }
 
                 if (!string.IsNullOrEmpty(lineItem.SubLineOrdId) && lineItem.AlgoExeState != AlgoExeStatus.ALGO_LINKED)
@@ -151,6 +152,7 @@ namespace SyvaDex.UFT_Stores
                             dctSelLineOrds.Add(UniqueLineOrderKey, subOrder);
                         }
                     }
+                    UniqueLineOrderKey = lineitem.BasketOrdId + "|" + lineitem.LineOrdId;
                 }
 
                 if (!string.IsNullOrEmpty(lineitem.SubLineOrdId) && lineitem.AlgoExeState != AlgoExeStatus.ALGO_UNLINKED)
