@@ -774,7 +774,7 @@ namespace SyvaDex.UFT_Stores
             LineBookItem venueItem = new LineBookItem();
             if (lineBookItem?.ScripInfo?.ScripInfo?.InstrumentName == "EXEOPTS")
             {
-                InvokeLineExecution(null);
+                InvokeLineExecution(lineBookItem);
                 return;
             }
             if (!DataValidator.CanAllocateLine(lineBookItem, true, true, false, false, false))
