@@ -215,21 +215,21 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
             }
             if (!EnabExch_List.Contains(cFNO))
             {
-                if (EnabExch_List.Contains(cNFO) || EnabExch_List.Contains(cNFO))
+                if (EnabExch_List.Contains(cNFO) || EnabExch_List.Contains(cNFOLO))
                 {
                     EnabExch_List.Add(cFNO);
                 }
             }
             if (!EnabExch_List.Contains(cCOMM))
             {
-                if (EnabExch_List.Contains(cMCX) || EnabExch_List.Contains(cMCX))
+                if (EnabExch_List.Contains(cMCX) || EnabExch_List.Contains(cMCXLO))
                 {
                     EnabExch_List.Add(cCOMM);
                 }
             }
             if (!EnabExch_List.Contains(cCDSE))
             {
-                if (EnabExch_List.Contains(cCDS) || EnabExch_List.Contains(cCDS))
+                if (EnabExch_List.Contains(cCDS) || EnabExch_List.Contains(cCDSLO))
                 {
                     EnabExch_List.Add(cCDSE);
                 }
@@ -2616,7 +2616,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
             // The acknowledgement text looks like "resp|x|42". Field index 2 holds the request
             // number and must equal RequestNumer, otherwise the packet belongs to an earlier
             // request.
-            long receivedReqID = (strAckIDs.Length > 2) ? GeneralConvertor.GetLongValue(strAckIDs[2]) : 0;
+            long receivedReqID = (strAckIDs?.Length > 2) ? GeneralConvertor.GetLongValue(strAckIDs[2]) : 0;
             if (receivedReqID != RequestNumer)
                 return;
             // A login response marks the end of the initial load. It runs the completion path and
