@@ -175,6 +175,9 @@ namespace SyvaDex.UFT_Stores {
 
             ThemeItem tItem = null;
 
+            if (oMagDefn == null)
+                return;
+
             if (GetStore().ContainsKey(oMagDefn.MagName))
             {
                 tItem = GetStore()[oMagDefn.MagName];
