@@ -145,16 +145,18 @@ namespace SyvaDex.UFT_Windows
         }
         /// <summary>
         /// Clears one category after its window has been opened. notifyPending is floored at zero,
-        /// so clearing a category with no pending messages still lowers the total.
+        /// and only clearing a category that had pending messages lowers the total.
         /// </summary>
         void AddNorify(string notifyKey)
         {
+            bool wasPending = false;
             if (notifyObjDict.ContainsKey(notifyKey))
             {
+                wasPending = notifyObjDict[notifyKey].notifyCount > 0;
                 notifyObjDict[notifyKey].notifyCount = 0;
             }
 
-            if (notifyPending > 0)
+            if (wasPending && notifyPending > 0)
             {
                 notifyPending--;
             }
