@@ -668,7 +668,7 @@ namespace SyvaDex.UFT_Windows.Risk_Red.ViewModel
                         // row object.
                         if (_prevDetailDict.ContainsKey(_prevDetailKey))
                         {
-                            DetailList.Remove(_prevDetailDict[_prevDetailKey]);
+                            DlrDetailList.Remove(_prevDetailDict[_prevDetailKey]);
                             _prevDetailDict[_prevDetailKey] = t;
                         }
                         else
