@@ -75,6 +75,7 @@ public sealed partial class PopupAlerts
     /// </summary>
     protected override void OnClosing(CancelEventArgs e)
     {
+        e.Cancel = true;
         CancelAlert();
     }
 
