@@ -177,11 +177,11 @@ namespace SyvaDex
         {
             IsBluUpload = false;
             isLineItemUpload = false;
-            // The lists are cleared in place, so any list handed over through SetBluItems,
-            // SetBasketItems or SetLineItems is emptied for its caller too.
-            BasketItems?.Clear();
-            BluItems?.Clear();
-            lineItems?.Clear();
+            // The lists are replaced rather than cleared in place, so any list handed over through
+            // SetBluItems, SetBasketItems or SetLineItems stays intact for its caller.
+            BasketItems = BasketItems == null ? null : new List<BasketItemData>();
+            BluItems = BluItems == null ? null : new List<MultiLU_ItemData>();
+            lineItems = lineItems == null ? null : new List<mulPlaceLineItem>();
         }
 
         /// <summary>
