@@ -80,7 +80,10 @@ namespace SyvaDex
             da.Completed += (s, ee) =>
             {
                 if (visibility == Visibility.Visible)
-                    IsIntroducingAnimation(element);
+                {
+                    if (IsIntroducingAnimationElement(element))
+                        m_introducingAnimation[element] = false;
+                }
                 else
                 {
                     // Re-setting the same binding makes it re-evaluate, and that second coercion
@@ -91,7 +94,14 @@ namespace SyvaDex
                         BindingOperations.SetBinding(element, FrameworkElement.VisibilityProperty, b);
                     }
                     else
-                        element.Visibility = visibility;
+                        element.CoerceValue(FrameworkElement.VisibilityProperty);
+                    // A base value set back to Visible during the fade keeps the element shown.
+                    if (element.Visibility == Visibility.Visible)
+                    {
+                        if (IsIntroducingAnimationElement(element))
+                            m_introducingAnimation[element] = false;
+                        element.BeginAnimation(FrameworkElement.OpacityProperty, null);
+                    }
                 }
             };
 
