@@ -146,7 +146,7 @@ namespace SyvaDex
         {
             // The flag is set before StopWebView and navigation, so this handler runs its body at
             // most once.
-            if (!IsWebView_Navidated)
+            if (!IsWebView_Navidated && e.IsSuccess)
             {
                 IsWebView_Navidated = true;
                 StopWebView();
