@@ -34,11 +34,11 @@ public sealed partial class CloseTriggerReport
         // press.
         TableViewHitInfo hitInfo = ((TableView)(sender as UFT_DataGrid).View).CalcHitInfo(e.OriginalSource as DependencyObject);
 
-        if (hitInfo.HitTest == TableViewHitTest.DataArea)
+        if (hitInfo.HitTest == TableViewHitTest.RowCell)
         {
-            // Only presses in the data area of the first visible column toggle the check; the
+            // Only presses on a cell of the first visible column toggle the check; the
             // selected item is the one toggled.
-            if (hitInfo.Column.ActualVisibleIndex == 0 && this.viewModel.SelectedItem != null)
+            if (hitInfo.Column != null && hitInfo.Column.ActualVisibleIndex == 0 && this.viewModel.SelectedItem != null)
             {
                 this.viewModel.SelectedItem.CheckState = !this.viewModel.SelectedItem.CheckState;
             }
