@@ -116,7 +116,7 @@ namespace SyvaDex
                     srcCustFirm = NorenStores.entityStore.GetDealers(exchForPro);
                     // Preference 2 picks PRO and 3 picks PRO_WC, but only when that code is in
                     // GLOBALS.pCodesDrv. Otherwise the first listed code is used, and an empty
-                    // list makes the index throw.
+                    // list leaves the selection empty.
                     int iSelCode = NorenStores.settingsStore.GetValue(UFTConstants.SELECTED_PRO_CODE, 0);
                     if (iSelCode == 2 && GLOBALS.pCodesDrv.Contains("PRO"))
                     {
@@ -126,7 +126,7 @@ namespace SyvaDex
                     {
                         selectedPcode = "PRO_WC";
                     }
-                    else
+                    else if (srcCustFirm.Count > 0)
                     {
                         selectedPcode = srcCustFirm[0];
                     }
