@@ -703,8 +703,8 @@ namespace LinkToExcelInstaller
             return false;
         }
         /// <summary>
-        /// Returns true if any OPEN* value mentions EvleriaLink, and rewrites "OPEN" itself to
-        /// XLLFilePath whichever slot matched. Before a match is found, it counts each OPEN* value
+        /// Returns true if any OPEN* value mentions EvleriaLink, and rewrites the matched slot to
+        /// XLLFilePath. Before a match is found, it counts each OPEN* value
         /// it passes into iKeyCount.
         /// </summary>
         public static bool CheckIfAddinAlreadyPresent(RegistryKey addinsKey)
@@ -721,7 +721,7 @@ namespace LinkToExcelInstaller
                     {
                         if (value.ToString().Contains("EvleriaLink"))
                         {
-                            addinsKey.SetValue("OPEN", XLLFilePath);
+                            addinsKey.SetValue(valueName, XLLFilePath);
                             Console.WriteLine("Excel-AddIn File Path : " + XLLFilePath);
                             return true;
                         }
@@ -736,7 +736,7 @@ namespace LinkToExcelInstaller
 
         /// <summary>
         /// Removes values containing "EvleriaLink-AddIn" from each version's Options key. The
-        /// value deleted is the one named from iKeyCount, not the name where the match was found.
+        /// value deleted is the one where the match was found.
         /// Any error on a key is swallowed and the loop moves to the next version.
         /// </summary>
         public static void UninstallPreviousAddIn()
@@ -772,12 +772,10 @@ namespace LinkToExcelInstaller
                                 {
                                     if (value.ToString().Contains("EvleriaLink-AddIn"))
                                     {
-                                        // The slot number follows the same convention as
-                                        // AddAddinInRegistry: 0 gives "OPEN", any other n gives
-                                        // "OPENn". The false argument means a missing value does
+                                        // The value deleted is the one where the match was found.
+                                        // The false argument means a missing value does
                                         // not throw.
-                                        string str = iKeyCount > 0 ? iKeyCount.ToString() : string.Empty;
-                                        var keyPath = $"OPEN{str}";
+                                        var keyPath = valueName;
                                         Console.WriteLine("Deleting previous Excel-AddIn File Path : " + value.ToString() + " at " + keyPath);
                                         addinsKey.DeleteValue(keyPath, false);
                                     }
@@ -814,8 +812,7 @@ namespace LinkToExcelInstaller
                     {
                         if (value.ToString().Contains("EvleriaLink-AddIn"))
                         {
-                            string str = iKeyCount > 0 ? iKeyCount.ToString() : string.Empty;
-                            var keyPath = $"OPEN{str}";
+                            var keyPath = valueName;
                             Console.WriteLine("Deleting previous Excel-AddIn File Path : " + value.ToString() + "at " + keyPath);
                             addinsKey.DeleteValue(keyPath, false);
                             return true;
