@@ -131,12 +131,13 @@ namespace SyreVex
         }
         
         /// <summary>
-        /// Skips the request filter, the timer reset and the pendingItems count, so these items
-        /// never hold back completion.
+        /// Skips the request filter and the timer reset; these items are counted in pendingItems
+        /// like response items, since each sent batch lowers the count.
         /// </summary>
         public void BatchTheElseMsg(T item)
         {  
             chn.Writer.WriteAsync(item);
+            Interlocked.Increment(ref pendingItems);
         }
         
         /// <summary>
@@ -237,7 +238,14 @@ namespace SyreVex
                             buffer.Enqueue(item);
                         }
 
-                        await CallUpdateAction(buffer);
+                        try
+                        {
+                            await CallUpdateAction(buffer);
+                        }
+                        catch (Exception ex)
+                        {
+                            NorenControlsStore.UFT_Actions?.NPlugShow_DebugMessage(ex);
+                        }
                         
                         // wait a little longer for more incoming items
                         await Task.Delay(intDelayMs);
@@ -276,7 +284,14 @@ namespace SyreVex
                             buffer.Enqueue(item);
                         }
 
-                        await CallUpdateAction(buffer);
+                        try
+                        {
+                            await CallUpdateAction(buffer);
+                        }
+                        catch (Exception ex)
+                        {
+                            NorenControlsStore.UFT_Actions?.NPlugShow_DebugMessage(ex);
+                        }
                         
                         // adaptive waiting
                         await Task.Delay(intDelayMs);
