@@ -68,7 +68,7 @@ namespace EquitySipPlugin
             TableViewHitInfo hi = view.CalcHitInfo(e.OriginalSource as DependencyObject);
             // Only a click on the header panel over the first visible column toggles the check
             // mark, and only of the selected plan; with no selection nothing changes.
-            if (hi.HitTest == TableViewHitTest.ColumnHeaderPanel && hi.Column.ActualVisibleIndex == 0)
+            if (hi.HitTest == TableViewHitTest.ColumnHeaderPanel && hi.Column != null && hi.Column.ActualVisibleIndex == 0)
             {
                 if (ViewSipBook.SelectedItem == null)
                     return;
