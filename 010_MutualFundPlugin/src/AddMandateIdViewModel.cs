@@ -170,8 +170,8 @@ namespace MutualFundPlugin
 
         /// <summary>
         /// Keyed by the masked display string built in LoadClientDetails, so a SelectedBankAccount
-        /// value only resolves when it came from BankAccountList. The map is never cleared, so
-        /// entries from earlier clients stay.
+        /// value only resolves when it came from BankAccountList. The map is cleared whenever a
+        /// client is loaded, so it only holds that client's accounts.
         /// </summary>
         public Dictionary<string, ActBankDetails> BankdetailsMap;
 
@@ -281,6 +281,7 @@ namespace MutualFundPlugin
         public void LoadClientDetails(ClientDetails details)
         {
             currentclientid = details.AcctId;
+            BankdetailsMap.Clear();
             foreach (ActBankDetails actBankDetails in details.ActBankDetails)
             {
                 // Accounts with a number of 5 characters or fewer are skipped entirely, so they
