@@ -821,6 +821,11 @@ namespace MutualFundPlugin
             req.OrdDuration = "DAY";
             script= this.targetwin.ScripSearchBox.GetSelectedScrip();
             MFWatchItem item = MutualFundStores.scripstore.GetScripInfo(script.Exchange + "|" + script.Token);
+            if (item == null)
+            {
+                MutualFundStores.uftactions.ShowMessageBox(null, "Scrip Info", "Scrip Info Not Found", ApiConstants.IconType.Information);
+                return;
+            }
             // Quantity is worked out again from the current NAV and the new amount, so changing
             // the amount also changes the unit count.
             req.QtyToFill=MutualFundUtils.GetPurchaseQtyToFill(item.NAV, item.QtyPrecision, this.Amount);
@@ -872,8 +877,12 @@ namespace MutualFundPlugin
                     // The sequence is incremented before use, so queued orders start at 1. This
                     // keeps 0 free to mean "no pending order" in OnGetClientDetailsResp.
                     // AccountSelectionCallBack resets the sequence to 0, so later numbers can
-                    // repeat. A key still pending is then skipped and that order is not sent.
+                    // repeat. A number still pending is passed over for the next free one.
                     this.ReqSequence++;
+                    while (PlaceOrderParamsMap.ContainsKey(this.ReqSequence))
+                    {
+                        this.ReqSequence++;
+                    }
                     // The order is not sent here. It is parked under the sequence, and the
                     // client-details request echoes that sequence back so SendPlaceOrderRequest
                     // can pick the depository route and then send it.
