@@ -851,7 +851,16 @@ namespace MutualFundPlugin
                 // The scrip is read from the search box, not from CurrentObItem. LoadModifyOrder
                 // sets the box to the order's scrip and locks it.
                 scripdata = targetwin.ScripSearchBox.GetSelectedScrip();
+                if (scripdata == null)
+                {
+                    return;
+                }
                 MFWatchItem watchitem = MutualFundStores.scripstore.GetScripInfo(scripdata.Exchange + "|" + scripdata.Token);
+                if (watchitem == null)
+                {
+                    MutualFundStores.uftactions.ShowMessageBox(null, "Scrip Info", "Scrip Info Not Found", ApiConstants.IconType.Error);
+                    return;
+                }
 
                 if (IsAllRedeem)
                 {
@@ -860,7 +869,7 @@ namespace MutualFundPlugin
                 }
                 else if (IsQty)
                 {
-                    modifyOrder.QtyToFill = (long)(QtyPrice * watchitem.QtyPrecision);
+                    modifyOrder.QtyToFill = (long)((decimal)QtyPrice * (decimal)watchitem.QtyPrecision);
                     modifyOrder.PriceToFill = MutualFundUtils.GetRedeemPriceToFill(watchitem.NAV, (long)watchitem.PricePrecision, QtyPrice, scripdata);
                 }
                 else if (IsAmount)
@@ -1065,7 +1074,7 @@ namespace MutualFundPlugin
                         // The quantity is scaled to an integer by the scrip's precision and
                         // truncated toward zero. For example, 12.3456 units at precision 1000
                         // becomes 12345, and the fourth decimal is dropped.
-                        po.QtyToFill = (long)(QtyPrice * watchitem.QtyPrecision);
+                        po.QtyToFill = (long)((decimal)QtyPrice * (decimal)watchitem.QtyPrecision);
                         po.PriceToFill = MutualFundUtils.GetRedeemPriceToFill(watchitem.NAV, (long)watchitem.PricePrecision, QtyPrice, selectedscrip);
                     }
                     else if (IsAmount)
