@@ -299,12 +299,13 @@ namespace MutualFundPlugin
 
     /// <summary>
     /// Differs from AddToWatchList only by case. Called from the server reply, after the duplicate
-    /// check; Dictionary.Add throws if the key is already present, leaving the item in MFWatchList
-    /// but not in the map.
+    /// check; a key already present is skipped, so MFWatchList and the map stay in step.
     /// </summary>
     public void AddtoWatchList(MFWatchItem item)
     {
       string key = item.Exchange + "|" + item.Token;
+      if (this.MfWatchMap.ContainsKey(key))
+        return;
       this.MFWatchList.Add(item);
       this.MfWatchMap.Add(key, item.scripinfo);
     }
