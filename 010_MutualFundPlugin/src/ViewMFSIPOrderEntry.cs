@@ -970,7 +970,7 @@ namespace MutualFundPlugin
              }
              else
              {
-                 ReqHandler.SendGetclientDetailsRequest(OnGetClientDetailsResp, ReqSequence, targetwin.ClientSearchBox.GetSelectedClientId());
+                 ReqHandler.SendGetclientDetailsRequest(OnGetClientDetailsResp, 0, targetwin.ClientSearchBox.GetSelectedClientId());
              }
          }
 
@@ -1058,6 +1058,11 @@ namespace MutualFundPlugin
                 scrip = targetwin.ScripSearchBox.GetSelectedScrip();
 
                 var item = MutualFundStores.scripstore.GetScripInfo(scrip.Exchange + "|" + scrip.Token);
+                if (item == null)
+                {
+                    MutualFundStores.uftactions.ShowMessageBox(null, "Scrip Info", "Scrip Info Not Found", ApiConstants.IconType.Error);
+                    return;
+                }
 
                 // In modify mode the units come from the NAV in the scrip store, while a new order
                 // uses the NAV held by this view.
@@ -1243,8 +1248,8 @@ namespace MutualFundPlugin
             Folio = item.FolioNo;
             EUIN = item.EUIN;
             // The remaining fields are copied from the order book row; setting SelectedFreq
-            // reloads the scheme limits, which resets Amount and EndPeriod to the scheme minimums
-            // after they are set here.
+            // reloads the scheme limits, which resets Amount and EndPeriod to the scheme minimums,
+            // so Amount is set again afterwards.
             SelectedKYC = item.kycstatus;
             Amount = item.Price;
             SelectedTxnType = item.PurchaseType;
@@ -1255,7 +1260,9 @@ namespace MutualFundPlugin
             StartDateSelected = Convert.ToDateTime(item.sipstartdate);
             EndDateSelected = Convert.ToDateTime(item.sipenddate);
             
+            currentwatchitem = MutualFundStores.scripstore.GetScripInfo(item.Exchange + "|" + item.Token);
             SelectedFreq = item.sipFreqType;
+            Amount = item.Price;
             XsipMandateId = item.xsipmandateid;
             Brokerage = item.brokerage;
         }
@@ -1319,8 +1326,9 @@ namespace MutualFundPlugin
             if (!string.IsNullOrEmpty(AccountId))
             {
                 var detail = MutualFundStores.entitystore.GetClientDetails(AccountId);  
-                // This assumes details are cached for the account; if they aren't,
-                // detail.MandateParams is dereferenced on null.
+                // Details not cached yet are skipped; the list is filled when their response ends.
+                if (detail == null)
+                    return;
                 foreach (var item in detail.MandateParams)
                     {
                         // Inserting each entry at index 0 leaves the last mandate in the details
@@ -1340,9 +1348,9 @@ namespace MutualFundPlugin
             {
                 return;
             }
-            // The refresh reuses the current sequence without bumping it, so if an order is still
-            // queued under that number the response sends it too.
-            ReqHandler.SendGetclientDetailsRequest(OnGetClientDetailsResp, ReqSequence, targetwin.ClientSearchBox.GetSelectedClientId());
+            // The refresh uses sequence 0, under which no order is ever queued, so its response
+            // sends no queued order.
+            ReqHandler.SendGetclientDetailsRequest(OnGetClientDetailsResp, 0, targetwin.ClientSearchBox.GetSelectedClientId());
         }
         #endregion
 
