@@ -60,12 +60,14 @@ namespace MutualFundPlugin
         {
             // This yields null when the model is missing or is not an MFSearchWinViewModel; the
             // early return then leaves the window on its previous view model.
-            this.ViewWatch = MutualFundStores._groups.getModel(group) as MFSearchWinViewModel;
+            MFSearchWinViewModel model = MutualFundStores._groups.getModel(group) as MFSearchWinViewModel;
 
-            if (this.ViewWatch == null)
+            if (model == null)
             {
                 return;
             }
+
+            this.ViewWatch = model;
 
             this.DataContext = this.ViewWatch;
             this.ViewWatch.SetTargetWin(this);
