@@ -46,7 +46,9 @@ public partial class AddIPOIssueWin : WindowBase, System.Windows.Markup.ICompone
             return;
         
         string category = categoryCombo.SelectedItem.ToString();
-        // Assumes a symbol is selected; SelectedItem being null here would throw.
+        // Category details need a selected symbol.
+        if (symbolCombo.SelectedItem == null)
+            return;
         string sym = symbolCombo.SelectedItem.ToString();
         _addIpoIssueViewModel.LoadCategoryDetails(category, sym);
     }
