@@ -263,7 +263,8 @@ namespace NorenReportPlugin
                 if (IsEndofResp == false)
                 {
                     // The "as" cast gives null for a different message type.
-                    AddIPOResponsetolist(Response as SafBroadcastParams);
+                    var report = Response as SafBroadcastParams;
+                    if (report != null) AddIPOResponsetolist(report);
                 }
                 EnableRefreshButton = true;
             });
