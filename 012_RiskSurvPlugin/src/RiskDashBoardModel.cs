@@ -212,6 +212,7 @@ namespace RiskSurvPlugin
             {
                 // New rows go to the top of the list, so the most recently added entity or level
                 // shows first.
+                if (redparam.IsDeleteSurveillance) return;
                 riskviewitem = new RiskViewItems();
                 AddRiskItem(riskviewitem, redparam);
                 RiskViewList.Insert(0, riskviewitem);
