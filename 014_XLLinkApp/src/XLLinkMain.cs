@@ -30,8 +30,8 @@ namespace XLLinkApp
         public static readonly CancellationToken _cancel;
         public static readonly CancellationTokenSource _cancelSource;
         /// <summary>
-        /// Keyed by "exchange|token"; filled from the pipe thread and read by the timer thread with
-        /// no lock.
+        /// Keyed by "exchange|token"; filled from the pipe thread and read by the timer thread under
+        /// a lock on the map.
         /// </summary>
         public static Dictionary<string, XLLinkData> XLLinkMap;
         /// <summary>
@@ -220,7 +220,14 @@ namespace XLLinkApp
 
                                     // Added before sending, so a failed send is never retried for
                                     // this symbol.
-                                    XLLinkInsertMap.Add(skey, xlItem);
+                                    lock (XLLinkInsertMap)
+                                    {
+                                        if (XLLinkInsertMap.ContainsKey(skey))
+                                        {
+                                            continue;
+                                        }
+                                        XLLinkInsertMap.Add(skey, xlItem);
+                                    }
 
                                     // Blocks the timer thread until the request has been written,
                                     // so subscriptions go out one at a time, in sheet order.
@@ -287,10 +294,13 @@ namespace XLLinkApp
             try
             {
                 string skey = item.Exchange + "|" + item.Trading_Symbol;
-                if (!String.IsNullOrEmpty(item.Exchange) && !String.IsNullOrEmpty(item.Trading_Symbol) && !XLLinkInsertMap.ContainsKey(skey))
+                lock (XLLinkInsertMap)
                 {
-                    XLLinkInsertMap.Add(skey, item);
-                    Logger.Debug("added to insert map :" + skey);
+                    if (!String.IsNullOrEmpty(item.Exchange) && !String.IsNullOrEmpty(item.Trading_Symbol) && !XLLinkInsertMap.ContainsKey(skey))
+                    {
+                        XLLinkInsertMap.Add(skey, item);
+                        Logger.Debug("added to insert map :" + skey);
+                    }
                 }
             }
             catch (Exception ex)
@@ -311,6 +321,10 @@ namespace XLLinkApp
                 if (!IsFileOpen(FilePath))
                 {
                     Logger.Debug("File not Open");
+                    if (!timerXL.Enabled)
+                    {
+                        timerXL.Start();
+                    }
                     return;
                 }
                 string fileName = FilePath;
@@ -322,7 +336,12 @@ namespace XLLinkApp
                     MyConnection.Open();
                     // Works on a copy, because the pipe thread may add to the map during this
                     // loop.
-                    foreach (var item in XLLinkInsertMap.Values.ToList())
+                    List<XLLinkItem> insertItems;
+                    lock (XLLinkInsertMap)
+                    {
+                        insertItems = XLLinkInsertMap.Values.ToList();
+                    }
+                    foreach (var item in insertItems)
                     {
                         if (!String.IsNullOrEmpty(item.Trading_Symbol) && !String.IsNullOrEmpty(item.Exchange))
                         {
@@ -364,8 +383,9 @@ namespace XLLinkApp
                                         if (!IsFileOpen(FilePath))
                                         {
                                             Logger.Debug("aborting insert as file is not open.");
-                                            // Returning here skips the timer restart below, so the
-                                            // one-second updates stop.
+                                            // The timer is restarted before returning, so the
+                                            // one-second updates go on.
+                                            timerXL.Start();
                                             return;
                                         }
                                         myCommand.ExecuteNonQuery();
@@ -414,7 +434,12 @@ namespace XLLinkApp
                     string connectionString = "provider=Microsoft.Jet.OLEDB.4.0;Data Source='" + fileName + "';Extended Properties=Excel 8.0;";
                     using (MyConnection = new OleDbConnection(connectionString))
                     {
-                        foreach (var data in XLLinkMap.Values.ToList())
+                        List<XLLinkData> quotes;
+                        lock (XLLinkMap)
+                        {
+                            quotes = XLLinkMap.Values.ToList();
+                        }
+                        foreach (var data in quotes)
                         {
                             // LUT is treated as the change marker: a quote with the same LUT as
                             // the last written one is skipped.
@@ -454,8 +479,9 @@ namespace XLLinkApp
                                     if (!IsFileOpen(FilePath))
                                     {
                                         Logger.Debug("Aborting update " + data.NewData.Trading_Symbol + " as file is not open");
-                                        // Returns without committing or restarting the timer, and
+                                        // Returns without committing after restarting the timer, and
                                         // the using block throws away the open transaction.
+                                        timerXL.Start();
                                         return;
                                     }
                                     myCommand.ExecuteNonQuery();
@@ -493,21 +519,27 @@ namespace XLLinkApp
             XLLinkData val = null;
             try
             {
-                if (!XLLinkMap.ContainsKey(skey))
+                lock (XLLinkMap)
                 {
-                    val = new XLLinkData();
-                    val.OldData = item;
-                    val.NewData = item;
-                    XLLinkMap.Add(skey, val);
-                    Logger.Debug("Added to Map : " + skey);
-                }
-                else
-                {
-                    val = XLLinkMap[skey];
-                    // Whatever was newest before becomes the old value, even if the timer never
-                    // wrote it; LUT is copied from it at write time.
-                    val.OldData = val.NewData;
-                    val.NewData = item;
+                    if (!XLLinkMap.ContainsKey(skey))
+                    {
+                        val = new XLLinkData();
+                        val.OldData = item;
+                        val.NewData = item;
+                        XLLinkMap.Add(skey, val);
+                        Logger.Debug("Added to Map : " + skey);
+                    }
+                    else
+                    {
+                        val = XLLinkMap[skey];
+                        // The newest value becomes the old one only once the timer has written
+                        // it; LUT is copied from it at write time.
+                        if (val.OldData.LUT == val.NewData.LUT)
+                        {
+                            val.OldData = val.NewData;
+                        }
+                        val.NewData = item;
+                    }
                 }
             }
             catch (Exception ex)
@@ -529,9 +561,8 @@ namespace XLLinkApp
             }
             catch (IOException ex)
             {
-                // Matches the English message text, so on a localized system the check always
-                // fails.
-                if(ex.Message.Contains("being used by another process"))
+                // Matches the sharing-violation error code or the English message text.
+                if((System.Runtime.InteropServices.Marshal.GetHRForException(ex) & 0xFFFF) == 32 || ex.Message.Contains("being used by another process"))
                 {
                     return true;
                 }
