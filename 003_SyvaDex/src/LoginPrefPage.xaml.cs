@@ -279,7 +279,7 @@ namespace SyvaDex
             var loInfo = loView.CalcHitInfo(e.OriginalSource as System.Windows.DependencyObject);
             // A click in the first visible column, the check box, toggles the selected row. While
             // IsContinued is set, the selection is fixed.
-            if (loInfo.HitTest == DevExpress.Xpf.Grid.TableViewHitTest.Row && loInfo.Column.ActualVisibleIndex == 0)
+            if (loInfo.HitTest == DevExpress.Xpf.Grid.TableViewHitTest.Row && loInfo.Column != null && loInfo.Column.ActualVisibleIndex == 0)
             {
                 if (ViewModel.SelectedExchItem != null)
                     ViewModel.SelectedExchItem.CheckState = !ViewModel.SelectedExchItem.CheckState;
