@@ -59,7 +59,7 @@ namespace SyvaDex
             TableViewHitInfo hitInfo = view.CalcHitInfo(e.OriginalSource as DependencyObject);
 
 
-            if (hitInfo.HitTest == TableViewHitTest.DataArea && hitInfo.Column.ActualVisibleIndex == 0)
+            if (hitInfo.HitTest == TableViewHitTest.RowCell && hitInfo.Column.ActualVisibleIndex == 0)
             {
                 if (NorenStores.modifyAcceptRejectViewModel.SelectedItem != null)
                 {
@@ -161,7 +161,7 @@ namespace SyvaDex
 
             TableViewHitInfo hitInfo = view.CalcHitInfo(e.OriginalSource as DependencyObject);
 
-            if (hitInfo.HitTest == TableViewHitTest.DataArea && hitInfo.Column.ActualVisibleIndex == 0)
+            if (hitInfo.HitTest == TableViewHitTest.RowCell && hitInfo.Column.ActualVisibleIndex == 0)
             {
                 if (NorenStores.modifyAcceptRejectViewModel.SelectedLineItem != null)
                 {
