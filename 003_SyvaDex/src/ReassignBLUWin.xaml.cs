@@ -154,7 +154,7 @@ namespace SyvaDex
             {
                 // Index 0 is the first column as currently displayed; only the selected line
                 // toggles, not every row.
-                if (hitInfo.Column.ActualVisibleIndex == 0)
+                if (hitInfo.Column != null && hitInfo.Column.ActualVisibleIndex == 0)
                 {
                     if (vwk.SelectedLineItem != null)
                     {
