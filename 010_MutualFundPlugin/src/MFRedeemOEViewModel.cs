@@ -927,7 +927,7 @@ namespace MutualFundPlugin
         }
         /// <summary>
         /// Fills the form from an existing order for a fresh redemption, not a modification. The
-        /// lookup uses the current ReqSequence.
+        /// lookup uses sequence 0, so its response sends no queued order.
         /// </summary>
         public void LoadfromOrderBook(MFOrderBookItem item)
         {
@@ -949,7 +949,7 @@ namespace MutualFundPlugin
                 }
                 else
                 {
-                    ReqHandler.SendGetclientDetailsRequest(OnGetClientDetailsResp, ReqSequence, item.Account);
+                    ReqHandler.SendGetclientDetailsRequest(OnGetClientDetailsResp, 0, item.Account);
                 }
             }
         }
@@ -973,7 +973,7 @@ namespace MutualFundPlugin
             }
             else
             {
-                ReqHandler.SendGetclientDetailsRequest(OnGetClientDetailsResp, ReqSequence, targetwin.ClientSearchBox.GetSelectedClientId());
+                ReqHandler.SendGetclientDetailsRequest(OnGetClientDetailsResp, 0, targetwin.ClientSearchBox.GetSelectedClientId());
             }
         }
 
