@@ -1108,11 +1108,14 @@ namespace MutualFundPlugin
 
                     // The value is pre-incremented, so stored orders start at 1. A sequence of 0
                     // is what OnGetClientDetailsResp treats as "no pending order", so 0 must never
-                    // key a stored order.
+                    // key a stored order. LoadFromHoldings resets it to 0, so a number still
+                    // pending is passed over for the next free one.
                     ReqSequence++;
+                    while (RedeemPlaceOrderParamsMap.ContainsKey(ReqSequence))
+                    {
+                        ReqSequence++;
+                    }
 
-                    // If the key is already present, no request is sent for this click. The window
-                    // is still reset and closed below.
                     if (!RedeemPlaceOrderParamsMap.ContainsKey(ReqSequence))
                     {
                         RedeemPlaceOrderParamsMap.Add(ReqSequence, po);
