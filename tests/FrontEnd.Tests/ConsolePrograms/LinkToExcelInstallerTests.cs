@@ -41,6 +41,21 @@ namespace FrontEnd.Tests.ConsolePrograms
         }
 
         [Fact]
+        public void Install_OverAnEarlierEntryInANumberedSlot_RewritesThatSlotAndKeepsTheOtherAddIn()
+        {
+            SeedKey(Path.Combine(Machine, "LocalMachine", "software", "microsoft", "office", "clicktorun", "configuration"), ("Platform", "x64"));
+            string options = UserOptionsKey("16.0");
+            SeedKey(options, ("OPEN", "/opt/other/Other.xll"), ("OPEN1", "/opt/old/AddIns/EvleriaLink-x64.xll"));
+
+            RunInstaller("n\n\n", out string exe);
+
+            var values = ReadValues(options);
+            Assert.Equal("/opt/other/Other.xll", values["OPEN"]);
+            Assert.Equal(Path.Combine(Path.GetDirectoryName(exe), "AddIns", "EvleriaLink-x64.xll"), values["OPEN1"]);
+            Assert.Equal(2, values.Count);
+        }
+
+        [Fact]
         public void AnsweringY_RemovesEarlierAddInEntry()
         {
             // No Office bitness keys: only the clean-up prompt runs.

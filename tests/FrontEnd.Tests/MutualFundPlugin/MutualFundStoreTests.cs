@@ -46,6 +46,26 @@ namespace FrontEnd.Tests.MutualFundPlugin
             Assert.Equal(1000.0, row.Price, 2);
             Assert.False(row.IsRejected);
         }
+
+        [Fact]
+        public void AddMandate_UsesTheLoadedClientsAccount_WhenAnEarlierClientHadOneOfTheSameBankAndEnding()
+        {
+            // As the SIP entry opens the add-mandate window for each client (AddNewMandateId).
+            ClientDetails Client(string id, string acct, string ifsc)
+            {
+                var details = new ClientDetails { AcctId = id };
+                details.ActBankDetails.Add(new ActBankDetails { BankName = "HDFC", BankAcctNum = acct, BankIfscCode = ifsc });
+                return details;
+            }
+            var mandates = new AddMandateIdViewModel();
+            mandates.ResetUI();
+            mandates.LoadClientDetails(Client("CLI1", "111116789", "HDFC0000001"));
+            mandates.ResetUI();
+            mandates.LoadClientDetails(Client("CLI2", "222226789", "HDFC0000002"));
+
+            ActBankDetails bank = mandates.GetBankDetails(mandates.SelectedBankAccount);
+            Assert.Equal(("222226789", "HDFC0000002"), (bank.BankAcctNum, bank.BankIfscCode));
+        }
     }
 
     /// <summary>

@@ -56,5 +56,16 @@ namespace FrontEnd.Tests.RiskSurvPlugin
             Assert.Equal(1, notified);
             Assert.False(model.RiskViewList.IsLockUpdate);
         }
+
+        [Fact]
+        public void PushedDelete_OfAnEntityAndLevelWithoutARow_AddsNoRow()
+        {
+            var model = NewModel("C-ACC1^NSE");
+
+            model.AddUpdateRiskViewItems(new RedGetParamInput { EntityId = "C-ACC2", Segment = "NSE", IsDeleteSurveillance = true });
+
+            Assert.Equal("C-ACC1^NSE", Assert.Single(model.RiskViewList).Entity);
+            Assert.Equal("C-ACC1^NSE", Assert.Single(model.RiskViewDict).Key);
+        }
     }
 }
