@@ -69,7 +69,7 @@ namespace SyvaDex
             var gridView = (sender as UFT_DataGrid).View as UFT_DgTableView;
             var hitInfo = gridView.CalcHitInfo(dep);
 
-            if (hitInfo.HitTest == DevExpress.Xpf.Grid.TableViewHitTest.Row
+            if (hitInfo.HitTest == DevExpress.Xpf.Grid.TableViewHitTest.RowCell
                 && hitInfo.Column != null && hitInfo.Column.ActualVisibleIndex == 0)
             {
                 var item = (sender as UFT_DataGrid).GetRow(hitInfo.RowHandle) as BasketItemData;
