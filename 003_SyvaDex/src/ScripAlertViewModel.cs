@@ -441,6 +441,7 @@ namespace SyvaDex
             IsSMS = false;
             IsEmail = false;
             IsClient = false;
+            IsReplace = false;
             AllowModify = true;
 
             // Client search is hidden only for an admin with at least one client in the store; it
