@@ -277,12 +277,12 @@ namespace SyvaDex
 
             var loView = (sender as SyreVex.UFT_DataGrid).View as SyreVex.UFT_DgTableView;
             var loInfo = loView.CalcHitInfo(e.OriginalSource as System.Windows.DependencyObject);
-            // A click in the first visible column, the check box, toggles the selected row. While
+            // A click in the first visible column, the check box, toggles the clicked row. While
             // IsContinued is set, the selection is fixed.
-            if (loInfo.HitTest == DevExpress.Xpf.Grid.TableViewHitTest.Row && loInfo.Column != null && loInfo.Column.ActualVisibleIndex == 0)
+            if (loInfo.HitTest == DevExpress.Xpf.Grid.TableViewHitTest.RowCell && loInfo.Column.ActualVisibleIndex == 0)
             {
-                if (ViewModel.SelectedExchItem != null)
-                    ViewModel.SelectedExchItem.CheckState = !ViewModel.SelectedExchItem.CheckState;
+                if ((sender as SyreVex.UFT_DataGrid).GetRow(loInfo.RowHandle) is ExchListGridDataForm loItem)
+                    loItem.CheckState = !loItem.CheckState;
             }
         }
 
