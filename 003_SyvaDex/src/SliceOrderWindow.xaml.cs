@@ -143,12 +143,12 @@ namespace SyvaDex
         {
             TableViewHitInfo info = ((TableView)(sender as UFT_DataGrid).View).CalcHitInfo(e.OriginalSource as DependencyObject);
             // Only a click on a data row in the first visible column toggles the check state of
-            // the current basket item; clicks elsewhere in the grid are ignored.
+            // the clicked basket item; clicks elsewhere in the grid are ignored.
             if (info.HitTest == TableViewHitTest.RowCell && info.Column.ActualVisibleIndex == 0)
             {
-                if (viewModel.SelectedBsktItem != null)
+                if ((sender as UFT_DataGrid).GetRow(info.RowHandle) is BasketItemData item)
                 {
-                    viewModel.SelectedBsktItem.CheckState = !viewModel.SelectedBsktItem.CheckState;
+                    item.CheckState = !item.CheckState;
                 }
             }
         }
