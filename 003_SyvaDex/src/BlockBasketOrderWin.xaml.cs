@@ -121,14 +121,14 @@ namespace SyvaDex
         {
             var tv = (sender as UFT_DataGrid).View as TableView;
             var hitInfo = tv.CalcHitInfo(e.OriginalSource as DependencyObject);
-            if (hitInfo.HitTest == TableViewHitTest.Row)
+            if (hitInfo.HitTest == TableViewHitTest.RowCell)
             {
                 // Only a click in the first visible column, the checkbox column, toggles the
-                // selected row's check state.
+                // clicked row's check state.
                 if (hitInfo.Column.ActualVisibleIndex == 0)
                 {
-                    if (NorenStores.blockBasketOrderViewModel.SelectedBsktItem != null)
-                        NorenStores.blockBasketOrderViewModel.SelectedBsktItem.CheckState = !NorenStores.blockBasketOrderViewModel.SelectedBsktItem.CheckState;
+                    if ((sender as UFT_DataGrid).GetRow(hitInfo.RowHandle) is BasketItemData item)
+                        item.CheckState = !item.CheckState;
                 }
             }
 
