@@ -144,21 +144,22 @@ namespace SyvaDex
                 CalcHitInfo(e.OriginalSource as System.Windows.DependencyObject);
             // Only clicks on a data row in the first visible column toggle the check box; header
             // and empty-area clicks are ignored.
-            if (row.HitTest != TableViewHitTest.Row)
+            if (row.HitTest != TableViewHitTest.RowCell)
                 return;
 
             if (row.Column.ActualVisibleIndex != 0) return;
 
-            if (NorenStores.basketOrderViewModel.SelectedBsktItem != null && NorenStores.basketOrderViewModel.IsCOBOBasket)
+            var item = (sender as UFT_DataGrid).GetRow(row.RowHandle) as BasketItemData;
+            if (item != null && NorenStores.basketOrderViewModel.IsCOBOBasket)
             {
                 // In a CO/BO basket the view model decides whether the row may be toggled; other
                 // baskets always toggle.
-                if (NorenStores.basketOrderViewModel.GetCheckState(NorenStores.basketOrderViewModel.SelectedBsktItem))
-                    NorenStores.basketOrderViewModel.SelectedBsktItem.CheckState = !NorenStores.basketOrderViewModel.SelectedBsktItem.CheckState;
+                if (NorenStores.basketOrderViewModel.GetCheckState(item))
+                    item.CheckState = !item.CheckState;
             }
-            else if (NorenStores.basketOrderViewModel.SelectedBsktItem != null)
+            else if (item != null)
             {
-                NorenStores.basketOrderViewModel.SelectedBsktItem.CheckState = !NorenStores.basketOrderViewModel.SelectedBsktItem.CheckState;
+                item.CheckState = !item.CheckState;
             }
         }
 
