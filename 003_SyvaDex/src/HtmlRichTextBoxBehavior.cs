@@ -13,7 +13,7 @@ namespace SyvaDex
     /// Attached behavior: setting Text on a RichTextBox replaces its whole Document with the HTML
     /// converted to a FlowDocument.
     /// </summary>
-    public sealed class HtmlRichTextBoxBehavior : DependencyObject
+    public sealed partial class HtmlRichTextBoxBehavior : DependencyObject
     {
         static HtmlRichTextBoxBehavior()
         {
