@@ -6,7 +6,7 @@ using DevExpress.Xpf.RichEdit;
 
 namespace SyvaDex
 {
-    public sealed class HtmlRichTextBoxBehavior : DependencyObject
+    public sealed partial class HtmlRichTextBoxBehavior : DependencyObject
     {
         /// <summary>
         /// Depth-first, each parent before its descendants, over the logical tree only. Children
