@@ -811,9 +811,9 @@ namespace SyvaDex
 
             if (CurrentWinMode != UFTConstants.I1i1lii1IlIi.LS)
             {
-                // The null-conditional checks let a null scrip fall through to the non-option info
-                // text.
-                if (CurrentScrip?.ScripInfo.OptionType == UFTConstants.CE || CurrentScrip?.ScripInfo.OptionType == UFTConstants.PE)
+                // The null-conditional checks let a null scrip, or one without ScripInfo, fall
+                // through to the non-option info text.
+                if (CurrentScrip?.ScripInfo?.OptionType == UFTConstants.CE || CurrentScrip?.ScripInfo?.OptionType == UFTConstants.PE)
                 {
                     MppInfoText = AlgoQuickStore.GetTradeDescription(true, selectedTransType);
                 }
