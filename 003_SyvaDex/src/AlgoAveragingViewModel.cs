@@ -980,9 +980,8 @@ namespace SyvaDex
                 this.OrderEntryObj.tbSellPrice.SetPriceScrip(null);
                 this.Token = string.Empty;
             }
-            // The null-conditional only guards CurrentScrip itself. A non-null scrip with null
-            // ScripInfo would still be dereferenced here.
-            if (CurrentScrip?.ScripInfo.OptionType == "CE" || CurrentScrip?.ScripInfo.OptionType == "PE")
+            // The null-conditionals cover both a null scrip and a scrip with null ScripInfo.
+            if (CurrentScrip?.ScripInfo?.OptionType == "CE" || CurrentScrip?.ScripInfo?.OptionType == "PE")
             { MppInfoText = AlgoQuickStore.GetTradeDescription(true, selectedTransType); }
             else
             { MppInfoText = AlgoQuickStore.GetTradeDescription(false, selectedTransType); }
