@@ -71,8 +71,9 @@ public sealed partial class AggrFillsAccountModify : WindowBase
     {
         TableViewHitInfo hitInfo = ((sender as UFT_DataGrid).View as TableView).CalcHitInfo(e.OriginalSource as DependencyObject);
 
-        if (hitInfo.HitTest == TableViewHitTest.Row && hitInfo.Column.ActualVisibleIndex == 0)
+        if (hitInfo.HitTest == TableViewHitTest.RowCell && hitInfo.Column.ActualVisibleIndex == 0)
         {
+            m_Vm.SelectedItem = (sender as UFT_DataGrid).GetRow(hitInfo.RowHandle) as AggFillsInfoItem;
             if (m_Vm.SelectedItem != null)
             {
                 m_Vm.SelectedItem.CheckState = !m_Vm.SelectedItem.CheckState;
