@@ -67,6 +67,7 @@ namespace SyvaDex
             DevExpress.Xpf.Grid.TableViewHitInfo hitInfo = ((sender as SyreVex.UFT_DataGrid).View as SyreVex.UFT_DgTableView)?.CalcHitInfo(e.OriginalSource as DependencyObject);
             if (hitInfo.HitTest == TableViewHitTest.RowCell)
             {              
+                NorenStores.redProfilesViewModel.SelectedRule = (sender as SyreVex.UFT_DataGrid).GetRow(hitInfo.RowHandle) as GridViewRules;
                 // Only a click on a cell in the first visible column toggles a rule; clicks
                 // elsewhere just select the row.
                 if (hitInfo.Column.ActualVisibleIndex == 0 && NorenStores.redProfilesViewModel.SelectedRule != null)
