@@ -25,8 +25,8 @@ namespace SyvaDex
         /// <summary>
         /// A click on a cell toggles a flag directly: column 1 is Sound, 2 is Toast, 3 is Popup. It
         /// uses the visible index, so reordering or hiding columns changes which flag is toggled.
-        /// SelectedBluNotify is read during PreviewMouseDown, before the click changes selection,
-        /// so it may still point at the previously selected row.
+        /// SelectedBluNotify is set to the clicked row first, since PreviewMouseDown runs before
+        /// the click changes selection.
         /// </summary>
         private void datagrid_bluLNotify_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
@@ -35,6 +35,7 @@ namespace SyvaDex
             _hitInfo = tview.CalcHitInfo(e.OriginalSource as DependencyObject);
             if (_hitInfo.HitTest == TableViewHitTest.RowCell)
             {
+                _Model.SelectedBluNotify = (sender as UFT_DataGrid).GetRow(_hitInfo.RowHandle) as UFT_Windows.NotifyTabClass;
                 if (_hitInfo.Column.ActualVisibleIndex == 1)
                 {
                     if (_Model.SelectedBluNotify != null)
