@@ -65,19 +65,18 @@ namespace SyvaDex
         
 
         /// <summary>
-        /// A click in the first visible column toggles the check state of the selected item. The
-        /// toggle acts on SelectedItem, not on the row that was hit.
+        /// A click in the first visible column toggles the check state of the row that was hit.
         /// </summary>
         private void onPreviewMouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             DevExpress.Xpf.Grid.TableViewHitInfo info = ((UFT_DgTableView)(sender as UFT_DataGrid).View).CalcHitInfo(e.OriginalSource as DependencyObject);
-            if (info.HitTest == DevExpress.Xpf.Grid.TableViewHitTest.Row)
+            if (info.HitTest == DevExpress.Xpf.Grid.TableViewHitTest.RowCell)
             {
                 if (info.Column != null && info.Column.ActualVisibleIndex == 0)
                 {
-                    if (NorenStores.posAlertInteropViewModel.SelectedItem != null)
+                    if ((sender as UFT_DataGrid).GetRow(info.RowHandle) is PositionsItem item)
                     {
-                        NorenStores.posAlertInteropViewModel.SelectedItem.CheckState = !NorenStores.posAlertInteropViewModel.SelectedItem.CheckState;
+                        item.CheckState = !item.CheckState;
                     }
                     
                 }
