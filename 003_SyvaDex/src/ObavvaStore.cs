@@ -240,6 +240,7 @@ namespace SyvaDex
             }
             else
             {
+                if (oUserLimits.IsDeleteSurveillance) return;
                 VwLimits = new UFT_Stores.Data.Model.RiskViewItems();
                 UFTClassParser.Convert1(VwLimits, oUserLimits);
                 if (!bMasterAdminMode && string.IsNullOrWhiteSpace(VwLimits.AccountName))
