@@ -1199,9 +1199,9 @@ namespace SyvaDex
                     if (BluBookSelections.Count != 0 && IsModify == false)
                     {
                         ScripAlert!.tbxValue1.Text = (CheckForBookItemExpiry(BluBookSelections[0], null, "AlertPrice")).ToString();
-                        // The price is made editable only when the computed value shows as "-".
+                        // The price is made editable only when there is no computed value (0).
                         // Partial market delivery orders never get an editable alert price here.
-                        if (ScripAlert!.tbxValue1.Text == "-" && BluBookSelections[0].PriceType != BhavCopyKey.DeliveryPartialMarketArrowStr)
+                        if (UFT_Convertor.GetDoubleValue(ScripAlert!.tbxValue1.Text) == 0 && BluBookSelections[0].PriceType != BhavCopyKey.DeliveryPartialMarketArrowStr)
                         {
                             IsVal11nbl = true;
                             IsPricebtnEnbl = true;
@@ -1219,7 +1219,7 @@ namespace SyvaDex
                     else if (lineBookSelections.Count != 0 && IsModify == false)
                     {
                         ScripAlert!.tbxValue1.Text = (CheckForBookItemExpiry(null, lineBookSelections[0], "AlertPrice")).ToString();
-                        if (ScripAlert!.tbxValue1.Text == "-" && lineBookSelections[0].PriceType != BhavCopyKey.DeliveryPartialMarketArrowStr)
+                        if (UFT_Convertor.GetDoubleValue(ScripAlert!.tbxValue1.Text) == 0 && lineBookSelections[0].PriceType != BhavCopyKey.DeliveryPartialMarketArrowStr)
                         {
                             IsVal11nbl = true;
                             IsPricebtnEnbl = true;
