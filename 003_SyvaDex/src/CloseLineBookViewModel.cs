@@ -613,9 +613,10 @@ namespace SyvaDex
 
         public void ApplyAlgoLineUnderlineFilter()
         {
+            bool bWasAlgLineUnderlinefilterSet = IsAlgLineUnderlinefilterSet;
             ResetFilters();
 
-            if (!IsAlgLineUnderlinefilterSet)
+            if (!bWasAlgLineUnderlinefilterSet)
             {
                 ((ColumnBase)m_win_line.LinesGrid.Columns[IN(-184351408)]).AutoFilterCriteria = ClauseType.DoesNotEqual;
                 ((ColumnBase)m_win_line.LinesGrid.Columns[IN(-184351408)]).AutoFilterValue = IN(-184418227);
