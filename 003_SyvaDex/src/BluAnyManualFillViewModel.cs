@@ -565,8 +565,8 @@ namespace SyvaDex
             bool isPriceMandatory = false;
             MarketWatchItem currentWatchItem = null;
             // The limit is on NSE plus BSE together, not on each side. Example: with 60 left, 40 +
-            // 30 is rejected. An AvailableQty of 0 turns this check off.
-            if (AvailableQty != 0 && (UFT_Convertor.GetLongValue(Qty)) + (UFT_Convertor.GetLongValue(QtyBse)) > AvailableQty)
+            // 30 is rejected. With an AvailableQty of 0, any positive total is rejected.
+            if ((UFT_Convertor.GetLongValue(Qty)) + (UFT_Convertor.GetLongValue(QtyBse)) > AvailableQty)
             {
                 UFT_Helper.ShowMessageBox(OEWin, "Warning", "The Accumulative qty needs to be less than or equal to " + AvailableQty, NorenConstants.IconType.Information);
                 return false;
@@ -627,7 +627,7 @@ namespace SyvaDex
         {
             bool isPriceMandatory = false;
             MarketWatchItem currentWatchItem = null;
-            if (AvailableQty != 0 && (UFT_Convertor.GetLongValue(Qty)) + (UFT_Convertor.GetLongValue(QtyBse)) > AvailableQty)
+            if ((UFT_Convertor.GetLongValue(Qty)) + (UFT_Convertor.GetLongValue(QtyBse)) > AvailableQty)
             {
                 UFT_Helper.ShowMessageBox(OEWin, "Warning", "The Accumulative qty needs to be less than or equal to " + AvailableQty, NorenConstants.IconType.Information);
                 return false;
