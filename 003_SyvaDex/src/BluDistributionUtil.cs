@@ -134,7 +134,7 @@ namespace SyvaDex
                         actualQty = (lotqty * lotSize + lotSize);
                     else
                         actualQty = lotqty * lotSize;
-                    if (sLine.OrgQtyToFill >= actualQty)
+                    if (allocatedFQty >= actualQty)
                         sLine.Qtytofill = sLine.OrgQtyToFill - actualQty;
                     else
                     {
@@ -298,9 +298,9 @@ namespace SyvaDex
                         actualQty = (lotqty * lotSize + lotSize);
                     else
                         actualQty = lotqty * lotSize;
-                    // If rounding up pushes the share past the original quantity, the line drops
-                    // only its open part rather than going negative.
-                    if (sLine.OrgQtyToFill >= actualQty)
+                    // If rounding up pushes the share past the open quantity, the line drops
+                    // only its open part rather than going below what it has placed or filled.
+                    if (allocatedFQty >= actualQty)
                         sLine.Qtytofill = sLine.OrgQtyToFill - actualQty;
                     else
                     {
