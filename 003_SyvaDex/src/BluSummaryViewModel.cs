@@ -1110,7 +1110,7 @@ namespace SyvaDex
                 bool bIsScripChanged = false;
                 // The unique key is preferred, with Trading_Symbol as the fallback when the first
                 // item has none. Items whose scrip info is null are left out of the totals.
-                string TradingSymbol = Items[0]?.ScripInfo?.ScripInfo.UniqueKey;
+                string TradingSymbol = Items[0]?.ScripInfo?.ScripInfo?.UniqueKey;
                 long argCount = Items.Count;
                 if (!String.IsNullOrEmpty(TradingSymbol))
                 {
