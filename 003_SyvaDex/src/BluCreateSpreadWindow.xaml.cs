@@ -212,7 +212,7 @@ namespace SyvaDex
                         NorenStores.bluSpreadViewModel.ivg(true);
                         // A null ScripInfo at either level fails the "XX" test, so such items take
                         // the ive path with the requested side.
-                        if (objBluBook?.ScripInfo?.ScripInfo.OptionType == "XX")
+                        if (objBluBook?.ScripInfo?.ScripInfo?.OptionType == "XX")
                             NorenStores.bluSpreadViewModel.aifs(objBluBook, Buy);
                         else
                             NorenStores.bluSpreadViewModel.ive(Buy == true ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
