@@ -2362,7 +2362,7 @@ namespace SyvaDex.UFT_Stores
         public const string BSE = MilaBex.NorenConstants.ON_BSE;
     }
 
-    // Named by UFT_Stores/BluStore.5.cs.
+    // Named by UFT_Stores/BluStore.ModifyAndAlgo.cs.
     internal static class StrMessages
     {
         public const string UFT_BLU_NoAlgoOrders = "#StrMessages.UFT_BLU_NoAlgoOrders";
@@ -2375,7 +2375,7 @@ namespace SyvaDex.UFT_Stores
         public const string UFT_BLU_Order = "#StrMessages.UFT_BLU_Order";
     }
 
-    // Named by UFT_Stores/BluStore.5.cs.
+    // Named by UFT_Stores/BluStore.ModifyAndAlgo.cs.
     internal static class StrMsgCaption
     {
         public const string Error = "#StrMsgCaption.Error";
@@ -2419,14 +2419,14 @@ namespace SyvaDex.UFT_Stores
         public const string MKT = global::SyvaDex.UFTConstants.OrderType.MKT;
     }
 
-    // Named by UFT_Stores/BluStore.7.cs.
+    // Named by UFT_Stores/BluStore.OrderLinks.cs.
     internal static class AlgoExeStatus
     {
         public const string ALGO_UNLINKED = nameof(ALGO_UNLINKED);
         public const string ALGO_LINKED = nameof(ALGO_LINKED);
     }
 
-    // Named by UFT_Stores/BluStore.2.cs.
+    // Named by UFT_Stores/BluStore.LinesAndAlerts.cs.
     internal static class ConfigurationObject
     {
         public const string BUY_BASKET_ORDERS = nameof(BUY_BASKET_ORDERS);
@@ -2435,7 +2435,7 @@ namespace SyvaDex.UFT_Stores
         public const string SELL_BASKET_ORDERS = nameof(SELL_BASKET_ORDERS);
     }
 
-    // Named by UFT_Stores/BluStore.3.cs.
+    // Named by UFT_Stores/BluStore.Broadcasts.cs.
     internal static class UFT_StaticConstants
     {
         public const string QuickOrders_TRAYNAME = nameof(QuickOrders_TRAYNAME);
@@ -2468,7 +2468,7 @@ namespace SyvaDex.UFT_Stores
         }
     }
 
-    // Named by UFT_Stores/BluStore.5.cs.
+    // Named by UFT_Stores/BluStore.ModifyAndAlgo.cs.
     internal static class ScreenId
     {
         public const string ORDERING_SCREEN = nameof(ORDERING_SCREEN);
@@ -2507,7 +2507,7 @@ namespace SyvaDex.UFT_Stores
         public const string quant_1 = "1";
     }
 
-    // Named by UFT_Stores/BluStore.7.cs.
+    // Named by UFT_Stores/BluStore.OrderLinks.cs.
     internal static class NC
     {
         public const string C_SEND_ALGORDER_POPUP = nameof(C_SEND_ALGORDER_POPUP);
