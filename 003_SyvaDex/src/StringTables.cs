@@ -1085,7 +1085,7 @@ namespace SyvaDex
         public const string POSTIONS = "#UFTCommonLabels.POSTIONS";
     }
 
-    // Named by CALVERIX_Stores/MarketWatchViewModel.cs, CALVERIX_Stores/BluSubLineItem.cs, AlgoIceBergOrderEntry.xaml.cs.
+    // Named by UFT_Stores/MarketWatchViewModel.cs, UFT_Stores/BluSubLineItem.cs, AlgoIceBergOrderEntry.xaml.cs.
     internal static class CALVERIXConstants
     {
         public const string MultiLotSettings = nameof(MultiLotSettings);
@@ -1196,7 +1196,7 @@ namespace SyvaDex
         public const string ReconAtmpt = "ReconAtmpt";
     }
 
-    // Named by 1._Clients.cs.
+    // Named by ClientsDb.cs.
     internal static class NorenDbConstants
     {
         // The clients db (ClientsDb): the accounts and the lookup tables its INSERTs fill. The account
@@ -2248,7 +2248,7 @@ namespace SyvaDex.UFT_Stores
         public const string Group_Name_Reserved = "#Lngstr.Group_Name_Reserved";
     }
 
-    // Named by CALVERIX_Stores/MultiLU_ItemData.cs.
+    // Named by UFT_Stores/MultiLU_ItemData.cs.
     internal static class Prop
     {
         public static readonly PropertyChangedEventArgs Token = new PropertyChangedEventArgs("Token");
@@ -2489,7 +2489,7 @@ namespace SyvaDex.UFT_Stores
         public const string DealerRefreshAll = nameof(DealerRefreshAll);
     }
 
-    // Named by CALVERIX_Stores/MarketWatchViewModel.cs.
+    // Named by UFT_Stores/MarketWatchViewModel.cs.
     internal static class WinViewNames
     {
         public const string AlertView = global::SyvaDex.DataLiteral.CMD_SCRIP_ALERT;
