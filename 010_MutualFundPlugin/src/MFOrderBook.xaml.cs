@@ -39,11 +39,11 @@ namespace MutualFundPlugin
             // an exact match instead of a substring.
             if (ViewMfBook.docNormalBook != null && ViewMfBook.docSipBook != null)
             {
-                ((GridControl)ViewMfBook.docNormalBook.uiNormalOrderBookOpen).Columns["UIStatus"].AutoFilterCriteria = ClauseType.Equals;
-                ((GridControl)ViewMfBook.docSipBook.uiSIPOrderBookOpen).Columns["UIStatus"].AutoFilterCriteria = ClauseType.Equals;
+                ViewMfBook.docNormalBook.uiNormalOrderBookOpen.Columns["UIStatus"].AutoFilterCriteria = ClauseType.Equals;
+                ViewMfBook.docSipBook.uiSIPOrderBookOpen.Columns["UIStatus"].AutoFilterCriteria = ClauseType.Equals;
 
-                ((GridControl)ViewMfBook.docNormalBook.uiNormalOrderBookOpen).Columns["UIStatus"].AutoFilterValue = "New";
-                ((GridControl)ViewMfBook.docSipBook.uiSIPOrderBookOpen).Columns["UIStatus"].AutoFilterValue = "New";
+                ViewMfBook.docNormalBook.uiNormalOrderBookOpen.Columns["UIStatus"].AutoFilterValue = "New";
+                ViewMfBook.docSipBook.uiSIPOrderBookOpen.Columns["UIStatus"].AutoFilterValue = "New";
             }
         }
         /// <summary>
@@ -54,11 +54,11 @@ namespace MutualFundPlugin
         {
             if (ViewMfBook.docNormalBook != null && ViewMfBook.docSipBook != null)
             {
-                ((GridControl)ViewMfBook.docNormalBook.uiNormalOrderBookOpen).Columns["UIStatus"].AutoFilterValue = string.Empty;
-                ((GridControl)ViewMfBook.docSipBook.uiSIPOrderBookOpen).Columns["UIStatus"].AutoFilterValue = string.Empty;
+                ViewMfBook.docNormalBook.uiNormalOrderBookOpen.Columns["UIStatus"].AutoFilterValue = string.Empty;
+                ViewMfBook.docSipBook.uiSIPOrderBookOpen.Columns["UIStatus"].AutoFilterValue = string.Empty;
 
-                ((GridControl)ViewMfBook.docNormalBook.uiNormalOrderBookOpen).Columns["UIStatus"].AutoFilterCriteria = ClauseType.Contains;
-                ((GridControl)ViewMfBook.docSipBook.uiSIPOrderBookOpen).Columns["UIStatus"].AutoFilterCriteria = ClauseType.Contains;
+                ViewMfBook.docNormalBook.uiNormalOrderBookOpen.Columns["UIStatus"].AutoFilterCriteria = ClauseType.Contains;
+                ViewMfBook.docSipBook.uiSIPOrderBookOpen.Columns["UIStatus"].AutoFilterCriteria = ClauseType.Contains;
             }
         }
 

@@ -737,7 +737,7 @@ namespace MutualFundPlugin
                     this.targetwin.Amttxt.SetTickSize(this.CurrentScripInfo);
                     // MinLotSize is kept in paisa on the scrip, so it is converted to rupees to
                     // give the default amount.
-                    this.Amount = GeneralConvertor.ConvertPaisaToRupees((long)scripdata.MinLotSize, scripdata.PreciPoints, scripdata.Multiplier, scripdata.PriceMultiplier);
+                    this.Amount = GeneralConvertor.ConvertPaisaToRupees(scripdata.MinLotSize, scripdata.PreciPoints, scripdata.Multiplier, scripdata.PriceMultiplier);
                     this.WindowTitle = "Purchase Mutual Fund" + " - " + this.CurrentScripInfo.CompanyName;
 
                 }

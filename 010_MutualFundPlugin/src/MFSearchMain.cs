@@ -53,7 +53,7 @@ namespace MutualFundPlugin
             mfsearchwin.ScripSearchBox.SetTargetDbRef(MutualFundStores.uftdb);
             // Lookups are limited to the "BSTAR" exchange so only schemes show.
             mfsearchwin.ScripSearchBox.SetExchToLookUp("BSTAR");
-            ((SyreVex.NplugDbSearchBox)mfsearchwin.ScripSearchBox).HideSearchButton(true);
+            mfsearchwin.ScripSearchBox.HideSearchButton(true);
             mfsearchwin.ScripSearchBox.SetScripSelectionCallBack(MutualFundStores._viewMFSearchWin.OnScripSelection);
             mfsearchwin.ScripSearchBox.ShowHideColumns(false, false, false, false, true, false, false, false, false, true, false); //do not show headers as company name 
             mfsearchwin.ScripSearchBox.SetColumnWidth("CompanyName", 400);

@@ -30,11 +30,11 @@ namespace MutualFundPlugin
 
     public MFSearchWinViewModel(string grpName)
     {
-      this.cmdAddtoWatch = new RelayCommand((Action) (() => this.AddToWatchList()));
+      this.cmdAddtoWatch = new RelayCommand(() => this.AddToWatchList());
       this.MFWatchList = new ObservableCollection<MFWatchItem>();
       this.MfWatchMap = new Dictionary<string, ScripData>();
-      this.cmdPurchaseMF = new RelayCommand((Action) (() => this.InvokePurchaseMFOE()));
-      this.cmdPurchaseSip = new RelayCommand((Action) (() => this.InvokeSIPOE()));
+      this.cmdPurchaseMF = new RelayCommand(() => this.InvokePurchaseMFOE());
+      this.cmdPurchaseSip = new RelayCommand(() => this.InvokeSIPOE());
       this.MFScripStoreMap = new Dictionary<string, MFWatchItem>();
       this.SelectedItems = new ObservableCollection<MFWatchItem>();
       this.GroupName = grpName;
@@ -78,7 +78,7 @@ namespace MutualFundPlugin
       }
       set
       {
-        if (object.Equals((object) this._cmdAddtoWatch, (object) value))
+        if (object.Equals(this._cmdAddtoWatch, value))
           return;
         this._cmdAddtoWatch = value;
         this.OnPropertyChanged("cmdAddtoWatch");
@@ -93,7 +93,7 @@ namespace MutualFundPlugin
       }
       set
       {
-        if (object.Equals((object) this._cmdPurchaseMF, (object) value))
+        if (object.Equals(this._cmdPurchaseMF, value))
           return;
         this._cmdPurchaseMF = value;
         this.OnPropertyChanged("cmdPurchaseMF");
@@ -108,7 +108,7 @@ namespace MutualFundPlugin
       }
       set
       {
-        if (object.Equals((object) this._cmdPurchaseSip, (object) value))
+        if (object.Equals(this._cmdPurchaseSip, value))
           return;
         this._cmdPurchaseSip = value;
         this.OnPropertyChanged("cmdPurchaseSip");
@@ -123,7 +123,7 @@ namespace MutualFundPlugin
       }
       set
       {
-        if (object.Equals((object) this._CurrentScripInfo, (object) value))
+        if (object.Equals(this._CurrentScripInfo, value))
           return;
         this._CurrentScripInfo = value;
         this.OnPropertyChanged("CurrentScripInfo");
@@ -138,7 +138,7 @@ namespace MutualFundPlugin
       }
       set
       {
-        if (object.Equals((object) this._MFWatchList, (object) value))
+        if (object.Equals(this._MFWatchList, value))
           return;
         this._MFWatchList = value;
         this.OnPropertyChanged("MFWatchList");
@@ -153,7 +153,7 @@ namespace MutualFundPlugin
       }
       set
       {
-        if (object.Equals((object) this._MfWatchMap, (object) value))
+        if (object.Equals(this._MfWatchMap, value))
           return;
         this._MfWatchMap = value;
         this.OnPropertyChanged("MfWatchMap");
@@ -168,7 +168,7 @@ namespace MutualFundPlugin
       }
       set
       {
-        if (object.Equals((object) this._MFScripStoreMap, (object) value))
+        if (object.Equals(this._MFScripStoreMap, value))
           return;
         this._MFScripStoreMap = value;
         this.OnPropertyChanged("MFScripStoreMap");
@@ -183,7 +183,7 @@ namespace MutualFundPlugin
       }
       set
       {
-        if (object.Equals((object) this._SelectedItem, (object) value))
+        if (object.Equals(this._SelectedItem, value))
           return;
         this._SelectedItem = value;
         this.OnPropertyChanged("SelectedItem");
@@ -198,7 +198,7 @@ namespace MutualFundPlugin
       }
       set
       {
-        if (object.Equals((object) this._SelectedItems, (object) value))
+        if (object.Equals(this._SelectedItems, value))
           return;
         this._SelectedItems = value;
         this.OnPropertyChanged("SelectedItems");
@@ -216,7 +216,7 @@ namespace MutualFundPlugin
         return;
       // Multi-selection from the search box; each scrip goes through the duplicate check
       // separately, so one duplicate shows a message but does not stop the rest.
-      List<object> selectedItem = ((NplugDbSearchBox) this.targetwin.ScripSearchBox).GetAllSelectedItem();
+      List<object> selectedItem = this.targetwin.ScripSearchBox.GetAllSelectedItem();
       if (selectedItem == null || selectedItem.Count <= 0)
         return;
       // Search text is cleared before the adds, so the selection must already be copied into
@@ -241,7 +241,7 @@ namespace MutualFundPlugin
       MutualFundStores._viewMForderentry.ResetUi();
       MutualFundStores.MforderEntrywin.SetClientScripSearch();
       MutualFundStores._viewMForderentry.LoadFromWatchItem(this.SelectedItem);
-      MutualFundStores.uftactions.InvokeWindow((WindowBase) MutualFundStores.MforderEntrywin, false, (object[]) null);
+      MutualFundStores.uftactions.InvokeWindow(MutualFundStores.MforderEntrywin, false, null);
     }
 
     public void InvokeSIPOE()
@@ -252,7 +252,7 @@ namespace MutualFundPlugin
         MutualFundStores._winSipOE = new MFSipOrderEntryWin();
       MutualFundStores._viewSiporderentry.ResetUi();
       MutualFundStores._viewSiporderentry.LoadFromWatchItem(this.SelectedItem);
-      MutualFundStores.uftactions.InvokeWindow((WindowBase) MutualFundStores._winSipOE, false, (object[]) null);
+      MutualFundStores.uftactions.InvokeWindow(MutualFundStores._winSipOE, false, null);
     }
 
     public bool AddToWatchList(ScripData scripinfo)
@@ -265,7 +265,7 @@ namespace MutualFundPlugin
         string key = scripinfo.Exchange + "|" + scripinfo.Token;
         if (this.MfWatchMap.ContainsKey(key))
         {
-          MutualFundStores.uftactions.ShowMessageBox((Window) null, "Error", "Scrip Already Present!", ApiConstants.IconType.Error);
+          MutualFundStores.uftactions.ShowMessageBox(null, "Error", "Scrip Already Present!", ApiConstants.IconType.Error);
           return false;
         }
         // Empty echo-back is what routes the reply in OnScripInfoResponse to this watch list
@@ -281,7 +281,7 @@ namespace MutualFundPlugin
     {
       // Unlike the overload taking a ScripData, this assumes targetwin has been set through
       // SetTargetWin.
-      if (!this.targetwin.ScripSearchBox.IsScripSelected((Window) null, "Please Select Trading Symbol"))
+      if (!this.targetwin.ScripSearchBox.IsScripSelected(null, "Please Select Trading Symbol"))
         return false;
       ScripData selectedScrip = this.targetwin.ScripSearchBox.GetSelectedScrip();
       if (selectedScrip != null)
@@ -289,7 +289,7 @@ namespace MutualFundPlugin
         string key = selectedScrip.Exchange + "|" + selectedScrip.Token;
         if (this.MfWatchMap.ContainsKey(key))
         {
-          MutualFundStores.uftactions.ShowMessageBox((Window) null, "Error", "Scrip Already Present!", ApiConstants.IconType.Error);
+          MutualFundStores.uftactions.ShowMessageBox(null, "Error", "Scrip Already Present!", ApiConstants.IconType.Error);
           return false;
         }
         ReqHandler.Send_GetScripsInfoRequest(new OnResponse(this.OnScripInfoResponse), selectedScrip.Exchange, selectedScrip.Token, "", true);
@@ -314,7 +314,7 @@ namespace MutualFundPlugin
     {
       // Copy first: SelectedItems is typically bound to the grid selection and shrinks as rows are
       // removed, which would break the foreach.
-      ObservableCollection<MFWatchItem> observableCollection = new ObservableCollection<MFWatchItem>((IEnumerable<MFWatchItem>) this.SelectedItems);
+      ObservableCollection<MFWatchItem> observableCollection = new ObservableCollection<MFWatchItem>(this.SelectedItems);
       // Batches the removals so the grid refreshes once instead of per row.
       this.targetwin.uiWatchBookOpen.BeginDataUpdate();
       foreach (MFWatchItem mfWatchItem in observableCollection)
@@ -335,7 +335,7 @@ namespace MutualFundPlugin
     {
       string sEchoback = string.Empty;
       Scripdetails resp = Response as Scripdetails;
-      Application.Current.Dispatcher.Invoke((Action) (() =>
+      Application.Current.Dispatcher.Invoke(() =>
       {
         if (EchoBack != null)
           sEchoback = Encoding.ASCII.GetString(EchoBack);
@@ -360,14 +360,14 @@ namespace MutualFundPlugin
           if (char0 == ' ' || char0 == '0')
             return;
           if (char0 == '5')
-            MutualFundStores.uftactions.ShowMessageBox((Window) null, "Scrip Info", "Scrip Info Not Found", ApiConstants.IconType.Error);
+            MutualFundStores.uftactions.ShowMessageBox(null, "Scrip Info", "Scrip Info Not Found", ApiConstants.IconType.Error);
         }
-      }));
+      });
     }
 
     public void OnGetConfigData(IExtensible oRespParams, bool IsEndofResp, byte[] EchoBack, byte[] Payload)
     {
-      Application.Current.Dispatcher.Invoke((Action) (() =>
+      Application.Current.Dispatcher.Invoke(() =>
       {
         // Without an echo-back the config type cannot be identified, so the frame is dropped.
         if (EchoBack == null)
@@ -383,7 +383,7 @@ namespace MutualFundPlugin
         }
         else
           MutualFundStores.uftactions.AddLog(@string + " retrieved", "REQUEST", ApiConstants.LogMsgType.INFO);
-      }));
+      });
     }
   }
 }

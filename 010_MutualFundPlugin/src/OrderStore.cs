@@ -235,13 +235,13 @@ namespace MutualFundPlugin
                 item.TriggerPrice = GeneralConvertor.ConvertPaisaToRupees(orderParams.TriggerPrice, scripInfo);
 
             if (orderParams.ShouldSerializeBlPrice())
-                item.StopPrice = GeneralConvertor.ConvertPaisaToRupees((long)orderParams.BlPrice, scripInfo);
+                item.StopPrice = GeneralConvertor.ConvertPaisaToRupees(orderParams.BlPrice, scripInfo);
 
             if (orderParams.ShouldSerializeBpPrice())
-                item.ProfitPrice = GeneralConvertor.ConvertPaisaToRupees((long)orderParams.BpPrice, scripInfo);
+                item.ProfitPrice = GeneralConvertor.ConvertPaisaToRupees(orderParams.BpPrice, scripInfo);
 
             if (orderParams.ShouldSerializeTrailingPrice())
-                item.TrailingPrice = GeneralConvertor.ConvertPaisaToRupees((long)orderParams.TrailingPrice, scripInfo);
+                item.TrailingPrice = GeneralConvertor.ConvertPaisaToRupees(orderParams.TrailingPrice, scripInfo);
 
             if (orderParams.ShouldSerializeExchUserId())
                 item.ExchUserId = orderParams.ExchUserId;
@@ -426,13 +426,13 @@ namespace MutualFundPlugin
                 item.TriggerPrice = GeneralConvertor.ConvertPaisaToRupees(orderParams.TriggerPrice, scripInfo);
 
             if (orderParams.ShouldSerializeBlPrice())
-                item.StopPrice = GeneralConvertor.ConvertPaisaToRupees((long)orderParams.BlPrice, scripInfo);
+                item.StopPrice = GeneralConvertor.ConvertPaisaToRupees(orderParams.BlPrice, scripInfo);
 
             if (orderParams.ShouldSerializeBpPrice())
-                item.ProfitPrice = GeneralConvertor.ConvertPaisaToRupees((long)orderParams.BpPrice, scripInfo);
+                item.ProfitPrice = GeneralConvertor.ConvertPaisaToRupees(orderParams.BpPrice, scripInfo);
 
             if (orderParams.ShouldSerializeTrailingPrice())
-                item.TrailingPrice = GeneralConvertor.ConvertPaisaToRupees((long)orderParams.TrailingPrice, scripInfo);
+                item.TrailingPrice = GeneralConvertor.ConvertPaisaToRupees(orderParams.TrailingPrice, scripInfo);
 
             if (orderParams.ShouldSerializeFillQty())
                 item.FillQty = GeneralConvertor.GetDisplayQty(orderParams.FillQty, scripInfo);

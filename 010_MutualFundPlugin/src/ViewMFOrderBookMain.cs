@@ -60,7 +60,7 @@ namespace MutualFundPlugin
 
             set
             {
-                if (object.Equals((object)this._cmdModifyOrder, (object)value))
+                if (object.Equals(this._cmdModifyOrder, value))
                     return;
                 this._cmdModifyOrder = value;
                 this.OnPropertyChanged(nameof(cmdModifyOrder));
@@ -75,7 +75,7 @@ namespace MutualFundPlugin
 
             set
             {
-                if (object.Equals((object)this._cmdCancelOrder, (object)value))
+                if (object.Equals(this._cmdCancelOrder, value))
                     return;
                 this._cmdCancelOrder = value;
                 this.OnPropertyChanged(nameof(cmdCancelOrder));
@@ -91,7 +91,7 @@ namespace MutualFundPlugin
 
             set
             {
-                if (object.Equals((object)this._cmdRefreshMFOrders, (object)value))
+                if (object.Equals(this._cmdRefreshMFOrders, value))
                     return;
                 this._cmdRefreshMFOrders = value;
                 this.OnPropertyChanged(nameof(cmdRefreshOrder));
@@ -106,7 +106,7 @@ namespace MutualFundPlugin
 
             set
             {
-                if (object.Equals((object)this._cmdSipOrder, (object)value))
+                if (object.Equals(this._cmdSipOrder, value))
                     return;
                 this._cmdSipOrder = value;
                 this.OnPropertyChanged(nameof(cmdSipOrder));
@@ -275,12 +275,12 @@ namespace MutualFundPlugin
             // selected the user sees the XSIP error, not the "select an order" prompt.
             if (IssipOrder)
             {
-                MutualFundStores.uftactions.ShowMessageBox((Window)null, "Error", "Cannot Modify XSIP Order", ApiConstants.IconType.Error);
+                MutualFundStores.uftactions.ShowMessageBox(null, "Error", "Cannot Modify XSIP Order", ApiConstants.IconType.Error);
                 return;
             }
             if (focusedselecteditem == null)
             {
-                MutualFundStores.uftactions.ShowMessageBox((Window)null, "Error", "Please select a order to Modify", ApiConstants.IconType.Error);
+                MutualFundStores.uftactions.ShowMessageBox(null, "Error", "Please select a order to Modify", ApiConstants.IconType.Error);
                 return;
             }
             if (!MutualFundUtils.IsModifyOrderAllowed(focusedselecteditem, true))
@@ -294,7 +294,7 @@ namespace MutualFundPlugin
                     MutualFundStores.MforderEntrywin = new MFPurchaseOE();
                 MutualFundStores._viewMForderentry.ResetUi();
                 MutualFundStores._viewMForderentry.LoadModifyOrder(focusedselecteditem);
-                MutualFundStores.uftactions.InvokeWindow((WindowBase)MutualFundStores.MforderEntrywin, false);
+                MutualFundStores.uftactions.InvokeWindow(MutualFundStores.MforderEntrywin, false);
             }
             else
             {
@@ -302,7 +302,7 @@ namespace MutualFundPlugin
                     MutualFundStores._winRedeemOE = new MFRedeemOEWin();
                 MutualFundStores._viewMFRedeementry.ResetUi();
                 MutualFundStores._viewMFRedeementry.LoadModifyOrder(focusedselecteditem);
-                MutualFundStores.uftactions.InvokeWindow((WindowBase)MutualFundStores._winRedeemOE, false);
+                MutualFundStores.uftactions.InvokeWindow(MutualFundStores._winRedeemOE, false);
             }
         }
         /// <summary>
@@ -327,7 +327,7 @@ namespace MutualFundPlugin
                 IList<GridRowInfo> selectedRows = this.docSipBook.SipBookView.GetSelectedRows();
                 if (selectedRows == null || selectedRows.Count == 0)
                 {
-                    MutualFundStores.uftactions.ShowMessageBox((Window)null, "Error", "Please select a order to cancel", ApiConstants.IconType.Error);
+                    MutualFundStores.uftactions.ShowMessageBox(null, "Error", "Please select a order to cancel", ApiConstants.IconType.Error);
                     return;
                 }
                 foreach (var Gridrow in selectedRows)
@@ -344,10 +344,10 @@ namespace MutualFundPlugin
                     // rows the reasons go to the logs.
                     if (selectedRows.Count == 1)
                     {
-                        MutualFundStores.uftactions.ShowMessageBox((Window)null, "Error", plMessage1, ApiConstants.IconType.Error);
+                        MutualFundStores.uftactions.ShowMessageBox(null, "Error", plMessage1, ApiConstants.IconType.Error);
                         return;
                     }
-                    MutualFundStores.uftactions.ShowMessageBox((Window)null, "Error", "Selected Orders can not be cancelled.\n(Please Check logs for Reasons.)", ApiConstants.IconType.Error);
+                    MutualFundStores.uftactions.ShowMessageBox(null, "Error", "Selected Orders can not be cancelled.\n(Please Check logs for Reasons.)", ApiConstants.IconType.Error);
                     return;
                 }
                 if (stringList.Count == 1)
@@ -360,7 +360,7 @@ namespace MutualFundPlugin
                 }
                 // Cancellation proceeds only when the dialog returns 1; any other result,
                 // including closing it, aborts all cancels.
-                if (MutualFundStores.uftactions.ShowMessageBoxDailog((Window)null, "Confirmation", message, ApiConstants.MsgBoxButtons.YesNo) != 1)
+                if (MutualFundStores.uftactions.ShowMessageBoxDailog(null, "Confirmation", message, ApiConstants.MsgBoxButtons.YesNo) != 1)
                     return;
                 // One cancel request is sent per order with no batching; each acknowledgement is
                 // handled separately in OnCancelOrderMFResponse.
@@ -385,7 +385,7 @@ namespace MutualFundPlugin
                 IList<GridRowInfo> selectedRows = this.docNormalBook.NormalBookView.GetSelectedRows();
                 if (selectedRows == null || selectedRows.Count == 0)
                 {
-                    MutualFundStores.uftactions.ShowMessageBox((Window)null, "Error", "Please select a order to cancel", ApiConstants.IconType.Error);
+                    MutualFundStores.uftactions.ShowMessageBox(null, "Error", "Please select a order to cancel", ApiConstants.IconType.Error);
                     return;
                 }
                 foreach (var Gridrow in selectedRows)
@@ -398,10 +398,10 @@ namespace MutualFundPlugin
                 {
                     if (selectedRows.Count == 1)
                     {
-                        MutualFundStores.uftactions.ShowMessageBox((Window)null, "Error", plMessage1, ApiConstants.IconType.Error);
+                        MutualFundStores.uftactions.ShowMessageBox(null, "Error", plMessage1, ApiConstants.IconType.Error);
                         return;
                     }
-                    MutualFundStores.uftactions.ShowMessageBox((Window)null, "Error", "Selected Orders can not be cancelled.\n(Please Check logs for Reasons.)", ApiConstants.IconType.Error);
+                    MutualFundStores.uftactions.ShowMessageBox(null, "Error", "Selected Orders can not be cancelled.\n(Please Check logs for Reasons.)", ApiConstants.IconType.Error);
                     return;
                 }
                 if (stringList.Count == 1)
@@ -412,7 +412,7 @@ namespace MutualFundPlugin
                 {
                     message = "Do you want to cancel Selected Orders?";
                 }
-                if (MutualFundStores.uftactions.ShowMessageBoxDailog((Window)null, "Confirmation", message, ApiConstants.MsgBoxButtons.YesNo) != 1)
+                if (MutualFundStores.uftactions.ShowMessageBoxDailog(null, "Confirmation", message, ApiConstants.MsgBoxButtons.YesNo) != 1)
                     return;
                 foreach (string s in stringList)
                 {
@@ -441,7 +441,7 @@ namespace MutualFundPlugin
                 AccountId = this.targetWin.ClientSearchBox.GetSelectedClientId();
                 if (string.IsNullOrEmpty(AccountId))
                 {
-                    MutualFundStores.uftactions.ShowMessageBox((Window)null, "Invalid Input", "Please Select AccountId", ApiConstants.IconType.Error);
+                    MutualFundStores.uftactions.ShowMessageBox(null, "Invalid Input", "Please Select AccountId", ApiConstants.IconType.Error);
                     return;
                 }
                 if (!(PrevSeectedAccount == AccountId))
@@ -457,7 +457,7 @@ namespace MutualFundPlugin
                     AccountId = MutualFundStores.uftactions.GetAccountIds()[0];
                     if (string.IsNullOrEmpty(AccountId))
                     {
-                        MutualFundStores.uftactions.ShowMessageBox((Window)null, "Invalid Input", "Please Select AccountId", ApiConstants.IconType.Error);
+                        MutualFundStores.uftactions.ShowMessageBox(null, "Invalid Input", "Please Select AccountId", ApiConstants.IconType.Error);
                         return;
                     }
                 }
@@ -474,7 +474,7 @@ namespace MutualFundPlugin
             if (MutualFundStores._winSipOE == null)
                 MutualFundStores._winSipOE = new MFSipOrderEntryWin();
             MutualFundStores._viewSiporderentry.ResetUi();
-            MutualFundStores.uftactions.InvokeWindow((WindowBase)MutualFundStores._winSipOE, false);
+            MutualFundStores.uftactions.InvokeWindow(MutualFundStores._winSipOE, false);
         }
         /// <summary>
         /// called upon clicking clear filter button

@@ -39,7 +39,7 @@ namespace MutualFundPlugin
 
             set
             {
-                if (object.Equals((object)this._cmdRedeemOrder, (object)value))
+                if (object.Equals(this._cmdRedeemOrder, value))
                     return;
                 this._cmdRedeemOrder = value;
                 this.OnPropertyChanged(nameof(cmdRedeemOrder));
@@ -54,7 +54,7 @@ namespace MutualFundPlugin
 
             set
             {
-                if (object.Equals((object)this._cmdPurchaseOrder, (object)value))
+                if (object.Equals(this._cmdPurchaseOrder, value))
                     return;
                 this._cmdPurchaseOrder = value;
                 this.OnPropertyChanged(nameof(cmdPurchaseOrder));
@@ -81,7 +81,7 @@ namespace MutualFundPlugin
 
             set
             {
-                if (object.Equals((object)this._selectedItem, (object)value))
+                if (object.Equals(this._selectedItem, value))
                     return;
                 this._selectedItem = value;
                 this.OnPropertyChanged(nameof(SelectedItem));
@@ -121,7 +121,7 @@ namespace MutualFundPlugin
 
             MutualFundStores._viewMFRedeementry.ResetUi();
             MutualFundStores._viewMFRedeementry.LoadfromOrderBook(this.SelectedItem);
-            MutualFundStores.uftactions.InvokeWindow((WindowBase)MutualFundStores._winRedeemOE, false);
+            MutualFundStores.uftactions.InvokeWindow(MutualFundStores._winRedeemOE, false);
 
         }
         /// <summary>
@@ -138,7 +138,7 @@ namespace MutualFundPlugin
 
             MutualFundStores._viewMForderentry.ResetUi();
             MutualFundStores._viewMForderentry.LoadfromOrderBook(this.SelectedItem);
-            MutualFundStores.uftactions.InvokeWindow((WindowBase)MutualFundStores.MforderEntrywin, false);
+            MutualFundStores.uftactions.InvokeWindow(MutualFundStores.MforderEntrywin, false);
 
         }
     }

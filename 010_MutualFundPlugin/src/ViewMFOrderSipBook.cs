@@ -46,7 +46,7 @@ namespace MutualFundPlugin
 
             set
             {
-                if (object.Equals((object)this._selectedItem, (object)value))
+                if (object.Equals(this._selectedItem, value))
                     return;
                 this._selectedItem = value;
                 this.OnPropertyChanged(nameof(SelectedItem));

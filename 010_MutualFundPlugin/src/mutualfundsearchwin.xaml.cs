@@ -60,7 +60,7 @@ namespace MutualFundPlugin
         {
             // This yields null when the model is missing or is not an MFSearchWinViewModel; the
             // early return then leaves the window on its previous view model.
-            MFSearchWinViewModel model = MutualFundStores._groups.getModel(group) as MFSearchWinViewModel;
+            MFSearchWinViewModel model = MutualFundStores._groups.getModel(group);
 
             if (model == null)
             {
