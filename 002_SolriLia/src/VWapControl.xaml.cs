@@ -25,8 +25,8 @@ namespace SolriLia
             VWapVM.SetTargetWin(this);
             // Scrip searches are limited to NSE.
             ScripSearchBox.SetExchToLookUp(Exch.NSE);
-            (ScripSearchBox.preDefColumns["Symbol"] as GridColumn).Width = 200;
-            (ScripSearchBox.preDefColumns["ReferenceABC"] as GridColumn).Width = 250;
+            ScripSearchBox.preDefColumns["Symbol"].Width = 200;
+            ScripSearchBox.preDefColumns["ReferenceABC"].Width = 250;
             // Statistics are refreshed whenever the user picks a scrip in the search box.
             ScripSearchBox.SetScripSelectionCallBack(SymbolChangedCallBack);
 
