@@ -104,12 +104,12 @@ namespace SyreVex
             SpreadTradingSymbolLeg1 = scripupdate.SpreadTradingSymbolLeg1;
             SpreadTradingSymbolLeg2 = scripupdate.SpreadTradingSymbolLeg2;
             OrderMessage = scripupdate.OrderMessage;
-            MktIndicator = (int)scripupdate.MktInd;
+            MktIndicator = scripupdate.MktInd;
 
-            int decimals = (int)scripupdate.PricePrecision;
+            int decimals = scripupdate.PricePrecision;
             PreciPoints = decimals > 0 ? decimals : 2;
             PricePrecision = (int)Math.Pow(10, PreciPoints);
-            Multiplier = scripupdate.Multiplier > 0 ? (int)scripupdate.Multiplier : 1;
+            Multiplier = scripupdate.Multiplier > 0 ? scripupdate.Multiplier : 1;
             PriceMultiplier = scripupdate.PriceMultiplier > 0 ? (int)scripupdate.PriceMultiplier : 1;
             MinLotSize = scripupdate.MinLotSize;
             LotSize = scripupdate.MinLotSize > 0 ? (int)scripupdate.MinLotSize : 1;

@@ -138,7 +138,7 @@ namespace SyreVex
         private void UFT_DgTableView_PreviewTextInput(object sender, System.Windows.Input.TextCompositionEventArgs e)
         {
             GridControl grid = Grid;
-            string field = (CurrentColumn as ColumnBase)?.FieldName;
+            string field = CurrentColumn?.FieldName;
             if (grid == null || string.IsNullOrEmpty(e.Text) || string.IsNullOrEmpty(field))
                 return;
             // Keys typed within a second of each other extend the text; a pause starts anew.
