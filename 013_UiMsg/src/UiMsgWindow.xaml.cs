@@ -25,7 +25,7 @@ namespace UiMsg
             }
 
             this.ViewUiMsg = UiMsgPlugnStores.PluginVM;
-            ((WindowBase) this).DataContext = this.ViewUiMsg;
+            this.DataContext = this.ViewUiMsg;
             // Gives the view model a reference to this window; the shared instance then points at
             // whichever window was built last.
             this.ViewUiMsg.SetTargetWin(this);
@@ -145,7 +145,7 @@ namespace UiMsg
         /// </summary>
         private void UserCombo_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (((LookUpEditBase)this.UserCombo).SelectedItem != null)
+            if (this.UserCombo.SelectedItem != null)
             {
                 string userId = this.UserCombo.SelectedItem.ToString();
                 this.ViewUiMsg.SelectedPrev = this.ViewUiMsg.GetPrevForUserId(userId);
@@ -154,7 +154,7 @@ namespace UiMsg
 
         private void UserCombo_SelectedIndexChanged(object sender, RoutedEventArgs e)
         {
-            if (((LookUpEditBase)this.UserCombo).SelectedItem != null)
+            if (this.UserCombo.SelectedItem != null)
             {
                 string userId = this.UserCombo.SelectedItem.ToString();
                 this.ViewUiMsg.SelectedPrev = this.ViewUiMsg.GetPrevForUserId(userId);
