@@ -730,14 +730,14 @@ namespace ColumnProfileApp
                 UserSettingsColumns = Usersettingdoc.SelectNodes(nodeName);
                 Console.WriteLine("Number of User Settings column for Property " + SelectedProperty + " is " + UserSettingsColumns.Count.ToString());
                 LoggerHelper.AddLogToFile("Number of User Settings column for Property " + SelectedProperty + " is " + UserSettingsColumns.Count.ToString());
-                foreach (XmlNode unvn in UserSettingsColumns)
+                foreach (XmlNode xmlColumn in UserSettingsColumns)
                 {
-                    string strFieldName = unvn.SelectSingleNode("property[@name = \"FieldName\"]")?.InnerText;
+                    string strFieldName = xmlColumn.SelectSingleNode("property[@name = \"FieldName\"]")?.InnerText;
                     if (!string.IsNullOrEmpty(strFieldName))
                     {
                         // Add throws on a repeated FieldName. The catch then leaves
                         // RefFileColumnMap partly filled for this panel.
-                        RefFileColumnMap.Add(strFieldName, unvn);
+                        RefFileColumnMap.Add(strFieldName, xmlColumn);
                     }
                 }
             }
