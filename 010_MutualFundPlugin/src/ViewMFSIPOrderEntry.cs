@@ -34,86 +34,86 @@ namespace MutualFundPlugin
 
         #region Commands
 
-        RelayCommand cmdb;
+        RelayCommand _cmdPlaceOrder;
         public RelayCommand cmdPlaceOrder
         {
-            get { return cmdb; }
+            get { return _cmdPlaceOrder; }
             set
             {
-                if (Equals(cmdb, value))
+                if (Equals(_cmdPlaceOrder, value))
                     return;
 
-                cmdb = value;
+                _cmdPlaceOrder = value;
                 OnPropertyChanged("cmdPlaceOrder");
             }
         }
 
-        RelayCommand cmdc;
+        RelayCommand _cmdResetUI;
         public RelayCommand cmdResetUI
         {
-            get { return cmdc; }
+            get { return _cmdResetUI; }
             set
             {
-                if (Equals(cmdc, value))
+                if (Equals(_cmdResetUI, value))
                     return;
 
-                cmdc = value;
+                _cmdResetUI = value;
                 OnPropertyChanged("cmdResetUI");
             }
         }
 
-        RelayCommand cmdd;
+        RelayCommand _cmdMinimizeOE;
         public RelayCommand cmdMinimizeOE
         {
-            get { return cmdd; }
+            get { return _cmdMinimizeOE; }
             set
             {
-                if (Equals(cmdd, value))
+                if (Equals(_cmdMinimizeOE, value))
                     return;
 
-                cmdd = value;
+                _cmdMinimizeOE = value;
                 OnPropertyChanged("cmdMinimizeOE");
             }
         }
-        RelayCommand cmde;
+        RelayCommand _cmdCloseOE;
         public RelayCommand cmdCloseOE
         {
-            get { return cmde; }
+            get { return _cmdCloseOE; }
             set
             {
-                if (Equals(cmde, value))
+                if (Equals(_cmdCloseOE, value))
                     return;
 
-                cmde = value;
+                _cmdCloseOE = value;
                 OnPropertyChanged("cmdCloseOE");
             }
         }
 
-        RelayCommand cmdf;
+        RelayCommand _cmdAddMandateId;
         public RelayCommand cmdAddMandateId
         {
-            get { return cmdf; }
+            get { return _cmdAddMandateId; }
             set
             {
-                if (Equals(cmdf, value))
+                if (Equals(_cmdAddMandateId, value))
                     return;
 
-                cmdf = value;
+                _cmdAddMandateId = value;
                 OnPropertyChanged("cmdAddMandateId");
             }
         }
 
        
-        RelayCommand cmdh;
+        RelayCommand _cmdRefreshMandateId;
         public RelayCommand cmdRefreshMandateId
         {
-            get { return cmdh; }
+            get { return _cmdRefreshMandateId; }
             set
             {
-                if (Equals(cmdh, value))
+                if (Equals(_cmdRefreshMandateId, value))
                     return;
 
-                cmdh = value;
+                _cmdRefreshMandateId = value;
                 OnPropertyChanged("cmdRefreshMandateId");
             }
         }
