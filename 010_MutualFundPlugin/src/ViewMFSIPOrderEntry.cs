@@ -121,16 +121,16 @@ namespace MutualFundPlugin
 
         #region Properties
 
-        List<string> tMode;
+        List<string> buySellList;
         public List<string> BuySellList
         {
-            get { return tMode; }
+            get { return buySellList; }
             set
             {
-                if (Equals(tMode, value))
+                if (Equals(buySellList, value))
                     return;
 
-                tMode = value;
+                buySellList = value;
                 OnPropertyChanged("BuySellList");
             }
         }
@@ -279,16 +279,16 @@ namespace MutualFundPlugin
         }
 
 
-        List<string> txnType;
+        List<string> txnTypeList;
         public List<string> TxnTypeList
         {
-            get { return txnType; }
+            get { return txnTypeList; }
             set
             {
-                if (Equals(txnType, value))
+                if (Equals(txnTypeList, value))
                     return;
 
-                txnType = value;
+                txnTypeList = value;
                 OnPropertyChanged("TxnTypeList");
             }
         }
