@@ -130,16 +130,16 @@ namespace MutualFundPlugin
                 MutualFundStores.uftactions.ShowMessageBox(null, "Error", "Watch Group not found!", IconType.Error);
                 return;
             }
-            MFSearchWinViewModel wachMrvm = _groups[strGroupName];
-            if (wachMrvm == null)
+            MFSearchWinViewModel watchModel = _groups[strGroupName];
+            if (watchModel == null)
             {
                 return;
             }
             string[] lstItems = strExchToken.Split('|');
             // Scrips added this way mark the watch as not user defined before the info request
             // goes out.
-            wachMrvm.IsUserDefinedWatch = false;
-            ReqHandler.Send_GetScripsInfoRequest(wachMrvm.OnScripInfoResponse, lstItems[0], lstItems[1], strGroupName, true);
+            watchModel.IsUserDefinedWatch = false;
+            ReqHandler.Send_GetScripsInfoRequest(watchModel.OnScripInfoResponse, lstItems[0], lstItems[1], strGroupName, true);
         }
 
         public static void AddtoWatchList(string strGroupName, Scripdetails details)
@@ -149,14 +149,14 @@ namespace MutualFundPlugin
                 MutualFundStores.uftactions.ShowMessageBox(null, "Error", "Watch Group not found!", IconType.Error);
                 return;
             }
-            MFSearchWinViewModel wachMrvm = _groups[strGroupName];
-            if (wachMrvm == null)
+            MFSearchWinViewModel watchModel = _groups[strGroupName];
+            if (watchModel == null)
             {
                 return;
             }
 
             MFWatchItem scripItem = MutualFundStores.scripstore.AddScripDetailsToWatch(details);
-            wachMrvm.AddtoWatchList(scripItem);
+            watchModel.AddtoWatchList(scripItem);
         }
     }
 }
