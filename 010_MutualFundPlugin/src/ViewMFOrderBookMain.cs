@@ -360,7 +360,7 @@ namespace MutualFundPlugin
                 }
                 // Cancellation proceeds only when the dialog returns 1; any other result,
                 // including closing it, aborts all cancels.
-                if (MutualFundStores.uftactions.ShowMessageBoxDailog(null, "Confirmation", message, ApiConstants.MsgBoxButtons.YesNo) != 1)
+                if (MutualFundStores.uftactions.ShowMessageBoxDailog(null, "Confirmation", message, ApiConstants.MsgBoxButtons.YesNo) != (int)ApiConstants.DialogResult.Yes)
                     return;
                 // One cancel request is sent per order with no batching; each acknowledgement is
                 // handled separately in OnCancelOrderMFResponse.
@@ -412,7 +412,7 @@ namespace MutualFundPlugin
                 {
                     message = "Do you want to cancel Selected Orders?";
                 }
-                if (MutualFundStores.uftactions.ShowMessageBoxDailog(null, "Confirmation", message, ApiConstants.MsgBoxButtons.YesNo) != 1)
+                if (MutualFundStores.uftactions.ShowMessageBoxDailog(null, "Confirmation", message, ApiConstants.MsgBoxButtons.YesNo) != (int)ApiConstants.DialogResult.Yes)
                     return;
                 foreach (string s in stringList)
                 {
