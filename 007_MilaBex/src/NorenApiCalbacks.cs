@@ -915,11 +915,11 @@ namespace MilaBex
             }
             else if (IsResponse())
             {
-                OmsProtos.EntityList aason = UFT_Convertor.ProtoDeSerializer<OmsProtos.EntityList>(PayLoad, true);
+                OmsProtos.EntityList assignedUsers = UFT_Convertor.ProtoDeSerializer<OmsProtos.EntityList>(PayLoad, true);
 
 
-                if (aason != null)
-                    NorenStore.Notifier.OnGetAssignedUserResponse(aason, false, EchoBack, PayLoad);
+                if (assignedUsers != null)
+                    NorenStore.Notifier.OnGetAssignedUserResponse(assignedUsers, false, EchoBack, PayLoad);
             }
 
             base.OnMsgNotify();
