@@ -939,11 +939,11 @@ namespace MilaBex
             }
             else if (IsResponse())
             {
-                OmsProtos.KeyFields re = UFT_Convertor.ProtoDeSerializer<OmsProtos.KeyFields>(PayLoad, true);
+                OmsProtos.KeyFields roles = UFT_Convertor.ProtoDeSerializer<OmsProtos.KeyFields>(PayLoad, true);
 
 
-                if (re != null)
-                    NorenStore.Notifier.OnGetAllRoles(re, false, EchoBack, PayLoad);
+                if (roles != null)
+                    NorenStore.Notifier.OnGetAllRoles(roles, false, EchoBack, PayLoad);
             }
 
             base.OnMsgNotify();
