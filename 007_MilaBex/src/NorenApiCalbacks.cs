@@ -993,11 +993,11 @@ namespace MilaBex
             }
             else if (IsResponse())
             {
-                OmsProtos.KeyFields brok = UFT_Convertor.ProtoDeSerializer<OmsProtos.KeyFields>(PayLoad, true);
+                OmsProtos.KeyFields brokers = UFT_Convertor.ProtoDeSerializer<OmsProtos.KeyFields>(PayLoad, true);
 
 
-                if (brok != null)
-                    NorenStore.Notifier.OnGetBrokers(brok, false, EchoBack, PayLoad);
+                if (brokers != null)
+                    NorenStore.Notifier.OnGetBrokers(brokers, false, EchoBack, PayLoad);
             }
 
             base.OnMsgNotify();
