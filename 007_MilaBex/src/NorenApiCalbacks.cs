@@ -871,10 +871,10 @@ namespace MilaBex
             }
             else if (IsResponse())
             {
-                OmsProtos.BlockCriteria rskblendity = UFT_Convertor.ProtoDeSerializer<OmsProtos.BlockCriteria>(PayLoad, true);
+                OmsProtos.BlockCriteria blockCriteria = UFT_Convertor.ProtoDeSerializer<OmsProtos.BlockCriteria>(PayLoad, true);
 
-                if (rskblendity != null)
-                    NorenStore.Notifier.OnGetRiskBlockList(rskblendity, false, EchoBack, PayLoad);
+                if (blockCriteria != null)
+                    NorenStore.Notifier.OnGetRiskBlockList(blockCriteria, false, EchoBack, PayLoad);
             }
 
             base.OnMsgNotify();
