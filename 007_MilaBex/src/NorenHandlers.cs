@@ -219,11 +219,11 @@ namespace MilaBex
                 AddRespSCBmap("crEtSrch:A:I", new NorenEntitySearchAccountId());
                 // One instance serves all four assigned-user keys, so any state it holds is shared
                 // between those replies.
-                NorenGetAssignedUser notlimusr = new NorenGetAssignedUser();
-                AddRespSCBmap("etGtDlrLst", notlimusr);
-                AddRespSCBmap("etGtAgnUsrBrk", notlimusr);
-                AddRespSCBmap("etGtAgnUsrRgn", notlimusr);
-                AddRespSCBmap("etGtAgnCliUsr", notlimusr);
+                NorenGetAssignedUser assignedUserHandler = new NorenGetAssignedUser();
+                AddRespSCBmap("etGtDlrLst", assignedUserHandler);
+                AddRespSCBmap("etGtAgnUsrBrk", assignedUserHandler);
+                AddRespSCBmap("etGtAgnUsrRgn", assignedUserHandler);
+                AddRespSCBmap("etGtAgnCliUsr", assignedUserHandler);
                 AddRespSCBmap("crRlsGtKys", new NorenGetAllRoles());
                 AddRespSCBmap("crRlsGt", new NorenGetRoleInfo());
                 AddRespSCBmap("slpmGtPosDCSP", new NorenGetDlrNetPositions());
