@@ -165,7 +165,7 @@ internal sealed class PosHandler
             {
                 // Positions in these two products are skipped. The error is shown only when a
                 // single position is processed, so a batch skips them silently.
-                if (pItem.Product == ExchProd_Data.ConvertProduct(NorenConstants.axdu) || pItem.Product == ExchProd_Data.ConvertProduct(NorenConstants.awqk))
+                if (pItem.Product == ExchProd_Data.ConvertProduct(NorenConstants.NetCover) || pItem.Product == ExchProd_Data.ConvertProduct(NorenConstants.NetSell))
                 {
                     if (isOperationFrom_LmtPer)
                     {

@@ -2,7 +2,7 @@ namespace MilaBex
 {
     /// <summary>
     /// Constants the terminal's risk screens name on NorenConstants: for the position exit helper
-    /// (SyvaDex PosActUtill, and PosHandler under other names) the account markers it compares,
+    /// (SyvaDex PosActUtill and PosHandler) the account markers it compares,
     /// the sides and products of an exit and the texts of its prompts (shown only: placeholders of
     /// their name, as the other texts the code does not hold); the expiry square-off's product;
     /// the position-limit monitor's instruments.
@@ -20,10 +20,6 @@ namespace MilaBex
         // The code of the product whose expiring positions the expiry square-off closes (SyvaDex ExpirySquareOffVModel
         // offers its display name, NRML).
         public const string OptionsExchCD = "M";
-
-        // The same two products under the names the exit by limit (SyvaDex PosHandler) gives them.
-        public const string axdu = NetCover;
-        public const string awqk = NetSell;
 
         public const string SelectSingleAccountMsg = "#NorenConstants.SelectSingleAccountMsg";
         public const string NoPositionsToExitMsg = "#NorenConstants.NoPositionsToExitMsg";
