@@ -334,7 +334,7 @@ namespace SyvaDex
                     {
                         // Children are found by key prefix "basket + separator + line"; the exact
                         // key is the parent itself and is skipped.
-                        string compkey = item.BasketOrdId + NorenConstants.stgs + item.LineOrdId;
+                        string compkey = item.BasketOrdId + NorenConstants.BluKeySeparator + item.LineOrdId;
                         foreach (var bookItem in NorenStores.bluStore.NotMultiLU_Line)
                         {
                             if (bookItem.Key.Equals(compkey) || !bookItem.Key.StartsWith(compkey))
@@ -470,7 +470,7 @@ namespace SyvaDex
                 {
                     if (item != null)
                     {
-                        string compkey = item.BasketOrdId + NorenConstants.stgs + item.LineOrdId;
+                        string compkey = item.BasketOrdId + NorenConstants.BluKeySeparator + item.LineOrdId;
                         foreach (var bookItem in NorenStores.bluStore.NotMultiLU_Line)
                         {
                             if (bookItem.Key.Equals(compkey) || !bookItem.Key.StartsWith(compkey))

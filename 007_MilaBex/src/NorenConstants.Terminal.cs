@@ -136,7 +136,7 @@ namespace MilaBex
         public const string NSEFO = "NFO";
         public const string NSECD = "CDS";
         public const string NSECO = "NCO";
-        public const string stgs = "#";
+        public const string BluKeySeparator = "#";
         public static readonly string[] StrAllOrderTypes = { "LMT", "MKT", "SL-LMT", "SL-MKT" };
         // The privilege names of the dealer details, by privilege code - 1 (UserPrev: 1 Admin ... 5 Client, 6 Dealer),
         // as the window maps them both ways.
