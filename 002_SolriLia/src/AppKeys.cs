@@ -16,7 +16,7 @@ internal static class AppKeys
     /// Name, role and ribbon page of the VWAP entry; the role is the chart's, the two entries being
     /// one plug-in library.
     /// </summary>
-    public static string nt1 = "VWAP";
+    public static string PluggerName = "VWAP";
     public static string role = "acab14";
     public static string sMenuVwap = "VWAP";
     /// <summary>

@@ -39,7 +39,7 @@ namespace SolriLia
         /// </summary>
         private int nPlugSchema = 103;
         private string PlugVersion = "1.7";
-        private string PlggerName = AppKeys.nt1;
+        private string PlggerName = AppKeys.PluggerName;
         private string PlggerRoleKey = AppKeys.role;
         private string PlugBuildNum = "1.3.6";
         private string PlugIntegrationID = "uvwap";
