@@ -92,8 +92,8 @@ namespace SolriLia
 
             if (_sRes != null)
             {
-                var symu = _sRes.Exchange + "|" + _sRes.Token + "|" + _sRes.TradingSymbol;
-                SendGetVwapHistory(symu);
+                var sym = _sRes.Exchange + "|" + _sRes.Token + "|" + _sRes.TradingSymbol;
+                SendGetVwapHistory(sym);
             }
         }
 
