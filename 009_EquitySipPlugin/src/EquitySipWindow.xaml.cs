@@ -80,19 +80,19 @@ namespace EquitySipPlugin
 
         private void ComboInvestType_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            string tbstr = "";
+            string investType = "";
             if (comboInvestType.SelectedItem == null) return;
-            tbstr = comboInvestType.SelectedItem.ToString();
+            investType = comboInvestType.SelectedItem.ToString();
             // Amount and quantity are exclusive. Choosing one clears the other's box and sets its
             // value to 0.
-            if (tbstr == "Amount")
+            if (investType == "Amount")
             {
                 ViewCreateSip.IsAmount = true;
                 ViewCreateSip.IsQty = false;
                 QtyTxt.Text = string.Empty;
                 ViewCreateSip.Qty = 0;                
             }
-            else if (tbstr == "Quantity")
+            else if (investType == "Quantity")
             {
                 ViewCreateSip.IsAmount = false;
                 ViewCreateSip.IsQty = true;
