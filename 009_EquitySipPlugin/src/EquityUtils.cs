@@ -120,8 +120,7 @@ namespace EquitySipPlugin
         public static ulong GetConvertedTimeFromUTCToInd(DateTime StartDateSelected)
         {
             var LocalZoneOffset = TimeZoneInfo.Local.GetUtcOffset(StartDateSelected).TotalHours;
-            ulong temp =(ulong)(((DateTimeOffset)StartDateSelected.ToUniversalTime().AddHours(LocalZoneOffset - 5.5)).ToUnixTimeSeconds());
-            return temp;
+            return (ulong)(((DateTimeOffset)StartDateSelected.ToUniversalTime().AddHours(LocalZoneOffset - 5.5)).ToUnixTimeSeconds());
         }
 
         /// <summary>
