@@ -62,25 +62,25 @@ namespace NorenReportPlugin
         /// <returns></returns>
         public static byte[] sGetUserInfo(int iPrivilege)
         {
-            GetOrderParams Uinfors = new GetOrderParams();
+            GetOrderParams userInfo = new GetOrderParams();
             switch (iPrivilege)
             {
                 case Constants.SAFPriv_Cli: return null;
                 case Constants.SAFPriv_Branch:
-                    Uinfors.EntityId = "BRANCHID|" + NorenReportPluginStore.NorenApi.GetBrokerId(); break;
+                    userInfo.EntityId = "BRANCHID|" + NorenReportPluginStore.NorenApi.GetBrokerId(); break;
                 case Constants.SAFPriv_Account:
-                    Uinfors.EntityId = "REGIONID|" + NorenReportPluginStore.NorenApi.GetRegionId(); break;
+                    userInfo.EntityId = "REGIONID|" + NorenReportPluginStore.NorenApi.GetRegionId(); break;
                 case Constants.SAFPriv_Dealer:
-                    Uinfors.EntityId = "DEALERID|" + uftactions.GetLoggedInUser(); break;
+                    userInfo.EntityId = "DEALERID|" + uftactions.GetLoggedInUser(); break;
                 case Constants.SAFPriv_Admin:
                     // Admin is scoped to the first account id only; an empty account list throws
                     // here.
-                    Uinfors.EntityId = "CLIENTID|" + uftactions.GetAccountIds()[0]; break;
+                    userInfo.EntityId = "CLIENTID|" + uftactions.GetAccountIds()[0]; break;
                 default: break;
             }
 
             //convert to byte 
-            return Uinfors.JsonSerializeAsBytes();
+            return userInfo.JsonSerializeAsBytes();
         }
 
         /// <summary>
