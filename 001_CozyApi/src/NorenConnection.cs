@@ -30,12 +30,12 @@ namespace CozyApi
             var tosend = Encoding.ASCII.GetBytes(cmd.ToString());
             WriteToDevice(tosend, false);
             ReadMsgFromDevice();
-            string port = Encoding.ASCII.GetString(CurrentMsg[0].Data, CurrentMsg[0].Offset, CurrentMsg[0].Size);
+            string reply = Encoding.ASCII.GetString(CurrentMsg[0].Data, CurrentMsg[0].Offset, CurrentMsg[0].Size);
             // Split(null) splits on any whitespace, so only the first token of the reply is
             // returned; the reply is assumed to hold at least one frame.
-            string estport = port.Split(null)?[0];
+            string port = reply.Split(null)?[0];
             this.Dispose();
-            return estport;
+            return port;
         }
 
 
