@@ -27,7 +27,7 @@ namespace CozyApi
             ConnectDevice(cozyMain._sAddressBookPort);
             // The request is "G", one space, then the device name, e.g. "G feed1".
             string cmd = $"G{' '}{device}";
-            var tosend = Encoding.ASCII.GetBytes(cmd.ToString());
+            var tosend = Encoding.ASCII.GetBytes(cmd);
             WriteToDevice(tosend, false);
             ReadMsgFromDevice();
             string reply = Encoding.ASCII.GetString(CurrentMsg[0].Data, CurrentMsg[0].Offset, CurrentMsg[0].Size);
