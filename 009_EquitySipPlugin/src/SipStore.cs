@@ -88,10 +88,10 @@ namespace EquitySipPlugin
                 equitySIPItems = SipItemsMap[sipid];
                 foreach (EquityScripItems scrip in equitySIPItems.ScripData)
                 {
-                    string scrpip = equitySIPItems.SipName + "|" + sipid + "|" + scrip.Exchange + "|" + scrip.Token;
-                    if (SipScripItemsMap.ContainsKey(scrpip))
+                    string key = equitySIPItems.SipName + "|" + sipid + "|" + scrip.Exchange + "|" + scrip.Token;
+                    if (SipScripItemsMap.ContainsKey(key))
                     {
-                        SipScripItemsMap.Remove(scrpip);
+                        SipScripItemsMap.Remove(key);
                     }
                 }
                 SipItemsList.Remove(equitySIPItems);
