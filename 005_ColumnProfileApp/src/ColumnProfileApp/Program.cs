@@ -28,7 +28,7 @@ namespace ColumnProfileApp
 
             // A comma-separated list of panel entries. When it is given, it replaces the scan of
             // the reference file for entry names.
-            string picesProfile = string.Empty;
+            string panelIds = string.Empty;
             if (args != null)
             {
                 // The first argument is the reference layout and the second is the user layout.
@@ -45,18 +45,18 @@ namespace ColumnProfileApp
                 }
                 if (args.Count() > 3)
                 {
-                    picesProfile = args[3];
+                    panelIds = args[3];
                 }
             }
-            if (!string.IsNullOrEmpty(picesProfile))
+            if (!string.IsNullOrEmpty(panelIds))
             {
-                if (picesProfile.Contains(","))
+                if (panelIds.Contains(","))
                 {
-                    PropertyList = picesProfile.Split(',').ToList();
+                    PropertyList = panelIds.Split(',').ToList();
                 }
                 else
                 {
-                    PropertyList.Add(picesProfile);
+                    PropertyList.Add(panelIds);
                 }
             }
             // The JSON map is read before any XML work, so UpdateJsonFile can rename its keys in
