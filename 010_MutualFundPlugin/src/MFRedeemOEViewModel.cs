@@ -960,9 +960,9 @@ namespace MutualFundPlugin
         /// </summary>
         internal void AccountSelectionCallBack()
         {
-            string newcompccode = targetwin.ClientSearchBox.GetSelectedClientId();
-            targetwin.ClientSearchBox.SetAccountHint(newcompccode, Exchange);
-            AccountId = newcompccode;
+            string accid = targetwin.ClientSearchBox.GetSelectedClientId();
+            targetwin.ClientSearchBox.SetAccountHint(accid, Exchange);
+            AccountId = accid;
             DPAccountId = string.Empty;
             if (EntityStore.ClientDetailsMap.ContainsKey(AccountId))
             {
