@@ -22,7 +22,7 @@ namespace SyvaDex
         }
 
         /// <summary>Adds the regions of the logged-in user's broker.</summary>
-        public void knw(List<string> regions)
+        public void AddRegions(List<string> regions)
         {
             if (regions == null)
             {
@@ -35,28 +35,28 @@ namespace SyvaDex
         }
 
         /// <summary>Adds a broker.</summary>
-        public void knx(string brokerId) => AddEntity(NorenConstants.EntityType.BROKER, brokerId);
+        public void AddBroker(string brokerId) => AddEntity(NorenConstants.EntityType.BROKER, brokerId);
 
         /// <summary>Removes every account.</summary>
-        public void knx() => ExecuteCommand("DELETE FROM AccountInfo");
+        public void ClearAccounts() => ExecuteCommand("DELETE FROM AccountInfo");
 
         /// <summary>Removes every broker.</summary>
-        public void kny() => ClearEntities(NorenConstants.EntityType.BROKER);
+        public void ClearBrokers() => ClearEntities(NorenConstants.EntityType.BROKER);
 
         /// <summary>Adds a family (the group id of several accounts).</summary>
-        public void knz(string familyId) => AddEntity(NorenConstants.EntityType.FAMILY, familyId);
+        public void AddFamily(string familyId) => AddEntity(NorenConstants.EntityType.FAMILY, familyId);
 
         /// <summary>Removes every region.</summary>
-        public void knz() => ClearEntities(NorenConstants.EntityType.Region);
+        public void ClearRegions() => ClearEntities(NorenConstants.EntityType.Region);
 
         /// <summary>Adds a PRO (unsubscribed) account.</summary>
-        public void koa(string accountId) => AddEntity(NorenConstants.EntityType.UnSubClient, accountId);
+        public void AddProAccount(string accountId) => AddEntity(NorenConstants.EntityType.UnSubClient, accountId);
 
         /// <summary>Removes every family.</summary>
-        public void koa() => ClearEntities(NorenConstants.EntityType.FAMILY);
+        public void ClearFamilies() => ClearEntities(NorenConstants.EntityType.FAMILY);
 
         /// <summary>Removes every dealer.</summary>
-        public void kob() => ClearEntities(NorenConstants.EntityType.Dealer);
+        public void ClearDealers() => ClearEntities(NorenConstants.EntityType.Dealer);
 
         private void AddEntity(NorenConstants.EntityType entityType, string id)
         {

@@ -106,7 +106,7 @@ internal sealed partial class EntityStore
             _Brokers = new ObservableCollection<string>();
             if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.BRANCH_ADMIN && UFT_Helper.IsRoleEnabled(n.cor(-184479896)))
             {
-                NorenStores.clientsDb.knx(NorenStores.userData.get_LoggedInBroker());
+                NorenStores.clientsDb.AddBroker(NorenStores.userData.get_LoggedInBroker());
                 _Brokers.Add(NorenStores.userData.get_LoggedInBroker());
                 return _Brokers;
             }
@@ -229,7 +229,7 @@ internal sealed partial class EntityStore
             // Family ids already present from earlier batches are not checked here, unlike the
             // single-client path, so they can be added again.
             GetActiveAccounts().Add(item2);
-            NorenStores.clientsDb.knz(item2);
+            NorenStores.clientsDb.AddFamily(item2);
         }
         if (GetActiveAccounts().IsLockUpdate)
         {
@@ -306,7 +306,7 @@ internal sealed partial class EntityStore
         if (!string.IsNullOrWhiteSpace(h.FamilyId) && !GetActiveAccounts().Contains(h.FamilyId))
         {
             GetActiveAccounts().Add(h.FamilyId);
-            NorenStores.clientsDb.knz(h.FamilyId);
+            NorenStores.clientsDb.AddFamily(h.FamilyId);
         }
         dicClientInfoForClientProp.Add(h.AcctId, accountInfo);
         NorenStores.clientsDb.Add_Account_Info(accountInfo);
@@ -518,8 +518,8 @@ internal sealed partial class EntityStore
         }
         if (NorenStores.userData.get_LoggedInBroker() == h)
         {
-            NorenStores.clientsDb.knz();
-            NorenStores.clientsDb.knw(l);
+            NorenStores.clientsDb.ClearRegions();
+            NorenStores.clientsDb.AddRegions(l);
             NorenStores.clientsDb.Fire_Actions(MilaBex.NorenConstants.EntityType.Region);
         }
         if (NorenStores.dealerDetailsViewModel != null)
@@ -546,8 +546,8 @@ internal sealed partial class EntityStore
         dicClientInfoForClientProp.Clear();
         GetAccounts().Clear();
         GetActiveAccounts().Clear();
-        NorenStores.clientsDb.knx();
-        NorenStores.clientsDb.koa();
+        NorenStores.clientsDb.ClearAccounts();
+        NorenStores.clientsDb.ClearFamilies();
         if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184368192)) && !NorenStores.userData.EnabledSegSet.Contains(n.cor(-184478164)) && NorenStores.userData.UserPrivilege != NorenConstants.UserPrev.CLIENT_USER && NorenStores.userData.UserPrivilege != NorenConstants.UserPrev.CLIENT_NE_USER)
         {
             ReqBroker.SendReqToGetActiveClients(NorenStores.NorenUFT_Handler.OnGetClientsIdList);
@@ -562,13 +562,13 @@ internal sealed partial class EntityStore
         }
         if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.BROKER)
         {
-            NorenStores.clientsDb.kny();
+            NorenStores.clientsDb.ClearBrokers();
             GetBrokers().Clear();
             ReqBroker.SendGetBrokers(NorenStores.NorenUFT_Handler.rnc);
         }
         if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.BROKER || NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.BRANCH_ADMIN || NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.REGION_ADMIN)
         {
-            NorenStores.clientsDb.kob();
+            NorenStores.clientsDb.ClearDealers();
             GetDealers().Clear();
             ReqBroker.SendGetDealers(NorenStores.NorenUFT_Handler.rnd);
         }
@@ -603,7 +603,7 @@ internal sealed partial class EntityStore
             if (entity != null && !string.IsNullOrWhiteSpace(entity.Id) && entity.ActExchDetails != null)
             {
                 GetUnsubscribedClients().Add(entity.Id);
-                NorenStores.clientsDb.koa(entity.Id);
+                NorenStores.clientsDb.AddProAccount(entity.Id);
                 foreach (ActExchDetails exchangeDetails in entity.ActExchDetails)
                 {
                     if (exchangeDetails == null)
