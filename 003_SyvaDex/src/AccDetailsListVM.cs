@@ -21,7 +21,7 @@ namespace SyvaDex
         public AccountInfo SelectedAcc { get => _SelectedAcc; set => SetProperty(ref _SelectedAcc, value); }
 
         /// <summary>Keeps the window the list is shown in.</summary>
-        public void cvu(AccDetailsListWin win)
+        public void SetWindow(AccDetailsListWin win)
         {
             _win = win;
         }
@@ -30,7 +30,7 @@ namespace SyvaDex
         /// Fills the list again from the entity store's accounts (an account the store holds no
         /// information for is listed by its id alone).
         /// </summary>
-        public void cvx()
+        public void LoadAccounts()
         {
             Accounts.Clear();
             if (NorenStores.entityStore == null)
@@ -42,7 +42,7 @@ namespace SyvaDex
         }
 
         /// <summary>Asks the server for the details of the selected account (see OnAccountDetails).</summary>
-        public void cvw()
+        public void RequestAccountDetails()
         {
             if (SelectedAcc == null || string.IsNullOrEmpty(SelectedAcc.AcId))
                 return;

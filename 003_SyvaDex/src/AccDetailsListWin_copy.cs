@@ -33,7 +33,7 @@ public sealed partial class AccDetailsListWin : WindowBase
             NorenStores.accDetailsListVM = new AccDetailsListVM();
         }
         cwi = NorenStores.accDetailsListVM;
-        cwi.cvu(this);
+        cwi.SetWindow(this);
         DataContext = cwi;
     }
     #endregion
@@ -56,7 +56,7 @@ public sealed partial class AccDetailsListWin : WindowBase
         if (NorenStores.accDetailsListVM != null)
         {
             NorenStores.accDetailsListVM.SelectedAcc = null;
-            NorenStores.accDetailsListVM.cvx();
+            NorenStores.accDetailsListVM.LoadAccounts();
         }
     }
 
@@ -66,7 +66,7 @@ public sealed partial class AccDetailsListWin : WindowBase
         {
             return;
         }
-        NorenStores.accDetailsListVM.cvw();
+        NorenStores.accDetailsListVM.RequestAccountDetails();
     }
 
     private void OnAccountsGridPreviewKeyDown(object h, KeyEventArgs l)
@@ -80,7 +80,7 @@ public sealed partial class AccDetailsListWin : WindowBase
         {
             return;
         }
-        NorenStores.accDetailsListVM.cvw();
+        NorenStores.accDetailsListVM.RequestAccountDetails();
     }
 
     /// <summary>
@@ -92,7 +92,7 @@ public sealed partial class AccDetailsListWin : WindowBase
         {
             return;
         }
-        NorenStores.accDetailsListVM.cvw();
+        NorenStores.accDetailsListVM.RequestAccountDetails();
     }
 
     #endregion
