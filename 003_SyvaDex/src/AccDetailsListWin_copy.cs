@@ -14,7 +14,7 @@ public sealed partial class AccDetailsListWin : WindowBase
 
     #region Public Variables
 
-    public AccDetailsListVM cwi;
+    public AccDetailsListVM viewModel;
 
     #endregion
 
@@ -32,9 +32,9 @@ public sealed partial class AccDetailsListWin : WindowBase
         {
             NorenStores.accDetailsListVM = new AccDetailsListVM();
         }
-        cwi = NorenStores.accDetailsListVM;
-        cwi.SetWindow(this);
-        DataContext = cwi;
+        viewModel = NorenStores.accDetailsListVM;
+        viewModel.SetWindow(this);
+        DataContext = viewModel;
     }
     #endregion
 
