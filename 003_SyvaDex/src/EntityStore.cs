@@ -528,7 +528,7 @@ internal sealed partial class EntityStore
         }
         if (NorenStores.accountDetailsViewModel != null)
         {
-            NorenStores.accountDetailsViewModel.dfc();
+            NorenStores.accountDetailsViewModel.OnRegionsStored();
         }
         if (NorenStores.investorDetailsViewModel != null)
         {
