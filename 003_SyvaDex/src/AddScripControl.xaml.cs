@@ -426,7 +426,7 @@ namespace SyvaDex
         /// Checks that a scrip is picked; otherwise the message is shown in the window and the
         /// search gets the focus.
         /// </summary>
-        public bool dsb(Window owner, string message)
+        public bool CheckScripSelected(Window owner, string message)
         {
             if (GetSelectedScrip() != null)
                 return true;

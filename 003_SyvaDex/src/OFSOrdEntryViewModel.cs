@@ -1248,7 +1248,7 @@ namespace SyvaDex
             }
             // Each failed check shows its own message and returns false, so the first failure
             // stops the rest.
-            if (!oFSOrderEntry.AddScripControl.dsb(oFSOrderEntry, Str.Err_Prodcut_Sel.GetDescription()))
+            if (!oFSOrderEntry.AddScripControl.CheckScripSelected(oFSOrderEntry, Str.Err_Prodcut_Sel.GetDescription()))
             {
                 return false;
             }
