@@ -30,9 +30,9 @@ namespace SyvaDex
             }
             this.vM = NorenStores.algoOrderBookViewModel;
             this.DataContext = vM;
-            vM.emx(this);
+            vM.SetView(this);
             sbClient.SetOkName(NorenStores.clientsDb);
-            sbClient.RegisterValueChangedAction(vM.emy);
+            sbClient.RegisterValueChangedAction(vM.RequestAlgoOrders);
         }
 
         public static string RoleKey => FldNames.ALGO + "OrderBook";
@@ -46,48 +46,48 @@ namespace SyvaDex
             }
             if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.NONE)
             {
-                ReqBroker.GetAllAlgoQuickOrders(new OnResponse(vM.emx), vM.LastRequestSentTime);
+                ReqBroker.GetAllAlgoQuickOrders(new OnResponse(vM.OnAlgoOrdersResponse), vM.LastRequestSentTime);
             }
             else
             {
                string client = sbClient.__getSelectedViewId();
                 if(!(string.IsNullOrEmpty(client)))
                 {
-                    ReqBroker.GetAllAlgoQuickOrdersUser(new OnResponse(vM.emx), vM.LastRequestSentTime, client);
+                    ReqBroker.GetAllAlgoQuickOrdersUser(new OnResponse(vM.OnAlgoOrdersResponse), vM.LastRequestSentTime, client);
                 }
             }
-            if (NorenStores.AppStatus == NorenConstants.AppStatus.SOD && vM.ela.IsEnabled == false)
+            if (NorenStores.AppStatus == NorenConstants.AppStatus.SOD && vM.pollTimer.IsEnabled == false)
             {
-                vM.ela.Start();
+                vM.pollTimer.Start();
             }
         }
 
         public override void OnDockWindowClose()
         {
             base.OnDockWindowClose();
-            if (vM.ela.IsEnabled)
+            if (vM.pollTimer.IsEnabled)
             {
-                vM.ela.Stop();
+                vM.pollTimer.Stop();
             }
         }
 
         public override void OnLayoutRestored()
         {
             base.OnLayoutRestored();
-            if (IsActive && vM.ela.IsEnabled == false)
-                vM.ela.Start();
+            if (IsActive && vM.pollTimer.IsEnabled == false)
+                vM.pollTimer.Start();
         }
 
         protected override void OnIsActiveChangedCore()
         {
-            if (vM.ela.IsEnabled == false)
-                vM.ela.Start();
+            if (vM.pollTimer.IsEnabled == false)
+                vM.pollTimer.Start();
             base.OnIsActiveChangedCore();
         }
 
         private void perfGrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            vM.enb();
+            vM.OpenMultiOrderBook();
         }
 	}
 }

@@ -20,7 +20,7 @@ namespace SyvaDex
     public sealed class AlgoOrderBookViewModel : BaseWinViewModel
     {
         #region Variable Declaration
-        public DispatcherTimer ela;
+        public DispatcherTimer pollTimer;
         private RelayCommand _cmdModifyIceberg;
         private RelayCommand _cmdCancelIceBerg;
         private RelayCommand _cmdModifyOptionStraddle;
@@ -64,7 +64,7 @@ namespace SyvaDex
         private bool _isVisiblePrev = true;
         private ObservableCollection<AlgoOrderBookItem> _selectedItems;
         private AlgoOrderBookItem _selectedItem;
-        public AlgoOrderBook ems;
+        public AlgoOrderBook view;
         private ulong _lastRequestSentTime;
         private double _totalMtom;
         private string _lastSelectedClient;
@@ -115,10 +115,10 @@ namespace SyvaDex
             SelectedItems = new ObservableCollection<AlgoOrderBookItem>();
             // The timer is created but not started here; whoever starts it must first call
             // emx(AlgoOrderBook), since each tick reads ems.
-            ela = new DispatcherTimer();
+            pollTimer = new DispatcherTimer();
             // Poll interval of two seconds.
-            ela.Interval = TimeSpan.FromMilliseconds(2000);
-            ela.Tick += OnTimerTick;
+            pollTimer.Interval = TimeSpan.FromMilliseconds(2000);
+            pollTimer.Tick += OnTimerTick;
         }
 
         #region //commands
@@ -831,29 +831,29 @@ namespace SyvaDex
 
             // ems is set only by emx(AlgoOrderBook); the timer must not be started before that
             // call or this line throws.
-            if (ems.IsActive)
+            if (view.IsActive)
             {
-                emy();
+                RequestAlgoOrders();
             }
         }
         /// <summary>
         /// Binds this view model to its window and points each store collection at the grid that
         /// displays it; must run before the timer starts and before any list is shown.
         /// </summary>
-        public void emx(AlgoOrderBook j)
+        public void SetView(AlgoOrderBook j)
         {
-            ems = j;
+            view = j;
 
-            IceBergList.SetTargetGrid(ems.perfGrid);
-            TralingList.SetTargetGrid(ems.perfGrid1);
-            OptionStradList.SetTargetGrid(ems.ultraDataGrid1);
-            TwapOrdersList.SetTargetGrid(ems.ultraDataGrid2);
-            TwapPBOrdersList.SetTargetGrid(ems.ultraDataGrid3);
-            LSOrdersList.SetTargetGrid(ems.perfGrid2);
-            POVOrdersList.SetTargetGrid(ems.perfGrid3);
-            AveragingOrdersList.SetTargetGrid(ems.perfGrid4);
-            ScalpingOrdersList.SetTargetGrid(ems.perfGrid5);
-            OptStrategyOrdersList.SetTargetGrid(ems.perfGrid6);
+            IceBergList.SetTargetGrid(view.perfGrid);
+            TralingList.SetTargetGrid(view.perfGrid1);
+            OptionStradList.SetTargetGrid(view.ultraDataGrid1);
+            TwapOrdersList.SetTargetGrid(view.ultraDataGrid2);
+            TwapPBOrdersList.SetTargetGrid(view.ultraDataGrid3);
+            LSOrdersList.SetTargetGrid(view.perfGrid2);
+            POVOrdersList.SetTargetGrid(view.perfGrid3);
+            AveragingOrdersList.SetTargetGrid(view.perfGrid4);
+            ScalpingOrdersList.SetTargetGrid(view.perfGrid5);
+            OptStrategyOrdersList.SetTargetGrid(view.perfGrid6);
         }
         #endregion
 
@@ -861,7 +861,7 @@ namespace SyvaDex
         /// <summary>
         /// Clears or resets the algo order store through the store's own method.
         /// </summary>
-        internal void emx()
+        internal void ClearOrderBooks()
         {
             NorenStores.algoQuickStore.ClearOrderBooks();
         }
@@ -871,15 +871,15 @@ namespace SyvaDex
         /// Polls the order server for algo orders; results arrive in the emx(IExtensible, ...)
         /// callback, which merges them into the store.
         /// </summary>
-        public void emy()
+        public void RequestAlgoOrders()
         {
-            var Client = ems.sbClient.__getSelectedViewId();
+            var Client = view.sbClient.__getSelectedViewId();
 
             // Super admins always fetch every user's orders and ignore the client picker; other
             // users poll only when a client is selected.
             if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.SuperAdmin)
             {
-                ReqBroker.GetAllAlgoQuickOrders(emx, this.LastRequestSentTime);
+                ReqBroker.GetAllAlgoQuickOrders(OnAlgoOrdersResponse, this.LastRequestSentTime);
             }
             else if (!string.IsNullOrEmpty(Client))
             {
@@ -888,11 +888,11 @@ namespace SyvaDex
                 // previous client.
                 if (Client != this.LastSelectedClient)
                 {
-                    ReqBroker.GetAllAlgoQuickOrdersUser(emx, 0, Client);
+                    ReqBroker.GetAllAlgoQuickOrdersUser(OnAlgoOrdersResponse, 0, Client);
                 }
                 else
                 {
-                    ReqBroker.GetAllAlgoQuickOrdersUser(emx, this.LastRequestSentTime, Client);
+                    ReqBroker.GetAllAlgoQuickOrdersUser(OnAlgoOrdersResponse, this.LastRequestSentTime, Client);
                 }
                 this.LastSelectedClient = Client;
             }
@@ -912,7 +912,7 @@ namespace SyvaDex
         /// Opens the modify screen for the single SelectedItem; Action picks which editor opens.
         /// Any action not matched below falls through to the option straddle editor.
         /// </summary>
-        public void emx(string Action)
+        public void ModifyOrder(string Action)
         {
             if (SelectedItem == null)
             {
@@ -965,7 +965,7 @@ namespace SyvaDex
         /// remain, one message is shown: the validator's own text for a single selection, a generic
         /// text otherwise.
         /// </summary>
-        public void emy(string Action)
+        public void CancelOrders(string Action)
         {
             string Alert = string.Empty;
             string massges = string.Empty;
@@ -1038,14 +1038,14 @@ namespace SyvaDex
                     DataValidator.SetTimeStamp(AlgoRequest);
                     // Each order is sent as its own request; each acknowledgement is handled
                     // separately by emy(IExtensible, ...), so partial success is possible.
-                    ReqBroker.SendReqToCancelAlgoQuickOrder(AlgoRequest, emy);
+                    ReqBroker.SendReqToCancelAlgoQuickOrder(AlgoRequest, OnCancelResponse);
                 }
             }
             else
             {
                 foreach (var item in AbItems)
                 {
-                    ReqBroker.CancelAlgoOrder(emy, item.OrderNum, item.Account, Action);
+                    ReqBroker.CancelAlgoOrder(OnCancelResponse, item.OrderNum, item.Account, Action);
                 }
             }
 
@@ -1057,7 +1057,7 @@ namespace SyvaDex
         /// Opens the option straddle modify window; the flag passed tells it whether the selected
         /// order is of this particular algo name.
         /// </summary>
-        public void emz()
+        public void ModifyOptionStraddle()
         {
             if (SelectedItem == null)
             {
@@ -1085,7 +1085,7 @@ namespace SyvaDex
         /// Cancel for option straddle orders; validation and confirmation match emy(string), but
         /// each order goes through the straddle cancel call with its algo name.
         /// </summary>
-        public void ena()
+        public void CancelOptionStraddle()
         {
             #region checkValidations
             string Alert = string.Empty;
@@ -1147,7 +1147,7 @@ namespace SyvaDex
                 AlgoRequest.SrcBrokerId = NorenStores.userData.get_LoggedInBroker();
 
                 DataValidator.SetTimeStamp(AlgoRequest);
-                ReqBroker.SendReqToCancelOptSTraddleOrder(AlgoRequest, emy, item.AlgoName);
+                ReqBroker.SendReqToCancelOptSTraddleOrder(AlgoRequest, OnCancelResponse, item.AlgoName);
                 #endregion
             }
 
@@ -1157,7 +1157,7 @@ namespace SyvaDex
         /// Pauses the single SelectedItem. Already paused orders and orders in a final state
         /// (cancelled, rejected, completed, expired) are refused before any request is sent.
         /// </summary>
-        public void emz(string Action)
+        public void PauseOrder(string Action)
         {
             #region Checkvalidation
             if (SelectedItem == null)
@@ -1203,7 +1203,7 @@ namespace SyvaDex
         /// <summary>
         /// Resumes the single SelectedItem; only an order whose status text is Paused is accepted.
         /// </summary>
-        public void ena(string Action)
+        public void ResumeOrder(string Action)
         {
             #region Checkvalidation
             if (SelectedItem == null)
@@ -1237,7 +1237,7 @@ namespace SyvaDex
         /// <summary>
         /// Opens the multi-order book only when the selected order has at least one child order.
         /// </summary>
-        public void enb()
+        public void OpenMultiOrderBook()
         {
             if (SelectedItem == null || SelectedItem.MultiOrdCount < 1)
             {
@@ -1251,7 +1251,7 @@ namespace SyvaDex
         /// Refresh handler; does nothing, so the Refresh All command has no effect and updates
         /// arrive only from the timer.
         /// </summary>
-        public void enc()
+        public void RefreshAll()
         {
         }
         #endregion
@@ -1264,7 +1264,7 @@ namespace SyvaDex
         {
         }
 
-        public void emx(ProtoBuf.IExtensible data, bool IsError, byte[] ReqInitiatedClient, byte[] ExtraData)
+        public void OnAlgoOrdersResponse(ProtoBuf.IExtensible data, bool IsError, byte[] ReqInitiatedClient, byte[] ExtraData)
         {
             // Server callbacks can arrive off the UI thread; Invoke marshals them so the bound
             // collections and totals change only on the dispatcher thread, and blocks the caller
@@ -1300,7 +1300,7 @@ namespace SyvaDex
         /// Acknowledgement handler for cancel requests. Success is only logged; a rejection is
         /// logged and also shown to the user with the server's reason.
         /// </summary>
-        public void emy(ProtoBuf.IExtensible data, bool IsError, byte[] ReqInitiatedClient, byte[] ExtraData)
+        public void OnCancelResponse(ProtoBuf.IExtensible data, bool IsError, byte[] ReqInitiatedClient, byte[] ExtraData)
         {
             Application.Current.Dispatcher.Invoke(() =>
             {
@@ -1379,202 +1379,202 @@ namespace SyvaDex
         #region Common Methods
         private void OnRefreshAll()
         {
-            enc();
+            RefreshAll();
         }
 
         private void OnModifyOptionStraddle()
         {
-            emz();
+            ModifyOptionStraddle();
         }
 
         private void OnCancelOptionStraddle()
         {
-            ena();
+            CancelOptionStraddle();
         }
 
         private void OnModifyIceberg()
         {
-            emx(UFTConstants.abio);
+            ModifyOrder(UFTConstants.abio);
         }
 
         private void OnPauseIceberg()
         {
-            emz(UFTConstants.abio);
+            PauseOrder(UFTConstants.abio);
         }
 
         private void OnResumeIceberg()
         {
-            ena(UFTConstants.abio);
+            ResumeOrder(UFTConstants.abio);
         }
 
         private void OnCancelIceberg()
         {
-            emy(UFTConstants.abio);
+            CancelOrders(UFTConstants.abio);
         }
 
         private void OnPauseTrailing()
         {
-            emz(UFTConstants.abju);
+            PauseOrder(UFTConstants.abju);
         }
 
         private void OnResumeTrailing()
         {
-            ena(UFTConstants.abju);
+            ResumeOrder(UFTConstants.abju);
         }
 
         private void OnPauseOptionStraddle()
         {
-            emz(UFTConstants.abjr);
+            PauseOrder(UFTConstants.abjr);
         }
 
         private void OnResumeOptionStraddle()
         {
-            ena(UFTConstants.abjr);
+            ResumeOrder(UFTConstants.abjr);
         }
 
         private void OnModifyTWAP()
         {
-            emx(UFTConstants.abjy);
+            ModifyOrder(UFTConstants.abjy);
         }
 
         private void OnPauseTWAP()
         {
-            emz(UFTConstants.abjy);
+            PauseOrder(UFTConstants.abjy);
         }
 
         private void OnResumeTWAP()
         {
-            ena(UFTConstants.abjy);
+            ResumeOrder(UFTConstants.abjy);
         }
 
         private void OnCancelTWAP()
         {
-            emy(UFTConstants.abjy);
+            CancelOrders(UFTConstants.abjy);
         }
 
         private void OnModifyTWAPPB()
         {
-            emx(UFTConstants.abjv);
+            ModifyOrder(UFTConstants.abjv);
         }
 
         private void OnPauseTWAPPB()
         {
-            emz(UFTConstants.abjv);
+            PauseOrder(UFTConstants.abjv);
         }
 
         private void OnResumeTWAPPB()
         {
-            ena(UFTConstants.abjv);
+            ResumeOrder(UFTConstants.abjv);
         }
 
         private void OnCancelTWAPPB()
         {
-            emy(UFTConstants.abjv);
+            CancelOrders(UFTConstants.abjv);
         }
 
         private void OnModifyAvging()
         {
-            emx(UFTConstants.abik);
+            ModifyOrder(UFTConstants.abik);
         }
 
         private void OnPauseAvging()
         {
-            emz(UFTConstants.abik);
+            PauseOrder(UFTConstants.abik);
         }
 
         private void OnResumeAvging()
         {
-            ena(UFTConstants.abik);
+            ResumeOrder(UFTConstants.abik);
         }
 
         private void OnCancelAvging()
         {
-            emy(UFTConstants.abik);
+            CancelOrders(UFTConstants.abik);
         }
 
         private void OnModifyLS()
         {
-            emx(UFTConstants.abiw);
+            ModifyOrder(UFTConstants.abiw);
         }
 
         private void OnPauseLS()
         {
-            emz(UFTConstants.abiw);
+            PauseOrder(UFTConstants.abiw);
         }
 
         private void OnResumeLS()
         {
-            ena(UFTConstants.abiw);
+            ResumeOrder(UFTConstants.abiw);
         }
 
         private void OnCancelLS()
         {
-            emy(UFTConstants.abiw);
+            CancelOrders(UFTConstants.abiw);
         }
 
         private void OnModifyScalping()
         {
-            emx(UFTConstants.abjx);
+            ModifyOrder(UFTConstants.abjx);
         }
 
         private void OnPauseScalping()
         {
-            emz(UFTConstants.abjx);
+            PauseOrder(UFTConstants.abjx);
         }
 
         private void OnResumeScalping()
         {
-            ena(UFTConstants.abjx);
+            ResumeOrder(UFTConstants.abjx);
         }
 
         private void OnCancelScalping()
         {
-            emy(UFTConstants.abjx);
+            CancelOrders(UFTConstants.abjx);
         }
 
         private void OnModifyPOV()
         {
-            emx(UFTConstants.abijt);
+            ModifyOrder(UFTConstants.abijt);
         }
 
         private void OnPausePOV()
         {
-            emz(UFTConstants.abijt);
+            PauseOrder(UFTConstants.abijt);
         }
 
         private void OnResumePOV()
         {
-            ena(UFTConstants.abijt);
+            ResumeOrder(UFTConstants.abijt);
         }
 
         private void OnCancelPOV()
         {
-            emy(UFTConstants.abijt);
+            CancelOrders(UFTConstants.abijt);
         }
 
         private void OnOpenMultiOB()
         {
-            enb();
+            OpenMultiOrderBook();
         }
 
         private void OnModifyOptStg()
         {
-            emx(UFTConstants.abko);
+            ModifyOrder(UFTConstants.abko);
         }
 
         private void OnPauseOptStg()
         {
-            emz(UFTConstants.abko);
+            PauseOrder(UFTConstants.abko);
         }
 
         private void OnResumeOptStg()
         {
-            ena(UFTConstants.abko);
+            ResumeOrder(UFTConstants.abko);
         }
 
         private void OnCancelOptStg()
         {
-            emy(UFTConstants.abko);
+            CancelOrders(UFTConstants.abko);
         }
         #endregion
     }
