@@ -40,7 +40,7 @@ namespace SyvaDex
             if (wrongBox != null)
             {
                 wrongBox.Focus();
-                UFT_Helper.ShowMessageBox(aoe, MilaBex.ResourceString.Validation_Failed, message, MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(view, MilaBex.ResourceString.Validation_Failed, message, MilaBex.NorenConstants.IconType.Error);
                 return false;
             }
             PriceBandSpeed band = new PriceBandSpeed { Value = price };

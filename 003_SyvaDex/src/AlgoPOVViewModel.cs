@@ -13,7 +13,7 @@ namespace SyvaDex
 {
     public sealed partial class AlgoPOVViewModel : BaseWinViewModel
     {
-        private AlgoPOVOrderEntry aoe;
+        private AlgoPOVOrderEntry view;
         public Action LoadDataAction;
         private RelayCommand cmdAmtToQtyCalcInternal;
         private RelayCommand cmdShowHideDepthInternal;
@@ -142,14 +142,14 @@ namespace SyvaDex
                     if (TransTypes.Count > 0)
                         selectedTransType = TransTypes[0];
 
-                    if (aoe != null)
+                    if (view != null)
                     {
-                        aoe.clientSearchBox.SetExchange(Exchange);
-                        aoe.scripSearchBox.ResetWatchScrip();
+                        view.clientSearchBox.SetExchange(Exchange);
+                        view.scripSearchBox.ResetWatchScrip();
                         // Leg spread, derPP and derFX panels are shown only for NSE.
-                        aoe.paramEditBox1.IsChoiceColumnVisible = Exchange == EXCH_CODES.NSE.ToString() ? true : false;
-                        aoe.paramEditBox2.IsChoiceColumnVisible = Exchange == EXCH_CODES.NSE.ToString() ? true : false;
-                        aoe.paramEditBox3.IsChoiceColumnVisible = Exchange == EXCH_CODES.NSE.ToString() ? true : false;
+                        view.paramEditBox1.IsChoiceColumnVisible = Exchange == EXCH_CODES.NSE.ToString() ? true : false;
+                        view.paramEditBox2.IsChoiceColumnVisible = Exchange == EXCH_CODES.NSE.ToString() ? true : false;
+                        view.paramEditBox3.IsChoiceColumnVisible = Exchange == EXCH_CODES.NSE.ToString() ? true : false;
                     }
                     LoadCustType(Exchange, null, null);
                     ExchPcodeList = NorenStores.entityStore.GetDealers(Exchange);
@@ -442,10 +442,10 @@ namespace SyvaDex
         }
         private void Clear()
         {
-            if (aoe != null)
+            if (view != null)
             {
                 CurrentScrip = null;
-                MarketWatchItem currItem = aoe.scripSearchBox.GetSelectedItem();
+                MarketWatchItem currItem = view.scripSearchBox.GetSelectedItem();
                 if (currItem != null)
                 {
                     this.Symbol = currItem.Trading_Symbol;
@@ -488,21 +488,21 @@ namespace SyvaDex
         public void FillControls(MarketWatchItem item, bool is_reset)
         {
             CurrentScrip = item;
-            aoe.GetScripPeakViewer().ShowScrip(item);
+            view.GetScripPeakViewer().ShowScrip(item);
             if (CurrentScrip != null && CurrentScrip.ScripInfo != null)
             {
-                aoe.quantityEditBox.SetQtyScrip(CurrentScrip.ScripInfo);
-                aoe.paramEditBox1.SetPriceScrip(CurrentScrip.ScripInfo);
-                aoe.paramEditBox2.SetPriceScrip(CurrentScrip.ScripInfo);
-                aoe.paramEditBox3.SetPriceScrip(CurrentScrip.ScripInfo);
+                view.quantityEditBox.SetQtyScrip(CurrentScrip.ScripInfo);
+                view.paramEditBox1.SetPriceScrip(CurrentScrip.ScripInfo);
+                view.paramEditBox2.SetPriceScrip(CurrentScrip.ScripInfo);
+                view.paramEditBox3.SetPriceScrip(CurrentScrip.ScripInfo);
                 Token = item.Token;
             }
             else
             {
-                aoe.quantityEditBox.SetQtyScrip((ScripData)null);
-                aoe.paramEditBox1.SetPriceScrip((ScripData)null);
-                aoe.paramEditBox2.SetPriceScrip((ScripData)null);
-                aoe.paramEditBox3.SetPriceScrip((ScripData)null);
+                view.quantityEditBox.SetQtyScrip((ScripData)null);
+                view.paramEditBox1.SetPriceScrip((ScripData)null);
+                view.paramEditBox2.SetPriceScrip((ScripData)null);
+                view.paramEditBox3.SetPriceScrip((ScripData)null);
                 Token = string.Empty;
             }
 
@@ -517,7 +517,7 @@ namespace SyvaDex
                 this.MppInfoText = AlgoQuickStore.GetTradeDescription(false, selectedTransType);
             }
 
-            DataValidator.SetDefaultQty(true, aoe.quantityEditBox, aoe.quantityEditBox, item, aoe, true, false);
+            DataValidator.SetDefaultQty(true, view.quantityEditBox, view.quantityEditBox, item, view, true, false);
         }
         /// <summary>
         /// Buy and Sell reset to new-order mode with editable fields. The modify types lock fields,
@@ -535,10 +535,10 @@ namespace SyvaDex
                     PlaceBtnText = MilaBex.ResourceString.Buy;
                     IsModifyMode = false;
                     showAucNum = false;
-                    if (aoe != null)
+                    if (view != null)
                     {
-                        aoe.scripSearchBox.SetScrip(this.Exchange, Token, true);
-                        aoe.clientSearchBox.SetAccount(AccountId, true, Exchange);
+                        view.scripSearchBox.SetScrip(this.Exchange, Token, true);
+                        view.clientSearchBox.SetAccount(AccountId, true, Exchange);
                         LoadCustType(this.Exchange, this.AccountId, null);
                     }
                     this.AllowModify = true;
@@ -552,19 +552,19 @@ namespace SyvaDex
                     this.OE_Color = UFTConstants.SellColor;
                     PlaceBtnText = MilaBex.ResourceString.Sell;
                     IsModifyMode = false;
-                    if (aoe != null)
+                    if (view != null)
                     {
                         // Auction scrips load depth from the scrip itself rather than from the
                         // exchange and token.
                         if (showAucNum)
                         {
-                            aoe.scripSearchBox.SetScrip(this.CurrentScrip, false);
+                            view.scripSearchBox.SetScrip(this.CurrentScrip, false);
                         }
                         else
                         {
-                            aoe.scripSearchBox.SetScrip(this.Exchange, Token, !showAucNum);
+                            view.scripSearchBox.SetScrip(this.Exchange, Token, !showAucNum);
                         }
-                        aoe.clientSearchBox.SetAccount(AccountId, true, Exchange);
+                        view.clientSearchBox.SetAccount(AccountId, true, Exchange);
                         LoadCustType(this.Exchange, this.AccountId, null);
                     }
                     this.AllowModify = true;
@@ -579,10 +579,10 @@ namespace SyvaDex
                     IsModifyMode = true;
                     IsBuy = true;
                     showAucNum = false;
-                    if (aoe != null)
+                    if (view != null)
                     {
-                        aoe.clientSearchBox.SetAccount(string.Empty, false, Exchange);
-                        aoe.scripSearchBox.SetScrip(this.Exchange, Token, false);
+                        view.clientSearchBox.SetAccount(string.Empty, false, Exchange);
+                        view.scripSearchBox.SetScrip(this.Exchange, Token, false);
                         LoadCustType(this.Exchange, string.Empty, null);
                     }
                     this.AllowModify = false;
@@ -597,10 +597,10 @@ namespace SyvaDex
                     IsModifyMode = true;
                     IsBuy = false;
                     showAucNum = false;
-                    if (aoe != null)
+                    if (view != null)
                     {
-                        aoe.clientSearchBox.SetAccount(string.Empty, false, Exchange);
-                        aoe.scripSearchBox.SetScrip(this.Exchange, Token, false);
+                        view.clientSearchBox.SetAccount(string.Empty, false, Exchange);
+                        view.scripSearchBox.SetScrip(this.Exchange, Token, false);
                         LoadCustType(this.Exchange, string.Empty, null);
                     }
                     this.AllowModify = false;
@@ -615,11 +615,11 @@ namespace SyvaDex
         /// </summary>
         private void LoadCustType(string selExch, string selCpCode, string selPCode)
         {
-            if (aoe == null) return;
+            if (view == null) return;
 
             if (selCpCode == null)
             {
-                srcCustFirm = NorenStores.entityStore.GetClientDealerList(selExch, aoe.clientSearchBox.__getSelectedViewId());
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(selExch, view.clientSearchBox.__getSelectedViewId());
             }
             else
             {
@@ -687,14 +687,14 @@ namespace SyvaDex
         }
         internal void SetOEwindow(AlgoPOVOrderEntry oe)
         {
-            aoe = oe;
+            view = oe;
             cmdMinimizeOE = new RelayCommand(() => OnMinimizeOEClick());
             cmdCloseOE = new RelayCommand(() => OnCloseOEClick());
         }
         internal void OnResetCPClick()
         {
-            string cpCode = aoe.clientSearchBox.__getSelectedViewId();
-            aoe.clientSearchBox.SetClientId(cpCode, Exchange);
+            string cpCode = view.clientSearchBox.__getSelectedViewId();
+            view.clientSearchBox.SetClientId(cpCode, Exchange);
             LoadCustType(Exchange, cpCode, null);
         }
         /// <summary>
@@ -738,16 +738,16 @@ namespace SyvaDex
 
                 pop.UserId = NorenStores.userData.LoggedInUser;
                 pop.OrdSrc = NorenConstants.Oms.POV;
-                pop.QtyToFill = aoe.quantityEditBox.GetQtyValue();
+                pop.QtyToFill = view.quantityEditBox.GetQtyValue();
                 pop.PriceToFill = 0; 
-                pop.OrdRemarks = aoe.txtRemarks.Text;
+                pop.OrdRemarks = view.txtRemarks.Text;
                 // Client orders use the account code, with the participant id taken from the
                 // selected Pcode. The BSE employee code maps to BSE, AU maps to NSE, and any other
                 // code comes from the broadcast store, reset when empty. Pro orders use the
                 // exchange Pcode as account.
                 if (IsCli)
                 {
-                    pop.AcctId = aoe.clientSearchBox.__getSelectedViewId();
+                    pop.AcctId = view.clientSearchBox.__getSelectedViewId();
                     pop.CustFirm = NorenConstants.Oms.CF;
                     if (selectedPcode == MilaBex.EmployeeType.BSE.ToString())
                     {
@@ -811,7 +811,7 @@ namespace SyvaDex
                     aq.PriceBandSpeeds.Add(new AlgoPriceRangeSpeed() { Value = price, Perc = MilaBex.UFT_Convertor.GetInPreci(v, UFTConstants.PreciSession.TwoDouble) });
                 }
                 MilaBex.ReqBroker.PlaceAlgoOrder(aq, OnOrderReceived, data.InstrumentName, AlgoType);
-                lastUsedremark = aoe.txtRemarks.Text;
+                lastUsedremark = view.txtRemarks.Text;
                 // Only non-pro orders add the account to the cash list used for last-used
                 // accounts.
                 if (!IsPro)
@@ -855,10 +855,10 @@ namespace SyvaDex
             {
                 SetOEBtnTitle(AlgoType, true);
                 Exchange = string.Empty;
-                aoe.exchange_combo.SelectedIndex =-1;
+                view.exchange_combo.SelectedIndex =-1;
                 FillControls(null, false);
-                aoe.scripSearchBox.ResetWatchScrip();
-                aoe.exchange_combo.Focus();
+                view.scripSearchBox.ResetWatchScrip();
+                view.exchange_combo.Focus();
                 return false;
             }
             Exchange = string.Empty;
@@ -878,9 +878,9 @@ namespace SyvaDex
                 ClearAfterPlace(UFTConstants.xf.Sell);
             }
             AccountId = NorenStores.entityStore.GetDefCliIdPref(Exchange, GetTransType());
-            aoe.clientSearchBox.SetAccount(AccountId, true, Exchange);
+            view.clientSearchBox.SetAccount(AccountId, true, Exchange);
             LoadCustType(Exchange, AccountId, null);
-            aoe.quantityEditBox.Focus();
+            view.quantityEditBox.Focus();
             return true;
         }
 
@@ -895,12 +895,12 @@ namespace SyvaDex
             if (UFT_Helper.IsCloseOnOrderPlace())
             {
                 bShowDefaultBtn = true;
-                aoe.quantityEditBox.Text = string.Empty;
-                aoe.Close();
+                view.quantityEditBox.Text = string.Empty;
+                view.Close();
                 if (NorenStores.Noren_ApiMain.bIs2FAEnabled)
                 {
                     AccountId = string.Empty;
-                    aoe.clientSearchBox.ResetToDefault();
+                    view.clientSearchBox.ResetToDefault();
                 }
             }
             else
@@ -913,21 +913,21 @@ namespace SyvaDex
                     // orders to be added.
                     if (string.IsNullOrEmpty(lastAccountId) || !NorenStores.entityStore.bAssignExchanges)
                     {
-                        aoe.clientSearchBox.ResetToDefault();
+                        view.clientSearchBox.ResetToDefault();
                     }
                     else
                     {
-                        aoe.clientSearchBox.SetAccount(lastAccountId, true, Exchange);
+                        view.clientSearchBox.SetAccount(lastAccountId, true, Exchange);
                         LoadCustType(Exchange, lastAccountId, null);
                     }
-                    aoe.clientSearchBox.aiip();
+                    view.clientSearchBox.aiip();
                 }
                 UFT_Helper.RunOnStaThreadWhenReady.Invoke(150, () =>
                 {
                     bShowDefaultBtn = true;
-                    System.Windows.Input.FocusManager.SetFocusedElement(aoe, aoe.quantityEditBox);
-                    System.Windows.Input.Keyboard.Focus(aoe.quantityEditBox);
-                    aoe.quantityEditBox.Text = string.Empty;
+                    System.Windows.Input.FocusManager.SetFocusedElement(view, view.quantityEditBox);
+                    System.Windows.Input.Keyboard.Focus(view.quantityEditBox);
+                    view.quantityEditBox.Text = string.Empty;
                 });
             }
         }
@@ -963,12 +963,12 @@ namespace SyvaDex
                 }
                 pop.UserId = NorenStores.userData.LoggedInUser;
                 pop.OrdSrc = NorenConstants.Oms.POV;
-                pop.QtyToFill = aoe.quantityEditBox.GetQtyValue();
+                pop.QtyToFill = view.quantityEditBox.GetQtyValue();
                 pop.PriceToFill = 0;
-                pop.OrdRemarks = aoe.txtRemarks.Text;
+                pop.OrdRemarks = view.txtRemarks.Text;
                 if (IsCli)
                 {
-                    pop.AcctId = aoe.clientSearchBox.__getSelectedViewId();
+                    pop.AcctId = view.clientSearchBox.__getSelectedViewId();
                     pop.CustFirm = NorenConstants.Oms.CF;
                     if (selectedPcode == MilaBex.EmployeeType.BSE.ToString())
                     {
@@ -1018,7 +1018,7 @@ namespace SyvaDex
                 aq.SrcAcctId = CurrentObItem.Account;
                 MilaBex.ReqBroker.ModifyAlgoOrder(aq, OnOrderReceived, AlgoType);
 
-                UFT_Helper.ShowOrderMessage(CurrentObItem.TransactionType, data.TradingSymbol, aoe.quantityEditBox.Text, UFTConstants.default_display_price);
+                UFT_Helper.ShowOrderMessage(CurrentObItem.TransactionType, data.TradingSymbol, view.quantityEditBox.Text, UFTConstants.default_display_price);
             }
             catch (FormatException fex)
             {
@@ -1028,45 +1028,45 @@ namespace SyvaDex
             {
                 UFT_Helper.LogException(oe);
             }
-            aoe.Close();
+            view.Close();
         }
         public bool Validate()
         {
             bool isBuy = true;
             if (string.IsNullOrWhiteSpace(Exchange))
             {
-                aoe.exchange_combo.Focus();
-                UFT_Helper.ShowMessageBox(aoe, ResourceString.Validation_Failed, ResourceString.Please_select_Exchange, IconType.EXCLAMATION);
+                view.exchange_combo.Focus();
+                UFT_Helper.ShowMessageBox(view, ResourceString.Validation_Failed, ResourceString.Please_select_Exchange, IconType.EXCLAMATION);
                 return false;
             }
             if (!NorenStores.algoQuickStore.IsExchProductAllowed(EXCH_CODES.Comdty.AlgoPOV, Exchange))
             {
-                UFT_Helper.ShowMessageBox(aoe, ResourceString.Validation_Failed, ResourceString.there_is_no_permission_for_AlgoPOV_action + Exchange + ResourceString.please_select_another_Exchange);
+                UFT_Helper.ShowMessageBox(view, ResourceString.Validation_Failed, ResourceString.there_is_no_permission_for_AlgoPOV_action + Exchange + ResourceString.please_select_another_Exchange);
                 return false;
             }
             if (CurrentScrip == null)
             {
-                aoe.scripSearchBox.ResetWatchScrip();
-                UFT_Helper.ShowMessageBox(aoe, ResourceString.Validation_Failed, ResourceString.Script_is_not_properly_loaded__Please_reselect);
+                view.scripSearchBox.ResetWatchScrip();
+                UFT_Helper.ShowMessageBox(view, ResourceString.Validation_Failed, ResourceString.Script_is_not_properly_loaded__Please_reselect);
                 return false;
             }
             if (CurrentScrip.ScripInfo.OptionType == MilaBex.ResourceString.IN)
             {
-                UFT_Helper.ShowMessageBox(aoe, ResourceString.Validation_Failed, "");
+                UFT_Helper.ShowMessageBox(view, ResourceString.Validation_Failed, "");
                 return false;
             }
             // The end time is compared against now in Unix seconds, so an end time that has
             // already passed, or that equals the current second, is refused.
             if (GeneralConvertor.GetUnixTime(EndTime) <= GeneralConvertor.GetUnixTime(System.DateTime.Now))
             {
-                aoe.endTimeEdit.Focus();
-                UFT_Helper.ShowMessageBox(aoe, ResourceString.Validation_Failed, ResourceString.End_Time_cannot_be_earlier_than_Current_Time);
+                view.endTimeEdit.Focus();
+                UFT_Helper.ShowMessageBox(view, ResourceString.Validation_Failed, ResourceString.End_Time_cannot_be_earlier_than_Current_Time);
                 return false;
             }
             // An equal start and end is accepted; only an end before the start is rejected.
             if (EndTime < StartTime)
             {
-                UFT_Helper.ShowMessageBox(aoe, ResourceString.Validation_Failed, ResourceString.Start_Value_cannot_be_greater_than_End_Value);
+                UFT_Helper.ShowMessageBox(view, ResourceString.Validation_Failed, ResourceString.Start_Value_cannot_be_greater_than_End_Value);
                 return false;
             }
             // Only the Buy text counts as buying. Any other trans type, including null, is treated
@@ -1074,49 +1074,49 @@ namespace SyvaDex
             isBuy = selectedTransType == ResourceString.Buy ? true : false;
             if (this.Exchange == EXCH_CODES.NCOMDTY.ToString() && !isBuy)
             {
-                UFT_Helper.ShowMessageBox(aoe, ResourceString.Validation_Failed, ResourceString.Sell_Option_is_not_allowed_in_Commodity);
+                UFT_Helper.ShowMessageBox(view, ResourceString.Validation_Failed, ResourceString.Sell_Option_is_not_allowed_in_Commodity);
                 return false;
             }
             if (IsCli)
             {
-                if (!aoe.clientSearchBox.ValidateSelection(aoe))
+                if (!view.clientSearchBox.ValidateSelection(view))
                 {
                     return false;
                 }
             }
             if (IsPro && string.IsNullOrEmpty(Exch_Pcode))
             {
-                UFT_Helper.ShowMessageBox(aoe, ResourceString.Validation_Failed, ResourceString.Please_select_Account_ID);
+                UFT_Helper.ShowMessageBox(view, ResourceString.Validation_Failed, ResourceString.Please_select_Account_ID);
                 return false;
             }
-            if (!aoe.scripSearchBox.Validate(aoe, ResourceString.Quantity))
+            if (!view.scripSearchBox.Validate(view, ResourceString.Quantity))
             {
                 return false;
             }
-            if (aoe.exchange_combo.SelectedItem == null)
+            if (view.exchange_combo.SelectedItem == null)
             {
-                aoe.exchange_combo.Focus();
-                UFT_Helper.ShowMessageBox(aoe, ResourceString.Validation_Failed, ResourceString.Please_select_Exchange_in_Orderentry);
+                view.exchange_combo.Focus();
+                UFT_Helper.ShowMessageBox(view, ResourceString.Validation_Failed, ResourceString.Please_select_Exchange_in_Orderentry);
                 return false;
             }
             // New orders on index options are refused. Modify mode skips this check so existing
             // orders can still be edited.
             if (!IsModifyMode && CurrentScrip.ScripInfo.InstrumentName == UFTConstants.OPTIDX)
             {
-                UFT_Helper.ShowMessageBox(aoe, ResourceString.Validation_Failed, ResourceString.Only_Future_contracts_are_allowed_to_place_Order);
+                UFT_Helper.ShowMessageBox(view, ResourceString.Validation_Failed, ResourceString.Only_Future_contracts_are_allowed_to_place_Order);
                 return false;
             }
-            if (!DataValidator.IsTradableInstrument(CurrentScrip.ScripInfo, aoe))
+            if (!DataValidator.IsTradableInstrument(CurrentScrip.ScripInfo, view))
             {
                 return false;
             }
             if (string.IsNullOrEmpty(SelectedProduct))
             {
-                aoe.productCombo.Focus();
-                UFT_Helper.ShowMessageBox(aoe, ResourceString.Validation_Failed, ResourceString.must_select_product);
+                view.productCombo.Focus();
+                UFT_Helper.ShowMessageBox(view, ResourceString.Validation_Failed, ResourceString.must_select_product);
                 return false;
             }
-            if (!DataValidator.ValidateQty(aoe.quantityEditBox.Text, CurrentScrip.ScripInfo, aoe.quantityEditBox, aoe, ApiConstant.ORD_PRIOD_DRY))
+            if (!DataValidator.ValidateQty(view.quantityEditBox.Text, CurrentScrip.ScripInfo, view.quantityEditBox, view, ApiConstant.ORD_PRIOD_DRY))
             {
                 return false;
             }
@@ -1124,40 +1124,40 @@ namespace SyvaDex
             // always send the bands of the latest successful check. Each later band is validated
             // against the previous band's price box.
             pbs.Clear();
-            if (!Validate(aoe.paramEditBox1, aoe.paramEditBox4, UFTConstants.PBS1_NAME, null))
+            if (!Validate(view.paramEditBox1, view.paramEditBox4, UFTConstants.PBS1_NAME, null))
             {
                 return false;
             }
-            if (!Validate(aoe.paramEditBox2, aoe.paramEditBox5, UFTConstants.PBS2_NAME, aoe.paramEditBox1))
+            if (!Validate(view.paramEditBox2, view.paramEditBox5, UFTConstants.PBS2_NAME, view.paramEditBox1))
             {
                 return false;
             }
-            if (!Validate(aoe.paramEditBox3, aoe.paramEditBox6, UFTConstants.PBS3_NAME, aoe.paramEditBox2))
+            if (!Validate(view.paramEditBox3, view.paramEditBox6, UFTConstants.PBS3_NAME, view.paramEditBox2))
             {
                 return false;
             }
             // At least one band must survive the three checks, or nothing is sent.
             if (pbs.Count == 0)
             {
-                aoe.paramEditBox1.Focus();
-                UFT_Helper.ShowMessageBox(aoe, ResourceString.Validation_Failed, ResourceString.must_enter_atleast_one_pbs_details);
+                view.paramEditBox1.Focus();
+                UFT_Helper.ShowMessageBox(view, ResourceString.Validation_Failed, ResourceString.must_enter_atleast_one_pbs_details);
                 return false;
             }
             // The index maps to the matching price box, so a range failure focuses the right band.
             // Band i is shown to the user as "PBS i+1".
             for (int i = 0; i < pbs.Count; i++)
             {
-                UTF_EditBox currentPriceRangeSpeed = aoe.paramEditBox1;
+                UTF_EditBox currentPriceRangeSpeed = view.paramEditBox1;
                 if (i == 1)
                 {
-                    currentPriceRangeSpeed = aoe.paramEditBox2;
+                    currentPriceRangeSpeed = view.paramEditBox2;
                 }
                 else if (i == 2)
                 {
-                    currentPriceRangeSpeed = aoe.paramEditBox3;
+                    currentPriceRangeSpeed = view.paramEditBox3;
                 }
                 // The band price must pass the range check for the loaded scrip.
-                if (!DataValidator.ValidatePrice(pbs[i].Value.ToString(), CurrentScrip, currentPriceRangeSpeed, aoe, $"enter valid Price for PBS {(i + 1)}"))
+                if (!DataValidator.ValidatePrice(pbs[i].Value.ToString(), CurrentScrip, currentPriceRangeSpeed, view, $"enter valid Price for PBS {(i + 1)}"))
                 {
                     return false;
                 }
@@ -1188,17 +1188,17 @@ namespace SyvaDex
                     if (NorenStores.Noren_ApiMain.bIs2FAEnabled && !NorenStores.entityStore.bAssignExchanges)
                     {
                         AccountId = string.Empty;
-                        aoe.clientSearchBox.ResetToDefault();
+                        view.clientSearchBox.ResetToDefault();
                     }
                     else
                     {
                         AccountId = lastAccountId;
                     }
                 }
-                aoe.txtRemarks.Text = string.Empty;
+                view.txtRemarks.Text = string.Empty;
                 if (UFT_Stores.OrdersStore.afth)
                 {
-                    aoe.txtRemarks.Text = lastUsedremark;
+                    view.txtRemarks.Text = lastUsedremark;
                 }
                 AqId = string.Empty;
                 Allow_CO_BO_Modify = true;
@@ -1220,7 +1220,7 @@ namespace SyvaDex
                 EndTime = NorenStores.algoQuickStore.GetProductTime(EXCH_CODES.Comdty.AlgoPOV, false);
                 if (isNew)
                 {
-                    UFT_Helper.ApplyDefaultOrderMode(aoe.btnCli, aoe.btnPro, aoe.panelClient);
+                    UFT_Helper.ApplyDefaultOrderMode(view.btnCli, view.btnPro, view.panelClient);
                 }
                 else
                 {
@@ -1235,12 +1235,12 @@ namespace SyvaDex
         {
             if (IsBuy)
             {
-                aoe.scripSearchBox.SetSearchKey(ResourceString.POV_Challenge);
+                view.scripSearchBox.SetSearchKey(ResourceString.POV_Challenge);
             }
             else
             {
                 expLeg1 = string.Empty; expLeg2 = string.Empty;
-                aoe.scripSearchBox.SetSearchKey(ResourceString.POV_Target);
+                view.scripSearchBox.SetSearchKey(ResourceString.POV_Target);
             }
         }
         /// <summary>
@@ -1268,7 +1268,7 @@ namespace SyvaDex
                 else
                 {
                     UFT_Helper.ShowLogMessage(ResourceString.Order_rejected_with + algoQuicksAck.AqId.ToString() + ResourceString.Reason + algoQuicksAck.RejReason, ResourceString.AlgoPOV);
-                    UFT_Helper.ShowMessageBox(aoe, ResourceString.Validation_Failed, ResourceString.Error_while_sending_Orders + algoQuicksAck.RejReason);
+                    UFT_Helper.ShowMessageBox(view, ResourceString.Validation_Failed, ResourceString.Error_while_sending_Orders + algoQuicksAck.RejReason);
                 }
             });
         }
@@ -1316,31 +1316,31 @@ namespace SyvaDex
             // pro with the stored account as the exchange Pcode.
             if (item.CustFirm == NorenConstants.Oms.CF)
             {
-                aoe.btnCli.IsChecked = true;
-                aoe.clientSearchBox.SetAccount(item.Account, false, this.Exchange);
+                view.btnCli.IsChecked = true;
+                view.clientSearchBox.SetAccount(item.Account, false, this.Exchange);
                 LoadCustType(this.Exchange, item.Account, item.PCode);
             }
             else
             {
-                aoe.btnPro.IsChecked = true;
+                view.btnPro.IsChecked = true;
                 Exch_Pcode = item.Account;
             }
             SelectedProduct = item.Product;
-            aoe.txtRemarks.Text = item.OrdRemarks;
-            aoe.quantityEditBox.Focus();
+            view.txtRemarks.Text = item.OrdRemarks;
+            view.quantityEditBox.Focus();
             return true;
         }
         void OnBtnShowDepthClick()
         {
-            this.aoe.GetScripPeakViewer().ShowHideDepth();
+            this.view.GetScripPeakViewer().ShowHideDepth();
         }
         void OnMinimizeOEClick()
         {
-            aoe.WindowState = WindowState.Minimized;
+            view.WindowState = WindowState.Minimized;
         }
         void OnCloseOEClick()
         {
-            aoe.Close();
+            view.Close();
         }
     }
 }
