@@ -9,7 +9,7 @@ namespace SyvaDex
         /// </summary>
         public static bool IsMarketMode { get; private set; }
 
-        public static void frs(bool marketMode)
+        public static void SetMarketMode(bool marketMode)
         {
             IsMarketMode = marketMode;
         }

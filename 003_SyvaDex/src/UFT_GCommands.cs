@@ -1699,7 +1699,7 @@ namespace SyvaDex
         private void ToggleMarketMode(Object obj)
         {
             acif = !acif;
-            BaseWinViewModel.frs(!acif);
+            BaseWinViewModel.SetMarketMode(!acif);
             NorenStores.snapQInstStore.SetIndFromUnd(!acif);
             // The third argument true is passed with the new value to yau.
             NorenStores.settingsStore.SetValue(UFTConstants.aazb, !acif, true);
