@@ -20,7 +20,7 @@ namespace SyvaDex
     /// </summary>
     public sealed partial class BluCreateBaksetWindow : WindowBase
     {
-        public BluCreateBasketViewModel hbs;
+        public BluCreateBasketViewModel viewModel;
 
         public BluCreateBaksetWindow()
         {
@@ -33,15 +33,15 @@ namespace SyvaDex
                 NorenStores.bluCreateBasketViewModel = new BluCreateBasketViewModel();
             }
             NorenStores.bluCreateBasketViewModel.hgs(this);
-            this.hbs = NorenStores.bluCreateBasketViewModel;
-            this.DataContext = this.hbs;
+            this.viewModel = NorenStores.bluCreateBasketViewModel;
+            this.DataContext = this.viewModel;
             cbqty.Focus();
 
             SBoxScrip.SetOkName(NorenStores.scripsDb);
             SBoxScrip.InitExcList(NorenStores.bluCreateBasketViewModel.hha);
             SBoxScrip.InitExcList(new List<String> { UFTConstants.aggw });
             // The scrip picked in the search box becomes the form's scrip (the one the send reads).
-            SBoxScrip.Callback(() => hbs.hgs(SBoxScrip.GetSelectedItem()));
+            SBoxScrip.Callback(() => viewModel.hgs(SBoxScrip.GetSelectedItem()));
 
             SBoxCpCode.SetOkName(NorenStores.clientsDb);
             SBoxCpCode.RegisterValueChangedAction(OnClientSelected);
@@ -56,15 +56,15 @@ namespace SyvaDex
             cbOnBehalfOf.Text = string.Empty;
             // Sub-ids for the new client are only loaded while CheckNOE is true. The first one is
             // preselected when the list is not empty.
-            if (hbs.CheckNOE == true)
+            if (viewModel.CheckNOE == true)
             {
-                hbs.EnabledSubId = new System.Collections.ObjectModel.ObservableCollection<string>(NorenStores.userData.ajea(clientCode));
-                if (hbs.EnabledSubId.Count > 0)
+                viewModel.EnabledSubId = new System.Collections.ObjectModel.ObservableCollection<string>(NorenStores.userData.ajea(clientCode));
+                if (viewModel.EnabledSubId.Count > 0)
                 {
-                    hbs.SelectedTargetSubId = hbs.EnabledSubId[0];
+                    viewModel.SelectedTargetSubId = viewModel.EnabledSubId[0];
                 }
             }
-            hbs.hgs(hbs.Exchange, clientCode, (string)null);
+            viewModel.hgs(viewModel.Exchange, clientCode, (string)null);
 
         }
 
@@ -93,26 +93,26 @@ namespace SyvaDex
                 // the new search mode and pushed into both the search box and the view model. The
                 // early return skips the final assignment, so LastSelectedExch is set just above
                 // instead.
-                if (hbs.LastSelectedExch is "NCDEX" or "MCX")
+                if (viewModel.LastSelectedExch is "NCDEX" or "MCX")
                 {
 
-                    hbs.LastSelectedExch = selectedExch;
+                    viewModel.LastSelectedExch = selectedExch;
                     SBoxScrip.SetSearchKey(UFTConstants.aggh);
                     SBoxScrip.EnableAny(true);
                     SBoxScrip.ResetWatchScrip();
                     SBoxScrip.SetExchangeFilter(NorenStores.userData.GetUserSetting("min_bbarir5aZZor5"));
-                    if (hbs.LastSelectedExch == "NCDEX")
+                    if (viewModel.LastSelectedExch == "NCDEX")
                     {
-                        scripItem = ScripsStore.GetByTradingSymbol(hbs?.CurrentScrip?.Exchange, hbs?.CurrentScrip?.ScripInfo.TradingSymbol);
+                        scripItem = ScripsStore.GetByTradingSymbol(viewModel?.CurrentScrip?.Exchange, viewModel?.CurrentScrip?.ScripInfo.TradingSymbol);
                     }
                     else
                     {
-                        scripItem = ScripsStore.GetPeerOnExch(hbs?.CurrentScrip?.ScripInfo?.UniqueKey, "MCX");
+                        scripItem = ScripsStore.GetPeerOnExch(viewModel?.CurrentScrip?.ScripInfo?.UniqueKey, "MCX");
                     }
 
                     SBoxScrip.SetScrip(scripItem, true);
 
-                    hbs.hgs(scripItem);
+                    viewModel.hgs(scripItem);
                     return;
                 }
                 SBoxScrip.SetSearchKey(UFTConstants.aggh);
@@ -130,14 +130,14 @@ namespace SyvaDex
                 // When the previous exchange was one of the commodity exchanges or STIP2, the
                 // current contract is looked up by UniqueKey on the newly chosen exchange. The
                 // search box and view model then follow that contract rather than going blank.
-                if (hbs.LastSelectedExch == "NCDEX" || hbs.LastSelectedExch == "MCX" || hbs.LastSelectedExch == "STIP2")
+                if (viewModel.LastSelectedExch == "NCDEX" || viewModel.LastSelectedExch == "MCX" || viewModel.LastSelectedExch == "STIP2")
                 {
                     MarketWatchItem exchScrip = null;
-                    exchScrip = ScripsStore.GetPeerOnExch(hbs?.CurrentScrip?.ScripInfo.UniqueKey, selectedExch);
+                    exchScrip = ScripsStore.GetPeerOnExch(viewModel?.CurrentScrip?.ScripInfo.UniqueKey, selectedExch);
 
                     SBoxScrip.SetScrip(exchScrip, true);
-                    hbs.hgs(exchScrip);
-                    hbs.LastSelectedExch = selectedExch;
+                    viewModel.hgs(exchScrip);
+                    viewModel.LastSelectedExch = selectedExch;
                 }
 
 
@@ -153,7 +153,7 @@ namespace SyvaDex
 
             // This must run after the branches above, because they read LastSelectedExch as the
             // previous exchange.
-            hbs.LastSelectedExch = selectedExch;
+            viewModel.LastSelectedExch = selectedExch;
         }
 
         void cbinstType_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
@@ -188,7 +188,7 @@ namespace SyvaDex
 
             // The price-box flag is cleared for every exchange except BSE before the switch runs.
             // Only MARKET PROTECTION sets it again, so leaving that order type turns it off.
-            if (hbs.Exchange != "BSE")
+            if (viewModel.Exchange != "BSE")
             {
                 txt_OrdPrice.IsChoiceColumnVisible = false;
                 TriggerPrice.IsChoiceColumnVisible = false;
@@ -196,7 +196,7 @@ namespace SyvaDex
 
             // On STIP2, NCDEX and MCX, choosing LIMIT or MARKET leaves the current hgs state
             // alone. SL types and unknown types always call hgs(false), whatever the exchange.
-            if (hbs.LastSelectedExch == "STIP2" || hbs.LastSelectedExch == "NCDEX" || hbs.LastSelectedExch == "MCX")
+            if (viewModel.LastSelectedExch == "STIP2" || viewModel.LastSelectedExch == "NCDEX" || viewModel.LastSelectedExch == "MCX")
             {
                 resetProtection = false;
             }
@@ -207,7 +207,7 @@ namespace SyvaDex
                     txt_OrdPrice.IsEnabled = true;
                     if (resetProtection == true)
                     {
-                        hbs.hgs(false);
+                        viewModel.hgs(false);
                     }
                     break;
 
@@ -215,30 +215,30 @@ namespace SyvaDex
                     txt_OrdPrice.IsEnabled = false;
                     if (resetProtection == true)
                     {
-                        hbs.hgs(false);
+                        viewModel.hgs(false);
                     }
                     break;
 
                 case "SL-LIMIT":
                     txt_OrdPrice.IsEnabled = true;
-                    hbs.hgs(false);
+                    viewModel.hgs(false);
                     break;
 
                 case "SL-MARKET":
                     txt_OrdPrice.IsEnabled = false;
-                    hbs.hgs(false);
+                    viewModel.hgs(false);
                     break;
 
                 case "MARKET PROTECTION":
                     txt_OrdPrice.IsEnabled = true;
                     txt_OrdPrice.IsChoiceColumnVisible = true;
-                    hbs.hgs(true);
+                    viewModel.hgs(true);
                     TriggerPrice.IsChoiceColumnVisible = true;
                     cbPantype.Visibility = Visibility.Hidden;
                     break;
 
                 default:
-                    hbs.hgs(false);
+                    viewModel.hgs(false);
                     break;
             }
 
@@ -247,7 +247,7 @@ namespace SyvaDex
             NorenStores.bluCreateBasketViewModel.Price = UFTConstants.aggz;
             if (orderType == "LIMIT")
             {
-                hbs.hgy();
+                viewModel.hgy();
             }
 
         }
@@ -257,19 +257,19 @@ namespace SyvaDex
             string clientCode = SBoxCpCode.__getSelectedViewId();
             // The sub-id list and the on-behalf text are cleared even when no client is chosen, so
             // entries from a previous client never stay visible.
-            if (hbs.EnabledSubId.Count > 0)
+            if (viewModel.EnabledSubId.Count > 0)
             {
-                hbs.EnabledSubId.Clear();
+                viewModel.EnabledSubId.Clear();
             }
             cbOnBehalfOf.Text = string.Empty;
             if (string.IsNullOrEmpty(clientCode))
             {
                 return;
             }
-            hbs.EnabledSubId = new System.Collections.ObjectModel.ObservableCollection<string>(NorenStores.userData.ajea(clientCode));
-            if (hbs.EnabledSubId.Count > 0)
+            viewModel.EnabledSubId = new System.Collections.ObjectModel.ObservableCollection<string>(NorenStores.userData.ajea(clientCode));
+            if (viewModel.EnabledSubId.Count > 0)
             {
-                hbs.SelectedTargetSubId = hbs.EnabledSubId[0];
+                viewModel.SelectedTargetSubId = viewModel.EnabledSubId[0];
             }
         }
 
@@ -477,7 +477,7 @@ namespace SyvaDex
 
             // On close, the selected sender comp id is passed on with an empty string through
             // qwq.yau.
-            NorenStores.settingsStore.SetValue(UFTConstants.abev, this.hbs.SelectedSenderCompId, string.Empty);
+            NorenStores.settingsStore.SetValue(UFTConstants.abev, this.viewModel.SelectedSenderCompId, string.Empty);
         }
 
         void RefreshBasket_Click(object sender, System.Windows.RoutedEventArgs e)
@@ -487,24 +487,24 @@ namespace SyvaDex
 
         void chkMultiline_Checked(object sender, System.Windows.RoutedEventArgs e)
         {
-            if (hbs == null)
+            if (viewModel == null)
             {
                 return;
             }
 
-            this.hbs.IsMultilineEnabled = true;
+            this.viewModel.IsMultilineEnabled = true;
         }
 
         void chkMultiline_Unchecked(object sender, System.Windows.RoutedEventArgs e)
         {
-            if (hbs == null)
+            if (viewModel == null)
             {
                 return;
             }
-            hbs.IsMultilineEnabled = false;
+            viewModel.IsMultilineEnabled = false;
             // Unchecking also turns off CheckMultiline, so it never stays on while multiline is
             // disabled.
-            hbs.CheckMultiline = false;
+            viewModel.CheckMultiline = false;
         }
 
         void Header_MouseDown(object sender, MouseButtonEventArgs e)
