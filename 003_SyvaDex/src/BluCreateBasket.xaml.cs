@@ -32,16 +32,16 @@ namespace SyvaDex
             {
                 NorenStores.bluCreateBasketViewModel = new BluCreateBasketViewModel();
             }
-            NorenStores.bluCreateBasketViewModel.hgs(this);
+            NorenStores.bluCreateBasketViewModel.SetWindow(this);
             this.viewModel = NorenStores.bluCreateBasketViewModel;
             this.DataContext = this.viewModel;
             cbqty.Focus();
 
             SBoxScrip.SetOkName(NorenStores.scripsDb);
-            SBoxScrip.InitExcList(NorenStores.bluCreateBasketViewModel.hha);
+            SBoxScrip.InitExcList(NorenStores.bluCreateBasketViewModel.ExcludedExchanges);
             SBoxScrip.InitExcList(new List<String> { UFTConstants.aggw });
             // The scrip picked in the search box becomes the form's scrip (the one the send reads).
-            SBoxScrip.Callback(() => viewModel.hgs(SBoxScrip.GetSelectedItem()));
+            SBoxScrip.Callback(() => viewModel.SetScrip(SBoxScrip.GetSelectedItem()));
 
             SBoxCpCode.SetOkName(NorenStores.clientsDb);
             SBoxCpCode.RegisterValueChangedAction(OnClientSelected);
@@ -64,7 +64,7 @@ namespace SyvaDex
                     viewModel.SelectedTargetSubId = viewModel.EnabledSubId[0];
                 }
             }
-            viewModel.hgs(viewModel.Exchange, clientCode, (string)null);
+            viewModel.SetAccount(viewModel.Exchange, clientCode, (string)null);
 
         }
 
@@ -112,7 +112,7 @@ namespace SyvaDex
 
                     SBoxScrip.SetScrip(scripItem, true);
 
-                    viewModel.hgs(scripItem);
+                    viewModel.SetScrip(scripItem);
                     return;
                 }
                 SBoxScrip.SetSearchKey(UFTConstants.aggh);
@@ -136,7 +136,7 @@ namespace SyvaDex
                     exchScrip = ScripsStore.GetPeerOnExch(viewModel?.CurrentScrip?.ScripInfo.UniqueKey, selectedExch);
 
                     SBoxScrip.SetScrip(exchScrip, true);
-                    viewModel.hgs(exchScrip);
+                    viewModel.SetScrip(exchScrip);
                     viewModel.LastSelectedExch = selectedExch;
                 }
 
@@ -166,11 +166,11 @@ namespace SyvaDex
 
             if (cbinstType.SelectedItem.ToString() == "Option")
             {
-                NorenStores.bluCreateBasketViewModel.hgs(UFTConstants.xf.Option);
+                NorenStores.bluCreateBasketViewModel.SetInstrumentType(UFTConstants.xf.Option);
             }
             else
             {
-                NorenStores.bluCreateBasketViewModel.hgs(UFTConstants.xf.Future);
+                NorenStores.bluCreateBasketViewModel.SetInstrumentType(UFTConstants.xf.Future);
             }
         }
 
@@ -207,7 +207,7 @@ namespace SyvaDex
                     txt_OrdPrice.IsEnabled = true;
                     if (resetProtection == true)
                     {
-                        viewModel.hgs(false);
+                        viewModel.SetMarketProtection(false);
                     }
                     break;
 
@@ -215,30 +215,30 @@ namespace SyvaDex
                     txt_OrdPrice.IsEnabled = false;
                     if (resetProtection == true)
                     {
-                        viewModel.hgs(false);
+                        viewModel.SetMarketProtection(false);
                     }
                     break;
 
                 case "SL-LIMIT":
                     txt_OrdPrice.IsEnabled = true;
-                    viewModel.hgs(false);
+                    viewModel.SetMarketProtection(false);
                     break;
 
                 case "SL-MARKET":
                     txt_OrdPrice.IsEnabled = false;
-                    viewModel.hgs(false);
+                    viewModel.SetMarketProtection(false);
                     break;
 
                 case "MARKET PROTECTION":
                     txt_OrdPrice.IsEnabled = true;
                     txt_OrdPrice.IsChoiceColumnVisible = true;
-                    viewModel.hgs(true);
+                    viewModel.SetMarketProtection(true);
                     TriggerPrice.IsChoiceColumnVisible = true;
                     cbPantype.Visibility = Visibility.Hidden;
                     break;
 
                 default:
-                    viewModel.hgs(false);
+                    viewModel.SetMarketProtection(false);
                     break;
             }
 
@@ -247,7 +247,7 @@ namespace SyvaDex
             NorenStores.bluCreateBasketViewModel.Price = UFTConstants.aggz;
             if (orderType == "LIMIT")
             {
-                viewModel.hgy();
+                viewModel.SetPriceToLtp();
             }
 
         }
@@ -275,13 +275,13 @@ namespace SyvaDex
 
         void basketView_RowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
-            NorenStores.bluCreateBasketViewModel.hhd();
+            NorenStores.bluCreateBasketViewModel.FillFromSelectedBasket();
         }
 
         void cbBasket_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
 
-            NorenStores.bluCreateBasketViewModel.hgz();
+            NorenStores.bluCreateBasketViewModel.RefreshBaskets();
         }
 
         void cbsValan_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
@@ -313,17 +313,17 @@ namespace SyvaDex
             // no active scrip, it keeps its current contents.
             if (h == null || (h != null && h.Length == 0))
             {
-                NorenStores.bluCreateBasketViewModel.hgv(isRevise: true);
+                NorenStores.bluCreateBasketViewModel.ResetForm(isRevise: true);
                 activeScrip = UFT_Helper.GetSelMwItem(false);
                 if (activeScrip != null)
                 {
                     if (activeScrip?.ScripInfo?.OptionType == UFTConstants.aggu)
                     {
-                        NorenStores.bluCreateBasketViewModel.hgs(activeScrip, isBuy: true, isOption: true);
+                        NorenStores.bluCreateBasketViewModel.FillFromScrip(activeScrip, isBuy: true, isOption: true);
                     }
                     else
                     {
-                        NorenStores.bluCreateBasketViewModel.hgs(activeScrip, isBuy: true, isOption: false);
+                        NorenStores.bluCreateBasketViewModel.FillFromScrip(activeScrip, isBuy: true, isOption: false);
                     }
                 }
             }
@@ -345,19 +345,19 @@ namespace SyvaDex
                 {
                     if (marketItem != null)
                     {
-                        NorenStores.bluCreateBasketViewModel.hgv(isRevise: true);
+                        NorenStores.bluCreateBasketViewModel.ResetForm(isRevise: true);
                         if (marketItem?.ScripInfo?.OptionType == UFTConstants.aggu)
                         {
-                            NorenStores.bluCreateBasketViewModel.hgs(marketItem, isBuy, isOption: true);
+                            NorenStores.bluCreateBasketViewModel.FillFromScrip(marketItem, isBuy, isOption: true);
                         }
                         else
                         {
-                            NorenStores.bluCreateBasketViewModel.hgs(marketItem, isBuy, isOption: false);
+                            NorenStores.bluCreateBasketViewModel.FillFromScrip(marketItem, isBuy, isOption: false);
                         }
                     }
                     else
                     {
-                        NorenStores.bluCreateBasketViewModel.hgu(true);
+                        NorenStores.bluCreateBasketViewModel.ClearScrip(true);
                     }
                 }
                 else if (source is BluBookItem basketItem)
@@ -370,25 +370,25 @@ namespace SyvaDex
                         // with isRevise false.
                         if (keepTransType == true)
                         {
-                            NorenStores.bluCreateBasketViewModel.hgv(isRevise: false);
-                            NorenStores.bluCreateBasketViewModel.hgs(basketItem, isBuyTrans);
+                            NorenStores.bluCreateBasketViewModel.ResetForm(isRevise: false);
+                            NorenStores.bluCreateBasketViewModel.FillFromBasket(basketItem, isBuyTrans);
                         }
                         else
                         {
-                            NorenStores.bluCreateBasketViewModel.hgv(isRevise: true);
+                            NorenStores.bluCreateBasketViewModel.ResetForm(isRevise: true);
                             if (basketItem.ScripInfo?.ScripInfo?.OptionType == UFTConstants.aggu)
                             {
-                                NorenStores.bluCreateBasketViewModel.hgs(basketItem, isBuy, isOption: true);
+                                NorenStores.bluCreateBasketViewModel.FillFromBasket(basketItem, isBuy, isOption: true);
                             }
                             else
                             {
-                                NorenStores.bluCreateBasketViewModel.hgs(basketItem, isBuy, isOption: false);
+                                NorenStores.bluCreateBasketViewModel.FillFromBasket(basketItem, isBuy, isOption: false);
                             }
                         }
                     }
                     else
                     {
-                        NorenStores.bluCreateBasketViewModel.hgt(isBuy ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
+                        NorenStores.bluCreateBasketViewModel.SetSide(isBuy ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
                     }
                 }
                 else if (source is UFT_Stores.LineBookItem lineItem)
@@ -396,21 +396,21 @@ namespace SyvaDex
                     // Line items carry only BasketOrdId, so the full basket item is fetched from
                     // the store. If it is not found, only the transaction side is set.
                     bookItem = NorenStores.bluStore.GetBluBkLines(lineItem.BasketOrdId);
-                    NorenStores.bluCreateBasketViewModel.hgv(isRevise: true);
+                    NorenStores.bluCreateBasketViewModel.ResetForm(isRevise: true);
                     if (bookItem != null)
                     {
                         if (bookItem.ScripInfo?.ScripInfo?.OptionType == UFTConstants.aggu)
                         {
-                            NorenStores.bluCreateBasketViewModel.hgs(bookItem, isBuy, isOption: true);
+                            NorenStores.bluCreateBasketViewModel.FillFromBasket(bookItem, isBuy, isOption: true);
                         }
                         else
                         {
-                            NorenStores.bluCreateBasketViewModel.hgs(bookItem, isBuy, isOption: false);
+                            NorenStores.bluCreateBasketViewModel.FillFromBasket(bookItem, isBuy, isOption: false);
                         }
                     }
                     else
                     {
-                        NorenStores.bluCreateBasketViewModel.hgt(isBuy ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
+                        NorenStores.bluCreateBasketViewModel.SetSide(isBuy ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
                     }
                 }
                 else if (source is UFT_Stores.BluSubLineItem subLineItem)
@@ -420,31 +420,31 @@ namespace SyvaDex
                     bookItem = NorenStores.bluStore.GetBluBkLines(subLineItem.BasketOrdId);
                     if (bookItem != null)
                     {
-                        NorenStores.bluCreateBasketViewModel.hgs(bookItem, isBuy, isOption: false);
+                        NorenStores.bluCreateBasketViewModel.FillFromBasket(bookItem, isBuy, isOption: false);
                     }
                     else
                     {
-                        NorenStores.bluCreateBasketViewModel.hgt(isBuy ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
+                        NorenStores.bluCreateBasketViewModel.SetSide(isBuy ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
                     }
                 }
                 else
                 {
                     fallbackScrip = UFT_Helper.GetSelMwItem(false);
-                    NorenStores.bluCreateBasketViewModel.hgv(isRevise: true);
+                    NorenStores.bluCreateBasketViewModel.ResetForm(isRevise: true);
                     if (fallbackScrip != null)
                     {
                         if (fallbackScrip?.ScripInfo?.OptionType == UFTConstants.aggu)
                         {
-                            NorenStores.bluCreateBasketViewModel.hgs(fallbackScrip, isBuy, isOption: true);
+                            NorenStores.bluCreateBasketViewModel.FillFromScrip(fallbackScrip, isBuy, isOption: true);
                         }
                         else
                         {
-                            NorenStores.bluCreateBasketViewModel.hgs(fallbackScrip, isBuy, isOption: false);
+                            NorenStores.bluCreateBasketViewModel.FillFromScrip(fallbackScrip, isBuy, isOption: false);
                         }
                     }
                     else
                     {
-                        NorenStores.bluCreateBasketViewModel.hgt(isBuy ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
+                        NorenStores.bluCreateBasketViewModel.SetSide(isBuy ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
                     }
                 }
             }
@@ -482,7 +482,7 @@ namespace SyvaDex
 
         void RefreshBasket_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            NorenStores.bluCreateBasketViewModel.hgz();
+            NorenStores.bluCreateBasketViewModel.RefreshBaskets();
         }
 
         void chkMultiline_Checked(object sender, System.Windows.RoutedEventArgs e)

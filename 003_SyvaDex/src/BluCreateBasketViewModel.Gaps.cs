@@ -38,7 +38,7 @@ namespace SyvaDex
         /// <summary>
         /// Lists the BLU book's baskets again, keeping the selected one when it is still there.
         /// </summary>
-        public void hgz()
+        public void RefreshBaskets()
         {
             BluBookItem selected = SelectedBasket;
             Baskets = NorenStores.bluStore?.BasketItems == null
@@ -50,10 +50,10 @@ namespace SyvaDex
         /// <summary>
         /// The basket double-clicked in the grid fills the form (its own side).
         /// </summary>
-        public void hhd()
+        public void FillFromSelectedBasket()
         {
             if (SelectedBasket == null) return;
-            hgs(SelectedBasket, SelectedBasket.TransType == UFTConstants.ablu);
+            FillFromBasket(SelectedBasket, SelectedBasket.TransType == UFTConstants.ablu);
         }
     }
 }

@@ -77,7 +77,7 @@ namespace SyvaDex
         /// <summary>
         /// Exchanges the window's scrip search leaves out; none unless a caller adds some.
         /// </summary>
-        public List<string> hha { get; } = new List<string>();
+        public List<string> ExcludedExchanges { get; } = new List<string>();
 
         private bool _IsBuy = true;
         public bool IsBuy { get => _IsBuy; set => SetProperty(ref _IsBuy, value); }
@@ -123,7 +123,7 @@ namespace SyvaDex
         /// </summary>
         private BluBookItem _FormBasket;
 
-        public void hgs(BluCreateBaksetWindow window)
+        public void SetWindow(BluCreateBaksetWindow window)
         {
             _window = window;
         }
@@ -132,7 +132,7 @@ namespace SyvaDex
         /// The account chosen in the window; a given sub id replaces the selected one, null keeps
         /// it, and an empty exchange keeps the current one.
         /// </summary>
-        public void hgs(string exchange, string clientCode, string targetSubId)
+        public void SetAccount(string exchange, string clientCode, string targetSubId)
         {
             if (!string.IsNullOrEmpty(exchange))
                 Exchange = exchange;
@@ -146,7 +146,7 @@ namespace SyvaDex
         /// search box shows it (no scrip clears the box) and the quantity and price boxes take its
         /// lot and tick data.
         /// </summary>
-        public void hgs(MarketWatchItem scrip)
+        public void SetScrip(MarketWatchItem scrip)
         {
             CurrentScrip = scrip;
             if (scrip != null)
@@ -159,20 +159,20 @@ namespace SyvaDex
             _window?.txt_OrdPrice.SetScripInfo(scrip?.ScripInfo);
         }
 
-        public void hgs(bool marketProtection)
+        public void SetMarketProtection(bool marketProtection)
         {
             IsMarketProtection = marketProtection;
         }
 
-        public void hgs(UFTConstants.xf instrumentType)
+        public void SetInstrumentType(UFTConstants.xf instrumentType)
         {
             IsOption = instrumentType == UFTConstants.xf.Option;
         }
 
-        public void hgs(MarketWatchItem scrip, bool isBuy, bool isOption)
+        public void FillFromScrip(MarketWatchItem scrip, bool isBuy, bool isOption)
         {
-            hgs(scrip);
-            hgt(isBuy ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
+            SetScrip(scrip);
+            SetSide(isBuy ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
             IsOption = isOption;
         }
 
@@ -180,17 +180,17 @@ namespace SyvaDex
         /// Prefills the form from a basket: its scrip, side, account, quantity still to fill and
         /// price (the soft limit when it has one).
         /// </summary>
-        public void hgs(BluBookItem basket, bool isBuy, bool isOption = false)
+        public void FillFromBasket(BluBookItem basket, bool isBuy, bool isOption = false)
         {
             if (basket == null) return;
-            hgs(basket.ScripInfo, isBuy, isOption);
+            FillFromScrip(basket.ScripInfo, isBuy, isOption);
             _FormBasket = basket;
             AccountId = basket.AccId;
             Qty = basket.Qtytofill.ToString();
             Price = string.IsNullOrEmpty(basket.SoftLimitPrice) ? basket.PriceTofill.ToString() : basket.SoftLimitPrice;
         }
 
-        public void hgt(UFTConstants.xf side)
+        public void SetSide(UFTConstants.xf side)
         {
             IsBuy = side != UFTConstants.xf.Sell;
         }
@@ -198,20 +198,20 @@ namespace SyvaDex
         /// <summary>
         /// Clears the scrip (the search box and the form) when asked to.
         /// </summary>
-        public void hgu(bool clearScrip)
+        public void ClearScrip(bool clearScrip)
         {
             if (!clearScrip) return;
             _window?.SBoxScrip.ResetWatchScrip();
-            hgs((MarketWatchItem)null);
+            SetScrip((MarketWatchItem)null);
         }
 
         /// <summary>
         /// Resets the form before it is filled again: no scrip, no quantity, price 0, buy side.
         /// </summary>
-        public void hgv(bool isRevise)
+        public void ResetForm(bool isRevise)
         {
             IsRevise = isRevise;
-            hgs((MarketWatchItem)null);
+            SetScrip((MarketWatchItem)null);
             _FormBasket = null;
             Qty = string.Empty;
             Price = "0";
@@ -226,7 +226,7 @@ namespace SyvaDex
         /// <summary>
         /// A limit order starts at the scrip's last traded price.
         /// </summary>
-        public void hgy()
+        public void SetPriceToLtp()
         {
             if (CurrentScrip == null || CurrentScrip.LTP <= 0) return;
             Price = CurrentScrip.LTP.ToString(MilaBex.PriceConvertor.GetPriceFormat(CurrentScrip.ScripInfo));
