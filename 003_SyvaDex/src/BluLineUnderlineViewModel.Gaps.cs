@@ -16,7 +16,7 @@ namespace SyvaDex
         /// <summary>
         /// The lines of the line book that can be underlined (option lines).
         /// </summary>
-        public List<LineBookItem> aieu()
+        public List<LineBookItem> GetUnderlineLines()
         {
             return NorenStores.bluStore?.LineItems?.Where(line => line != null && CanUnderline(line)).ToList() ?? new List<LineBookItem>();
         }
@@ -24,9 +24,9 @@ namespace SyvaDex
         /// <summary>
         /// Lines changed: the underline lines are taken again from the line book.
         /// </summary>
-        public void ice()
+        public void RefreshUnderlineLines()
         {
-            UnderlineLines = new ObservableCollection<LineBookItem>(aieu());
+            UnderlineLines = new ObservableCollection<LineBookItem>(GetUnderlineLines());
         }
     }
 }

@@ -446,7 +446,7 @@ namespace SyvaDex
                     }
                     // Every error branch, and an error payload that matches none of the markers,
                     // ends here: both views are refreshed and one log entry is written.
-                    NorenStores.bluLineUnderlineViewModel?.ice();
+                    NorenStores.bluLineUnderlineViewModel?.RefreshUnderlineLines();
                     NorenStores.bluUnderlinesViewModel?.jbo();
                     UFT_Helper.ShowLogMessage(n.cor(-184440925), string.Empty, NorenConstants.LogMsgType.Normal);
                     return;
@@ -1266,7 +1266,7 @@ namespace SyvaDex
                     NorenStores.bluStore.Add_RootTradeToTable(data, string.Empty, false);
                     UFT_Helper.RunOnStaThreadWhenReady(150, () =>
                     {
-                        NorenStores.bluLineUnderlineViewModel?.ice();
+                        NorenStores.bluLineUnderlineViewModel?.RefreshUnderlineLines();
                         NorenStores.bluUnderlinesViewModel?.jbo();
                     });
 

@@ -99,7 +99,7 @@ namespace SyvaDex
                 }
                 else
                 { 
-                    lnbkitms = NorenStores.bluLineUnderlineViewModel.aieu();
+                    lnbkitms = NorenStores.bluLineUnderlineViewModel.GetUnderlineLines();
                 }
                 
                 

@@ -427,7 +427,7 @@ namespace SyvaDex.UFT_Stores
                                     if (oItem != null && oItem.LineOrdId == oResp.LineOrderId.ToString() && oItem.SubLineOrdId == oResp.SubLineOrderId.ToString())
                                     {
                                         oItem.IsBluAlertTriggered = true;
-                                        NorenStores.bluLineUnderlineViewModel?.ice();
+                                        NorenStores.bluLineUnderlineViewModel?.RefreshUnderlineLines();
                                         NorenStores.bluUnderlinesViewModel?.jbo();
                                     }
                                 }
@@ -439,7 +439,7 @@ namespace SyvaDex.UFT_Stores
                                     if (string.IsNullOrEmpty(oItem.SubLineOrdId) && oItem != null && oItem.LineOrdId == oResp.LineOrderId.ToString())
                                     {
                                         oItem.IsBluAlertTriggered = true;
-                                        NorenStores.bluLineUnderlineViewModel?.ice();
+                                        NorenStores.bluLineUnderlineViewModel?.RefreshUnderlineLines();
                                         NorenStores.bluUnderlinesViewModel?.jbo();
                                     }
                                 }
