@@ -28,13 +28,13 @@ namespace SyvaDex
             // instance is reused and handed this window.
             if (NorenStores.bluSpreadViewModel == null)
                 NorenStores.bluSpreadViewModel = new BluSpreadViewModel();
-            NorenStores.bluSpreadViewModel.ivd(this);
+            NorenStores.bluSpreadViewModel.SetWindow(this);
             SpreadViewModel = NorenStores.bluSpreadViewModel;
             DataContext = SpreadViewModel;
 
             txtSpreadQty.Focus();
             scripSearchBox.SetOkName(NorenStores.scripsDb);
-            scripSearchBox.Callback(NorenStores.bluSpreadViewModel.ivd);
+            scripSearchBox.Callback(NorenStores.bluSpreadViewModel.AddSearchBoxLeg);
 
             clientSearch.SetOkName(NorenStores.clientsDb);
             clientSearch.RegisterValueChangedAction(OnClientSelected);
@@ -50,7 +50,7 @@ namespace SyvaDex
         void OnClientSelected()
         {
             string ins = clientSearch.__getSelectedViewId();
-            SpreadViewModel.ivd(SpreadViewModel.Exchange, ins, null);
+            SpreadViewModel.SetAccount(SpreadViewModel.Exchange, ins, null);
         }
 
         #region Event
@@ -81,11 +81,11 @@ namespace SyvaDex
                 return;
             if (cmbInstype.SelectedItem.ToString() == "BUY")
             {
-                NorenStores.bluSpreadViewModel.ivd(UFTConstants.xf.Sell);
+                NorenStores.bluSpreadViewModel.SetOtherLegSide(UFTConstants.xf.Sell);
             }
             else
             {
-                NorenStores.bluSpreadViewModel.ivd(UFTConstants.xf.Buy);
+                NorenStores.bluSpreadViewModel.SetOtherLegSide(UFTConstants.xf.Buy);
             }
         }
         void OnOrderTypeSelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -98,17 +98,17 @@ namespace SyvaDex
             if (val == "LMT")
             {
                 txtPrice.IsEnabled = true;
-                SpreadViewModel.ivf(true);
+                SpreadViewModel.SetRegularOrder(true);
 
             }
             else if (val == "MKT")
             {
                 txtPrice.IsEnabled = false;
-                SpreadViewModel.ivf(true);
+                SpreadViewModel.SetRegularOrder(true);
             }
             else
             {
-                SpreadViewModel.ivf(false);
+                SpreadViewModel.SetRegularOrder(false);
             }
             // The price is reset to "0.00" on every order type change, including a switch to LMT.
             NorenStores.bluSpreadViewModel.Price = "0.00";
@@ -118,7 +118,7 @@ namespace SyvaDex
         {
             if (e.Key == Key.Delete)
             {
-                NorenStores.bluSpreadViewModel.ive();
+                NorenStores.bluSpreadViewModel.RemoveSelectedLeg();
             }
 
         }
@@ -126,7 +126,7 @@ namespace SyvaDex
 
         void OnRowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
-            NorenStores.bluSpreadViewModel.ivf();
+            NorenStores.bluSpreadViewModel.ShowSelectedLeg();
         }
 
         #region Plugin Method
@@ -169,11 +169,11 @@ namespace SyvaDex
                 MarketWatchItem objItem = UFT_Helper.GetSelMwItem(false);
                 if (objItem != null)
                 {
-                    NorenStores.bluSpreadViewModel.ivg(true);
+                    NorenStores.bluSpreadViewModel.ResetForm(true);
                     if (objItem.ScripInfo.OptionType == "XX")
-                        NorenStores.bluSpreadViewModel.ivd(objItem, true);
+                        NorenStores.bluSpreadViewModel.AddLeg(objItem, true);
                     else
-                        NorenStores.bluSpreadViewModel.ive(true);
+                        NorenStores.bluSpreadViewModel.SetSide(true);
                 }
             }
             else if (_objValue.Length > 0)
@@ -192,11 +192,11 @@ namespace SyvaDex
                 if (_objItem is MarketWatchItem)
                 {
                     MarketWatchItem objMktItem = _objItem as MarketWatchItem;
-                    NorenStores.bluSpreadViewModel.ivg(true);
+                    NorenStores.bluSpreadViewModel.ResetForm(true);
                     if (objMktItem != null && objMktItem.ScripInfo.OptionType == "XX")
-                        NorenStores.bluSpreadViewModel.ivd(objMktItem, Buy);
+                        NorenStores.bluSpreadViewModel.AddLeg(objMktItem, Buy);
                     else
-                        NorenStores.bluSpreadViewModel.ive(true); //spread tab
+                        NorenStores.bluSpreadViewModel.SetSide(true); //spread tab
                 }
                 else if (_objItem is BluBookItem) // Basket book widget
                 {
@@ -204,18 +204,18 @@ namespace SyvaDex
                   
                     if (isWpMode)
                     {
-                        NorenStores.bluSpreadViewModel.ivg(false);
-                        NorenStores.bluSpreadViewModel.ivd(objBluBook, Buy);
+                        NorenStores.bluSpreadViewModel.ResetForm(false);
+                        NorenStores.bluSpreadViewModel.LoadBasketForModify(objBluBook, Buy);
                     }
                     else
                     {
-                        NorenStores.bluSpreadViewModel.ivg(true);
+                        NorenStores.bluSpreadViewModel.ResetForm(true);
                         // A null ScripInfo at either level fails the "XX" test, so such items take
                         // the ive path with the requested side.
                         if (objBluBook?.ScripInfo?.ScripInfo?.OptionType == "XX")
-                            NorenStores.bluSpreadViewModel.aifs(objBluBook, Buy);
+                            NorenStores.bluSpreadViewModel.FillFromBasket(objBluBook, Buy);
                         else
-                            NorenStores.bluSpreadViewModel.ive(Buy == true ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
+                            NorenStores.bluSpreadViewModel.SetSide(Buy == true ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
                     }
 
                 }
@@ -226,16 +226,16 @@ namespace SyvaDex
                         LineBookItem LineItem = _objValue[0] as LineBookItem;
                         if (LineItem != null)
                         {
-                            NorenStores.bluSpreadViewModel.ivg(true);
+                            NorenStores.bluSpreadViewModel.ResetForm(true);
 
                             // Line book items carry only a basket order id, so the basket is
                             // looked up first; when no basket is found, ive is called with the
                             // side from the second argument.
                             objBasketItem = NorenStores.bluStore.GetBluBkLines(LineItem.BasketOrdId);
                             if (objBasketItem != null && objBasketItem.ScripInfo.ScripInfo.OptionType == "XX")
-                                NorenStores.bluSpreadViewModel.aifs(objBasketItem, Buy);
+                                NorenStores.bluSpreadViewModel.FillFromBasket(objBasketItem, Buy);
                             else
-                                NorenStores.bluSpreadViewModel.ive(Buy == true ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
+                                NorenStores.bluSpreadViewModel.SetSide(Buy == true ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
                         }
                     }
                     else if (_objValue[0] is BluSubLineItem) // live pos widget
@@ -247,19 +247,19 @@ namespace SyvaDex
                             // called on this path.
                             objBasketItem = NorenStores.bluStore.GetBluBkLines(subbluItem.BasketOrdId);
                             if (objBasketItem != null && objBasketItem.ScripInfo.ScripInfo.OptionType == "XX")
-                                NorenStores.bluSpreadViewModel.aifs(objBasketItem, Buy);
+                                NorenStores.bluSpreadViewModel.FillFromBasket(objBasketItem, Buy);
                             else
-                                NorenStores.bluSpreadViewModel.ive(Buy == true ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
+                                NorenStores.bluSpreadViewModel.SetSide(Buy == true ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
                         }
                     }
                     else
                     {
                         var objItems = UFT_Helper.GetSelMwItem(false);
-                        NorenStores.bluSpreadViewModel.ivg(true);
+                        NorenStores.bluSpreadViewModel.ResetForm(true);
                         if (objItems != null && objItems.ScripInfo.OptionType == "XX")
-                            NorenStores.bluSpreadViewModel.ivd(objItems, true);
+                            NorenStores.bluSpreadViewModel.AddLeg(objItems, true);
                         else
-                            NorenStores.bluSpreadViewModel.ive(true);
+                            NorenStores.bluSpreadViewModel.SetSide(true);
                     }
 
                 }

@@ -60,21 +60,21 @@ namespace SyvaDex
         private MarketWatchItem _SelectedLeg;
         public MarketWatchItem SelectedLeg { get => _SelectedLeg; set => SetProperty(ref _SelectedLeg, value); }
 
-        public void ivd(BluCreateSpreadWindow window)
+        public void SetWindow(BluCreateSpreadWindow window)
         {
             _window = window;
         }
 
         /// <summary>The scrip the search box settled on becomes a leg of the spread.</summary>
-        public void ivd()
+        public void AddSearchBoxLeg()
         {
             MarketWatchItem scrip = _window?.scripSearchBox.GetSelectedItem();
             if (scrip != null)
-                ivd(scrip, IsBuy);
+                AddLeg(scrip, IsBuy);
         }
 
         /// <summary>The account chosen; a given sub id replaces the selected one, an empty exchange keeps the current one.</summary>
-        public void ivd(string exchange, string clientCode, string targetSubId)
+        public void SetAccount(string exchange, string clientCode, string targetSubId)
         {
             if (!string.IsNullOrEmpty(exchange))
                 Exchange = exchange;
@@ -83,13 +83,13 @@ namespace SyvaDex
                 SelectedTargetSubId = targetSubId;
         }
 
-        public void ivd(UFTConstants.xf otherLegSide)
+        public void SetOtherLegSide(UFTConstants.xf otherLegSide)
         {
             IsOtherLegBuy = otherLegSide != UFTConstants.xf.Sell;
         }
 
         /// <summary>A scrip (on its side) becomes the form's scrip and, once, a leg of the spread.</summary>
-        public void ivd(MarketWatchItem scrip, bool isBuy)
+        public void AddLeg(MarketWatchItem scrip, bool isBuy)
         {
             CurrentScrip = scrip;
             IsBuy = isBuy;
@@ -101,26 +101,26 @@ namespace SyvaDex
         }
 
         /// <summary>An existing spread basket is modified: the form takes the basket as it stands (its own side kept).</summary>
-        public void ivd(BluBookItem basket, bool isBuy)
+        public void LoadBasketForModify(BluBookItem basket, bool isBuy)
         {
             ModifyBasket = basket;
             IsRevise = false;
-            aifs(basket, isBuy);
+            FillFromBasket(basket, isBuy);
         }
 
         /// <summary>The form is filled from a basket: its scrip as a leg, its account, quantity still to fill and price.</summary>
-        public void aifs(BluBookItem basket, bool isBuy)
+        public void FillFromBasket(BluBookItem basket, bool isBuy)
         {
             if (basket == null)
                 return;
-            ivd(basket.ScripInfo, isBuy);
+            AddLeg(basket.ScripInfo, isBuy);
             AccountId = basket.AccId;
             Qty = basket.Qtytofill.ToString();
             Price = string.IsNullOrEmpty(basket.SoftLimitPrice) ? basket.PriceTofill.ToString() : basket.SoftLimitPrice;
         }
 
         /// <summary>The selected leg is taken off the spread (the grid's Delete key).</summary>
-        public void ive()
+        public void RemoveSelectedLeg()
         {
             if (SelectedLeg == null)
                 return;
@@ -131,30 +131,30 @@ namespace SyvaDex
         }
 
         /// <summary>The form keeps no scrip; only the side is given.</summary>
-        public void ive(bool isBuy)
+        public void SetSide(bool isBuy)
         {
             IsBuy = isBuy;
         }
 
-        public void ive(UFTConstants.xf side)
+        public void SetSide(UFTConstants.xf side)
         {
             IsBuy = side != UFTConstants.xf.Sell;
         }
 
         /// <summary>The double-clicked leg is brought back into the form.</summary>
-        public void ivf()
+        public void ShowSelectedLeg()
         {
             if (SelectedLeg != null)
                 CurrentScrip = SelectedLeg;
         }
 
-        public void ivf(bool isRegularOrder)
+        public void SetRegularOrder(bool isRegularOrder)
         {
             IsRegularOrder = isRegularOrder;
         }
 
         /// <summary>Resets the form before it is filled again: no legs, scrip or quantity, price 0, buy side.</summary>
-        public void ivg(bool isRevise)
+        public void ResetForm(bool isRevise)
         {
             IsRevise = isRevise;
             ModifyBasket = null;
