@@ -34,7 +34,7 @@ namespace SyvaDex
         public void BluUnderlines_ClearSearch()
         {
             SearchLine = null;
-            jbo();
+            RefreshUnderLines();
         }
 
         /// <summary>
@@ -61,7 +61,7 @@ namespace SyvaDex
                 SelectedUnderLine = visible.Count > 0 ? visible[0] as LineBookItem : null;
         }
 
-        public void jbo()
+        public void RefreshUnderLines()
         {
             var lines = NorenStores.bluStore?.LineItems?.Where(line => line != null && MilaBex.UFT_Convertor.GetLongValue(line.Pid) > 0);
             UnderLines = lines == null ? new ObservableCollection<LineBookItem>() : new ObservableCollection<LineBookItem>(lines);

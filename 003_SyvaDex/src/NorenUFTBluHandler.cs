@@ -447,7 +447,7 @@ namespace SyvaDex
                     // Every error branch, and an error payload that matches none of the markers,
                     // ends here: both views are refreshed and one log entry is written.
                     NorenStores.bluLineUnderlineViewModel?.RefreshUnderlineLines();
-                    NorenStores.bluUnderlinesViewModel?.jbo();
+                    NorenStores.bluUnderlinesViewModel?.RefreshUnderLines();
                     UFT_Helper.ShowLogMessage(n.cor(-184440925), string.Empty, NorenConstants.LogMsgType.Normal);
                     return;
                 }
@@ -1267,7 +1267,7 @@ namespace SyvaDex
                     UFT_Helper.RunOnStaThreadWhenReady(150, () =>
                     {
                         NorenStores.bluLineUnderlineViewModel?.RefreshUnderlineLines();
-                        NorenStores.bluUnderlinesViewModel?.jbo();
+                        NorenStores.bluUnderlinesViewModel?.RefreshUnderLines();
                     });
 
                     if (++i == 100)

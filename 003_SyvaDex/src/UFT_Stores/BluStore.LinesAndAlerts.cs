@@ -428,7 +428,7 @@ namespace SyvaDex.UFT_Stores
                                     {
                                         oItem.IsBluAlertTriggered = true;
                                         NorenStores.bluLineUnderlineViewModel?.RefreshUnderlineLines();
-                                        NorenStores.bluUnderlinesViewModel?.jbo();
+                                        NorenStores.bluUnderlinesViewModel?.RefreshUnderLines();
                                     }
                                 }
                                 else
@@ -440,7 +440,7 @@ namespace SyvaDex.UFT_Stores
                                     {
                                         oItem.IsBluAlertTriggered = true;
                                         NorenStores.bluLineUnderlineViewModel?.RefreshUnderlineLines();
-                                        NorenStores.bluUnderlinesViewModel?.jbo();
+                                        NorenStores.bluUnderlinesViewModel?.RefreshUnderLines();
                                     }
                                 }
                             }
