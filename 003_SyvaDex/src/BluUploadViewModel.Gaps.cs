@@ -6,7 +6,7 @@ namespace SyvaDex
         /// The upload was accepted within the total basket limit: the form is cleared for the next
         /// upload (scrip, price and selected basket).
         /// </summary>
-        public void jgf()
+        public void ClearForm()
         {
             CurrentScrip = null;
             Price = string.Empty;
@@ -33,7 +33,7 @@ namespace SyvaDex
         public void LoadData(bool reset)
         {
             if (reset)
-                jgf();
+                ClearForm();
             RefilterBlotter();
         }
 

@@ -371,7 +371,7 @@ namespace SyvaDex
                         }
                         if (!string.IsNullOrEmpty(payload) && payload == n.cor(-184395787))
                         {
-                            NorenStores.bluUploadViewModel?.jgf();
+                            NorenStores.bluUploadViewModel?.ClearForm();
                         }
                     }
                     else
