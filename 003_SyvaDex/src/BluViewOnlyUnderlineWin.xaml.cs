@@ -19,7 +19,7 @@ namespace SyvaDex
         /// View model shared through NorenStores, so every instance of this window binds to the
         /// same data and summary.
         /// </summary>
-        BluViewOnlyUndOrdViewModel xs;
+        BluViewOnlyUndOrdViewModel viewModel;
 
         public BluViewOnlyUnderlineWin()
         {
@@ -28,11 +28,11 @@ namespace SyvaDex
                 NorenStores.bluViewOnlyUndOrdViewModel = new BluViewOnlyUndOrdViewModel();
             // The view model is created once and reused; reopening the window keeps its
             // collections and commands.
-            xs = NorenStores.bluViewOnlyUndOrdViewModel;
-            DataContext = xs;
+            viewModel = NorenStores.bluViewOnlyUndOrdViewModel;
+            DataContext = viewModel;
             // Must run before any view model method that touches uft_BluLineItemWin, such as
             // ClearData, or those calls throw on a null window.
-            xs.SetDockLayout(this);
+            viewModel.SetDockLayout(this);
             LayoutManager.Register(UFTTag.ubi, uft_GrdMain);
         }
         public override void OnShowWindow(params object[] par)
@@ -123,7 +123,7 @@ namespace SyvaDex
         /// </summary>
         private void SetColumnFilteringFromChkbox(object sender, RoutedEventArgs e)
         {
-            xs.GetBluLineItems();
+            viewModel.GetBluLineItems();
         }
     }
 }
