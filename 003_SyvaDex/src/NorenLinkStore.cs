@@ -234,9 +234,9 @@ public sealed partial class NorenLinkStore
             {
                 GetLinkedScrips().Clear();
             }
-            if (SyvaDex.UFT_Stores.MarketWatchViewModel.aewj().Count > 0)
+            if (SyvaDex.UFT_Stores.MarketWatchViewModel.GetExcelLinkedItems().Count > 0)
             {
-                SyvaDex.UFT_Stores.MarketWatchViewModel.aewj().Clear();
+                SyvaDex.UFT_Stores.MarketWatchViewModel.GetExcelLinkedItems().Clear();
             }
         }
 
@@ -1219,9 +1219,9 @@ public sealed partial class NorenLinkStore
             {
                 // If the workbook file is gone, the market watch list tied to it is cleared before
                 // a new workbook is written.
-                if (!File.Exists(GetExcelFilePath()) && SyvaDex.UFT_Stores.MarketWatchViewModel.aewj().Count > 0)
+                if (!File.Exists(GetExcelFilePath()) && SyvaDex.UFT_Stores.MarketWatchViewModel.GetExcelLinkedItems().Count > 0)
                 {
-                    SyvaDex.UFT_Stores.MarketWatchViewModel.aewj().Clear();
+                    SyvaDex.UFT_Stores.MarketWatchViewModel.GetExcelLinkedItems().Clear();
                 }
                 UFT_Helper.ShowLogMessage(n.cor(-184444667), string.Empty, MilaBex.NorenConstants.LogMsgType.Error);
                 if (await CreateWorkbookAsync(GetExcelFilePath(), content))

@@ -255,7 +255,7 @@ namespace SyvaDex
         /// After a pick they are read back from the store, so each square shows what the store kept
         /// rather than the raw picker colour.
         /// </summary>
-        private System.Windows.Media.Brush _BuyWatchColorSquare = USM.aiyn();
+        private System.Windows.Media.Brush _BuyWatchColorSquare = USM.GetWatchBuyColor();
         public System.Windows.Media.Brush BuyWatchColorSquare
         {
             get => _BuyWatchColorSquare;
@@ -267,7 +267,7 @@ namespace SyvaDex
             }
         }
 
-        private System.Windows.Media.Brush _SellWatchColorSquare = USM.aewm();
+        private System.Windows.Media.Brush _SellWatchColorSquare = USM.GetWatchSellColor();
         public System.Windows.Media.Brush SellWatchColorSquare
         {
             get => _SellWatchColorSquare;
@@ -279,7 +279,7 @@ namespace SyvaDex
             }
         }
 
-        private System.Windows.Media.Brush _BuyColorSquare = USM.aewo();
+        private System.Windows.Media.Brush _BuyColorSquare = USM.GetBuyColor();
         public System.Windows.Media.Brush BuyColorSquare
         {
             get => _BuyColorSquare;
@@ -291,7 +291,7 @@ namespace SyvaDex
             }
         }
 
-        private System.Windows.Media.Brush _SellColorSquare = USM.aewq();
+        private System.Windows.Media.Brush _SellColorSquare = USM.GetSellColor();
         public System.Windows.Media.Brush SellColorSquare
         {
             get => _SellColorSquare;
@@ -475,13 +475,13 @@ namespace SyvaDex
         {
             ColorPicker cp = new ColorPicker();
             cp.Owner = _targetWin;
-            cp.colorEdit.Color = GetBrushColor(USM.aiyn());
+            cp.colorEdit.Color = GetBrushColor(USM.GetWatchBuyColor());
             cp.ShowDialog();
 
             if (cp.IsAccepted)
             {
-                USM.aewk(UFTH.GetDrawingBrushFromClr(cp.colorEdit.Color));     //MW
-                BuyWatchColorSquare = USM.aiyn();
+                USM.SetWatchBuyColor(UFTH.GetDrawingBrushFromClr(cp.colorEdit.Color));     //MW
+                BuyWatchColorSquare = USM.GetWatchBuyColor();
             }
         }
 
@@ -489,13 +489,13 @@ namespace SyvaDex
         {
             ColorPicker cp = new ColorPicker();
             cp.Owner = _targetWin;
-            cp.colorEdit.Color = GetBrushColor(USM.aewm());
+            cp.colorEdit.Color = GetBrushColor(USM.GetWatchSellColor());
             cp.ShowDialog();
 
             if (cp.IsAccepted)
             {
-                USM.aewm(UFTH.GetDrawingBrushFromClr(cp.colorEdit.Color));     //MW
-                SellWatchColorSquare = USM.aewm();
+                USM.SetWatchSellColor(UFTH.GetDrawingBrushFromClr(cp.colorEdit.Color));     //MW
+                SellWatchColorSquare = USM.GetWatchSellColor();
             }
         }
 
@@ -503,19 +503,19 @@ namespace SyvaDex
         {
             ColorPicker cp = new ColorPicker();
             cp.Owner = _targetWin;
-            cp.colorEdit.Color = GetBrushColor(USM.aewo());
+            cp.colorEdit.Color = GetBrushColor(USM.GetBuyColor());
             cp.ShowDialog();
 
             if (cp.IsAccepted)
             {
-                USM.aewo(UFTH.GetDrawingBrushFromClr(cp.colorEdit.Color));     //MW
-                BuyColorSquare = USM.aewo();
+                USM.SetBuyColor(UFTH.GetDrawingBrushFromClr(cp.colorEdit.Color));     //MW
+                BuyColorSquare = USM.GetBuyColor();
                 // Order entry gets only the buy colour here. The sell argument is left out, while
                 // the sell handler passes null for buy.
-                OrderEntryViewModel.frs(USM.aewo());        //OE
+                OrderEntryViewModel.frs(USM.GetBuyColor());        //OE
                 // Replacing the resource entry updates every element that uses the Ec_25 key
                 // through a dynamic reference.
-                Application.Current.Resources["Ec_25"] = USM.aewo();
+                Application.Current.Resources["Ec_25"] = USM.GetBuyColor();
             }
         }
 
@@ -523,15 +523,15 @@ namespace SyvaDex
         {
             ColorPicker cp = new ColorPicker();
             cp.Owner = _targetWin;
-            cp.colorEdit.Color = GetBrushColor(USM.aewq());
+            cp.colorEdit.Color = GetBrushColor(USM.GetSellColor());
             cp.ShowDialog();
 
             if (cp.IsAccepted)
             {
-                USM.aewq(UFTH.GetDrawingBrushFromClr(cp.colorEdit.Color));     //MW
-                SellColorSquare = USM.aewq();
-                OrderEntryViewModel.frs(null, USM.aewq());         //OE
-                Application.Current.Resources["Ec_19"] = USM.aewq();
+                USM.SetSellColor(UFTH.GetDrawingBrushFromClr(cp.colorEdit.Color));     //MW
+                SellColorSquare = USM.GetSellColor();
+                OrderEntryViewModel.frs(null, USM.GetSellColor());         //OE
+                Application.Current.Resources["Ec_19"] = USM.GetSellColor();
             }
         }
 

@@ -11,14 +11,14 @@ namespace SyvaDex.UFT_Stores
         /// The watch's buy and sell colours and the market watch's buy and sell colours (the
         /// colour tab picks them): each getter returns what its setter kept.
         /// </summary>
-        public static System.Windows.Media.Brush aiyn() => watchBuyColor;
-        public static void aewk(System.Windows.Media.Brush brush) => watchBuyColor = brush;
-        public static System.Windows.Media.Brush aewm() => watchSellColor;
-        public static void aewm(System.Windows.Media.Brush brush) => watchSellColor = brush;
-        public static System.Windows.Media.Brush aewo() => buyColor;
-        public static void aewo(System.Windows.Media.Brush brush) => buyColor = brush;
-        public static System.Windows.Media.Brush aewq() => sellColor;
-        public static void aewq(System.Windows.Media.Brush brush) => sellColor = brush;
+        public static System.Windows.Media.Brush GetWatchBuyColor() => watchBuyColor;
+        public static void SetWatchBuyColor(System.Windows.Media.Brush brush) => watchBuyColor = brush;
+        public static System.Windows.Media.Brush GetWatchSellColor() => watchSellColor;
+        public static void SetWatchSellColor(System.Windows.Media.Brush brush) => watchSellColor = brush;
+        public static System.Windows.Media.Brush GetBuyColor() => buyColor;
+        public static void SetBuyColor(System.Windows.Media.Brush brush) => buyColor = brush;
+        public static System.Windows.Media.Brush GetSellColor() => sellColor;
+        public static void SetSellColor(System.Windows.Media.Brush brush) => sellColor = brush;
 
         /// <summary>
         /// Grid layout copied from one market watch ("copy view"), pasted onto other market watch
@@ -32,7 +32,7 @@ namespace SyvaDex.UFT_Stores
         /// The market watch rows linked to the exported workbook; NorenLinkStore clears them when
         /// the add-in goes away or the workbook file is gone.
         /// </summary>
-        public static System.Collections.Generic.List<MarketWatchItem> aewj()
+        public static System.Collections.Generic.List<MarketWatchItem> GetExcelLinkedItems()
         {
             return ExcelLinkedItems;
         }
