@@ -12,7 +12,7 @@ namespace SyvaDex.UFT_Stores
         /// centred on the strike nearest the reference future's (else the underlying's) price.
         /// Null when there are no scrips.
         /// </summary>
-        private List<OpChainItem> aizw()
+        private List<OpChainItem> BuildChainRows()
         {
             if (chainScrips == null || chainScrips.Count == 0)
                 return null;

@@ -187,7 +187,7 @@ namespace SyvaDex.UFT_Stores
                     {
                         iDepth = 0;
                     }
-                    young();
+                    LoadOptionChainDelayed();
                 }
             }
         }
@@ -243,7 +243,7 @@ namespace SyvaDex.UFT_Stores
                 OnPropertyChanged("selectedExpiry");
                 if (!string.IsNullOrEmpty(_selectedExpiry))
                 {
-                    young();
+                    LoadOptionChainDelayed();
                 }
             }
         }
@@ -499,7 +499,7 @@ namespace SyvaDex.UFT_Stores
                 // calls from loading twice.
                 this.selectedExpiry = this.expDateSrc[0];
             }
-            young();
+            LoadOptionChainDelayed();
         }
         internal void BuildLVT(MarketWatchItem scrip)
         {
@@ -555,7 +555,7 @@ namespace SyvaDex.UFT_Stores
             {
                 this.selectedExpiry = scrip.ScripInfo.ExpiryDate;
             }
-            young();
+            LoadOptionChainDelayed();
         }
 
         private void UpdateUnderlying()
@@ -974,7 +974,7 @@ namespace SyvaDex.UFT_Stores
         /// <summary>
         /// Delay during the load of option chain
         /// </summary>
-        public void young()
+        public void LoadOptionChainDelayed()
         {
             // Only one load may be pending at a time; the flag is cleared only inside the delayed
             // callback below.
@@ -1059,7 +1059,7 @@ namespace SyvaDex.UFT_Stores
             try
             {
                 this.chainScrips = li;
-                var items = aizw();
+                var items = BuildChainRows();
                 if (items == null)
                 {
                     return;
