@@ -408,7 +408,7 @@ namespace SyvaDex
                     remarks = pair.Value;
                 }
             }
-            return ScripAlertUtil.agjd(exchange, token, alertValue, condition, remarks);
+            return ScripAlertUtil.PlaceScripAlert(exchange, token, alertValue, condition, remarks);
         }
 
         public List<ScripData> GetScripInfoFrmUniqueKey(string key)

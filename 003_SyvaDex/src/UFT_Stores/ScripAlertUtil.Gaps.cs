@@ -12,7 +12,7 @@ namespace SyvaDex.UFT_Stores
         /// server's status is logged by RedditAlerts. False when the scrip is unknown or the
         /// request could not be sent.
         /// </summary>
-        public static bool agjd(string exchange, string token, double alertValue, string condition, string remarks)
+        public static bool PlaceScripAlert(string exchange, string token, double alertValue, string condition, string remarks)
         {
             MarketWatchItem item = ScripsStore.GetByToken(exchange, token);
             if (item?.ScripInfo == null || string.IsNullOrEmpty(condition))
