@@ -10,7 +10,7 @@ namespace SyvaDex
 {
     public sealed partial class CloseLineBook : UFT_DocumentPanel
     {
-        public CloseLineBookViewModel ksy;
+        public CloseLineBookViewModel viewModel;
 
         public CloseLineBook()
         {
@@ -19,9 +19,9 @@ namespace SyvaDex
             // binds to the same object and sees the same entries and state.
             if (NorenStores.closeLineBookViewModel == null)
                 NorenStores.closeLineBookViewModel = new CloseLineBookViewModel();
-            this.ksy = NorenStores.closeLineBookViewModel;
-            this.DataContext = (object)this.ksy;
-            this.ksy.OnCmdScripAlert(this);
+            this.viewModel = NorenStores.closeLineBookViewModel;
+            this.DataContext = (object)this.viewModel;
+            this.viewModel.OnCmdScripAlert(this);
             this.LinesView.SetOnClearFilterCallBack(new Action(this.OnClearFilter));
         }
 
