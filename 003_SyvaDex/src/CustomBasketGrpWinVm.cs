@@ -710,11 +710,11 @@ namespace SyvaDex
             pLoadLinesToCsb(lines);
         }
 
-        internal void pLoadLinesToCsb(List<LineBookItem> bja)
+        internal void pLoadLinesToCsb(List<LineBookItem> lines)
         {
             try
             {
-                if(bja == null || bja.Count == 0)
+                if(lines == null || lines.Count == 0)
                 {
                     pNoLinesSelected();
                     return;
@@ -722,7 +722,7 @@ namespace SyvaDex
 
                 // Eligible lines are grouped and paired into new basket entries, and each rejected
                 // line is logged through perrsolve.
-                paMultipleRefreshCustBskt(bja);
+                paMultipleRefreshCustBskt(lines);
 
                 if(srcGrpItems.Count == 0)
                 {
@@ -848,14 +848,14 @@ namespace SyvaDex
             }
         }
 
-        internal bool paMultipleRefreshCustBskt(List<LineBookItem> bja)
+        internal bool paMultipleRefreshCustBskt(List<LineBookItem> lines)
         {
-            if(bja == null || bja.Count == 0) return false;
+            if(lines == null || lines.Count == 0) return false;
 
             //prevalidate lines and group by mktwtch and transaction type
             Dictionary<string, List<LineBookItem>> mktTransWatch = new Dictionary<string, List<LineBookItem>>();
 
-            foreach(var lnOrd in bja)
+            foreach(var lnOrd in lines)
             {
                 // Each check below logs the line and skips it, so one bad line does not stop the
                 // others.
@@ -1330,7 +1330,7 @@ namespace SyvaDex
             UFT_Helper.ShowLogMessage(sRem, string.Empty, LogMsgType.Error);
         }
 
-        private void perrsolve(List<LineBookItem> aa, string bja)
+        private void perrsolve(List<LineBookItem> aa, string reason)
         {
             if(aa == null || aa.Count == 0) return;
 
@@ -1341,7 +1341,7 @@ namespace SyvaDex
                 txt = txt + u.BasketOrdId + "-" + u.LineOrdId + ",";
             }
 
-            txt = txt + ") : " + bja;
+            txt = txt + ") : " + reason;
             perrsolve(txt);
         }
 
@@ -1354,11 +1354,11 @@ namespace SyvaDex
         }
 
         //close the window and show the message afterwards
-        private void perrsolveDelayed(string bja)
+        private void perrsolveDelayed(string message)
         {
-            if(string.IsNullOrEmpty(bja)) return;
+            if(string.IsNullOrEmpty(message)) return;
             wnd.Close();
-            UFT_Helper.RunOnStaThreadWhenReady(80, () => UFT_Helper.ShowMessageBox(wnd, DValues.sMsgBoxTitleErr, bja, IconType.Error));
+            UFT_Helper.RunOnStaThreadWhenReady(80, () => UFT_Helper.ShowMessageBox(wnd, DValues.sMsgBoxTitleErr, message, IconType.Error));
         }
 
         //default bps, remarks
