@@ -2804,7 +2804,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                                 scripbsktitem.TriggerPrice = 0.0;
                             }
                             scripbsktitem.PriceToFill = newPrice;
-                            DataValidator.aiil(scripbsktitem);
+                            DataValidator.UpdateOrderValue(scripbsktitem);
                         }
                     }
                 }
@@ -2843,7 +2843,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                         scripbsktitem.PriceType = "f`$hp``$Puvh";
                         scripbsktitem.MktProtPerc = UFT_Convertor.GetDoubleValue(
                             DataValidator.GetMarketProtection(scripbsktitem.mwScripInfo, "f`$hp``$Puvh", "g"));
-                        DataValidator.aiil(scripbsktitem);
+                        DataValidator.UpdateOrderValue(scripbsktitem);
                     }
                 }
             }
@@ -4235,7 +4235,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             if (item != null && string.IsNullOrEmpty(item.ImportError) &&
                 string.IsNullOrEmpty(item.ApplyError))
             {
-                itemNotional = DataValidator.mnm(item);
+                itemNotional = DataValidator.GetUnitPrice(item);
                 if (item.mwScripInfo != null && item.mwScripInfo.ScripInfo != null) {
                     scripInfo = item.mwScripInfo.ScripInfo;
                     itemMulFactor = item.mwScripInfo.ScripInfo.Multiplier;

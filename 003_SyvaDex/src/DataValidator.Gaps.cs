@@ -414,7 +414,7 @@ namespace SyvaDex
         /// Whether a pending request may be sent for the (parent) line: an empty answer allows it,
         /// otherwise the answer says why not (the line is no longer tradable).
         /// </summary>
-        public static string mnm(string pendingRequest, UFT_Stores.LineBookItem line)
+        public static string GetInactiveLineReason(string pendingRequest, UFT_Stores.LineBookItem line)
         {
             if (line == null || IsActiveStatus(line.Status))
                 return string.Empty;
@@ -552,7 +552,7 @@ namespace SyvaDex
         /// The price one unit of a basket item is valued at: its price to fill, or the last
         /// traded price for a market order.
         /// </summary>
-        public static double mnm(BasketItemData item)
+        public static double GetUnitPrice(BasketItemData item)
         {
             if (item == null)
                 return 0;
@@ -564,13 +564,13 @@ namespace SyvaDex
         /// <summary>
         /// Recomputes the order value of a basket item after its price changed.
         /// </summary>
-        public static void aiil(BasketItemData item)
+        public static void UpdateOrderValue(BasketItemData item)
         {
             if (item == null)
                 return;
             var scrip = item.mwScripInfo?.ScripInfo;
             long qty = scrip != null ? MilaBex.UFT_Convertor.GetActualQty(item.QtyToFill, scrip) : item.QtyToFill;
-            item.OrdValue = mnm(item) * qty * (scrip != null && scrip.Multiplier > 0 ? scrip.Multiplier : 1);
+            item.OrdValue = GetUnitPrice(item) * qty * (scrip != null && scrip.Multiplier > 0 ? scrip.Multiplier : 1);
         }
     
 

@@ -393,7 +393,7 @@ namespace SyvaDex.UFT_Stores
                 LineBookItem luy = NorenStores.bluStore.GetBluBkLine(sAcctId, sBaskOrdID, string.Empty);
                 if (luy != null)
                 {
-                    return DataValidator.mnm(strPendBlu, luy);
+                    return DataValidator.GetInactiveLineReason(strPendBlu, luy);
                 }
             }
             return string.Empty;
