@@ -256,7 +256,7 @@ namespace SyvaDex
         /// The regions of a broker were stored again (EntityStore.StoreRegions): the branch list is
         /// read anew.
         /// </summary>
-        public void mvg()
+        public void OnRegionsStored()
         {
             OnPropertyChanged(nameof(BranchIdList));
         }

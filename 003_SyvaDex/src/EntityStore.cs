@@ -524,7 +524,7 @@ internal sealed partial class EntityStore
         }
         if (NorenStores.dealerDetailsViewModel != null)
         {
-            NorenStores.dealerDetailsViewModel.mvg();
+            NorenStores.dealerDetailsViewModel.OnRegionsStored();
         }
         if (NorenStores.accountDetailsViewModel != null)
         {
