@@ -8,7 +8,7 @@ internal sealed partial class EntityStore
     /// The client search prefix of the user's preferences (the presets' search prefix, aban):
     /// a plug-in's client search starts from it.
     /// </summary>
-    public string aijg()
+    public string GetClientSearchPrefix()
     {
         return NorenStores.settingsStore.GetValue(UFTConstants.aban, string.Empty);
     }
@@ -17,7 +17,7 @@ internal sealed partial class EntityStore
     /// Set when the user's role has the IVR (call and trade) right; LoginHelper then registers
     /// the handlers of the server's call start and stop requests.
     /// </summary>
-    public bool nka;
+    public bool IsIvrEnabled;
 
     /// <summary>
     /// Admin view of the client search: unless the search is for a logout, it offers only the

@@ -362,7 +362,7 @@ namespace SyvaDex
 
             if (UFT_Helper.IsRoleEnabled(n.cor(-184455757)))
             {
-                NorenStores.entityStore.nka = true;
+                NorenStores.entityStore.IsIvrEnabled = true;
                 ReqBroker.Register_IVR_StartCALL(NorenStores.entityStore.MessageUtilityForSubscribeClient);
                 ReqBroker.Register_IVR_StopCALL(NorenStores.entityStore.MessageUtilityForUnsubscribeClient);
             }

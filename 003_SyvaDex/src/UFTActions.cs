@@ -115,7 +115,7 @@ namespace SyvaDex
 
         public string GetClientSearchPrefix()
         {
-            return NorenStores.entityStore.aijg();
+            return NorenStores.entityStore.GetClientSearchPrefix();
         }
 
         public void UpdateLastSelectedCliId(string clientId)
