@@ -55,7 +55,7 @@ public sealed class ExchMsgViewModel : BaseWinViewModel
     /// Reply of the historical exchange messages request: each message goes to the log the way a
     /// live exchange message does (NorenUFTHandler.OnExchMsgReceived).
     /// </summary>
-    public void qcx(ProtoBuf.IExtensible response, bool isEndOfResp, byte[] echoBack, byte[] payload)
+    public void OnHistoricalExchMessages(ProtoBuf.IExtensible response, bool isEndOfResp, byte[] echoBack, byte[] payload)
     {
         if (isEndOfResp)
         {
@@ -71,7 +71,7 @@ public sealed class ExchMsgViewModel : BaseWinViewModel
     /// <summary>
     /// Clears the exchange messages already in the log, before the historical ones are asked for.
     /// </summary>
-    public void qdb()
+    public void ClearExchMessages()
     {
         NorenWindowObjects.logger?.ClearLogs(ResourceConstants.ExchangeMessageColumn);
     }
@@ -92,9 +92,9 @@ public sealed class ExchMsgViewModel : BaseWinViewModel
     /// </summary>
     public void GetExchMessages()
     {
-        NorenStores.exchMsgViewModel.qdb();
+        NorenStores.exchMsgViewModel.ClearExchMessages();
         // Exchange may still be null if the user picked nothing; it is passed through as is.
-        ReqBroker.GetHistoricalExchMessages(NorenStores.exchMsgViewModel.qcx, Exchange);
+        ReqBroker.GetHistoricalExchMessages(NorenStores.exchMsgViewModel.OnHistoricalExchMessages, Exchange);
         _exchWin.Close();
     }
 
