@@ -24,7 +24,7 @@ namespace SyvaDex
                     var richTextBox = (RichTextBox) _;
                     // A null value is converted as an empty string; if the parsed root is not a
                     // FlowDocument, the box gets a null document.
-                    var document = XamlReader.Parse(HtmlToXamlConverter.ojn((uiPropertyArgs.NewValue ?? string.Empty).ToString(), true)) as FlowDocument;
+                    var document = XamlReader.Parse(HtmlToXamlConverter.ConvertHtmlToXaml((uiPropertyArgs.NewValue ?? string.Empty).ToString(), true)) as FlowDocument;
                     // Handlers must be attached before the document is shown, since links only
                     // open through OnRequestNavigate.
                     Init(document);

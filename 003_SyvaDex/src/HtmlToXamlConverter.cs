@@ -32,7 +32,7 @@ namespace SyvaDex
             ["h1"] = "32", ["h2"] = "24", ["h3"] = "18.72", ["h4"] = "16", ["h5"] = "13.28", ["h6"] = "10.72",
         };
 
-        public static string ojn(string htmlString, bool asFlowDocument)
+        public static string ConvertHtmlToXaml(string htmlString, bool asFlowDocument)
         {
             XmlElement html = ParseHtml(htmlString ?? string.Empty);
             var stylesheet = new CssStylesheet(html);
