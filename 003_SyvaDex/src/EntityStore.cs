@@ -532,7 +532,7 @@ internal sealed partial class EntityStore
         }
         if (NorenStores.investorDetailsViewModel != null)
         {
-            NorenStores.investorDetailsViewModel.ovg();
+            NorenStores.investorDetailsViewModel.OnRegionsStored();
         }
     }
 

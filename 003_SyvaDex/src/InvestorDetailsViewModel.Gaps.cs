@@ -6,7 +6,7 @@ namespace SyvaDex
         /// The regions of a broker were stored again (EntityStore.StoreRegions, as DealerDetailsViewModel.mvg):
         /// the window's bindings are read anew.
         /// </summary>
-        public void ovg()
+        public void OnRegionsStored()
         {
             OnPropertyChanged(string.Empty);
         }
