@@ -757,7 +757,7 @@ namespace SyvaDex
                     perrsolveDelayed(DValues.INF002);
                     return;
                 }
-                if(aa.addf == null || aa.addf.Count == 0) return;
+                if(aa.SubLineIds == null || aa.SubLineIds.Count == 0) return;
 
                 bIsCreateMode = false;
                 winTitle = "Update Basket " + aa.BasketOrdId;
@@ -769,7 +769,7 @@ namespace SyvaDex
                 long buyQty = 0, sellQty = 0;
                 string lineKey, subLineKey;
 
-                foreach(var bl in aa.addf)
+                foreach(var bl in aa.SubLineIds)
                 {
                     lineKey = $"{bl.BasketOrderId}-{bl.LineOrderId}";
                     subLineKey = $"{bl.BasketOrderId}-{bl.LineOrderId}-{bl.SubLineOrderId}";

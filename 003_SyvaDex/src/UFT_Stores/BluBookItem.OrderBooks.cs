@@ -9,7 +9,7 @@ namespace SyvaDex.UFT_Stores
         /// The basket's sub-lines as (basket, line, sub-line) ids, from its line data (the custom
         /// basket group's edit looks each one and its line up in the line map).
         /// </summary>
-        public List<OmsProtos.BasketOrderParams> addf
+        public List<OmsProtos.BasketOrderParams> SubLineIds
         {
             get
             {
