@@ -47,7 +47,7 @@ namespace SyvaDex
 
             // Registers this page with the shared view model, so later calls to the store can
             // reach it.
-            NorenStores.loginWindowViewModel.pox(this);
+            NorenStores.loginWindowViewModel.SetLoginPage(this);
         }
 
         private void SetupAppName()
@@ -121,7 +121,7 @@ namespace SyvaDex
 
             // The flag is set once the view has been built, so a return to this page only restores
             // the user id and skips the second setup.
-            if (!NorenStores.loginWindowViewModel.pnh)
+            if (!NorenStores.loginWindowViewModel.IsPageBuilt)
             {
                 // Runs at Background priority, so layout and rendering finish before the heavy
                 // view setup starts.
@@ -310,7 +310,7 @@ namespace SyvaDex
             }
 
             PinBox.Show();
-            NorenStores.loginWindowViewModel.pnh = true;
+            NorenStores.loginWindowViewModel.IsPageBuilt = true;
             RestoreUserId();
         }
 

@@ -75,7 +75,7 @@ namespace SyvaDex
                     NorenStores.settingsStore.SaveExchangeSettings(_selectedExchanges);
 
                     ScripsStore.BuildScripIndexes();
-                    NorenStores.loginWindowViewModel.ppc();
+                    NorenStores.loginWindowViewModel.OnDownloadFinished();
                     NorenStores.userData.BuildExchProducts();
                     NorenStores.userData.LoadExchInstruments();
 
@@ -214,7 +214,7 @@ namespace SyvaDex
             {
                 // Exchanges already in the map are skipped, so calling this again does not add
                 // duplicate rows.
-                if (ViewModel.poo.ContainsKey(liExch))
+                if (ViewModel.GridDataByExchange.ContainsKey(liExch))
                     continue;
 
                 var loFormData = new ExchListGridDataForm();
@@ -225,7 +225,7 @@ namespace SyvaDex
                     loFormData.CheckState = _selectedExchanges.Contains(liExch) ? true : false;
 
                 ViewModel.GridData.Add(loFormData);
-                ViewModel.poo.Add(loFormData.ExchName, loFormData);
+                ViewModel.GridDataByExchange.Add(loFormData.ExchName, loFormData);
             }
 
             // A stored value of -1 means the segment column is not grouped.
@@ -256,8 +256,8 @@ namespace SyvaDex
             if (ScripsStore.ExchDwnldInfos == null) return;
             foreach (var loExchItem in ScripsStore.ExchDwnldInfos)
             {
-                if (ViewModel.poo.ContainsKey(loExchItem.Key))
-                    ViewModel.poo[loExchItem.Key].Count = loExchItem.Value.ScripCount;
+                if (ViewModel.GridDataByExchange.ContainsKey(loExchItem.Key))
+                    ViewModel.GridDataByExchange[loExchItem.Key].Count = loExchItem.Value.ScripCount;
             }
         }
         #endregion

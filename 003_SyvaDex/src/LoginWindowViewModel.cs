@@ -19,13 +19,13 @@ namespace SyvaDex
         /// <summary>
         /// The rows of GridData by exchange name, so a row is added once per exchange.
         /// </summary>
-        public Dictionary<string, ExchListGridDataForm> poo = new Dictionary<string, ExchListGridDataForm>();
+        public Dictionary<string, ExchListGridDataForm> GridDataByExchange = new Dictionary<string, ExchListGridDataForm>();
 
         /// <summary>
         /// Set once the login page has built its view, so a return to the page only restores the
         /// user id.
         /// </summary>
-        public bool pnh;
+        public bool IsPageBuilt;
 
         public bool bAppClosing;
         public bool bLoadDisclaimer;
@@ -148,7 +148,7 @@ namespace SyvaDex
         /// <summary>
         /// Registers the login page that this model serves.
         /// </summary>
-        public void pox(LoginPage page)
+        public void SetLoginPage(LoginPage page)
         {
             _loginPage = page;
         }
@@ -157,7 +157,7 @@ namespace SyvaDex
         /// Runs when the contract download has finished and the main window is about to open:
         /// the loader goes away and the page no longer takes input.
         /// </summary>
-        public void ppc()
+        public void OnDownloadFinished()
         {
             ShowLoaderCtrl = Visibility.Hidden;
             loadText = string.Empty;

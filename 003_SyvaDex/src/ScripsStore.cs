@@ -254,7 +254,7 @@ namespace SyvaDex
 				// and the rest see 0 and keep their old time.
 				foreach (var exchCount in exchCounts)
 				{
-					if (NorenStores.loginWindowViewModel.poo.TryGetValue(exchCount.Key, out var gridData))
+					if (NorenStores.loginWindowViewModel.GridDataByExchange.TryGetValue(exchCount.Key, out var gridData))
 					{
 						gridData.Count = exchCount.Value;
 						SetExchDwnldInfo(exchCount.Key, exchCount.Value, true);
