@@ -155,7 +155,7 @@ namespace SyvaDex
         /// exception is reported and not rethrown, and any documents after the failing one are
         /// skipped.
         /// </summary>
-        internal void pwa()
+        internal void NotifyLayoutRestored()
         {
             try
             {
@@ -200,7 +200,7 @@ namespace SyvaDex
         /// A page is hidden when none of its groups has a visible link. A page with no groups is
         /// also hidden.
         /// </summary>
-        public void pwb()
+        public void HideEmptyRibbonPages()
         {
             foreach (UFT_RibbonPage item in pve.Items)
             {
@@ -296,19 +296,19 @@ namespace SyvaDex
         /// Changes the idle interval in minutes and restarts the countdown. A value of zero or
         /// less, or a non-blank UFTConfig.UnlockKey, leaves the timer unchanged.
         /// </summary>
-        public void pvz(long h)
+        public void SetIdleInterval(long minutes)
         {
-            if (h > 0 && string.IsNullOrWhiteSpace(UFTConfig.UnlockKey))
+            if (minutes > 0 && string.IsNullOrWhiteSpace(UFTConfig.UnlockKey))
             {
                 idleTimer.Stop();
-                idleTimer.Interval = TimeSpan.FromMinutes(h);
+                idleTimer.Interval = TimeSpan.FromMinutes(minutes);
                 idleTimer.Start();
             }
         }
 
         private void InitializeAfterLoad()
         {
-            pwb();
+            HideEmptyRibbonPages();
             NorenStores.mainWindowViewModel.IsRibonMin = NorenStores.settingsStore.GetValue(UFTConstants.aayf, true);
             NorenStores.mainWindowViewModel.IsRibonSimplified = NorenStores.settingsStore.GetValue(UFTConstants.aayg, false);
             NorenStores.orderBookViewModel?.OrderBookRefresh();
