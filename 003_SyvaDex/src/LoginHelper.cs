@@ -58,7 +58,7 @@ namespace SyvaDex
             // When the privilege-specific configuration arrives with entries, the two related
             // configuration requests are dropped without being counted, so the progress bar may
             // stop short of 100 percent.
-            if (obbj == UFTConstants.abfp && NorenStores.mainWindowViewModel.pwq.Count > 0)
+            if (obbj == UFTConstants.abfp && NorenStores.mainWindowViewModel.launchButtonData.Count > 0)
             {
                 pendingRequests.Remove(n.cor(-184456410));
                 pendingRequests.Remove(n.cor(-184456999));

@@ -38,9 +38,9 @@ namespace SyvaDex
             DataContext = NorenStores.mainWindowViewModel;
             NorenStores.mainWindowViewModel.AppName = UFTConfig.GetConfigValue(n.cor(-184302188))?.ToString();
             NorenStores.mainWindowViewModel.AppTitle = UFTConfig.AppTitle;
-            NorenStores.mainWindowViewModel.pwi = this;
+            NorenStores.mainWindowViewModel.mainWindow = this;
             _ = new SyvaDex.UTF_Helper.WindowResizer(this, puz);
-            NorenStores.mainWindowViewModel.pyb(this);
+            NorenStores.mainWindowViewModel.BindWindowCommands(this);
             pvx.Children.Add(NorenStores.uftStatusBar);
             pvb.Children.Add(NorenStores.indxBarCtrl);
             if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184451570)))
@@ -49,7 +49,7 @@ namespace SyvaDex
                 NorenStores.mainWindowViewModel.ShowTradeTickerBar = NorenStores.settingsStore.GetValue(UFTConstants.abce, false);
             }
             Icon = NorenStores.GetAppIcon();
-            UFT_DockWindow.SetOnDestroyCallBack(NorenStores.mainWindowViewModel.pyb);
+            UFT_DockWindow.SetOnDestroyCallBack(NorenStores.mainWindowViewModel.ClosePanel);
             // Input tracking is attached only when UFTConfig.UnlockKey is blank. Otherwise the idle
             // timer is never reset by user input.
             if (string.IsNullOrWhiteSpace(UFTConfig.UnlockKey))

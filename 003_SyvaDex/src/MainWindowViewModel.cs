@@ -29,7 +29,7 @@ namespace SyvaDex
     public sealed partial class MainWindowViewModel : BaseWinViewModel
     {
         #region PrivateVariables
-        public MainWindow pwi;
+        public MainWindow mainWindow;
         DispatcherTimer _clockTimer;
         private int _networkState = -1;
         private bool _showScripBasket = true;
@@ -37,7 +37,7 @@ namespace SyvaDex
         private string _selectedWorkSpace;
         private ObservableCollection<UFT_DockWindow> _documentList;
         private List<string> _themeList;
-        internal Dictionary<string, string> pwq;
+        internal Dictionary<string, string> launchButtonData;
         private string _appTitle;
         private string _appName;
         private bool _newNotify;
@@ -72,7 +72,7 @@ namespace SyvaDex
         private bool _showPaymentGateWay;
         private bool _showBackOffice;
         private bool _showMasterPos;
-        public bool pxz;
+        public bool _mainWindowLoaded;
         #endregion
 
         #region PublicConstructor
@@ -91,13 +91,13 @@ namespace SyvaDex
             ThemeList = new List<string>(NorenStores.settingsStore.ThemeNames.Keys);
 
             DocumentList = new ObservableCollection<UFT_DockWindow> { };
-            pwq = new Dictionary<string, string>();
+            launchButtonData = new Dictionary<string, string>();
             bEnableNotification = NorenStores.settingsStore.GetValue(UFTConstants.aazq, true);
             bShowStsBar = NorenStores.settingsStore.GetValue(UFTConstants.aayv, true);
 
             // Status-bar visibility is read from the saved settings before the lock rule below; if
             // the settings return null, every item keeps its default of visible.
-            pyb();
+            LoadStatusBarSettings();
             // Locking is allowed only when this config value is empty or whitespace.
             bAllowLock = string.IsNullOrWhiteSpace(UFTConfig.UnlockKey) ? true : false;
 
@@ -561,12 +561,12 @@ namespace SyvaDex
         /// </summary>
         public bool bMainWindowLoaded
         {
-            get => pxz;
+            get => _mainWindowLoaded;
             set
             {
-                if (pxz == value)
+                if (_mainWindowLoaded == value)
                     return;
-                pxz = value;
+                _mainWindowLoaded = value;
                 OnPropertyChanged(nameof(bMainWindowLoaded));
                 if (bMainWindowLoaded)
                     NorenHandlerData.priority = DispatcherPriority.Background;
@@ -589,52 +589,52 @@ namespace SyvaDex
         /// empty list hides all of them. The app-name entry is matched by the property name itself,
         /// not a short key.
         /// </summary>
-        public void pyb()
+        public void LoadStatusBarSettings()
         {
-            var airr = NorenStores.settingsStore.LoadStoredList();
-            if (airr == null) { return; }
-            bShowUserId = airr.Contains("BtnU")
+            var storedList = NorenStores.settingsStore.LoadStoredList();
+            if (storedList == null) { return; }
+            bShowUserId = storedList.Contains("BtnU")
                 ? true
                 : false;
-            bShowAppName = airr.Contains(nameof(AppName))
+            bShowAppName = storedList.Contains(nameof(AppName))
                 ? true
                 : false;
-            bShowTime = airr.Contains("BtnT")
+            bShowTime = storedList.Contains("BtnT")
                 ? true
                 : false;
-            bShowWSpace = airr.Contains("BtnW")
+            bShowWSpace = storedList.Contains("BtnW")
                 ? true
                 : false;
-            bShowAlert = airr.Contains("ALIU")
+            bShowAlert = storedList.Contains("ALIU")
                 ? true
                 : false;
-            bShowDiagno = airr.Contains("BtnD")
+            bShowDiagno = storedList.Contains("BtnD")
                 ? true
                 : false;
-            bShowLock = airr.Contains("Lock")
+            bShowLock = storedList.Contains("Lock")
                 ? true
                 : false;
-            bShowOpView = airr.Contains("BtOp")
+            bShowOpView = storedList.Contains("BtOp")
                 ? true
                 : false;
-            bShowPref = airr.Contains("BtnP")
+            bShowPref = storedList.Contains("BtnP")
                 ? true
                 : false;
-            bShowNorenLink = airr.Contains("BtnN")
+            bShowNorenLink = storedList.Contains("BtnN")
                 ? true
                 : false;
         }
         /// <summary>
         /// Binds the window commands to this window. A null window leaves all commands unset.
         /// </summary>
-        public void pyb(Window pvf)
+        public void BindWindowCommands(Window window)
         {
-            if (pvf == null) { return; }
-            cmdMin = new RelayCommand(() => pvf.WindowState = WindowState.Minimized);
+            if (window == null) { return; }
+            cmdMin = new RelayCommand(() => window.WindowState = WindowState.Minimized);
             cmdMax
                  = new RelayCommand
-                 (() => pvf.WindowState ^= WindowState.Maximized);
-            cmdClose = new RelayCommand(() => pvf.Close());
+                 (() => window.WindowState ^= WindowState.Maximized);
+            cmdClose = new RelayCommand(() => window.Close());
             cmdLoadWorkSpace = new RelayCommand(() => LoadSelectedWorkSpace());
             cmdDockAllWin = new RelayCommand(() => DockAllWindows());
             cmdQuickAToolbar = new RelayCommand(() => ToggleQuickAccessToolbar());
@@ -677,7 +677,7 @@ namespace SyvaDex
             {
                 if (item.DockItemState == DockItemState.Floating)
                 {
-                    pwi.pvs.DockController.Dock(item, pwi.pvu, DockType.Fill);
+                    mainWindow.pvs.DockController.Dock(item, mainWindow.pvu, DockType.Fill);
                 }
             }
         }
@@ -685,7 +685,7 @@ namespace SyvaDex
         /// Pushes the current chart theme into every WebCharts panel and reloads only those whose
         /// theme differs, which avoids needless reloads.
         /// </summary>
-        public void pye()
+        public void UpdateChartThemes()
         {
             foreach (var item in DocumentList)
             {
@@ -740,9 +740,9 @@ namespace SyvaDex
             // instead. An invalid format is swallowed so the timer keeps ticking.
             try
             {
-                if (pwi.pvc.Tag != null)
+                if (mainWindow.pvc.Tag != null)
                     SystemTime = ScripsStore.SelectedKey == "DAT"
-                    ? DateTime.Now.ToString(pwi.pvc.Tag.ToString())
+                    ? DateTime.Now.ToString(mainWindow.pvc.Tag.ToString())
                     : ScripsStore.xyg;
             }
             catch { }
@@ -757,7 +757,7 @@ namespace SyvaDex
         /// "Category|Title[|HR]"; a Name without "|" goes into category "ORG". Entries with an
         /// empty Name or Data are skipped.
         /// </summary>
-        public void pyb(ConfigData entry)
+        public void AddLaunchButton(ConfigData entry)
         {
             if (entry == null) { return; }
             if (string.IsNullOrWhiteSpace(entry.Name) ||
@@ -806,17 +806,17 @@ namespace SyvaDex
             {
                 // The first button wins for each title, so a duplicate title still adds a button,
                 // but its click launches the data of the first one.
-                if (!pwq.ContainsKey(Title))
-                    pwq.Add(Title, btnItem.Tag.ToString());
+                if (!launchButtonData.ContainsKey(Title))
+                    launchButtonData.Add(Title, btnItem.Tag.ToString());
             }
             catch { }
             bool found = false;
             // The button goes into the existing group whose Tag matches the category, and a new
             // group is created only for the first button of a category. Every group must be a
             // UFT_RibbonPageGroup, or the cast throws.
-            for (int i = 0; i < pwi.pvn.Groups.Count; i++)
+            for (int i = 0; i < mainWindow.pvn.Groups.Count; i++)
             {
-                UFT_RibbonPageGroup grp = (UFT_RibbonPageGroup)pwi.pvn.Groups[i];
+                UFT_RibbonPageGroup grp = (UFT_RibbonPageGroup)mainWindow.pvn.Groups[i];
                 if (grp.Tag?.ToString() == Category)
                 {
                     grp.Items.Add(btnItem);
@@ -828,7 +828,7 @@ namespace SyvaDex
             {
                 var group = new UFT_RibbonPageGroup { Tag = Category };
                 group.Items.Add(btnItem);
-                pwi.pvn.Groups.Add(group);
+                mainWindow.pvn.Groups.Add(group);
             }
         }
         private static void OnLaunchItemClick(object sender, ItemClickEventArgs e)
@@ -836,7 +836,7 @@ namespace SyvaDex
             if (sender is BarButtonItem item)
             {
                 _lastLaunchedItem = item.Content.ToString();
-                NorenStores.mainWindowViewModel.pyb(_lastLaunchedItem);
+                NorenStores.mainWindowViewModel.LaunchWebPage(_lastLaunchedItem);
             }
         }
 
@@ -844,13 +844,13 @@ namespace SyvaDex
         /// Launches a registered web page by button title. The handshake runs asynchronously, and a
         /// true result means only that the request was sent.
         /// </summary>
-        public bool pyb(string Name)
+        public bool LaunchWebPage(string Name)
         {
             if (string.IsNullOrWhiteSpace(Name))
                 return false;
-            if (pwq.ContainsKey(Name))
+            if (launchButtonData.ContainsKey(Name))
             {
-                ReqBroker.GetHandShakeToken(pyb, pwq[Name], string.Empty);
+                ReqBroker.GetHandShakeToken(HandShakeTokenReceived, launchButtonData[Name], string.Empty);
                 return true;
             }
             return false;
@@ -862,7 +862,7 @@ namespace SyvaDex
         /// Handshake reply handler. The whole body is marshalled to the UI thread because it opens
         /// windows and writes logs. The data holds "Url|Parameters|Node" as ASCII.
         /// </summary>
-        public static void pyb(IExtensible proto_type, bool isEncrypted, byte[] data, byte[] identifier)
+        public static void HandShakeTokenReceived(IExtensible proto_type, bool isEncrypted, byte[] data, byte[] identifier)
         {
             Application.Current.Dispatcher.Invoke(() =>
             {
@@ -957,15 +957,15 @@ namespace SyvaDex
         /// the app status is Trading. The pop-up window is created on first use and reused
         /// afterwards.
         /// </summary>
-        public void aimc(string pcsg)
+        public void ShowPopupAlert(string message)
         {
             if (!bEnableNotification)
                 return;
-            if (string.IsNullOrEmpty(pcsg)) { return; }
+            if (string.IsNullOrEmpty(message)) { return; }
             if (NorenStores.AppStatus == NorenConstants.AppStatus.Trading) { return; }
             if (NorenStores.NorenWindows.popupAlerts == null)
                 NorenStores.NorenWindows.popupAlerts = new PopupAlerts();
-            NorenStores.NorenWindows.popupAlerts.ShowCaptionAlert(pcsg);
+            NorenStores.NorenWindows.popupAlerts.ShowCaptionAlert(message);
         }
         #endregion
 
@@ -974,16 +974,16 @@ namespace SyvaDex
         /// stored windows, which are keyed by caption. It returns false only for null; a failure
         /// partway is logged and still returns true, so later removals may not have run.
         /// </summary>
-        public bool pyb(UFT_DockWindow pydb)
+        public bool ClosePanel(UFT_DockWindow dockWindow)
         {
             try
             {
-                if (pydb == null)  // Safety check
+                if (dockWindow == null)  // Safety check
                     return false;
 
-                NorenStores.NorenWindows.mainWindow.pvs.DockController.RemovePanel(pydb);
-                DocumentList.Remove(pydb);
-                NorenStores.uftWorkSpace.agyp.Remove(pydb.WinCaption);
+                NorenStores.NorenWindows.mainWindow.pvs.DockController.RemovePanel(dockWindow);
+                DocumentList.Remove(dockWindow);
+                NorenStores.uftWorkSpace.agyp.Remove(dockWindow.WinCaption);
             }
             catch (Exception ex)
             {
@@ -996,7 +996,7 @@ namespace SyvaDex
         /// Applies the ticker-bar choice to the view right away and saves it under its settings
         /// key.
         /// </summary>
-        public void pyb(bool showNoshTickerBar)
+        public void SetTradeTickerBarVisible(bool showNoshTickerBar)
         {
             ShowTradeTickerBar = showNoshTickerBar;
             NorenStores.settingsStore.SetValue(UFTConstants.abce

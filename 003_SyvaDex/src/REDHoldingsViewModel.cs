@@ -1605,7 +1605,7 @@ public sealed partial class REDHoldingsViewModel : BaseTimerViewModel
         {
             string handshakeRequest = NorenStores.userData.UserSessionID + "|admin:" + edisAccountId;
             handshakeRequest += (NorenStores.userData.ajdq() ? ("|txtsymbol=") : string.Empty);
-            MilaBex.ReqBroker.GetHandShakeToken(MainWindowViewModel.pyb, handshakeRequest, string.Empty);
+            MilaBex.ReqBroker.GetHandShakeToken(MainWindowViewModel.HandShakeTokenReceived, handshakeRequest, string.Empty);
         }
     }
 

@@ -456,7 +456,7 @@ namespace SyvaDex
                     {
                         string jKey = NorenStores.userData.UserSessionID + "|" +  NorenStores.entityStore.GetActiveAccounts()[0];
                         jKey += (NorenStores.userData.isTOTPsetForMF() == true) ? "|True" : String.Empty;
-                        MilaBex.ReqBroker.GetHandShakeToken(MainWindowViewModel.pyb, jKey, string.Empty);
+                        MilaBex.ReqBroker.GetHandShakeToken(MainWindowViewModel.HandShakeTokenReceived, jKey, string.Empty);
                     }
                 }
             }

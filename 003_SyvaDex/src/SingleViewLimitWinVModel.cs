@@ -632,7 +632,7 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 
 	private void AddFunds()
 	{
-		if (!NorenStores.mainWindowViewModel.pyb(n.cor(-184331823)))
+		if (!NorenStores.mainWindowViewModel.LaunchWebPage(n.cor(-184331823)))
 		{
 			UFT_Invoker.InvokeWindow_SecureUrlLauncher(null, null, null, 1, n.cor(-184504827), false);
 		}

@@ -520,7 +520,7 @@ namespace SyvaDex
             NorenStores.bluColorCustViewModel.SetAtIndex(BrineLor.ClrCancelOrder, BrineLor.ClrCancelOrderColor1, BrineLor.ClrCancelOrderColor2, ColorCustomize.CancelOrder);
             NorenStores.bluColorCustViewModel.SetAtIndex(BrineLor.ClrRejectedOrder, BrineLor.ClrRejectedOrderColor1, BrineLor.ClrRejectedOrderColor2, ColorCustomize.Rejectedrder);
             NorenStores.bluColorCustViewModel.SetAtIndex(BrineLor.ClrAlert, BrineLor.ClrAlertColor1, BrineLor.ClrAlertColor2, ColorCustomize.BluAlert);
-            NorenStores.mainWindowViewModel?.pye();
+            NorenStores.mainWindowViewModel?.UpdateChartThemes();
         }
         /// <summary>
         /// When includeInThreadSafeCmd is true, the entry is marshalled synchronously onto the UI

@@ -1637,11 +1637,11 @@ namespace SyvaDex.UFT_Stores
         {
             if (this.IsTradeTickerChecked)
             {
-                NorenStores.mainWindowViewModel.pyb(true);
+                NorenStores.mainWindowViewModel.SetTradeTickerBarVisible(true);
             }
             else
             {
-                NorenStores.mainWindowViewModel.pyb(false);
+                NorenStores.mainWindowViewModel.SetTradeTickerBarVisible(false);
             }
 
         }

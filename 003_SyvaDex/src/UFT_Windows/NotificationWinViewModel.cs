@@ -99,7 +99,7 @@ namespace SyvaDex.UFT_Windows
                 notifyObjDict[notifyKey].notifyCount++;
                 // Assumes qxr is already set; the notifyPending setter checks it for null, but
                 // this line does not.
-                NorenStores.mainWindowViewModel.aimc(message);
+                NorenStores.mainWindowViewModel.ShowPopupAlert(message);
             }
         }
         public void AddNorifyMessageHold(string notifyKey, string message, string messageToPop)
