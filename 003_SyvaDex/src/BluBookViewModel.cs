@@ -169,7 +169,7 @@ namespace SyvaDex
             if (NorenStores.modifyAcceptRejectViewModel == null)
                 NorenStores.modifyAcceptRejectViewModel = new ModifyAcceptRejectViewModel();
 
-            NorenStores.modifyAcceptRejectViewModel.qge();
+            NorenStores.modifyAcceptRejectViewModel.DropStaleRequests();
 
             NorenStores.bluStore.pqf(true);
         }

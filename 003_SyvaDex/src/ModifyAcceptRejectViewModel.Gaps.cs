@@ -21,7 +21,7 @@ namespace SyvaDex
         /// <summary>
         /// A modify request arrived: its messages are kept under the basket id.
         /// </summary>
-        public void qfv(OmsProtos.BluBroadcastInfo info, List<Msg> messages)
+        public void StoreModifyRequest(OmsProtos.BluBroadcastInfo info, List<Msg> messages)
         {
             if (info == null) return;
             requestMessages[info.BasketOrderId.ToString()] = messages ?? new List<Msg>();
@@ -30,9 +30,9 @@ namespace SyvaDex
         /// <summary>
         /// A modify request arrived while the window is open: it goes straight into the window.
         /// </summary>
-        public void qfu(OmsProtos.BluBroadcastInfo info, List<Msg> messages)
+        public void ShowModifyRequest(OmsProtos.BluBroadcastInfo info, List<Msg> messages)
         {
-            qfv(info, messages);
+            StoreModifyRequest(info, messages);
             FillData(info);
         }
 
@@ -40,7 +40,7 @@ namespace SyvaDex
         /// The basket's request was answered elsewhere: it leaves the pending requests, and the
         /// window is cleared when it showed that basket.
         /// </summary>
-        public void qfu(OmsProtos.BasketOrderParams basketParams)
+        public void RemoveRequest(OmsProtos.BasketOrderParams basketParams)
         {
             if (basketParams == null) return;
             string basketId = basketParams.BasketOrderId.ToString();
@@ -53,7 +53,7 @@ namespace SyvaDex
         /// <summary>
         /// Selects the first line of the selected basket.
         /// </summary>
-        public void qgl()
+        public void SelectFirstLine()
         {
             SelectedLineItem = SelectedItem?.LineData?.FirstOrDefault();
         }
@@ -61,7 +61,7 @@ namespace SyvaDex
         /// <summary>
         /// Brings the window to the front.
         /// </summary>
-        public void qgi()
+        public void ActivateWindow()
         {
             NorenStores.NorenWindows.modifyAcceptRejectWin?.Activate();
         }
@@ -70,7 +70,7 @@ namespace SyvaDex
         /// After the baskets were requested again: pending requests of baskets no longer in the
         /// book are dropped.
         /// </summary>
-        public void qge()
+        public void DropStaleRequests()
         {
             foreach (string basketId in CurrentBasketOrdsIds.ToList())
             {

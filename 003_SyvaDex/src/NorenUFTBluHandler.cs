@@ -163,7 +163,7 @@ namespace SyvaDex
                 // Both views are optional; the null-conditional calls skip whichever one is not
                 // set.
                 NorenStores.acceptRejectViewModel?.RemoveBasketOrder(basketParams, OrderInfo.Blu);
-                NorenStores.modifyAcceptRejectViewModel?.qfu(basketParams);
+                NorenStores.modifyAcceptRejectViewModel?.RemoveRequest(basketParams);
 
                 // For baskets owned by someone else, RemoveBlUFromTable always runs for admins and super-admins,
                 // or when ahgq lacks the entry. For everyone else it runs only on a grabbed
@@ -506,21 +506,21 @@ namespace SyvaDex
                 if (CSBCreateItem.HandleBasketModifyRequest(broadcastInfo, messages)) return;
                 if (NorenStores.NorenWindows.modifyAcceptRejectWin is null) NorenStores.NorenWindows.modifyAcceptRejectWin = new ModifyAcceptRejectWin();
 
-                NorenStores.modifyAcceptRejectViewModel.qfv(broadcastInfo, messages);
+                NorenStores.modifyAcceptRejectViewModel.StoreModifyRequest(broadcastInfo, messages);
                 // Only once the app is Ready. When UFT_Helper.aitr() holds, qfu runs at once;
                 // otherwise the work is handed to UFT_Helper.RunOnStaThreadWhenReady with 150.
                 if (NorenStores.AppStatus == NorenConstants.AppStatus.Ready)
                 {
                     if (UFT_Helper.aitr())
                     {
-                        NorenStores.modifyAcceptRejectViewModel.qfu(broadcastInfo, messages);
+                        NorenStores.modifyAcceptRejectViewModel.ShowModifyRequest(broadcastInfo, messages);
                         return;
                     }
                     UFT_Helper.RunOnStaThreadWhenReady(150, () =>
                     {
                         UFT_Invoker.InvokeWindow_ModifyAcceptReject(broadcastInfo);
-                        NorenStores.modifyAcceptRejectViewModel.qgl();
-                        NorenStores.modifyAcceptRejectViewModel.qgi();
+                        NorenStores.modifyAcceptRejectViewModel.SelectFirstLine();
+                        NorenStores.modifyAcceptRejectViewModel.ActivateWindow();
                     });
                 }
             });
