@@ -33,14 +33,14 @@ public sealed class SheetCells
 /// The real-time data server's registration for the current user (NorenLinkStore.CheckUserRegistrationAsync):
 /// whether that registration points at this program's server, and re-running the add-in installer when it does not.
 /// </summary>
-public sealed class ax
+public sealed class RtdServerRegistration
 {
-    public static readonly ax ay = new ax();
+    public static readonly RtdServerRegistration Instance = new RtdServerRegistration();
 
     /// <summary>
     /// True when the current user's registration of the server names this program's server.
     /// </summary>
-    public bool cqh()
+    public bool IsRegisteredToThisServer()
     {
         return NorenLinkStore.IsComServerNameMatch<Connect>(Microsoft.Win32.Registry.CurrentUser);
     }
@@ -49,7 +49,7 @@ public sealed class ax
     /// Starts the add-in installer from the Output folder next to the program (as the market
     /// watch's register command does), so the registration is written again.
     /// </summary>
-    public Task ahzx()
+    public Task RunAddinInstallerAsync()
     {
         return Task.Run(() => FileHelper.OpenFileOrFolder(Path.Combine(Directory.GetParent(Assembly.GetExecutingAssembly().Location).FullName, "Output", "CALVERIX_ExcelAddin.exe"), string.Empty));
     }

@@ -1120,11 +1120,11 @@ public sealed partial class NorenLinkStore
         {
             // When the registration was found in the user location and the check call fails, the
             // user is shown an error before the follow-up action runs.
-            if (IsUserRegistration && !ax.ay.cqh())
+            if (IsUserRegistration && !RtdServerRegistration.Instance.IsRegisteredToThisServer())
             {
                 UFT_Helper.ShowLogMessage(n.cor(-184444429), string.Empty, MilaBex.NorenConstants.LogMsgType.Error);
                 UFT_Helper.ShowMessageBox(null, n.cor(-184444606), n.cor(-184444429), MilaBex.NorenConstants.IconType.Error);
-                await ax.ay.ahzx();
+                await RtdServerRegistration.Instance.RunAddinInstallerAsync();
             }
         }
 
