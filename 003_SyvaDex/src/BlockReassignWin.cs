@@ -387,7 +387,7 @@ namespace SyvaDex
                             request.NorenTimeStamp = (ulong)timeSecond;
                             request.NorenNsecs = (ulong)NsecsClient;
 
-                            BluOrdBroker.BluModifyBasketSubLineAssignedUser(NorenStores.NorenBlu_Handler.rfl,request);
+                            BluOrdBroker.BluModifyBasketSubLineAssignedUser(NorenStores.NorenBlu_Handler.OnSubLineActionReply,request);
                             // Asks for a refresh of the parent basket line right after the request
                             // is sent.
                             NorenStores.bluStore.SetQtyPriceForNextOrder(x.cor(-184546193) + line.BasketOrdId + x.cor(-184318481) + line.LineOrdId,false,false);
@@ -479,7 +479,7 @@ namespace SyvaDex
                             request.NorenTimeStamp = (ulong)timeSecond;
                             request.NorenNsecs = (ulong)NsecsClient;
 
-                            BluOrdBroker.BluModifyBasketLineAssignedUser(NorenStores.NorenBlu_Handler.rfn,
+                            BluOrdBroker.BluModifyBasketLineAssignedUser(NorenStores.NorenBlu_Handler.OnReassignReply,
                            request);
 
                             NorenStores.bluStore.SetQtyPriceForNextOrder(x.cor(-184545846) + line.BasketOrdId + x.cor(-184318481) + line.LineOrdId,false,false);
@@ -591,7 +591,7 @@ namespace SyvaDex
                                 request.PriceToFill = ConvertRupeesToPaisa(bsk.PriceTofill, scrip);
                             }
 
-                            BluOrdBroker.BluModifyBasketAssignedUser(NorenStores.NorenBlu_Handler.rfn,request);
+                            BluOrdBroker.BluModifyBasketAssignedUser(NorenStores.NorenBlu_Handler.OnReassignReply,request);
                             NorenStores.bluStore.SetQtyPriceForNextOrder(x.cor(-184432871) + bsk.BasketOrdId,true,false);
                         }
                     }

@@ -288,7 +288,7 @@ namespace SyvaDex
                 basketParams.NorenNsecs = (ulong)nanoSecs;
 
                 // Each basket is cancelled with its own request; there is no batch cancel.
-                NorenBluApi.BluOrdBroker.BluCancelBasket(NorenStores.NorenBlu_Handler.rfo, basketParams);
+                NorenBluApi.BluOrdBroker.BluCancelBasket(NorenStores.NorenBlu_Handler.OnCancelBasketReply, basketParams);
             }
         }
 

@@ -415,7 +415,7 @@ namespace SyvaDex
                     // used for.
                     order.SoftPrice = Int64.MinValue;
                 }
-                BluOrdBroker.BluModifyBasket(NorenStores.NorenBlu_Handler.rfk, order, "Uft.UI");
+                BluOrdBroker.BluModifyBasket(NorenStores.NorenBlu_Handler.OnModifyBasketReply, order, "Uft.UI");
 
                 NorenStores.bluStore.SetQtyPriceForNextOrder($"{UFTConstants.agao}{bluBookItem.BasketOrdId}", true);
             }
@@ -458,7 +458,7 @@ namespace SyvaDex
                     order.SoftPrice = Int64.MinValue;
                 }
 
-                NorenBluApi.BluOrdBroker.BluModifyLine(NorenStores.NorenBlu_Handler.rfm, order);
+                NorenBluApi.BluOrdBroker.BluModifyLine(NorenStores.NorenBlu_Handler.OnModifyLineReply, order);
 
                 NorenStores.bluStore.SetQtyPriceForNextOrder($"{UFTConstants.agei}{order.BasketOrderId.ToString()} - {order.LineOrderId.ToString()}", false);
             }
@@ -546,7 +546,7 @@ namespace SyvaDex
                 order.SubLineOwnerUserId = lineBookItem.SubLineOwnUserId;
                 order.SubLineOrderId = UFT_Convertor.GetULongValue(lineBookItem.SubLineOrdId);
 
-                NorenBluApi.BluOrdBroker.BluModifySubLine(NorenStores.NorenBlu_Handler.rfl, order);
+                NorenBluApi.BluOrdBroker.BluModifySubLine(NorenStores.NorenBlu_Handler.OnSubLineActionReply, order);
 
                 NorenStores.bluStore.SetQtyPriceForNextOrder($"Modify sub line order : {order.BasketOrderId.ToString()} - {order.LineOrderId.ToString()} - {order.SubLineOrderId.ToString()}", false);
             }

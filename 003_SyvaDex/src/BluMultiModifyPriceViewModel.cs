@@ -468,7 +468,7 @@ namespace SyvaDex
                     orderParam.SoftPrice = long.MinValue;
                 }
 
-                BluOrdBroker.BluModifyBasket(new OnResponse(NorenStores.NorenBlu_Handler.rfk), orderParam, "Blu-Update");
+                BluOrdBroker.BluModifyBasket(new OnResponse(NorenStores.NorenBlu_Handler.OnModifyBasketReply), orderParam, "Blu-Update");
                 // Registers the request under the key "Blu=" plus the basket id, for example
                 // "Blu=12".
                 NorenStores.bluStore.SetQtyPriceForNextOrder("Blu=" + item.BasketOrdId, true, false);
@@ -538,7 +538,7 @@ namespace SyvaDex
                     orderParam.SoftPrice = long.MinValue;
                 }
 
-                BluOrdBroker.BluModifyLine(new OnResponse(NorenStores.NorenBlu_Handler.rfm), orderParam);
+                BluOrdBroker.BluModifyLine(new OnResponse(NorenStores.NorenBlu_Handler.OnModifyLineReply), orderParam);
                 // The key joins the ids with no separator: basket 12 and line 3 give
                 // "ORD=12FNO=3".
                 NorenStores.bluStore.SetQtyPriceForNextOrder("ORD=" + orderParam.BasketOrderId.ToString() + "FNO=" + orderParam.LineOrderId.ToString(), false, false);
@@ -591,7 +591,7 @@ namespace SyvaDex
                     orderParam.SoftPrice = long.MinValue;
                 }
 
-                BluOrdBroker.BluModifySubLine(new OnResponse(NorenStores.NorenBlu_Handler.rfl), orderParam);
+                BluOrdBroker.BluModifySubLine(new OnResponse(NorenStores.NorenBlu_Handler.OnSubLineActionReply), orderParam);
                 // The sub-line id is appended after the line id: basket 12, line 3, sub-line 7
                 // give "ORD=12FNO=3FNO=7".
                 NorenStores.bluStore.SetQtyPriceForNextOrder("ORD=" + orderParam.BasketOrderId.ToString() + "FNO=" + orderParam.LineOrderId.ToString() + "FNO=" + orderParam.SubLineOrderId.ToString(), false, false);

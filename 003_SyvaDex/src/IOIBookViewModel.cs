@@ -270,7 +270,7 @@ namespace SyvaDex
 			objOrdData.UserId = SelectedItem.UserId;
 			objOrdData.OrgClOrdId = SelectedItem.ClOrdId;
 
-			NorenBluApi.BluOrdBroker.BluCancelIOIBasket(NorenStores.NorenBlu_Handler.rfo, objOrdData);
+			NorenBluApi.BluOrdBroker.BluCancelIOIBasket(NorenStores.NorenBlu_Handler.OnCancelBasketReply, objOrdData);
 		}
 
 		public void RefreshLineDetails()

@@ -1153,7 +1153,7 @@ namespace SyvaDex
         /// Reply to a basket modification (modify or apply price): the modify reply's own
         /// handling, and a rejected status is also logged and stored with its reason.
         /// </summary>
-        public void rfk(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        public void OnModifyBasketReply(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
         {
             FHandle_Blu_ModifyBasket_Action_Accepted(ieBroker, isError, arrPayload, arr);
             OnBluActionRejected(ieBroker, isError, true);
@@ -1162,7 +1162,7 @@ namespace SyvaDex
         /// Reply to a sub-line modification, reassignment or cancel: on error the sub-line form's
         /// button comes back; a rejected status is logged and stored with its reason.
         /// </summary>
-        public void rfl(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        public void OnSubLineActionReply(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
         {
             FHandle_BlueLine_GEM_Action_Accepted(ieBroker, isError, arrPayload, arr);
         }
@@ -1170,7 +1170,7 @@ namespace SyvaDex
         /// Reply to a line modification: on error the line form's button comes back; a rejected
         /// status is logged and stored with its reason.
         /// </summary>
-        public void rfm(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        public void OnModifyLineReply(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
         {
             FHandle_BlueLine_MakeMultiline_Action_Accepted(ieBroker, isError, arrPayload, arr);
         }
@@ -1178,7 +1178,7 @@ namespace SyvaDex
         /// Reply to a basket or line reassignment (assigned user changed): a rejected status is
         /// logged and stored with its reason.
         /// </summary>
-        public void rfn(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        public void OnReassignReply(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
         {
             OnBluActionRejected(ieBroker, isError, true);
         }
@@ -1186,7 +1186,7 @@ namespace SyvaDex
         /// Reply to a basket cancel (basket or IOI basket): a rejected status is logged and stored
         /// with its reason.
         /// </summary>
-        public void rfo(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        public void OnCancelBasketReply(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
         {
             OnBluActionRejected(ieBroker, isError, true);
         }
@@ -1207,7 +1207,7 @@ namespace SyvaDex
         /// <summary>
         /// Called at the start of each worker; it sets BroadcastOrdersFinished back to 0.
         /// </summary>
-        public static void aine()
+        public static void ResetBroadcastOrdersFinished()
         {
             NorenHandlerData.BroadcastOrdersFinished = 0;
         }
@@ -1221,7 +1221,7 @@ namespace SyvaDex
         {
             try
             {
-                aine();
+                ResetBroadcastOrdersFinished();
                 int i = 0;
                 while (NorenHandlerData.BCastOrders.TryDequeue(out var data))
                 {
@@ -1255,7 +1255,7 @@ namespace SyvaDex
         {
             try
             {
-                aine();
+                ResetBroadcastOrdersFinished();
                 int i = 0;
                 while (NorenHandlerData.Orders.TryDequeue(out var data))
                 {

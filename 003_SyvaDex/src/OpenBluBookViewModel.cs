@@ -1950,7 +1950,7 @@ namespace SyvaDex
                     newBaskOrder.PriceToFill = MilaBex.PriceConvertor.ConvertRupeesToPaisa(item.PriceTofill, data);
                 }
 
-                BluOrdBroker.BluModifyBasketAssignedUser(NorenStores.NorenBlu_Handler.rfn, newBaskOrder);
+                BluOrdBroker.BluModifyBasketAssignedUser(NorenStores.NorenBlu_Handler.OnReassignReply, newBaskOrder);
 
                 // Once the reassign request is sent, the basket is updated locally under the
                 // FillRemove-prefixed key. This happens without waiting for the

@@ -43,7 +43,7 @@ namespace SyvaDex
             if (isBasket)
             {
                 basket.BasketOrderId = UFT_Convertor.GetULongValue(basketOrdId);
-                BluOrdBroker.BluModifyBasket(NorenStores.NorenBlu_Handler.rfk, basket, "Modify CSB " + strCSB_Id);
+                BluOrdBroker.BluModifyBasket(NorenStores.NorenBlu_Handler.OnModifyBasketReply, basket, "Modify CSB " + strCSB_Id);
                 return;
             }
             BluOrdBroker.BluCreateBasket(NorenStores.NorenBlu_Handler.FHandle_Blu_CreateBasket_Action_Accepted, basket, null, "Create CSB " + strCSB_Id);

@@ -91,7 +91,7 @@ namespace SyvaDex.UFT_Stores
                 DataValidator.SetTimeStamp(cancel_subline);
 
                 var islastitem = (i == accept_partialfill_orders.Count - 1);
-                BluOrdBroker.BluCancelSubLine(cancel_subline, new OnResponse(NorenStores.NorenBlu_Handler.rfl), islastitem);
+                BluOrdBroker.BluCancelSubLine(cancel_subline, new OnResponse(NorenStores.NorenBlu_Handler.OnSubLineActionReply), islastitem);
             }
 
         }
@@ -696,7 +696,7 @@ namespace SyvaDex.UFT_Stores
                     cancel_basket.CancelledBy = NorenStores.userData.LoggedInUser;
 
                 DataValidator.SetTimeStamp(cancel_basket);
-                BluOrdBroker.BluCancelBasket(new OnResponse(NorenStores.NorenBlu_Handler.rfo), cancel_basket);
+                BluOrdBroker.BluCancelBasket(new OnResponse(NorenStores.NorenBlu_Handler.OnCancelBasketReply), cancel_basket);
             }
         }
 
@@ -909,7 +909,7 @@ namespace SyvaDex.UFT_Stores
                     cancel_basket.CancelledBy = NorenStores.userData.LoggedInUser;
 
                 DataValidator.SetTimeStamp(cancel_basket);
-                BluOrdBroker.BluCancelBasket(new OnResponse(NorenStores.NorenBlu_Handler.rfo), cancel_basket);
+                BluOrdBroker.BluCancelBasket(new OnResponse(NorenStores.NorenBlu_Handler.OnCancelBasketReply), cancel_basket);
             }
         }
 
@@ -1059,7 +1059,7 @@ namespace SyvaDex.UFT_Stores
                     cancel_line.NorenTimeStamp = (ulong)NorenTimeStamp;
                     cancel_line.NorenNsecs = (ulong)NorenNsecs;
 
-                    BluOrdBroker.BluModifyBasketLineAssignedUser(new OnResponse(NorenStores.NorenBlu_Handler.rfn), cancel_line);
+                    BluOrdBroker.BluModifyBasketLineAssignedUser(new OnResponse(NorenStores.NorenBlu_Handler.OnReassignReply), cancel_line);
 
                     // The notification is raised as soon as the request is sent, before its
                     // response arrives.

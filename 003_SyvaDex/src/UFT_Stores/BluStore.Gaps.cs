@@ -800,7 +800,7 @@ namespace SyvaDex.UFT_Stores
             order.SubLineOrderId = MilaBex.UFT_Convertor.GetULongValue(branchOffItem.SubLineOrdId);
             if (!sendLater)
             {
-                NorenBluApi.BluOrdBroker.BluModifySubLine(NorenStores.NorenBlu_Handler.rfl, order);
+                NorenBluApi.BluOrdBroker.BluModifySubLine(NorenStores.NorenBlu_Handler.OnSubLineActionReply, order);
                 SetQtyPriceForNextOrder($"Modify sub line order : {order.BasketOrderId} - {order.LineOrderId} - {order.SubLineOrderId}", false);
             }
             return order;

@@ -143,7 +143,7 @@ internal sealed partial class BluStore
             // Order of steps: the sub-line modify goes out with the child params, then the basket
             // is modified by its combined basket_line_subline id. After a one-second block on this
             // thread, a new sub-line is created from the parent params and the window is closed.
-            BluOrdBroker.BluModifySubLine(NorenStores.NorenBlu_Handler.rfl, basketOrderParams2);
+            BluOrdBroker.BluModifySubLine(NorenStores.NorenBlu_Handler.OnSubLineActionReply, basketOrderParams2);
             NorenStores.bluStore.bluModifyBasketOrders("BasketOrdId=" + basketOrderParams2.BasketOrderId + "_" + basketOrderParams2.LineOrderId + "_" + basketOrderParams2.SubLineOrderId, false, false);
             Thread.Sleep(1000);
             basketOrderParams.Algoexec = executor;

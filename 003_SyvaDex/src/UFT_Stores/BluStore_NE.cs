@@ -547,7 +547,7 @@ namespace SyvaDex.UFT_Stores
                             bParams.PriceType = line.PriceType;
                             bParams.NorenTimeStamp = (ulong)timestamp;
                             bParams.NorenNsecs = (ulong)nsecs;
-                            BluOrdBroker.BluModifyBasketSubLineAssignedUser(NorenStores.NorenBlu_Handler.rfl, bParams);
+                            BluOrdBroker.BluModifyBasketSubLineAssignedUser(NorenStores.NorenBlu_Handler.OnSubLineActionReply, bParams);
                             NorenStores.bluStore.SetQtyPriceForNextOrder($"Sent Notification for BluId:{line.BasketOrdId}:{line.LineOrdId}", false, false);
                         }
                     }
