@@ -110,7 +110,7 @@ internal sealed partial class EntityStore
                 _Brokers.Add(NorenStores.userData.get_LoggedInBroker());
                 return _Brokers;
             }
-            ReqBroker.SendGetBrokers(NorenStores.NorenUFT_Handler.rnc);
+            ReqBroker.SendGetBrokers(NorenStores.NorenUFT_Handler.OnBrokerList);
         }
         return _Brokers;
     }
@@ -129,7 +129,7 @@ internal sealed partial class EntityStore
         if (_Dealers == null)
         {
             _Dealers = new ObservableCollectionCore<string>();
-            ReqBroker.SendGetDealers(NorenStores.NorenUFT_Handler.rnd);
+            ReqBroker.SendGetDealers(NorenStores.NorenUFT_Handler.OnDealerList);
         }
         return _Dealers;
     }
@@ -155,7 +155,7 @@ internal sealed partial class EntityStore
         }
         _Regions = new ObservableCollection<string>();
         dicRegion.Add(h, _Regions);
-        ReqBroker.SendGetRegions(NorenStores.NorenUFT_Handler.rne, h);
+        ReqBroker.SendGetRegions(NorenStores.NorenUFT_Handler.OnBrokerRegions, h);
         return _Regions;
     }
 
@@ -564,13 +564,13 @@ internal sealed partial class EntityStore
         {
             NorenStores.clientsDb.ClearBrokers();
             GetBrokers().Clear();
-            ReqBroker.SendGetBrokers(NorenStores.NorenUFT_Handler.rnc);
+            ReqBroker.SendGetBrokers(NorenStores.NorenUFT_Handler.OnBrokerList);
         }
         if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.BROKER || NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.BRANCH_ADMIN || NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.REGION_ADMIN)
         {
             NorenStores.clientsDb.ClearDealers();
             GetDealers().Clear();
-            ReqBroker.SendGetDealers(NorenStores.NorenUFT_Handler.rnd);
+            ReqBroker.SendGetDealers(NorenStores.NorenUFT_Handler.OnDealerList);
         }
         if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.BROKER || NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.BRANCH_ADMIN)
         {
@@ -582,7 +582,7 @@ internal sealed partial class EntityStore
                 {
                     item.Value.Clear();
                 }
-                ReqBroker.SendGetRegions(NorenStores.NorenUFT_Handler.rne, item.Key);
+                ReqBroker.SendGetRegions(NorenStores.NorenUFT_Handler.OnBrokerRegions, item.Key);
             }
         }
     }

@@ -147,14 +147,14 @@ namespace SyvaDex
             }
             else if (mode == RecoveryMode.UnblockUser) 
             {
-                if (!ReqBroker.SendUnblockUser(userId, pan, dateOfBirth, new OnResponse(NorenStores.NorenUFT_Handler.rmt))) 
+                if (!ReqBroker.SendUnblockUser(userId, pan, dateOfBirth, new OnResponse(NorenStores.NorenUFT_Handler.OnUnblockUser))) 
                 {
                     UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, "Success", "Unblock user request sent successfully.",
                                     NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Warning, true);
                     return;
                 }
             } 
-            else if (!ReqBroker.SendGetOTP(userId, pan, new OnResponse(NorenStores.NorenUFT_Handler.rmu))) 
+            else if (!ReqBroker.SendGetOTP(userId, pan, new OnResponse(NorenStores.NorenUFT_Handler.OnGetOTP))) 
             {
                 UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, "Success", "OTP request sent successfully.",
                                 NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Warning, true);

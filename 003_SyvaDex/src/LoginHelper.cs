@@ -125,7 +125,7 @@ namespace SyvaDex
             SyreVex.OnResponse onConfig = NorenStores.NorenUFT_Handler.OnUpdateSettings;
             this.pendingRequests.Add(n.cor(-184457171), () => ReqBroker.SendReqToGetProductsInfo(NorenStores.NorenUFT_Handler.OnUsrGetAssignedProducts));
             if (NorenStores.userData.get_PropOrdFlag())
-                this.pendingRequests.Add(n.cor(-184457154), () => ReqBroker.GetProAccounts(NorenStores.NorenUFT_Handler.rnr));
+                this.pendingRequests.Add(n.cor(-184457154), () => ReqBroker.GetProAccounts(NorenStores.NorenUFT_Handler.OnGetProAccounts));
 
             if (UFT_Helper.IsRoleEnabled(n.cor(-184379944)) || UFT_Helper.IsRoleEnabled(n.cor(-184456768)) || UFT_Helper.IsRoleEnabled(n.cor(-184456751)))
                 this.pendingRequests.Add(n.cor(-184456733), () => ReqBroker.SendGetREDProfiles(NorenStores.NorenUFT_Handler.OnUpdateMsgReceived, -1));
@@ -383,7 +383,7 @@ namespace SyvaDex
             {
                 if (NorenStores.thresholdAlertsViewModel != null)
                     NorenStores.thresholdAlertsViewModel.GetThresholdAlerts();
-                ReqBroker.AddThresholdAlertsSubscription(NorenStores.NorenUFT_Handler.rmh);
+                ReqBroker.AddThresholdAlertsSubscription(NorenStores.NorenUFT_Handler.OnThresholdAlerts);
             }
         }
         private void SetProgressMessage(string msg)

@@ -397,7 +397,7 @@ namespace SyvaDex
             // request.
             NorenStores.NorenWindows.uftPopup.ShowMessage(App.MainWindow, App.ria(-184319943), _2faCode, ref _result, MilaBex.NorenConstants.MsgBoxButtons.OKCancel, MilaBex.NorenConstants.IconType.Exclamation, false);
 
-            if (_result == 1 && !MilaBex.ReqBroker.SendGetOTP(lsUserID, lsPWD, NorenStores.NorenUFT_Handler.rmu))
+            if (_result == 1 && !MilaBex.ReqBroker.SendGetOTP(lsUserID, lsPWD, NorenStores.NorenUFT_Handler.OnGetOTP))
             {
                 UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, App.ria(-184319985), App.ria(-184474691), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
             }

@@ -26,7 +26,7 @@ namespace SyvaDex
         /// PRO accounts (ReqBroker.GetProAccounts, a start-up request): the accounts go to the
         /// entity store's PRO list; the closing call completes the start-up step.
         /// </summary>
-        public void rnr(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        public void OnGetProAccounts(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
         {
             Application.Current.Dispatcher.Invoke(() =>
             {
@@ -48,7 +48,7 @@ namespace SyvaDex
         /// Brokers (ReqBroker.SendGetBrokers): each new broker id is added to the list that
         /// EntityStore.GetBrokers handed out; at the end the search boxes refresh.
         /// </summary>
-        public void rnc(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        public void OnBrokerList(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
         {
             Application.Current.Dispatcher.Invoke(() =>
             {
@@ -78,7 +78,7 @@ namespace SyvaDex
         /// Dealers (ReqBroker.SendGetDealers): each new dealer id is added to the list that
         /// EntityStore.GetDealers handed out; at the end the search boxes refresh.
         /// </summary>
-        public void rnd(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        public void OnDealerList(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
         {
             Application.Current.Dispatcher.Invoke(() =>
             {
@@ -108,7 +108,7 @@ namespace SyvaDex
         /// Regions of a broker (ReqBroker.SendGetRegions); the broker comes back as the echo and
         /// the regions replace that broker's list in the entity store.
         /// </summary>
-        public void rne(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        public void OnBrokerRegions(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
         {
             Application.Current.Dispatcher.Invoke(() =>
             {
@@ -138,7 +138,7 @@ namespace SyvaDex
         /// Unblock-user reply (ReqBroker.SendUnblockUser from the forgot-password page); the user
         /// id comes back as the echo and is kept as the last user, so the login page pre-fills it.
         /// </summary>
-        public void rmt(IExtensible userResponse, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        public void OnUnblockUser(IExtensible userResponse, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
         {
             Application.Current.Dispatcher.Invoke(() =>
             {
@@ -171,7 +171,7 @@ namespace SyvaDex
         /// OTP reply (ReqBroker.SendGetOTP from the login page or the forgot-password page): the
         /// server sends the OTP by its own channel, the reply only tells whether it did.
         /// </summary>
-        public void rmu(IExtensible userResponse, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        public void OnGetOTP(IExtensible userResponse, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
         {
             Application.Current.Dispatcher.Invoke(() =>
             {
@@ -248,7 +248,7 @@ namespace SyvaDex
         /// Threshold alerts pushed under ReqBroker.AddThresholdAlertsSubscription: they go to the
         /// threshold alerts window's list once that window has been opened.
         /// </summary>
-        public void rmh(IExtensible proto, string[] src)
+        public void OnThresholdAlerts(IExtensible proto, string[] src)
         {
             NorenStores.thresholdAlertsViewModel?.MsgHandler(proto, src);
         }
