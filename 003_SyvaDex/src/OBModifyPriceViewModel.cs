@@ -360,7 +360,7 @@ namespace SyvaDex
         /// Modifies every order of the list with the shared price and trigger price: sent at once,
         /// or queued and sent one per interval when a placing delay is set.
         /// </summary>
-        private void seh()
+        private void ModifyAllOrders()
         {
             foreach (OrderBookItem item in OrderItemsList.ToList())
                 QueueOrderModify(item);
@@ -369,7 +369,7 @@ namespace SyvaDex
 
         private void OnSubmit()
         {
-            seh();
+            ModifyAllOrders();
         }
 
 
