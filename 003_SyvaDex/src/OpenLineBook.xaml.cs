@@ -11,7 +11,7 @@ namespace SyvaDex
     /// </summary>
     public sealed partial class OpenLineBook : UFT_DocumentPanel
     {
-        public OpenLineBookViewModel tco;
+        public OpenLineBookViewModel viewModel;
         public OpenLineBook()
         {
             InitializeComponent();
@@ -23,10 +23,10 @@ namespace SyvaDex
                 NorenStores.openLineBookViewModel = new OpenLineBookViewModel();
 
             }
-            tco = NorenStores.openLineBookViewModel;
-            this.DataContext = tco;
+            viewModel = NorenStores.openLineBookViewModel;
+            this.DataContext = viewModel;
 
-            tco.SetView(this);
+            viewModel.SetView(this);
 
             // Clearing the grid's filters also resets the three filter flags.
             lineTableView.SetOnClearFilterCallBack(ClearDoneFilters);
@@ -35,18 +35,18 @@ namespace SyvaDex
 
         void ClearDoneFilters()
         {
-            tco.IsLineFilterSet = false;
-            tco.IsLineUnderlineFilterSet = false;
-            tco.IsAlgLineUnderlinefilterSet = false;
+            viewModel.IsLineFilterSet = false;
+            viewModel.IsLineUnderlineFilterSet = false;
+            viewModel.IsAlgLineUnderlinefilterSet = false;
         }
 
 
         void LineRowDoubleClick(object sender, DevExpress.Xpf.Grid.RowDoubleClickEventArgs e)
         {
             // The row opens only when ShowAckButton() returns false.
-            if (!tco.ShowAckButton())
+            if (!viewModel.ShowAckButton())
             {
-                tco.ConvertBluBookItem(tco.SelectedItem);
+                viewModel.ConvertBluBookItem(viewModel.SelectedItem);
             }
         }
         void PanelPreviewKeyDown(object sender, KeyEventArgs telegram)
