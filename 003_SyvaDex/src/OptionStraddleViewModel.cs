@@ -1231,43 +1231,43 @@ namespace SyvaDex
         /// </summary>
         public bool PlaceOrder()
         {
-            PlaceOrderParams qop;
-            AlgoQuicks aab;
-            ScripData qkw = null;
+            PlaceOrderParams orderParams;
+            AlgoQuicks algoOrder;
+            ScripData callScripInfo = null;
 
-            aab = new AlgoQuicks();
+            algoOrder = new AlgoQuicks();
 
-            qop = new PlaceOrderParams();
+            orderParams = new PlaceOrderParams();
 
             if (CallCurrentScrip != null)
             {
-                qkw = CallCurrentScrip.ScripInfo;
+                callScripInfo = CallCurrentScrip.ScripInfo;
             }
 
             try
             {
-                qop.QtyToFill = StraddleWin.editBox4.GetQtyValue();
+                orderParams.QtyToFill = StraddleWin.editBox4.GetQtyValue();
                 // Algo straddles are sent at price zero with a fixed price type and duration,
                 // whatever the user picked on screen.
-                qop.PriceToFill = 0;
-                qop.Product = ExchProd_Data.ConvertProduct(SelectedProduct, NorenConstants.UFTDataForm.Code);
-                qop.ExchSeg = Exchange;
-                qop.TradingSymbol = CallCurrentScrip?.Trading_Symbol;
+                orderParams.PriceToFill = 0;
+                orderParams.Product = ExchProd_Data.ConvertProduct(SelectedProduct, NorenConstants.UFTDataForm.Code);
+                orderParams.ExchSeg = Exchange;
+                orderParams.TradingSymbol = CallCurrentScrip?.Trading_Symbol;
 
-                qop.PriceType = AppConstants.jv;
-                qop.OrdDuration = AppConstants.cs;
+                orderParams.PriceType = AppConstants.jv;
+                orderParams.OrdDuration = AppConstants.cs;
 
-                qop.OrdRemarks = StraddleWin.editBox7.Text;
-                qop.UserId = NorenStores.userData.LoggedInUser;
+                orderParams.OrdRemarks = StraddleWin.editBox7.Text;
+                orderParams.UserId = NorenStores.userData.LoggedInUser;
 
-                qop.OrdSrc = AppConstants.wl;
-                qop.TradingSymbolLeg2 = PutCurrentScrip?.Trading_Symbol;
-                qop.TransType = IsLongStraddle ? AppConstants.e : AppConstants.g;
+                orderParams.OrdSrc = AppConstants.wl;
+                orderParams.TradingSymbolLeg2 = PutCurrentScrip?.Trading_Symbol;
+                orderParams.TransType = IsLongStraddle ? AppConstants.e : AppConstants.g;
 
                 if (IsCli)
                 {
-                    qop.AcctId = StraddleWin.clientSearchBox.__getSelectedViewId();
-                    qop.CustFirm = AppConstants.bj;
+                    orderParams.AcctId = StraddleWin.clientSearchBox.__getSelectedViewId();
+                    orderParams.CustFirm = AppConstants.bj;
 
                     // For client orders, the participant id comes from the selected customer-firm
                     // code. One code maps to a different participant constant, and any other code
@@ -1275,19 +1275,19 @@ namespace SyvaDex
                     // resets the field instead of sending an empty value.
                     if (selectedPcode == AppConstants.bo)
                     {
-                        qop.ParticId = AppConstants.bo;
+                        orderParams.ParticId = AppConstants.bo;
                     }
                     else if (selectedPcode == AppConstants.jr)
                     {
-                        qop.ParticId = AppConstants.kx;
+                        orderParams.ParticId = AppConstants.kx;
                     }
                     else
                     {
-                        qop.ParticId = NorenStores.entityStore.GetDealer(Exchange, qop.AcctId);
+                        orderParams.ParticId = NorenStores.entityStore.GetDealer(Exchange, orderParams.AcctId);
 
-                        if (string.IsNullOrEmpty(qop.ParticId))
+                        if (string.IsNullOrEmpty(orderParams.ParticId))
                         {
-                            qop.ResetParticId();
+                            orderParams.ResetParticId();
                         }
                     }
                 }
@@ -1297,13 +1297,13 @@ namespace SyvaDex
                     // one is selected.
                     if (!string.IsNullOrEmpty(Exch_Pcode))
                     {
-                        qop.AcctId = Exch_Pcode;
+                        orderParams.AcctId = Exch_Pcode;
                     }
 
-                    qop.CustFirm = AppConstants.br;
+                    orderParams.CustFirm = AppConstants.br;
                 }
 
-                qop.Amo = false;
+                orderParams.Amo = false;
 
                 // Parsed before the checks, so a malformed protection value reaches the
                 // FormatException handler.
@@ -1313,7 +1313,7 @@ namespace SyvaDex
                     return false;
                 }
 
-                if (!NorenStores.algoQuickStore.ConfirmAlgoOrder(qop, CallCurrentScrip.ScripInfo.SymbolName))
+                if (!NorenStores.algoQuickStore.ConfirmAlgoOrder(orderParams, CallCurrentScrip.ScripInfo.SymbolName))
                 {
                     return false;
                 }
@@ -1323,36 +1323,36 @@ namespace SyvaDex
                     return false;
                 }
 
-                aab._PlaceOrder = qop;
-                aab.Token = qkw.Token;
-                aab.TokenLeg2 = PutCurrentScrip.Token;
+                algoOrder._PlaceOrder = orderParams;
+                algoOrder.Token = callScripInfo.Token;
+                algoOrder.TokenLeg2 = PutCurrentScrip.Token;
 
-                aab.MktProtection = protVal;
+                algoOrder.MktProtection = protVal;
                 // The trailing price and the book-profit target are converted from rupees to paisa
                 // using the call leg's scrip info. Both legs are assumed to share its tick and
                 // multiplier.
-                aab.IbLegsTrailingPrice =
+                algoOrder.IbLegsTrailingPrice =
                     PriceConvertor.ConvertRupeesToPaisa(TrailingPrice, CallCurrentScrip.ScripInfo);
-                aab.BpPrice = PriceConvertor.ConvertRupeesToPaisa(BookProfit, CallCurrentScrip.ScripInfo);
+                algoOrder.BpPrice = PriceConvertor.ConvertRupeesToPaisa(BookProfit, CallCurrentScrip.ScripInfo);
 
-                DataValidator.SetTimeStamp(aab);
+                DataValidator.SetTimeStamp(algoOrder);
 
-                (bool, bool, long) splitResult = OrdSlicer.CheckSlicing(ref qop, CallCurrentScrip);
+                (bool, bool, long) splitResult = OrdSlicer.CheckSlicing(ref orderParams, CallCurrentScrip);
                 if (!splitResult.Item1)
                 {
-                    ReqBroker.PlaceAlgoOptionStraddle(aab, PlaceAlgoResponse, string.Empty,
-                        qkw.InstrumentName);
+                    ReqBroker.PlaceAlgoOptionStraddle(algoOrder, PlaceAlgoResponse, string.Empty,
+                        callScripInfo.InstrumentName);
 
-                    UFT_Helper.ShowOrderMessage(qop.TransType, qkw.TradingSymbol, StraddleWin.editBox4.Text,
+                    UFT_Helper.ShowOrderMessage(orderParams.TransType, callScripInfo.TradingSymbol, StraddleWin.editBox4.Text,
                         AppConstants.wr, false);
                 }
                 else
                 {
-                    if (OrdSlicer.ConfirmAlgoSlicing(ref aab, CallCurrentScrip, splitResult.Item2, splitResult.Item3))
+                    if (OrdSlicer.ConfirmAlgoSlicing(ref algoOrder, CallCurrentScrip, splitResult.Item2, splitResult.Item3))
                     {
-                        ReqBroker.PlaceAlgoOptionStraddle(aab, PlaceAlgoResponse, string.Empty,
-                            qkw.InstrumentName);
-                        UFT_Helper.ShowOrderMessage(qop.TransType, qkw.TradingSymbol, StraddleWin.editBox4.Text,
+                        ReqBroker.PlaceAlgoOptionStraddle(algoOrder, PlaceAlgoResponse, string.Empty,
+                            callScripInfo.InstrumentName);
+                        UFT_Helper.ShowOrderMessage(orderParams.TransType, callScripInfo.TradingSymbol, StraddleWin.editBox4.Text,
                             AppConstants.wr, false);
                     }
                     else
@@ -1364,7 +1364,7 @@ namespace SyvaDex
                 // Only client orders record the last trade side and account for the exchange.
                 if (!IsPro)
                 {
-                    NorenStores.entityStore.StoreDefCliId(qop.ExchSeg, GetTransSide(), qop.AcctId);
+                    NorenStores.entityStore.StoreDefCliId(orderParams.ExchSeg, GetTransSide(), orderParams.AcctId);
                 }
             }
             catch (FormatException fec)
@@ -1389,57 +1389,57 @@ namespace SyvaDex
         /// </summary>
         public bool ModifyOrder()
         {
-            PlaceOrderParams qop;
-            AlgoQuicks aab;
-            ScripData qkw = null;
+            PlaceOrderParams orderParams;
+            AlgoQuicks algoOrder;
+            ScripData callScripInfo = null;
 
-            aab = new AlgoQuicks();
+            algoOrder = new AlgoQuicks();
 
-            qop = new PlaceOrderParams();
+            orderParams = new PlaceOrderParams();
 
             if (CallCurrentScrip != null)
             {
-                qkw = CallCurrentScrip.ScripInfo;
+                callScripInfo = CallCurrentScrip.ScripInfo;
             }
 
             try
             {
-                qop.QtyToFill = StraddleWin.editBox4.GetQtyValue();
-                qop.PriceToFill = 0;
-                qop.Product = ExchProd_Data.ConvertProduct(SelectedProduct, NorenConstants.UFTDataForm.Code);
-                qop.ExchSeg = Exchange;
-                qop.TradingSymbol = CallCurrentScrip?.Trading_Symbol;
+                orderParams.QtyToFill = StraddleWin.editBox4.GetQtyValue();
+                orderParams.PriceToFill = 0;
+                orderParams.Product = ExchProd_Data.ConvertProduct(SelectedProduct, NorenConstants.UFTDataForm.Code);
+                orderParams.ExchSeg = Exchange;
+                orderParams.TradingSymbol = CallCurrentScrip?.Trading_Symbol;
 
-                qop.PriceType = AppConstants.jv;
-                qop.OrdDuration = AppConstants.cs;
+                orderParams.PriceType = AppConstants.jv;
+                orderParams.OrdDuration = AppConstants.cs;
 
-                qop.OrdRemarks = StraddleWin.editBox7.Text;
-                qop.UserId = NorenStores.userData.LoggedInUser;
+                orderParams.OrdRemarks = StraddleWin.editBox7.Text;
+                orderParams.UserId = NorenStores.userData.LoggedInUser;
 
-                qop.OrdSrc = AppConstants.wl;
-                qop.TradingSymbolLeg2 = PutCurrentScrip?.Trading_Symbol;
-                qop.TransType = IsLongStraddle ? AppConstants.e : AppConstants.g;
+                orderParams.OrdSrc = AppConstants.wl;
+                orderParams.TradingSymbolLeg2 = PutCurrentScrip?.Trading_Symbol;
+                orderParams.TransType = IsLongStraddle ? AppConstants.e : AppConstants.g;
 
                 if (IsCli)
                 {
-                    qop.AcctId = StraddleWin.clientSearchBox.__getSelectedViewId();
-                    qop.CustFirm = AppConstants.bj;
+                    orderParams.AcctId = StraddleWin.clientSearchBox.__getSelectedViewId();
+                    orderParams.CustFirm = AppConstants.bj;
 
                     if (selectedPcode == AppConstants.bo)
                     {
-                        qop.ParticId = AppConstants.bo;
+                        orderParams.ParticId = AppConstants.bo;
                     }
                     else if (selectedPcode == AppConstants.jr)
                     {
-                        qop.ParticId = AppConstants.kx;
+                        orderParams.ParticId = AppConstants.kx;
                     }
                     else
                     {
-                        qop.ParticId = NorenStores.entityStore.GetDealer(Exchange, qop.AcctId);
+                        orderParams.ParticId = NorenStores.entityStore.GetDealer(Exchange, orderParams.AcctId);
 
-                        if (string.IsNullOrEmpty(qop.ParticId))
+                        if (string.IsNullOrEmpty(orderParams.ParticId))
                         {
-                            qop.ResetParticId();
+                            orderParams.ResetParticId();
                         }
                     }
                 }
@@ -1447,13 +1447,13 @@ namespace SyvaDex
                 {
                     if (!string.IsNullOrEmpty(Exch_Pcode))
                     {
-                        qop.AcctId = Exch_Pcode;
+                        orderParams.AcctId = Exch_Pcode;
                     }
 
-                    qop.CustFirm = AppConstants.br;
+                    orderParams.CustFirm = AppConstants.br;
                 }
 
-                qop.Amo = false;
+                orderParams.Amo = false;
 
                 double protVal = MilaBex.UFT_Convertor.GetDoubleValue(mktProtPerc);
                 if (!DataValidator.ConfirmCautionaryMessage(CallCurrentScrip, (PlaceOrderParams)null))
@@ -1461,41 +1461,41 @@ namespace SyvaDex
                     return false;
                 }
 
-                if (!NorenStores.algoQuickStore.ConfirmAlgoOrder(qop, CallCurrentScrip.ScripInfo.SymbolName))
+                if (!NorenStores.algoQuickStore.ConfirmAlgoOrder(orderParams, CallCurrentScrip.ScripInfo.SymbolName))
                 {
                     return false;
                 }
 
                 // Only the modify path makes this extra adjustment to the order params before they
                 // are copied into the algo request.
-                DataValidator.AdjustPriceType(ref qop, CallCurrentScrip);
+                DataValidator.AdjustPriceType(ref orderParams, CallCurrentScrip);
 
-                aab._PlaceOrder = qop;
-                aab.Token = qkw.Token;
-                aab.TokenLeg2 = PutCurrentScrip.Token;
+                algoOrder._PlaceOrder = orderParams;
+                algoOrder.Token = callScripInfo.Token;
+                algoOrder.TokenLeg2 = PutCurrentScrip.Token;
 
-                aab.MktProtection = protVal;
-                aab.IbLegsTrailingPrice =
+                algoOrder.MktProtection = protVal;
+                algoOrder.IbLegsTrailingPrice =
                     PriceConvertor.ConvertRupeesToPaisa(TrailingPrice, CallCurrentScrip.ScripInfo);
-                aab.BpPrice = PriceConvertor.ConvertRupeesToPaisa(BookProfit, CallCurrentScrip.ScripInfo);
-                aab.AqId = MilaBex.UFT_Convertor.GetULongValue(currentObItem.OrderNum);
+                algoOrder.BpPrice = PriceConvertor.ConvertRupeesToPaisa(BookProfit, CallCurrentScrip.ScripInfo);
+                algoOrder.AqId = MilaBex.UFT_Convertor.GetULongValue(currentObItem.OrderNum);
 
-                DataValidator.SetTimeStamp(aab);
+                DataValidator.SetTimeStamp(algoOrder);
 
-                (bool, bool, long) splitResult = OrdSlicer.CheckSlicing(ref qop, CallCurrentScrip);
+                (bool, bool, long) splitResult = OrdSlicer.CheckSlicing(ref orderParams, CallCurrentScrip);
                 if (!splitResult.Item1)
                 {
-                    ReqBroker.SendReqToModifyOptStraddleOrder(aab, ResponseOnModifyOptStraddle);
+                    ReqBroker.SendReqToModifyOptStraddleOrder(algoOrder, ResponseOnModifyOptStraddle);
 
-                    UFT_Helper.ShowOrderMessage(qop.TransType, qkw.TradingSymbol, StraddleWin.editBox4.Text, AppConstants.wr,
+                    UFT_Helper.ShowOrderMessage(orderParams.TransType, callScripInfo.TradingSymbol, StraddleWin.editBox4.Text, AppConstants.wr,
                         false);
                 }
                 else
                 {
-                    if (OrdSlicer.ConfirmAlgoSlicing(ref aab, CallCurrentScrip, splitResult.Item2, splitResult.Item3))
+                    if (OrdSlicer.ConfirmAlgoSlicing(ref algoOrder, CallCurrentScrip, splitResult.Item2, splitResult.Item3))
                     {
-                        ReqBroker.SendReqToModifyOptStraddleOrder(aab, ResponseOnModifyOptStraddle);
-                        UFT_Helper.ShowOrderMessage(qop.TransType, qkw.TradingSymbol, StraddleWin.editBox4.Text, AppConstants.wr,
+                        ReqBroker.SendReqToModifyOptStraddleOrder(algoOrder, ResponseOnModifyOptStraddle);
+                        UFT_Helper.ShowOrderMessage(orderParams.TransType, callScripInfo.TradingSymbol, StraddleWin.editBox4.Text, AppConstants.wr,
                             false);
                     }
                     else
@@ -1506,7 +1506,7 @@ namespace SyvaDex
 
                 if (!IsPro)
                 {
-                    NorenStores.entityStore.StoreDefCliId(qop.ExchSeg, GetTransSide(), qop.AcctId);
+                    NorenStores.entityStore.StoreDefCliId(orderParams.ExchSeg, GetTransSide(), orderParams.AcctId);
                 }
             }
             catch (FormatException fec)
