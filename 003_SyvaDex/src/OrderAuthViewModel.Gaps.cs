@@ -19,7 +19,7 @@ namespace SyvaDex
         public readonly System.Windows.Threading.DispatcherTimer ueq = new System.Windows.Threading.DispatcherTimer();
 
         /// <summary>Shows the listed orders in the console window it is given.</summary>
-        public void ues(OrderAuthWindow win)
+        public void SetWindow(OrderAuthWindow win)
         {
             _win = win;
             win.AuthGrid.ItemsSource = AuthOrders;
@@ -28,7 +28,7 @@ namespace SyvaDex
         /// <summary>
         /// Lists an update of one of the user's own orders; remove takes it off the list.
         /// </summary>
-        public void ues(OrderBookItem item, bool remove)
+        public void UpdateAuthOrder(OrderBookItem item, bool remove)
         {
             if (item == null)
                 return;

@@ -15,7 +15,7 @@ namespace SyvaDex
     {
       this.InitializeComponent();
       if (NorenStores.orderAuthViewModel == null) { NorenStores.orderAuthViewModel = new OrderAuthViewModel(); }
-      NorenStores.orderAuthViewModel.ues(this);
+      NorenStores.orderAuthViewModel.SetWindow(this);
       this.DataContext = NorenStores.orderAuthViewModel;
     }
 

@@ -800,7 +800,7 @@ namespace SyvaDex.UFT_Stores
                 UFT_Helper.LogSpreadOrderUpdate(orderBookItem, isNew, ordType);
                 if (orderBookItem.User == NorenStores.userData.LoggedInUser)
                 {
-                    NorenStores.orderAuthViewModel?.ues(orderBookItem, false);
+                    NorenStores.orderAuthViewModel?.UpdateAuthOrder(orderBookItem, false);
                 }
             }
             catch (Exception ex)
