@@ -30,11 +30,11 @@ namespace SyvaDex
             this.DataContext = this.viewModel;
             txtLeg1Qty.Focus();
             dbSymbol.SetOkName(NorenStores.scripsDb);
-            dbSymbol.Callback(this.viewModel.ujk);
+            dbSymbol.Callback(this.viewModel.OnScripSelected);
             dbSymbol.SearchText(true);
 
             dbClient.SetOkName(NorenStores.clientsDb);
-            dbClient.RegisterValueChangedAction(this.viewModel.ujm);
+            dbClient.RegisterValueChangedAction(this.viewModel.OnClientSelected);
         }
         public OrderEntryViewModel viewModel
         {
@@ -168,7 +168,7 @@ namespace SyvaDex
             {
                 long lQty = GeneralConvertor.GetLongValue(e.NewValue.ToString());
                 // The entered quantity is added to the existing value, e.g. 100 + 50 gives "150".
-                viewModel.modNewQty = (viewModel.uiv + lQty).ToString();
+                viewModel.modNewQty = (viewModel.ModifyOrderQty + lQty).ToString();
             }
         }
     }

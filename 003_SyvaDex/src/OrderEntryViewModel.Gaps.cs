@@ -9,7 +9,7 @@ namespace SyvaDex
         /// The order entry's buy and sell colours (the colour tab's picks); a null colour is kept
         /// as it was.
         /// </summary>
-        public static void frs(System.Windows.Media.Brush buy, System.Windows.Media.Brush sell = null)
+        public static void SetBuySellColors(System.Windows.Media.Brush buy, System.Windows.Media.Brush sell = null)
         {
             if (buy != null) buyColor = buy;
             if (sell != null) sellColor = sell;
@@ -72,12 +72,12 @@ namespace SyvaDex
         /// <summary>
         /// The quantity of the order being modified (0 for a new order).
         /// </summary>
-        public long uiv => CurrentObItem?.Quantity ?? 0;
+        public long ModifyOrderQty => CurrentObItem?.Quantity ?? 0;
 
         /// <summary>
         /// A scrip was picked in the symbol box: it fills the form.
         /// </summary>
-        public void ujk()
+        public void OnScripSelected()
         {
             MarketWatchItem scrip = view?.dbSymbol.GetSelectedItem();
             if (scrip != null)
@@ -87,7 +87,7 @@ namespace SyvaDex
         /// <summary>
         /// An account was picked in the client box: the order is a client order.
         /// </summary>
-        public void ujm()
+        public void OnClientSelected()
         {
             if (!string.IsNullOrEmpty(view?.dbClient.__getSelectedViewId()))
                 IsCli = true;

@@ -512,7 +512,7 @@ namespace SyvaDex
                 BuyColorSquare = USM.GetBuyColor();
                 // Order entry gets only the buy colour here. The sell argument is left out, while
                 // the sell handler passes null for buy.
-                OrderEntryViewModel.frs(USM.GetBuyColor());        //OE
+                OrderEntryViewModel.SetBuySellColors(USM.GetBuyColor());        //OE
                 // Replacing the resource entry updates every element that uses the Ec_25 key
                 // through a dynamic reference.
                 Application.Current.Resources["Ec_25"] = USM.GetBuyColor();
@@ -530,7 +530,7 @@ namespace SyvaDex
             {
                 USM.SetSellColor(UFTH.GetDrawingBrushFromClr(cp.colorEdit.Color));     //MW
                 SellColorSquare = USM.GetSellColor();
-                OrderEntryViewModel.frs(null, USM.GetSellColor());         //OE
+                OrderEntryViewModel.SetBuySellColors(null, USM.GetSellColor());         //OE
                 Application.Current.Resources["Ec_19"] = USM.GetSellColor();
             }
         }
