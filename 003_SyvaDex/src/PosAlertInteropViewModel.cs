@@ -86,7 +86,7 @@ namespace SyvaDex
             SelectedPositionItems = new ObservableCollection<PositionsItem>();
             SelectedPositionItems.CollectionChanged += OnSelectedPositionItemsChanged;
             cmdClickClosePosition = new RelayCommand(new Action(EnableClosePosition));
-            cmdClickSquareOff = new RCommand<object>("0", new Action<object>(this.vbr));
+            cmdClickSquareOff = new RCommand<object>("0", new Action<object>(this.SquareOff));
             cmdCheckAll = new RelayCommand(new Action(CheckAll));
             cmdUnCheckAll = new RelayCommand(new Action(UnCheckAll));
             cmdRefresh = new RelayCommand(new Action(NotifyRefresh));
@@ -216,12 +216,12 @@ namespace SyvaDex
         /// <summary>
         /// Gets the last square-off quantity.
         /// </summary>
-        public static long vbr() => lastSquareOffQty;
+        public static long GetLastSquareOffQty() => lastSquareOffQty;
 
         /// <summary>
         /// Sets the last square-off quantity.
         /// </summary>
-        public static void vbr(long qty) => lastSquareOffQty = qty;
+        public static void SetLastSquareOffQty(long qty) => lastSquareOffQty = qty;
 
         /// <summary>
         /// Gets a list of enabled exchanges.
@@ -431,7 +431,7 @@ namespace SyvaDex
         /// Checks or unchecks all positions in the list.
         /// </summary>
         /// <param name="isChecked">A boolean value indicating whether to check (true) or uncheck (false) all positions.</param>
-        public void vbr(bool isChecked)
+        public void SetAllChecked(bool isChecked)
         {
             foreach (PositionsItem item in PositionsList)
             {
@@ -443,7 +443,7 @@ namespace SyvaDex
         /// Assigns the specified PosAlertInteropControl to the PosAlertInterop viewmodel object.
         /// </summary>
         /// <param name="window">The PosAlertInteropControl object to assign.</param>
-        public void vbr(PositionAlertInterop window)
+        public void SetWindow(PositionAlertInterop window)
         {
             this.positionAlertWindow = window;
         }
@@ -451,7 +451,7 @@ namespace SyvaDex
         /// <summary>
         /// Adds a new position to the position grid.
         /// </summary>
-        public void vbr(PositionsItem h)
+        public void AddPosition(PositionsItem h)
         {
             // The first position that arrives after a refresh request wipes the list and the key
             // index. The refreshed feed then rebuilds both from scratch, and the flag is cleared
@@ -561,7 +561,7 @@ namespace SyvaDex
         /// Removes the positions of an account on the given exchanges from the position list.
         /// </summary>
         /// <param name="accountExchanges">The account followed by the exchange segments.</param>
-        public void vbr(List<string> accountExchanges)
+        public void RemoveAccountPositions(List<string> accountExchanges)
         {
             string key;
             List<string> check = new List<string>();
@@ -606,18 +606,18 @@ namespace SyvaDex
                 }
             }
 
-            vbs(check);
+            RemovePositions(check);
         }
 
         /// <summary>
         /// Removes the positions with the specified keys from the list of positions.
         /// </summary>
         /// <param name="keys">The keys of the positions to remove.</param>
-        public void vbs(List<string> keys)
+        public void RemovePositions(List<string> keys)
         {
             foreach (string item in keys)
             {
-                this.vbr(item);
+                this.RemovePosition(item);
             }
         }
 
@@ -625,7 +625,7 @@ namespace SyvaDex
         /// Removes a position from the list of positions.
         /// </summary>
         /// <param name="key">The key of the position to remove.</param>
-        public void vbr(string key)
+        public void RemovePosition(string key)
         {
             // An unknown key is a no-op, so passing duplicate or stale keys is harmless.
             PositionsItem pos;
@@ -641,22 +641,22 @@ namespace SyvaDex
         /// <summary>
         /// Squares off the selected positions.
         /// </summary>
-        public void aiop()
+        public void SquareOffSelected()
         {
-            this.vbr((object)null);
+            this.SquareOff((object)null);
         }
 
         /// <summary>
         /// Called when the square off is cancelled; does nothing.
         /// </summary>
-        public void vbs()
+        public void OnSquareOffCancelled()
         {
 
         }
         /// <summary>
         /// Places square-off market protection order for all checked position.
         /// </summary>
-        public void vbt()
+        public void SquareOffChecked()
         {
             long actualQty;
             List<string> keys = new List<string>();               
@@ -704,12 +704,12 @@ namespace SyvaDex
             }
             
             //remove empty or completed sqr off records
-            this.vbs(keys);
+            this.RemovePositions(keys);
             // The window is offered for closing only when acmb returns false; vbw then closes it
             // only if the list is empty.
             if(!UFT_Helper.IsRoleEnabled("happens only if sqr off records are created"))
             {
-                this.vbw();
+                this.CloseIfEmpty();
             }
         }
 
@@ -731,7 +731,7 @@ namespace SyvaDex
         /// <summary>
         /// Validates the selection and squares off the selected positions, asking for confirmation if required.
         /// </summary>
-        public void vbu()
+        public void ConfirmSquareOff()
         {
             // Check if the position item list contains any items
             if (SelectedPositionItems.Count == 0)
@@ -763,18 +763,18 @@ namespace SyvaDex
             {
                 // Display a confirmation dialog
                 positionAlertWindow.confirmationPopup.Show(positionAlertWindow.mainPanel, squareOffMsg,
-                    new Action(aiop), new Action(this.vbs));
+                    new Action(SquareOffSelected), new Action(this.OnSquareOffCancelled));
             }
             else
             {
-                this.vbr((object)null);                
+                this.SquareOff((object)null);                
             }
         }
 
         /// <summary>
         /// Sets IsRefreshClicked to true.
         /// </summary>
-        public void vbv()
+        public void SetRefreshClicked()
         {
             // Nothing is cleared here. The next incoming position does the clearing, so the old
             // rows stay visible until fresh data arrives.
@@ -807,7 +807,7 @@ namespace SyvaDex
             }
         }
 
-        public void vbw()
+        public void CloseIfEmpty()
         {
             // With a null list, the comparison is false, so the window stays open. It closes only
             // for an existing, empty list.
@@ -819,7 +819,7 @@ namespace SyvaDex
         /// <summary>
         /// Squares off the selected positions with market protection.
         /// </summary>
-        public void vbr(object parameter)
+        public void SquareOff(object parameter)
         {
             // Start dispatching to the main thread
             Application.Current.Dispatcher.InvokeAsync(() =>
@@ -962,7 +962,7 @@ namespace SyvaDex
                     popUp.SetCheckOption("Positions", GetCurrentTheme);
                     // The popup's close callback goes to vbs(bool), which resumes from the pending
                     // fields stored just before.
-                    popUp.SetCheckedChanged(new Action<bool>(this.vbs));
+                    popUp.SetCheckedChanged(new Action<bool>(this.ResumePendingSquareOff));
                     // Check the net quantity of the position and perform buy or sell logic
                     if (pos.NetQty != 0)
                     {
@@ -973,9 +973,9 @@ namespace SyvaDex
                             isSquareOffInProgress = true;
                             // The pending parameters are stored first, so a callback raised during
                             // the next call has them available.
-                            this.vbr(pos, mwItem, popUp, percentQty, qty, fullQty,
+                            this.StorePendingSquareOff(pos, mwItem, popUp, percentQty, qty, fullQty,
                                 askGlobalConfirmation, showConfirmation, singleSelect);
-                            this.vbs(pos, mwItem, popUp, GetCurrentTheme, percentQty, qty, fullQty,
+                            this.PlaceSellSquareOff(pos, mwItem, popUp, GetCurrentTheme, percentQty, qty, fullQty,
                                 askGlobalConfirmation, showConfirmation, singleSelect);
                             isSquareOffInProgress = false;
                         }
@@ -984,9 +984,9 @@ namespace SyvaDex
                             //buy logic                            
                             isBuySquareOff = true;
                             isSquareOffInProgress = true;
-                            this.vbr(pos, mwItem, popUp, percentQty, qty, fullQty,
+                            this.StorePendingSquareOff(pos, mwItem, popUp, percentQty, qty, fullQty,
                                 askGlobalConfirmation, showConfirmation, singleSelect);
-                            this.vbr(pos, mwItem, popUp, GetCurrentTheme, percentQty, qty, fullQty,
+                            this.PlaceBuySquareOff(pos, mwItem, popUp, GetCurrentTheme, percentQty, qty, fullQty,
                                 askGlobalConfirmation, showConfirmation, singleSelect);
                             isSquareOffInProgress = false;
                         }
@@ -1021,7 +1021,7 @@ namespace SyvaDex
         /// <param name="singleSelect">A flag indicating whether it is a single select operation.</param>
         /// <param name="showConfirmPopup">A flag indicating whether to show a confirmation popup.</param>
         /// <param name="showSquareOffConfirm">A flag indicating whether to show a square-off confirmation.</param>
-        public void vbr(PositionsItem positionsItem, MarketWatchItem marketWatchItem,
+        public void StorePendingSquareOff(PositionsItem positionsItem, MarketWatchItem marketWatchItem,
             UFT_Popup uftPopup, long buyAllQty, long qty , 
             long percentage, bool singleSelect, 
             bool showConfirmPopup, bool showSquareOffConfirm)
@@ -1040,19 +1040,19 @@ namespace SyvaDex
         }
 
         //call after this popup closed
-        public void vbs(bool islong)
+        public void ResumePendingSquareOff(bool islong)
         {
             // Callbacks arriving outside an active square off are ignored.
             if(this.isSquareOffInProgress)
             {
                 if (this.isBuySquareOff)
                 {
-                    this.vbr(this.pendingPositionItem, this.pendingMarketWatchItem, pendingPopup, islong,
+                    this.PlaceBuySquareOff(this.pendingPositionItem, this.pendingMarketWatchItem, pendingPopup, islong,
            pendingAllQty, pendingQty, pendingPercentage, pendingSingleSelect, pendingShowConfirmPopup, pendingShowSquareOffConfirm);
                 }
                 else
                 {
-                    this.vbs(this.pendingPositionItem, this.pendingMarketWatchItem, pendingPopup, islong,
+                    this.PlaceSellSquareOff(this.pendingPositionItem, this.pendingMarketWatchItem, pendingPopup, islong,
            pendingAllQty, pendingQty, pendingPercentage, pendingSingleSelect, pendingShowConfirmPopup, pendingShowSquareOffConfirm);
                 }
             }            
@@ -1070,7 +1070,7 @@ namespace SyvaDex
         /// <param name="singleSelect">Flag indicating if it is a single select.</param>
         /// <param name="showConfirmPopup">Flag indicating if the confirmation popup should be shown.</param>
         /// <param name="showSquareOffConfirm">Flag indicating if the square off confirmation should be shown.</param>
-        public void vbr(PositionsItem positionsItem, MarketWatchItem marketWatchItem,
+        public void PlaceBuySquareOff(PositionsItem positionsItem, MarketWatchItem marketWatchItem,
     UFT_Popup uftPopup, bool islong, long sellAllQty, long qty, long percentage, 
         bool singleSelect, bool showConfirmPopup, bool showSquareOffConfirm)
         {
@@ -1092,7 +1092,7 @@ namespace SyvaDex
             // silently.
             if (actualQty != 0)
             {
-                actualQty = vbr(positionsItem, marketWatchItem, actualQty, sellAllQty,
+                actualQty = GetSquareOffQty(positionsItem, marketWatchItem, actualQty, sellAllQty,
                     qty, singleSelect);
                 if (actualQty == 0)
                     return;
@@ -1112,7 +1112,7 @@ namespace SyvaDex
             {
                 // This records the quantity in the static last square-off value, which is shared
                 // by all instances.
-                vbr(actualQty);
+                SetLastSquareOffQty(actualQty);
                 if (singleSelect)
                 {
                     string msg1 = $"Do you want to Sqr off {tsym} of {quantity} into Market order?";                    
@@ -1157,7 +1157,7 @@ namespace SyvaDex
         /// <param name="buyQty">The desired quantity to square off, if applicable.</param>
         /// <param name="singleSelect">Indicates if a single position is selected for the order.</param>
         /// <returns>The adjusted quantity to square off.</returns>
-        public long vbr(PositionsItem posItem, MarketWatchItem mwItem, long qty, long percentage, long buyQty, bool singleSelect)
+        public long GetSquareOffQty(PositionsItem posItem, MarketWatchItem mwItem, long qty, long percentage, long buyQty, bool singleSelect)
         {
             // Falls back to the position's own market watch item when no scrip lookup was done.
             if(mwItem == null)            
@@ -1203,7 +1203,7 @@ namespace SyvaDex
         /// <param name="singleSelect">Flag indicating whether it is a single select.</param>
         /// <param name="showConfirmPopup">Flag indicating whether the confirmation popup should be shown.</param>
         /// <param name="showSquareOffConfirm">Flag indicating whether the square off confirmation should be shown.</param>
-        public void vbs(PositionsItem positionsItem, MarketWatchItem marketWatchItem,
+        public void PlaceSellSquareOff(PositionsItem positionsItem, MarketWatchItem marketWatchItem,
             UFT_Popup uftPopup, bool islong, long buyAllQty, long qty, long percentage, 
             bool singleSelect, bool showConfirmPopup, bool showSquareOffConfirm)
         {
@@ -1223,7 +1223,7 @@ namespace SyvaDex
             }
             if (actualQty != 0)
             {
-                actualQty = vbr(positionsItem, marketWatchItem, actualQty, buyAllQty, qty, singleSelect);
+                actualQty = GetSquareOffQty(positionsItem, marketWatchItem, actualQty, buyAllQty, qty, singleSelect);
                 if (actualQty == 0)
                     return;
             }
@@ -1247,7 +1247,7 @@ namespace SyvaDex
 
             if (actualQty > 0)
             {
-                vbr(actualQty);
+                SetLastSquareOffQty(actualQty);
                 if (singleSelect)
                 {
                     var msg2 = $"Do you want to Sqr off {tsym} of {quantity} into Market order?";                    
@@ -1284,22 +1284,22 @@ namespace SyvaDex
 
         private void EnableClosePosition()
         {
-            vbu();
+            ConfirmSquareOff();
         }
 
         private void CheckAll()
         {
-            this.vbr(true);
+            this.SetAllChecked(true);
         }
 
         private void UnCheckAll()
         {
-            this.vbr(false);
+            this.SetAllChecked(false);
         }
 
         private void NotifyRefresh()
         {
-            vbv();
+            SetRefreshClicked();
         }
     }
 }

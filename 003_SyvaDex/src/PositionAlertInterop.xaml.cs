@@ -26,7 +26,7 @@ namespace SyvaDex
             _viewModel
                 = NorenStores.posAlertInteropViewModel;
             DataContext = _viewModel;
-            _viewModel.vbr(this);
+            _viewModel.SetWindow(this);
             // Registers the grid layout under the key "PosInt" for saving and restoring. The key
             // must stay unique among windows.
             LayoutManager.Register("PosInt", gridControl);
