@@ -18,7 +18,7 @@ namespace SyvaDex
         /// <summary>
         /// Raises the change of the property the key names.
         /// </summary>
-        private void sqk(PERECIACC_Keys key)
+        private void OnKeyChanged(PERECIACC_Keys key)
         {
             OnPropertyChanged(key switch
             {

@@ -30,7 +30,7 @@ namespace SyvaDex
                 if (!string.Equals(exch, value, StringComparison.Ordinal))
                 {
                     exch = value;
-                    sqk(PERECIACC_Keys.Exch);
+                    OnKeyChanged(PERECIACC_Keys.Exch);
                 }
             }
         }
@@ -44,7 +44,7 @@ namespace SyvaDex
                 {
                     id = value;
                     //Raise property changed
-                    sqk(PERECIACC_Keys.ID);
+                    OnKeyChanged(PERECIACC_Keys.ID);
                 }
             }
         }
@@ -63,7 +63,7 @@ namespace SyvaDex
                 if (!string.Equals(preci, value, StringComparison.Ordinal))
                 {
                     preci = value;
-                    sqk(PERECIACC_Keys.Precision);
+                    OnKeyChanged(PERECIACC_Keys.Precision);
                 }
             }
         }
@@ -80,7 +80,7 @@ namespace SyvaDex
                 if (!string.Equals(rounding, value, StringComparison.Ordinal))
                 {
                     rounding = value;
-                    sqk(PERECIACC_Keys.Round);
+                    OnKeyChanged(PERECIACC_Keys.Round);
                 }
             }
         }
@@ -97,7 +97,7 @@ namespace SyvaDex
                 if (isCli != value)
                 {
                     isCli = value;
-                    sqk(PERECIACC_Keys.IsClientCode);
+                    OnKeyChanged(PERECIACC_Keys.IsClientCode);
                 }
             }
         }
@@ -115,7 +115,7 @@ namespace SyvaDex
                 if (!object.Equals(deleteCommand, value))
                 {
                     deleteCommand = value;
-                    sqk(PERECIACC_Keys.Delete);
+                    OnKeyChanged(PERECIACC_Keys.Delete);
                 }
             }
         }
