@@ -12,7 +12,7 @@ namespace SyvaDex
     /// </summary>
     public sealed partial class ReassignBLUWin : SyreVex.WindowBase
     {
-        private ReassignBluViewModel vwk;
+        private ReassignBluViewModel viewModel;
         public ReassignBLUWin()
         {
             InitializeComponent();
@@ -24,9 +24,9 @@ namespace SyvaDex
                 NorenStores.reassignBluViewModel = new ReassignBluViewModel();
             }
             NorenStores.reassignBluViewModel.SetWindow(this);
-            vwk = NorenStores.reassignBluViewModel;
+            viewModel = NorenStores.reassignBluViewModel;
 
-            this.DataContext = vwk;
+            this.DataContext = viewModel;
 
             LayoutManager.Register("ReassignBlu_Detail", grdBasketLines);
             LayoutManager.Register("ReassignBlu_LineDetail", grdBasket);
@@ -41,17 +41,17 @@ namespace SyvaDex
             // cleared here so a later opening starts empty.
             UFT_Stores.BluStore.ReassignBluMap.Clear();
 
-            vwk.ReassignMap.Clear();
+            viewModel.ReassignMap.Clear();
 
-            vwk.ReassignBasketList.Clear();
+            viewModel.ReassignBasketList.Clear();
 
-            vwk.ReassignBasketLineList.Clear();
+            viewModel.ReassignBasketLineList.Clear();
 
         }
 
-        public override void OnShowWindow(object[] vwk1)
+        public override void OnShowWindow(object[] args)
         {
-            base.OnShowWindow(vwk1);
+            base.OnShowWindow(args);
 
             List<UFT_Stores.BluBookItem> lstbasketwise;
 
@@ -59,22 +59,22 @@ namespace SyvaDex
             bool isreassignblubook = false;
             // With no arguments the window keeps whatever state the shared view model already
             // holds, and no bulk reassignment is set up.
-            if (vwk1 == null || vwk1 != null && vwk1.Length == 0)
+            if (args == null || args != null && args.Length == 0)
             {
                 return;
             }
 
             // Slots 0 and 1 are required and must parse as "True" or "False"; slot 3 is optional
             // and defaults to false.
-            relnborbliqr = bool.Parse(vwk1[0].ToString());
-            bool isunderlinereassigned = bool.Parse(vwk1[1].ToString());
+            relnborbliqr = bool.Parse(args[0].ToString());
+            bool isunderlinereassigned = bool.Parse(args[1].ToString());
 
-            if (vwk1.Length > 3 && vwk1[3] != null)
+            if (args.Length > 3 && args[3] != null)
             {
-                isreassignblubook = bool.Parse(vwk1[3].ToString());
+                isreassignblubook = bool.Parse(args[3].ToString());
             }
 
-            this.vwk.SelectedUser = NorenStores.userData.LoggedInUser;
+            this.viewModel.SelectedUser = NorenStores.userData.LoggedInUser;
 
             List<UFT_Stores.LineBookItem> lnbkitms;
 
@@ -82,20 +82,20 @@ namespace SyvaDex
             if (isunderlinereassigned)
             {
                 System.Collections.Generic.List<UFT_Stores.LineBookItem> lstline = NorenStores.openLineBookViewModel.GetLinesTiReassign();
-                this.vwk.EnabledBasket = false;
-                this.vwk.EnabledBasketLine = true;
-                this.vwk.EnableUnderline = true;
-                this.vwk.LoadItems(lstline);
-                this.vwk.WindowTitle = "RE-ASSIGN LINE BOOK OF UNDERLINE";
-                this.vwk.IsLineReassign = false;
-                this.vwk.IsUnderLineReassign = true;
+                this.viewModel.EnabledBasket = false;
+                this.viewModel.EnabledBasketLine = true;
+                this.viewModel.EnableUnderline = true;
+                this.viewModel.LoadItems(lstline);
+                this.viewModel.WindowTitle = "RE-ASSIGN LINE BOOK OF UNDERLINE";
+                this.viewModel.IsLineReassign = false;
+                this.viewModel.IsUnderLineReassign = true;
                
             }
             else if (relnborbliqr)
             {
-                if(vwk1.Length >= 3 && vwk1[2] != null)
+                if(args.Length >= 3 && args[2] != null)
                 { 
-                     lnbkitms = vwk1[2] as List<UFT_Stores.LineBookItem>;
+                     lnbkitms = args[2] as List<UFT_Stores.LineBookItem>;
                 }
                 else
                 { 
@@ -103,13 +103,13 @@ namespace SyvaDex
                 }
                 
                 
-                this.vwk.EnabledBasket = false;
-                this.vwk.EnabledBasketLine = true;
-                this.vwk.EnableUnderline = false;
-                this.vwk.LoadItems(lnbkitms);
-                this.vwk.WindowTitle = "RE-ASSIGN LINE BOOK";
-                this.vwk.IsLineReassign = true;
-                this.vwk.IsUnderLineReassign = false;
+                this.viewModel.EnabledBasket = false;
+                this.viewModel.EnabledBasketLine = true;
+                this.viewModel.EnableUnderline = false;
+                this.viewModel.LoadItems(lnbkitms);
+                this.viewModel.WindowTitle = "RE-ASSIGN LINE BOOK";
+                this.viewModel.IsLineReassign = true;
+                this.viewModel.IsUnderLineReassign = false;
                 
             }
             else
@@ -119,9 +119,9 @@ namespace SyvaDex
                 lstbasketwise = new List<UFT_Stores.BluBookItem>();
                 if (isreassignblubook)
                 {
-                    if (vwk1.Length >= 3 && vwk1[2] != null)
+                    if (args.Length >= 3 && args[2] != null)
                     {
-                        lstbasketwise = vwk1[2] as List<UFT_Stores.BluBookItem>;
+                        lstbasketwise = args[2] as List<UFT_Stores.BluBookItem>;
                     }
 
                 }
@@ -130,19 +130,19 @@ namespace SyvaDex
                     lstbasketwise = NorenStores.openBluBookViewModel.getBasketsToReassign();
                 }
                  
-                this.vwk.EnabledBasket = true;
-                this.vwk.EnabledBasketLine = false;
-                this.vwk.EnableUnderline = false;
-                this.vwk.LoadItems(lstbasketwise);
-                this.vwk.IsLineReassign = false;
-                this.vwk.IsUnderLineReassign = false;
-                this.vwk.WindowTitle = "RE-ASSIGN BASKET BOOK";
+                this.viewModel.EnabledBasket = true;
+                this.viewModel.EnabledBasketLine = false;
+                this.viewModel.EnableUnderline = false;
+                this.viewModel.LoadItems(lstbasketwise);
+                this.viewModel.IsLineReassign = false;
+                this.viewModel.IsUnderLineReassign = false;
+                this.viewModel.WindowTitle = "RE-ASSIGN BASKET BOOK";
                 
             }
 
 
             // Runs only after the list is loaded and the mode flags are set.
-            this.vwk.CheckAllLines();
+            this.viewModel.CheckAllLines();
 
            
         }
@@ -156,9 +156,9 @@ namespace SyvaDex
                 // toggles, not every row.
                 if (hitInfo.Column != null && hitInfo.Column.ActualVisibleIndex == 0)
                 {
-                    if (vwk.SelectedLineItem != null)
+                    if (viewModel.SelectedLineItem != null)
                     {
-                        vwk.SelectedLineItem.bChkState = !vwk.SelectedLineItem.bChkState;
+                        viewModel.SelectedLineItem.bChkState = !viewModel.SelectedLineItem.bChkState;
                     }
 
                 }
