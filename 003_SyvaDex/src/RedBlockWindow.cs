@@ -53,9 +53,9 @@ namespace SyvaDex
             get => x.cor(-184456751);
         }
 
-        public override void OnInvokeDockWindow(object[] okm)
+        public override void OnInvokeDockWindow(object[] args)
         {
-            base.OnInvokeDockWindow(okm);
+            base.OnInvokeDockWindow(args);
             NorenStores.redBlockWindowViewModel.Clear();
 
             // In block mode, focus moves to the symbol box and the filter is left as it is.
