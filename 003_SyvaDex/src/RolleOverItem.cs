@@ -29,7 +29,7 @@ public sealed partial class RolleOverItem : ObservableObject
     /// </summary>
     private bool _checkState = true;
 
-    public MarketWatchItem wrm;
+    public MarketWatchItem NewScrip;
 
     public bool CheckState
     {
@@ -161,7 +161,7 @@ public sealed partial class RolleOverItem : ObservableObject
     {
         this.Exch = Exch;
         this.PrevTrdSym = PrevTrdSym;
-        wrm = newInstru;
+        NewScrip = newInstru;
         this.watchGrpsNames = watchGrpsNames;
         // With a null instrument, OldNewExpDate is never assigned and stays null.
         if (newInstru != null)

@@ -200,7 +200,7 @@ namespace SyvaDex
             {
                 // An entry is skipped if it is unchecked or has no successor. Skipped keys are
                 // built as "exch|prevsym" so they match watch list contents.
-                if (!item.CheckState || item.wrm == null) lstSkipScrips.Add(item.Exch + "|" + item.PrevTrdSym);
+                if (!item.CheckState || item.NewScrip == null) lstSkipScrips.Add(item.Exch + "|" + item.PrevTrdSym);
             }
 
             // This holds when at least one item is both checked and has a successor. If none
@@ -235,7 +235,7 @@ namespace SyvaDex
 
             foreach (RolleOverItem item in srcScripsToRollOver)
             {
-                if(item.CheckState && item.wrm != null)
+                if(item.CheckState && item.NewScrip != null)
                 {
                     var oldSubScrip = item.Exch + "|" + item.PrevTrdSym;
                     if (!MarketWatchStore.SubScriptPrevTrdSymDict.ContainsKey(oldSubScrip)) continue;
