@@ -32,7 +32,7 @@ namespace SyvaDex
             // fire.
             viewModel = new SLBMPosWindowViewModel();
             this.DataContext = viewModel;
-            viewModel.wtp(this);
+            viewModel.SetWindow(this);
             ETypesViewer.OnlyCustSearch();
         }
 

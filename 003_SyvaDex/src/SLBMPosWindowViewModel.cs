@@ -23,10 +23,10 @@ public sealed class SLBMPosWindowViewModel : BaseWinViewModel {
 	/// Must run before any wtp/wtq overload that reads _window, since those dereference it without
 	/// a check.
 	/// </summary>
-	internal void wtp(SLBMPosWindow cbos) {
-		_window = cbos;
-		_window.ETypesViewer.SetSelectionCallback(new ETypesViewer.EntityDoubleClickedCallback(wtp));
-		_window.ETypesViewer.SetEntityChangedCallBack(new Action(wtp));
+	internal void SetWindow(SLBMPosWindow window) {
+		_window = window;
+		_window.ETypesViewer.SetSelectionCallback(new ETypesViewer.EntityDoubleClickedCallback(RequestPositions));
+		_window.ETypesViewer.SetEntityChangedCallBack(new Action(OnEntityChanged));
 		return;
 	}
 
@@ -98,7 +98,7 @@ public sealed class SLBMPosWindowViewModel : BaseWinViewModel {
 	#endregion
 
 	/// <summary> initial loading /// </summary>
-	public void wtp() {
+	public void OnEntityChanged() {
 		string sSelectedEntityText = string.Empty;
 
 		// Starting value only; nfm may overwrite it through the ref argument with the current
@@ -110,7 +110,7 @@ public sealed class SLBMPosWindowViewModel : BaseWinViewModel {
 		CurrentEntityType = et;
 	}
 
-	public void wtp(MilaBex.NorenConstants.EntityType eSelectedEntityType, string sSelectedEntityText) {
+	public void RequestPositions(MilaBex.NorenConstants.EntityType eSelectedEntityType, string sSelectedEntityText) {
 
 		// An empty selection sends no request and leaves the list and request number untouched.
 		if(string.IsNullOrEmpty(sSelectedEntityText)) return;
@@ -124,11 +124,11 @@ public sealed class SLBMPosWindowViewModel : BaseWinViewModel {
 
 		// Only the OFS entity type issues a request; other types just clear the list.
 		if(eSelectedEntityType == NorenConstants.EntityType.OFS) {
-			NorenStores.reqBroker.GetSLBMPositions(wtp, sSelectedEntityText, GlobalRequestNumber.ToString());
+			NorenStores.reqBroker.GetSLBMPositions(OnSLBMPositions, sSelectedEntityText, GlobalRequestNumber.ToString());
 		}
 	}
 
-	public void wtp(IExtensible oMsgObj, bool bError, byte[] arrMsg_RequestNumber, byte[] arrErrMsg) {
+	public void OnSLBMPositions(IExtensible oMsgObj, bool bError, byte[] arrMsg_RequestNumber, byte[] arrErrMsg) {
 		// Invoke marshals to the UI thread because SLBMPosList is bound and the reply may arrive
 		// on another thread.
 		System.Windows.Application.Current.Dispatcher.Invoke(delegate {
@@ -160,7 +160,7 @@ public sealed class SLBMPosWindowViewModel : BaseWinViewModel {
 		});
 	}
 
-	public void wtq() {
+	public void RequestSelectedPositions() {
 		// Cleared again here as well as in the overload it calls.
 		SLBMPosList.Clear();
 
@@ -172,11 +172,11 @@ public sealed class SLBMPosWindowViewModel : BaseWinViewModel {
 
 		CurrentEntityType = et;
 
-		wtp(et, sSelectedEntityText);
+		RequestPositions(et, sSelectedEntityText);
 	}
 
 	private void OnGenerate() {
-		wtq();
+		RequestSelectedPositions();
 	}
 
 
