@@ -247,7 +247,7 @@ namespace SyvaDex
                 // When not eligible, or when the segment check fails, the indicator stays empty,
                 // matching its initializer.
                 if (NorenStores.userData.UserExchSegs.Contains(Cus_NormalStrConst.SLBMEXCHGSEGS))
-                    SlbmIndi = NorenStores.scripsDb.aiql(NSEmwItem.Token) != null ? "SLB Eligible" : string.Empty;
+                    SlbmIndi = NorenStores.scripsDb.GetSlbmScrip(NSEmwItem.Token) != null ? "SLB Eligible" : string.Empty;
             }
             if (BSEmwItem != null)
             {

@@ -9,7 +9,7 @@ namespace SyvaDex
         /// The securities lending (SLBM) scrip of a token; null when the token has none (the
         /// holding is not SLB eligible).
         /// </summary>
-        public SyvaDex.UFT_Stores.MarketWatchItem aiql(string token)
+        public SyvaDex.UFT_Stores.MarketWatchItem GetSlbmScrip(string token)
         {
             return ScripsStore.GetByToken(Cus_NormalStrConst.SLBMEXCHGSEGS, token);
         }
@@ -28,7 +28,7 @@ namespace SyvaDex
         /// one of those given (the option chain's legs), by strike and then in the order of the
         /// types given; null when the symbol is not loaded.
         /// </summary>
-        public List<object> xyd(string exchange, string symbol, string expiry, string[] optionTypes)
+        public List<object> GetOptionContracts(string exchange, string symbol, string expiry, string[] optionTypes)
         {
             List<SyvaDex.UFT_Stores.MarketWatchItem> scrips = ScripsStore.GetBySymbol(exchange, symbol);
             if (scrips == null)

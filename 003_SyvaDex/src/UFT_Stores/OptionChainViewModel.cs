@@ -1037,7 +1037,7 @@ namespace SyvaDex.UFT_Stores
             // showing the new chain name.
             ClearSubscriptions();
             this.opViewInfo = oc;
-            var li = NorenStores.scripsDb.xyd(this.selectedExch, undScripName, this.selectedExpiry, new[] { "CE", "PE" });
+            var li = NorenStores.scripsDb.GetOptionContracts(this.selectedExch, undScripName, this.selectedExpiry, new[] { "CE", "PE" });
             if (li == null)
             {
                 return;
