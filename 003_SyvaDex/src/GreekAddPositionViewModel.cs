@@ -210,7 +210,7 @@ namespace SyvaDex
             if (GreNtrlzr.IsNewPosition(CurrentPositinItem, MilaBex.UFT_Convertor.GetDoubleValue(this.SelectedStrike), SelectedOptionType))
             {
                 //prepare  strikes
-                var ops = ScripsStore.xyt(CurrentPositinItem.ExchSeg,
+                var ops = ScripsStore.FindContract(CurrentPositinItem.ExchSeg,
                     CurrentPositinItem.mwItem.ScripInfo.SymbolName, CurrentPositinItem.mwItem.ScripInfo.ExpiryDate, this.SelectedStrike,
                     this.SelectedOptionType);
 

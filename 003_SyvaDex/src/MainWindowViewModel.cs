@@ -743,7 +743,7 @@ namespace SyvaDex
                 if (mainWindow.pvc.Tag != null)
                     SystemTime = ScripsStore.SelectedKey == "DAT"
                     ? DateTime.Now.ToString(mainWindow.pvc.Tag.ToString())
-                    : ScripsStore.xyg;
+                    : ScripsStore.ClockText;
             }
             catch { }
         }

@@ -165,7 +165,7 @@ public sealed partial class OptionCalculatorViewModel : BaseWinViewModel {
 
         // The call side at the chosen strike and expiry is always looked up; the put values come
         // from the same model inputs.
-        this.scripItem = ScripsStore.xyt(
+        this.scripItem = ScripsStore.FindContract(
             scripItem.Exchange, scripItem.SymbolName,
             this.selectedExpiry, this.SelectedStrike, ScripsStore.OptionType_CE);
 

@@ -10,7 +10,7 @@ namespace SyvaDex
 		/// Text the main window's clock shows while the clock mode (SelectedKey) is not the date
 		/// and time mode.
 		/// </summary>
-		internal static string xyg = string.Empty;
+		internal static string ClockText = string.Empty;
 
 		/// <summary>
 		/// Merges a touchline/feed message into a market watch row (only the fields the message
@@ -99,7 +99,7 @@ namespace SyvaDex
 		/// plug-ins' scrip lookup, IUFTActions.GetScripData); an empty expiry, strike or option
 		/// type matches any. Null when no loaded scrip matches.
 		/// </summary>
-		internal static MarketWatchItem xyt(string exchange, string symbol, string expiry, string strike, string optionType)
+		internal static MarketWatchItem FindContract(string exchange, string symbol, string expiry, string strike, string optionType)
 		{
 			if (ScripsByToken == null || string.IsNullOrEmpty(exchange) || string.IsNullOrEmpty(symbol))
 			{

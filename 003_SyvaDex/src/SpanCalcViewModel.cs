@@ -1118,7 +1118,7 @@ namespace SyvaDex
                         }
 
                         // Get the scrip information
-                        mw = ScripsStore.xyt(fields[0], fields[2], fields[4], fields[6], fields[5]);
+                        mw = ScripsStore.FindContract(fields[0], fields[2], fields[4], fields[6], fields[5]);
                         if (mw == null)
                         {
                             var str_span = string.Format("{0}-{1}-{2}-{3}-{4}-{5}", fields[0], fields[1], fields[2], fields[5], fields[6], fields[4]);

@@ -330,7 +330,7 @@ namespace SyvaDex
 
         public ScripData GetScripData(string exchange, string symbol, string expiry, string strike, string optionType)
         {
-            MarketWatchItem item = ScripsStore.xyt(exchange, symbol, expiry, strike, optionType);
+            MarketWatchItem item = ScripsStore.FindContract(exchange, symbol, expiry, strike, optionType);
             if (item != null)
             {
                 return item.ScripInfo;

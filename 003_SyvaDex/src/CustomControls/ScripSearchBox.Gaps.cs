@@ -383,7 +383,7 @@ namespace SyvaDex.CustomControls
             SyvaDex.UFT_Stores.MarketWatchItem item = GetSelectedItem();
             if (item?.ScripInfo == null || string.IsNullOrEmpty(expiry) || item.ScripInfo.ExpiryDate == expiry)
                 return;
-            SyvaDex.UFT_Stores.MarketWatchItem contract = SyvaDex.ScripsStore.xyt(item.Exchange, item.ScripInfo.SymbolName, expiry,
+            SyvaDex.UFT_Stores.MarketWatchItem contract = SyvaDex.ScripsStore.FindContract(item.Exchange, item.ScripInfo.SymbolName, expiry,
                 item.ScripInfo.StrikePrice.ToString(System.Globalization.CultureInfo.CurrentCulture), item.ScripInfo.OptionType);
             if (contract == null)
                 return;
