@@ -6,7 +6,7 @@ public sealed partial class SingleViewLimitWinVModel
 	/// One slice of the breakup chart: a label and its amount. A zero amount adds no slice (the
 	/// utilisation breakup shows MarginUsed alone only when no component added one).
 	/// </summary>
-	private void yew(string label, double value)
+	private void AddSlice(string label, double value)
 	{
 		if (value != 0)
 		{

@@ -565,50 +565,50 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 		case BreakupView.TotalCredit:
 			totalLbl = n.cor(-184506359) + totalCred.ToString(n.cor(-184405029));
 			CLR_TotalCred = new SolidColorBrush(Colors.Gray);
-			yew(n.cor(-184506337), redParam.Limits.Cash);
-			yew(n.cor(-184506331), redParam.Limits.Payin);
-			yew(n.cor(-184506314), redParam.Limits.Payout);
-			yew(n.cor(-184505894), redParam.Limits.DaylongCash);
-			yew(n.cor(-184505875), redParam.Limits.UnclearedCash);
-			yew(n.cor(-184505872), redParam.Limits.BrokerCollateral);
-			yew(n.cor(-184505960), redParam.Limits.AuxBrokerCollateral);
+			AddSlice(n.cor(-184506337), redParam.Limits.Cash);
+			AddSlice(n.cor(-184506331), redParam.Limits.Payin);
+			AddSlice(n.cor(-184506314), redParam.Limits.Payout);
+			AddSlice(n.cor(-184505894), redParam.Limits.DaylongCash);
+			AddSlice(n.cor(-184505875), redParam.Limits.UnclearedCash);
+			AddSlice(n.cor(-184505872), redParam.Limits.BrokerCollateral);
+			AddSlice(n.cor(-184505960), redParam.Limits.AuxBrokerCollateral);
 			// CacSellCredit is negated as in UpdateTotals, so its slice here matches its share
 			// there.
-			yew(n.cor(-184505950), redParam.Margins.CacSellCredit * -1.0);
+			AddSlice(n.cor(-184505950), redParam.Margins.CacSellCredit * -1.0);
 			break;
 		case BreakupView.TotalUtilization:
 			totalLbl = n.cor(-184506040) + totalUtilization.ToString(n.cor(-184405029));
 			CLR_totalUtilization = new SolidColorBrush(Colors.Gray);
-			yew(n.cor(-184327065), redParam.Margins.Span);
-			yew(n.cor(-184329599), redParam.Margins.Premium);
-			yew(n.cor(-184506020), redParam.Margins.VarElm);
-			yew(n.cor(-184340066), redParam.Margins.Exposure);
-			yew(n.cor(-184506006), redParam.Margins.CacBuyUsed);
-			yew(n.cor(-184506000), redParam.Margins.MarginProtection);
-			yew(n.cor(-184506107), redParam.Margins.ScripBasket);
-			yew(n.cor(-184506071), redParam.Margins.Realized);
-			yew(n.cor(-184506053), redParam.Margins.Unrealized);
-			yew(n.cor(-184504625), redParam.Margins.AdditionalMargin);
-			yew(n.cor(-184504617), redParam.Margins.SpecialMargin);
-			yew(n.cor(-184504582), redParam.Margins.TenderMargin);
-			yew(n.cor(-184504690), redParam.Margins.DeliveryMargin);
+			AddSlice(n.cor(-184327065), redParam.Margins.Span);
+			AddSlice(n.cor(-184329599), redParam.Margins.Premium);
+			AddSlice(n.cor(-184506020), redParam.Margins.VarElm);
+			AddSlice(n.cor(-184340066), redParam.Margins.Exposure);
+			AddSlice(n.cor(-184506006), redParam.Margins.CacBuyUsed);
+			AddSlice(n.cor(-184506000), redParam.Margins.MarginProtection);
+			AddSlice(n.cor(-184506107), redParam.Margins.ScripBasket);
+			AddSlice(n.cor(-184506071), redParam.Margins.Realized);
+			AddSlice(n.cor(-184506053), redParam.Margins.Unrealized);
+			AddSlice(n.cor(-184504625), redParam.Margins.AdditionalMargin);
+			AddSlice(n.cor(-184504617), redParam.Margins.SpecialMargin);
+			AddSlice(n.cor(-184504582), redParam.Margins.TenderMargin);
+			AddSlice(n.cor(-184504690), redParam.Margins.DeliveryMargin);
 			// MarginUsed is shown as a single slice only when none of the component margins above
 			// added a point.
 			if (Data.Count == 0)
 			{
-				yew(n.cor(-184504684), redParam.Margins.MarginUsed);
+				AddSlice(n.cor(-184504684), redParam.Margins.MarginUsed);
 			}
 			break;
 		case BreakupView.MtomMarginPerc:
 			totalLbl = n.cor(-184504666) + mtomMarginPerc.ToString(n.cor(-184405029));
 			CLR_mtomMarginPerc = new SolidColorBrush(Colors.Gray);
-			yew(n.cor(-184504753), redParam.Margins.MtomCurrentPerc);
-			yew(n.cor(-184504747), redParam.Margins.MarginCurrentPerc);
+			AddSlice(n.cor(-184504753), redParam.Margins.MtomCurrentPerc);
+			AddSlice(n.cor(-184504747), redParam.Margins.MarginCurrentPerc);
 			break;
 		case BreakupView.NextDayCredit:
 			totalLbl = n.cor(-184504707) + nextDaytotalCred.ToString(n.cor(-184405029));
 			CLR_nextDaytotalCred = new SolidColorBrush(Colors.Gray);
-			yew(n.cor(-184328343), redParam.Margins.Realized);
+			AddSlice(n.cor(-184328343), redParam.Margins.Realized);
 			break;
 		}
 	}
