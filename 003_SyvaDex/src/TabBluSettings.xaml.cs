@@ -17,7 +17,7 @@ namespace SyvaDex
             // bindings already resolve while Init fills the lists.
             this.ViewModel = new TabBluSettingsViewModel(this);
             this.DataContext = this.ViewModel;
-            this.ViewModel.zne(this);
+            this.ViewModel.SetSettingsTab(this);
         }
 
         void Grid_Loaded(object sender, RoutedEventArgs e)

@@ -48,8 +48,8 @@ namespace SyvaDex
         private bool defaultCICheck;
         private bool defIPChecked;
         private bool defETO;
-        public bool zle;
-        public bool zlf;
+        public bool isAllAcc;
+        public bool isCliSet;
         private string etoVal = n.cor(-184317514);
         private int defaultVol;
         private string limitXPerc;
@@ -70,12 +70,12 @@ namespace SyvaDex
         private string selectedMinSec = n.cor(-184415557);
         private List<string> enabledExch;
         private List<string> enabledOrdTypes;
-        public string zmy;
+        public string selectedExch;
         private List<string> enabledEqtExch;
         private string selectedEqtExc;
-        public string znb;
+        public string selectedOrdType;
         private string selectedUser;
-        public TabBluSettings znd;
+        public TabBluSettings settingsTab;
         private List<string> selectedAccounts;
         private string selectedAccount;
         public TabBluSettingsViewModel(TabBluSettings tabbl)
@@ -137,9 +137,9 @@ namespace SyvaDex
             NorenStores.userData.get_LoginUserList().CollectionChanged += OnEnabledUserChanged;
         }
 
-        internal void zne(TabBluSettings myTab)
+        internal void SetSettingsTab(TabBluSettings myTab)
         {
-            znd = myTab;
+            settingsTab = myTab;
         }
         /// <summary>
         /// 
@@ -173,7 +173,7 @@ namespace SyvaDex
                     OnPropertyChanged(n.cor(-184497201));
                     // Changing the exchange reloads the pro IDs, but only while pro precision is
                     // on.
-                    znh();
+                    LoadProIds();
                 }
                 catch (Exception ex)
                 {
@@ -200,13 +200,13 @@ namespace SyvaDex
         }
         public bool IsAllAcc
         {
-            get { return zle; }
+            get { return isAllAcc; }
             set
             {
-                if (zle == value)
+                if (isAllAcc == value)
                     return;
 
-                zle = value;
+                isAllAcc = value;
                 OnPropertyChanged(n.cor(-184497182));
                 // All-accounts mode disables client search, turns off client-set mode, switches
                 // back to client precision and clears the client field.
@@ -223,17 +223,17 @@ namespace SyvaDex
         }
         public bool IsCliSet
         {
-            get { return zlf; }
+            get { return isCliSet; }
             set
             {
-                if (zlf == value)
+                if (isCliSet == value)
                     return;
 
-                zlf = value;
+                isCliSet = value;
                 OnPropertyChanged(n.cor(-184296349));
                 // Client-set mode forces pro precision off, which in turn turns client precision
                 // back on.
-                if (zlf)
+                if (isCliSet)
                     this.IsProPreci = false;
             }
         }
@@ -886,22 +886,22 @@ namespace SyvaDex
         {
             get
             {
-                return zmy;
+                return selectedExch;
             }
 
             set
             {
-                if (zmy == value)
+                if (selectedExch == value)
                     return;
 
-                zmy = value;
+                selectedExch = value;
                 OnPropertyChanged(n.cor(-184496444));
 
                 // The change is announced before the null check, so clearing the exchange still
                 // notifies but does not reload order types.
                 if (value == null)
                     return;
-                EnabledOrdTypes = NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.Blu, zmy, string.Empty);
+                EnabledOrdTypes = NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.Blu, selectedExch, string.Empty);
 
                 if (EnabledOrdTypes?.Count > 0)
                 {
@@ -954,15 +954,15 @@ namespace SyvaDex
         {
             get
             {
-                return znb;
+                return selectedOrdType;
             }
 
             set
             {
-                if (znb == value)
+                if (selectedOrdType == value)
                     return;
 
-                znb = value;
+                selectedOrdType = value;
                 OnPropertyChanged(n.cor(-184496509));
                 // A null order type is never written into the exchange preferences.
                 if(value is not null)
@@ -994,7 +994,7 @@ namespace SyvaDex
         }
 
         // removes the selected accounts from AlertAccList and from the stored set
-        public void zne()
+        public void RemoveSelectedAlertAccounts()
         {
             if (SelectedAccounts == null)
                 return;
@@ -1034,7 +1034,7 @@ namespace SyvaDex
                     // Each group entry is split on '|', and only its first field is used as the
                     // client id.
                     string clID = item.Split('|')[0];
-                    zne(clID);
+                    AddAlertAccount(clID);
                 }
             }
             else if (!IsAllAcc)
@@ -1048,7 +1048,7 @@ namespace SyvaDex
                         owner.cmbLayout2.Focus();
                         return;
                     }
-                    zne(SelectedProId);
+                    AddAlertAccount(SelectedProId);
                 }
                 else
                 {
@@ -1060,14 +1060,14 @@ namespace SyvaDex
                         owner.clientSearchBox.Focus();
                         return;
                     }
-                    zne(owner.clientSearchBox.__getSelectedViewId());
+                    AddAlertAccount(owner.clientSearchBox.__getSelectedViewId());
                 }
 
             }
             else if (IsAllAcc)
-                zne(n.cor(-184311949));
+                AddAlertAccount(n.cor(-184311949));
         }
-        public void zne(string pr)
+        public void AddAlertAccount(string pr)
         {
             // AlertAccList and the stored set are kept in step. An id already in the set is only
             // logged, never added twice.
@@ -1085,7 +1085,7 @@ namespace SyvaDex
             owner.clientSearchBox.aiiq();
             owner.clientSearchBox.aiip();
         }
-        public void znh()
+        public void LoadProIds()
         {
             if (IsProPreci)
             {
@@ -1106,14 +1106,14 @@ namespace SyvaDex
 
             // A preference entry keyed by the current exchange is created on first use, so later
             // saves always include it.
-            if (NorenStores.userData.AlgoExchPreference.ContainsKey(zmy))
-                targetValues = NorenStores.userData.AlgoExchPreference[zmy];
+            if (NorenStores.userData.AlgoExchPreference.ContainsKey(selectedExch))
+                targetValues = NorenStores.userData.AlgoExchPreference[selectedExch];
             else
             {
                 // create new
                 targetValues = new ExchPrefValues();
-                targetValues.Exchange = zmy;
-                NorenStores.userData.AlgoExchPreference.Add(zmy, targetValues);
+                targetValues.Exchange = selectedExch;
+                NorenStores.userData.AlgoExchPreference.Add(selectedExch, targetValues);
             }
 
             if (toUpdateMe == UFTConstants.PrefType.OrderType)
@@ -1123,72 +1123,72 @@ namespace SyvaDex
         /// <summary>
         /// UTILS
         /// </summary>
-        public void zni()
+        public void ValidateFields()
         {
             // A quantity of 0 with the check enabled is rejected. Negative values are not tested
             // here.
             if (this.bDefaultvolcheck && this.Defaultvol == 0)
             {
                 UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184496610), n.cor(-184496606), IconType.Error);
-                znd.txtOption1.Focus();
+                settingsTab.txtOption1.Focus();
                 return;
             }
-            if (this.bDefaultlimitcheck && !ValidateRange(this.limitxperc, n.cor(-184398929), znd.txtOption2, true, 0, 100))
+            if (this.bDefaultlimitcheck && !ValidateRange(this.limitxperc, n.cor(-184398929), settingsTab.txtOption2, true, 0, 100))
                 return;
             if (this.bDefaultAPcheck)
             {
-                if (!ValidateRange(this.apx1, n.cor(-184399030), znd.txtOption3a, false, 0, 100))
+                if (!ValidateRange(this.apx1, n.cor(-184399030), settingsTab.txtOption3a, false, 0, 100))
                     return;
-                if (!ValidateRange(this.apx2, n.cor(-184496161), znd.txtOption3b, false, 0, 100))
+                if (!ValidateRange(this.apx2, n.cor(-184496161), settingsTab.txtOption3b, false, 0, 100))
                     return;
-                if (!ValidateRange(this.apx3, n.cor(-184496151), znd.txtOption3c, false, 0, 100))
+                if (!ValidateRange(this.apx3, n.cor(-184496151), settingsTab.txtOption3c, false, 0, 100))
                     return;
                 // Band values must be strictly ascending. For example, 1, 2, 3 passes, but 2, 2, 3
                 // fails at this step and 1, 3, 2 fails at the next.
                 if (GetDoubleValue(apx1) >= GetDoubleValue(apx2))
                 {
                     UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184496610), n.cor(-184496157), IconType.Error);
-                    znd.txtOption3a.Focus();
+                    settingsTab.txtOption3a.Focus();
                     return;
                 }
                 if (GetDoubleValue(apx2) >= GetDoubleValue(apx3))
                 {
                     UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184496610), n.cor(-184496251), IconType.Error);
-                    znd.txtOption3b.Focus();
+                    settingsTab.txtOption3b.Focus();
                     return;
                 }
             }
             if (this.bDefaultCIcheck)
             {
-                if (!ValidateRange(this.cix1, n.cor(-184399030), znd.txtOption4a, false, 0, 100))
+                if (!ValidateRange(this.cix1, n.cor(-184399030), settingsTab.txtOption4a, false, 0, 100))
                     return;
-                if (!ValidateRange(this.cix2, n.cor(-184496161), znd.txtOption4b, false, 0, 100))
+                if (!ValidateRange(this.cix2, n.cor(-184496161), settingsTab.txtOption4b, false, 0, 100))
                     return;
-                if (!ValidateRange(this.cix3, n.cor(-184496151), znd.txtOption4c, false, 0, 100))
+                if (!ValidateRange(this.cix3, n.cor(-184496151), settingsTab.txtOption4c, false, 0, 100))
                     return;
                 // The same strict ascending rule applies to the second band set.
                 if (GetDoubleValue(cix1) >= GetDoubleValue(cix2))
                 {
                     UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184496610), n.cor(-184496157), IconType.Error);
-                    znd.txtOption4a.Focus();
+                    settingsTab.txtOption4a.Focus();
                     return;
                 }
                 if (GetDoubleValue(cix2) >= GetDoubleValue(cix3))
                 {
                     UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184496610), n.cor(-184496251), IconType.Error);
-                    znd.txtOption4b.Focus();
+                    settingsTab.txtOption4b.Focus();
                     return;
                 }
             }
             // The lower bound is 0.0001, inclusive, so a value of 0 is rejected while 0.0001
             // passes.
-            if (this.bDefIPchecked && !ValidateRange(this.icx, n.cor(-184398929), znd.txtOption5, true, 0.0001, 100))
+            if (this.bDefIPchecked && !ValidateRange(this.icx, n.cor(-184398929), settingsTab.txtOption5, true, 0.0001, 100))
                 return;
             if (this.bDefETO)
                 if (!Regex.IsMatch(this.ETOVal, n.cor(-184496217)))
                 {
                     UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184496610), n.cor(-184496309), IconType.Error);
-                    znd.txtOption6.Focus();
+                    settingsTab.txtOption6.Focus();
                     return;
                 }
         }
@@ -1216,10 +1216,10 @@ namespace SyvaDex
             // ignored.
             if (ev.Action == NotifyCollectionChangedAction.Add)
             {
-                znj();
+                SelectSavedUser();
             }
         }
-        public void znj()
+        public void SelectSavedUser()
         {
             // The saved user is selected only if it is present in the shared list. Otherwise the
             // current selection stays.
@@ -1231,11 +1231,11 @@ namespace SyvaDex
         /// are validated, then each value is stored with its default, and the alert-account set is
         /// saved last.
         /// </summary>
-        public void znk()
+        public void SavePreferences()
         {
             SaveExchPrefs();
 
-            zni();
+            ValidateFields();
 
             NorenStores.settingsStore.SetValue(UFTConstants.abct, bFocusPrice, true);
             NorenStores.settingsStore.SetValue(UFTConstants.abcs, chkOrdClose, true);
@@ -1299,7 +1299,7 @@ namespace SyvaDex
         /// the extra entry first, client precision is selected, and every field is read with the
         /// same default used when saving.
         /// </summary>
-        public void znm()
+        public void LoadPreferences()
         {
 
 
@@ -1357,7 +1357,7 @@ namespace SyvaDex
         /// </summary>
         private void OnDelete()
         {
-            zne();
+            RemoveSelectedAlertAccounts();
         }
         private void OnCliSearchFocus()
         {

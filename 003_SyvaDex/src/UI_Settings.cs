@@ -75,7 +75,7 @@ namespace SyvaDex
             tabPresets.DataContext = tabPresets.ViewModel;
             // The BLU tab reads its settings once (its load appends the saved alert accounts to its
             // list); its change notices name hidden strings too, so it is bound again the same way.
-            tabBluSettings.ViewModel.znm();
+            tabBluSettings.ViewModel.LoadPreferences();
             tabBluSettings.DataContext = null;
             tabBluSettings.DataContext = tabBluSettings.ViewModel;
             Content = tabs;
@@ -119,7 +119,7 @@ namespace SyvaDex
             tabPresets.ViewModel.cmd_save_preference();
             tabWorkspace.vmSettings.SaveLastWorkpace();
             tabOrder.ViewModel.SavePref();
-            tabBluSettings.ViewModel.znk();
+            tabBluSettings.ViewModel.SavePreferences();
             tabBluNotify._Model.SaveData();
         }
     }
