@@ -215,7 +215,7 @@ namespace SyvaDex
             }
         }
 
-        public void aaro(bool isMarketProtectionEnabled)
+        public void SetMarketProtection(bool isMarketProtectionEnabled)
         {
             IsMarketProtectionEnabled = isMarketProtectionEnabled;
         }

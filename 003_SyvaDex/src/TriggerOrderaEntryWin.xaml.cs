@@ -87,42 +87,42 @@ namespace SyvaDex
             {
                 this.PriceBox.IsEnabled = true;
                 this.TriggerPriceBox.IsEnabled = false;
-                this.ViewModel.aaro(isMarketProtectionEnabled: false);
+                this.ViewModel.SetMarketProtection(isMarketProtectionEnabled: false);
                 this.ViewModel.OrderMarginEnabled = true;
             }
             else if (text == QuCons.geu)
             {
                 this.PriceBox.IsEnabled = false;
                 this.TriggerPriceBox.IsEnabled = false;
-                this.ViewModel.aaro(isMarketProtectionEnabled: false);
+                this.ViewModel.SetMarketProtection(isMarketProtectionEnabled: false);
                 this.ViewModel.OrderMarginEnabled = true;
             }
             else if (text == QuCons.aafg)
             {
                 this.PriceBox.IsEnabled = true;
                 this.TriggerPriceBox.IsEnabled = true;
-                this.ViewModel.aaro(isMarketProtectionEnabled: false);
+                this.ViewModel.SetMarketProtection(isMarketProtectionEnabled: false);
                 this.ViewModel.OrderMarginEnabled = true;
             }
             else if (text == QuCons.aafa)
             {
                 this.PriceBox.IsEnabled = false;
                 this.TriggerPriceBox.IsEnabled = true;
-                this.ViewModel.aaro(isMarketProtectionEnabled: false);
+                this.ViewModel.SetMarketProtection(isMarketProtectionEnabled: false);
                 this.ViewModel.OrderMarginEnabled = true;
             }
             else if (text == QuCons.get)
             {
                 this.PriceBox.IsEnabled = true;
                 this.TriggerPriceBox.IsEnabled = false;
-                this.ViewModel.aaro(isMarketProtectionEnabled: true);
+                this.ViewModel.SetMarketProtection(isMarketProtectionEnabled: true);
                 this.ViewModel.OrderMarginEnabled = false;
             }
             else
             {
                 // For an unrecognised order type, the enabled state of both boxes is left as the
                 // previous selection set it.
-                this.ViewModel.aaro(isMarketProtectionEnabled: false);
+                this.ViewModel.SetMarketProtection(isMarketProtectionEnabled: false);
                 this.ViewModel.OrderMarginEnabled = true;
             }
             // Both prices go back to "0.0" after every selection, the unrecognised branch
@@ -155,40 +155,40 @@ namespace SyvaDex
             {
                 this.OcoPriceBox.IsEnabled = true;
                 this.OcoTriggerPriceBox.IsEnabled = false;
-                this.ViewModel.aaro(isMarketProtectionEnabled: false);
+                this.ViewModel.SetMarketProtection(isMarketProtectionEnabled: false);
                 this.ViewModel.OrderMarginEnabled = true;
             }
             else if (text == QuCons.geu)
             {
                 this.OcoPriceBox.IsEnabled = false;
                 this.OcoTriggerPriceBox.IsEnabled = false;
-                this.ViewModel.aaro(isMarketProtectionEnabled: false);
+                this.ViewModel.SetMarketProtection(isMarketProtectionEnabled: false);
                 this.ViewModel.OrderMarginEnabled = true;
             }
             else if (text == QuCons.aafg)
             {
                 this.OcoPriceBox.IsEnabled = true;
                 this.OcoTriggerPriceBox.IsEnabled = true;
-                this.ViewModel.aaro(isMarketProtectionEnabled: false);
+                this.ViewModel.SetMarketProtection(isMarketProtectionEnabled: false);
                 this.ViewModel.OrderMarginEnabled = true;
             }
             else if (text == QuCons.aafa)
             {
                 this.OcoPriceBox.IsEnabled = false;
                 this.OcoTriggerPriceBox.IsEnabled = true;
-                this.ViewModel.aaro(isMarketProtectionEnabled: false);
+                this.ViewModel.SetMarketProtection(isMarketProtectionEnabled: false);
                 this.ViewModel.OrderMarginEnabled = true;
             }
             else if (text == QuCons.get)
             {
                 this.OcoPriceBox.IsEnabled = true;
                 this.OcoTriggerPriceBox.IsEnabled = false;
-                this.ViewModel.aaro(isMarketProtectionEnabled: true);
+                this.ViewModel.SetMarketProtection(isMarketProtectionEnabled: true);
                 this.ViewModel.OrderMarginEnabled = false;
             }
             else
             {
-                this.ViewModel.aaro(isMarketProtectionEnabled: false);
+                this.ViewModel.SetMarketProtection(isMarketProtectionEnabled: false);
                 this.ViewModel.OrderMarginEnabled = true;
             }
             ViewModel.OcoTriggerPrice = "0.0";
