@@ -476,11 +476,11 @@ namespace SyvaDex
                 if(NorenStores.bluStore.notificationtimer.IsEnabled)
                     NorenStores.bluStore.notificationtimer.Stop();
 
-                NorenStores.uft_GCommands.acig("AcceptMgmt", new object[] { recordToManage, false, false, SelectedUser });
+                NorenStores.uft_GCommands.OpenWindow("AcceptMgmt", new object[] { recordToManage, false, false, SelectedUser });
                 return;
             }
 
-            NorenStores.uft_GCommands.acig("AcceptMgmt", new object[] { AcceptRejectBluParams, false, false, SelectedUser });
+            NorenStores.uft_GCommands.OpenWindow("AcceptMgmt", new object[] { AcceptRejectBluParams, false, false, SelectedUser });
         }
 
         /// <summary>

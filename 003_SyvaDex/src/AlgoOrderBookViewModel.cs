@@ -944,19 +944,19 @@ namespace SyvaDex
             else if (Action == UFTConstants.abik || Action == UFTConstants.abjx)
             {
                 // Averaging and scalping orders share one editor.
-                NorenStores.uft_GCommands.acih("OpenTrailingOrder", new object[] { SelectedItem, Action, IsBuy });
+                NorenStores.uft_GCommands.ShowWindowByKeyword("OpenTrailingOrder", new object[] { SelectedItem, Action, IsBuy });
             }
             else if (Action == UFTConstants.abijt)
             {
-                NorenStores.uft_GCommands.acih("OpenMofIBergOrder", new object[] { SelectedItem, Action, IsBuy });
+                NorenStores.uft_GCommands.ShowWindowByKeyword("OpenMofIBergOrder", new object[] { SelectedItem, Action, IsBuy });
             }
             else if (Action == UFTConstants.abko)
             {
-                NorenStores.uft_GCommands.acig(UFTConstants.aaoh, new object[] { SelectedItem });
+                NorenStores.uft_GCommands.OpenWindow(UFTConstants.aaoh, new object[] { SelectedItem });
             }
             else
             {
-                NorenStores.uft_GCommands.acih("OpenOptionStraddleOrder", new object[] { SelectedItem, Action, IsBuy });
+                NorenStores.uft_GCommands.ShowWindowByKeyword("OpenOptionStraddleOrder", new object[] { SelectedItem, Action, IsBuy });
             }
         }
 
@@ -1079,7 +1079,7 @@ namespace SyvaDex
             {
                 IsTransferMwpl = false;
             }
-            NorenStores.uft_GCommands.acig(UFTConstants.aaod, new object[] { SelectedItem, IsTransferMwpl, true });
+            NorenStores.uft_GCommands.OpenWindow(UFTConstants.aaod, new object[] { SelectedItem, IsTransferMwpl, true });
         }
         /// <summary>
         /// Cancel for option straddle orders; validation and confirmation match emy(string), but
@@ -1244,7 +1244,7 @@ namespace SyvaDex
                 return;
             }
 
-            NorenStores.uft_GCommands.acig(UFTConstants.aaog, new object[] { SelectedItem });
+            NorenStores.uft_GCommands.OpenWindow(UFTConstants.aaog, new object[] { SelectedItem });
         }
 
         /// <summary>

@@ -3768,7 +3768,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
     {
         if (SelectedBsktItem == null) return;
 
-        NorenStores.uft_GCommands.acig("gbmti{`/mbQxwv", SelectedBsktItem);
+        NorenStores.uft_GCommands.OpenWindow("gbmti{`/mbQxwv", SelectedBsktItem);
     }
 
     /// <summary>
@@ -4371,7 +4371,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
     {
         if (BasketsList == null || BasketsList.Count == 0) return;
 
-        NorenStores.uft_GCommands.acig("gba`Pstxri{", window, BasketsList);
+        NorenStores.uft_GCommands.OpenWindow("gba`Pstxri{", window, BasketsList);
     }
 
     public void OpenMultiplierFactor()
@@ -4387,7 +4387,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         if (IsNormalBasket)
         {
-            NorenStores.uft_GCommands.acig("gba`\"uuw{lisfylex|ntg", window, BasketsList, SelectedBsktItems);
+            NorenStores.uft_GCommands.OpenWindow("gba`\"uuw{lisfylex|ntg", window, BasketsList, SelectedBsktItems);
             UpdateStatusBar();
         }
     }
@@ -4432,14 +4432,14 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
     {
         if (BasketsList == null || BasketsList.Count == 0) return;
 
-        NorenStores.uft_GCommands.acig("XGFBNITghix~g", window, BasketsList, SelectedBsktItems, true);
+        NorenStores.uft_GCommands.OpenWindow("XGFBNITghix~g", window, BasketsList, SelectedBsktItems, true);
     }
 
     public void ModifyOrderSide()
     {
         if (BasketsList == null || BasketsList.Count == 0) return;
 
-        NorenStores.uft_GCommands.acig("XGFBNITghix~g", window, BasketsList, SelectedBsktItems, false);
+        NorenStores.uft_GCommands.OpenWindow("XGFBNITghix~g", window, BasketsList, SelectedBsktItems, false);
     }
 
     private void OnAddToBasket() => AddScritToBasket();

@@ -242,7 +242,7 @@ namespace SyvaDex
             }
             NorenStores.aggrFillsAccModifyViewModel.LoadFillsList(fi, cAccId);
             // The window gets only the focused row, not the whole selection.
-            NorenStores.uft_GCommands.acig(string.Intern(SDG.bzh), [SelectedItem]);
+            NorenStores.uft_GCommands.OpenWindow(string.Intern(SDG.bzh), [SelectedItem]);
         }
 
         /// <summary>
@@ -291,7 +291,7 @@ namespace SyvaDex
             }
             NorenStores.aggrFillsAccModifyViewModel.LoadFillsList(fi, cAccId);
             // The trailing true is the only difference from the modify call to the same window.
-            NorenStores.uft_GCommands.acig(string.Intern(SDG.bzh), [SelectedItem, true]);
+            NorenStores.uft_GCommands.OpenWindow(string.Intern(SDG.bzh), [SelectedItem, true]);
         }
         private void cmdRefresh_ExecuteCommand()
         {

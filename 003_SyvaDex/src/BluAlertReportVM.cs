@@ -201,13 +201,13 @@ namespace SyvaDex
         {
             if (SelectedItem == null)
                 return;
-            NorenStores.uft_GCommands.acig(Resource.Show_ReplaceOI, new object[]
+            NorenStores.uft_GCommands.OpenWindow(Resource.Show_ReplaceOI, new object[]
                 { SelectedItem, true });
         }
 
         private void InvokeReplaceOI(object o)
         {
-            NorenStores.uft_GCommands.acig(Resource.Show_ReplaceOI, new object[]
+            NorenStores.uft_GCommands.OpenWindow(Resource.Show_ReplaceOI, new object[]
                 { SelectedItem, false });
         }
 

@@ -200,11 +200,11 @@ namespace SyvaDex
 
             if (BasketItem?.ScripInfo?.ScripInfo?.OptionType == "SP")
             {
-                NorenStores.uft_GCommands.acig($"modbsktspmis", new object[] { BasketItem, isBuy, true, false });
+                NorenStores.uft_GCommands.OpenWindow($"modbsktspmis", new object[] { BasketItem, isBuy, true, false });
             }
             else
             {
-                NorenStores.uft_GCommands.acig($"modbsktmis", new object[] { BasketItem, isBuy, true, false });
+                NorenStores.uft_GCommands.OpenWindow($"modbsktmis", new object[] { BasketItem, isBuy, true, false });
             }
 
             NorenStores.bluStore.qts(BasketItem.BasketOrdId);

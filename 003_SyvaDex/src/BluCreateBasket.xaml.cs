@@ -463,7 +463,7 @@ namespace SyvaDex
                 // qwk.acig under this window's RoleKey, and false stops the default invocation.
                 if (scrip != null && scrip.ScripInfo.OptionType == UFTConstants.aggu)
                 {
-                    NorenStores.uft_GCommands.acig(RoleKey, h);
+                    NorenStores.uft_GCommands.OpenWindow(RoleKey, h);
                     return false;
                 }
             }

@@ -145,7 +145,7 @@ namespace SyvaDex
                 BluBookItem _objBook = _objValue[0] as BluBookItem;
                 if (_objBook != null && _objBook.strCspBsktId == AppConstants.FOUR_LEG_FUT_CSP)
                 {
-                    NorenStores.uft_GCommands.acig(WindowRoleKeyConstants.FOUR_LEG_CREATE_STRATEGY_WINDOW, _objBook);
+                    NorenStores.uft_GCommands.OpenWindow(WindowRoleKeyConstants.FOUR_LEG_CREATE_STRATEGY_WINDOW, _objBook);
                     return false; // to prevent default container visibility
                 }
             }

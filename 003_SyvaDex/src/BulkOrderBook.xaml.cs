@@ -123,7 +123,7 @@ namespace SyvaDex
                 if (item.ScripInfo.OptionType == "DS" && UFT_Helper.IsRoleEnabled("CR_MLOB"))
                 {
                     // Open MOLOB
-                    NorenStores.uft_GCommands.acig(MultiLegOrderBook.RoleKey, arrParams);
+                    NorenStores.uft_GCommands.OpenWindow(MultiLegOrderBook.RoleKey, arrParams);
                     return false;
                 }
             }

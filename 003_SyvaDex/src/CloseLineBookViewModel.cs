@@ -647,7 +647,7 @@ namespace SyvaDex
             if (SelectedItem == null)
                 return;
 
-            NorenStores.uft_GCommands.acig(IN(-184289472), new object[] { SelectedItem });
+            NorenStores.uft_GCommands.OpenWindow(IN(-184289472), new object[] { SelectedItem });
         }
 
         public void DoneForTheDay()
@@ -941,7 +941,7 @@ namespace SyvaDex
                 return;
             }
 
-            NorenStores.uft_GCommands.acig(IN(-184381222), new object[] { SelectedItem });
+            NorenStores.uft_GCommands.OpenWindow(IN(-184381222), new object[] { SelectedItem });
         }
 
         public void BluHistory()
@@ -949,7 +949,7 @@ namespace SyvaDex
             if (SelectedItem == null)
                 return;
 
-            NorenStores.uft_GCommands.acig(IN(-184382047), new object[] { SelectedItem });
+            NorenStores.uft_GCommands.OpenWindow(IN(-184382047), new object[] { SelectedItem });
         }
 
         public void AggregatedBluFills()
@@ -1037,7 +1037,7 @@ namespace SyvaDex
             if (SelectedItem == null)
                 return;
 
-            NorenStores.uft_GCommands.acig(IN(-184382132), new object[] { SelectedItem });
+            NorenStores.uft_GCommands.OpenWindow(IN(-184382132), new object[] { SelectedItem });
         }
 
         void OnApplyLineOnlyFilter()

@@ -560,16 +560,16 @@ namespace SyvaDex
         {
             // Passes this view model so the chooser can change HMap and the grids
             // directly.
-            NorenStores.uft_GCommands.acig(DataLiteral.CMD_SQ_SETTINGS, new object[] { this });
+            NorenStores.uft_GCommands.OpenWindow(DataLiteral.CMD_SQ_SETTINGS, new object[] { this });
         }
         public void OnInvoke20Depth(object obj)
         {
             // Passes CurrentScrip, which is null until a SetScrip call succeeds.
-            NorenStores.uft_GCommands.acig(DataLiteral.CMD_INVOKE_20DEPTH, new object[] { CurrentScrip });
+            NorenStores.uft_GCommands.OpenWindow(DataLiteral.CMD_INVOKE_20DEPTH, new object[] { CurrentScrip });
         }
         public void OnInvokeScripAlert(object obj)
         {
-            NorenStores.uft_GCommands.acig(DataLiteral.CMD_SCRIP_ALERT, new object[] { CurrentScrip });
+            NorenStores.uft_GCommands.OpenWindow(DataLiteral.CMD_SCRIP_ALERT, new object[] { CurrentScrip });
         }
 
         /// <summary>

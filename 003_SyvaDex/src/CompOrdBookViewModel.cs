@@ -50,18 +50,18 @@ public sealed class CompOrdBookViewModel : BaseWinViewModel
         // With no row selected here, the selected row of the main order book grid is used. If the
         // store instance is null, null is passed on.
         if (SelectedItem == null)
-            NorenStores.uft_GCommands.aciu(NorenStores.orderBookViewModel?.objOpenOrdBook.ViewModel.SelectedItem);
+            NorenStores.uft_GCommands.OpenBuyOrder(NorenStores.orderBookViewModel?.objOpenOrdBook.ViewModel.SelectedItem);
         else
-            NorenStores.uft_GCommands.aciu(SelectedItem);
+            NorenStores.uft_GCommands.OpenBuyOrder(SelectedItem);
     }
     private void cmdSellOrdrEntry_onClick(object h)
     {
         if (UFT_Helper.IsRoleEnabled(WpfFuncns.Decrypt("9sjJ8sXFuLqnpwAo1cj7uw==")))
             return;
         if (SelectedItem == null)
-            NorenStores.uft_GCommands.aciv(NorenStores.orderBookViewModel?.objOpenOrdBook.ViewModel.SelectedItem);
+            NorenStores.uft_GCommands.OpenSellOrder(NorenStores.orderBookViewModel?.objOpenOrdBook.ViewModel.SelectedItem);
         else
-            NorenStores.uft_GCommands.aciv(SelectedItem);
+            NorenStores.uft_GCommands.OpenSellOrder(SelectedItem);
     }
 
     /// <summary>
@@ -211,7 +211,7 @@ public sealed class CompOrdBookViewModel : BaseWinViewModel
     private void RiskViolations_onClick(object h)
     {
         if (SelectedItem == null) return;
-        NorenStores.uft_GCommands.acig(WpfFuncns.Decrypt("N8h0jSl46nP/AIA6L3NoRg=="), SelectedItem);
+        NorenStores.uft_GCommands.OpenWindow(WpfFuncns.Decrypt("N8h0jSl46nP/AIA6L3NoRg=="), SelectedItem);
     }
 
     public void cmdReGenerateOrder_onClick(object h)

@@ -1320,7 +1320,7 @@ namespace SyvaDex
             }
             if (SelectedPositionItem.mwItem?.ScripInfo?.OptionType == "CE" || SelectedPositionItem.mwItem?.ScripInfo?.OptionType == "PE")
             {
-                NorenStores.uft_GCommands.acig("MKTVIEW_GNEUTRAL_ADD_POSITION", new object[] { SelectedPositionItem, greekWin!.WinCaption });
+                NorenStores.uft_GCommands.OpenWindow("MKTVIEW_GNEUTRAL_ADD_POSITION", new object[] { SelectedPositionItem, greekWin!.WinCaption });
             }
             else
             {
@@ -1341,7 +1341,7 @@ namespace SyvaDex
             string currentExpiry = SelectedPositionItem.mwItem.ScripInfo.ExpiryDate;
             // Charts are only opened for a non-zero option position whose underlying is known.
             if (SelectedPositionItem.NetQty == 0 || SelectedPositionItem.mwItem.ScripInfo.ExpiryDate != currentExpiry || SelectedPositionItem.mwItem == null || SelectedPositionItem.mwItem?.UndScrip == null || (SelectedPositionItem.mwItem.OptionType != "CE" && SelectedPositionItem.mwItem.OptionType != "PE")) return;
-            NorenStores.uft_GCommands.acig("MKTVIEW_GNEUTRAL_PAYOFF_GRAPH", new object[] { SelectedPositionItem });
+            NorenStores.uft_GCommands.OpenWindow("MKTVIEW_GNEUTRAL_PAYOFF_GRAPH", new object[] { SelectedPositionItem });
         }
 
         /// <summary>
@@ -1413,7 +1413,7 @@ namespace SyvaDex
                 NorenStores.greekVolSmileViewModel = new GreekVolSmileViewModel(); //Initializing ViewModel
             }
             if (SelectedPositionItem.NetQty == 0 || SelectedPositionItem.mwItem == null || SelectedPositionItem.mwItem?.UndScrip == null || (SelectedPositionItem.mwItem.OptionType != "CE" && SelectedPositionItem.mwItem.OptionType != "PE")) return;
-            NorenStores.uft_GCommands.acig("MKTVIEW_GNEUTRAL_VOLTILITY_GRAPH", new object[] { SelectedPositionItem });
+            NorenStores.uft_GCommands.OpenWindow("MKTVIEW_GNEUTRAL_VOLTILITY_GRAPH", new object[] { SelectedPositionItem });
         }
         /// <summary>
         /// Calling PayOff Crosstab Button.
@@ -1447,7 +1447,7 @@ namespace SyvaDex
                 // opened.
                 NorenStores.greekSumPayOffViewModel.GetPayOffColumns(posList);
                 NorenStores.greekSumPayOffViewModel.CalculatePayOffGraph(posList);
-                NorenStores.uft_GCommands.acig("MKTVIEW_GNEUTRAL_PAYOFF_TABLE");
+                NorenStores.uft_GCommands.OpenWindow("MKTVIEW_GNEUTRAL_PAYOFF_TABLE");
             }
         }
 

@@ -244,7 +244,7 @@ namespace SyvaDex
 			NorenStores.bluIOIStore.ReplyBasketOrder(SelectedItem, buySell);
 			// The reply goes to the store first, then the exchange-info request is sent with the
 			// same item and side.
-			NorenStores.uft_GCommands.acig(@"CL_OMS_GET_EXCH_INFO", new object[] { SelectedItem, buySell, true, false });
+			NorenStores.uft_GCommands.OpenWindow(@"CL_OMS_GET_EXCH_INFO", new object[] { SelectedItem, buySell, true, false });
 		}
 
 		public void CancelBasket()

@@ -171,15 +171,15 @@ namespace SyvaDex
 		void OnOrdEntryInvoke(object p)
 		{
 			if (UFT_Helper.IsRoleEnabled(WpfFuncns.Decrypt("9sjJ8sXFuLqnpwAo1cj7uw=="))) return;
-			if (SelectedItem == null) NorenStores.uft_GCommands.aciu(NorenStores.multiLegOrderBookViewModel?.openOrdersPanel.vwA.SelectedItem);
-			else NorenStores.uft_GCommands.aciu(SelectedItem);
+			if (SelectedItem == null) NorenStores.uft_GCommands.OpenBuyOrder(NorenStores.multiLegOrderBookViewModel?.openOrdersPanel.vwA.SelectedItem);
+			else NorenStores.uft_GCommands.OpenBuyOrder(SelectedItem);
 		}
 
 		void OnSellOrdEntryInvoke(object p)
 		{
 			if (UFT_Helper.IsRoleEnabled(WpfFuncns.Decrypt("9sjJ8sXFuLqnpwAo1cj7uw=="))) return;
-			if (SelectedItem == null) NorenStores.uft_GCommands.aciv(NorenStores.multiLegOrderBookViewModel?.openOrdersPanel.vwA.SelectedItem);
-			else NorenStores.uft_GCommands.aciv(SelectedItem);
+			if (SelectedItem == null) NorenStores.uft_GCommands.OpenSellOrder(NorenStores.multiLegOrderBookViewModel?.openOrdersPanel.vwA.SelectedItem);
+			else NorenStores.uft_GCommands.OpenSellOrder(SelectedItem);
 		}
 
 		void ExecuteExitOrderPlacementWindowCmd(object p)

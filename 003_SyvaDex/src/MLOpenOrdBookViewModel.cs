@@ -188,10 +188,10 @@ namespace SyvaDex
                 return;
             if (SelectedItem == null)
             {
-                NorenStores.uft_GCommands.aciu(NorenStores.mktWatchViewModel?.SelectedItem);
+                NorenStores.uft_GCommands.OpenBuyOrder(NorenStores.mktWatchViewModel?.SelectedItem);
                 return;
             }
-            NorenStores.uft_GCommands.aciu(SelectedItem);
+            NorenStores.uft_GCommands.OpenBuyOrder(SelectedItem);
         }
 
         void OrderBookSellOrder_Click(object obj)
@@ -201,10 +201,10 @@ namespace SyvaDex
                 return;
             if (SelectedItem == null)
             {
-                NorenStores.uft_GCommands.aciv(NorenStores.mktWatchViewModel?.SelectedItem);
+                NorenStores.uft_GCommands.OpenSellOrder(NorenStores.mktWatchViewModel?.SelectedItem);
                 return;
             }
-            NorenStores.uft_GCommands.aciv(SelectedItem);
+            NorenStores.uft_GCommands.OpenSellOrder(SelectedItem);
         }
 
         void UserId_Click(object obj)

@@ -111,7 +111,7 @@ namespace SyvaDex
             {
                 if (marketWatch)
                 {
-                    NorenStores.uft_GCommands.acig("Update Symbol Details");
+                    NorenStores.uft_GCommands.OpenWindow("Update Symbol Details");
                 }
                 else
                 {

@@ -161,7 +161,7 @@ namespace SyvaDex
             // below does the same with its own selection.
             if (_mvm.SelectedItem == null) return;
 
-            NorenStores.uft_GCommands.acig(UFTConstants.strRepName, new Object[] { _mvm.SelectedItem });
+            NorenStores.uft_GCommands.OpenWindow(UFTConstants.strRepName, new Object[] { _mvm.SelectedItem });
         }
 
         //--------------------------------------------------------------------------------------------------------------------------------
@@ -169,7 +169,7 @@ namespace SyvaDex
         {
             if (_mvm.SelectedItemCard == null) return;
 
-            NorenStores.uft_GCommands.acig(UFTConstants.strRepName, new Object[] { _mvm.SelectedItemCard });
+            NorenStores.uft_GCommands.OpenWindow(UFTConstants.strRepName, new Object[] { _mvm.SelectedItemCard });
         }
 
         //--------------------------------------------------------------------------------------------------------------------------------

@@ -411,7 +411,7 @@ namespace SyvaDex
                     {
                         string[] parts = payload.Split('|');
                         UFT_Stores.BluBookItem basketItem = NorenStores.bluStore.GetBluBkLines(parts[0]);
-                        NorenStores.uft_GCommands.acig(n.cor(-184441319), new object[] { basketItem });
+                        NorenStores.uft_GCommands.OpenWindow(n.cor(-184441319), new object[] { basketItem });
                     }
                     else if (payload.Contains(n.cor(-184441286)))
                     {
@@ -422,7 +422,7 @@ namespace SyvaDex
                     {
                         string[] parts = payload.Split('|');
                         UFT_Stores.BluBookItem basketItem = NorenStores.bluStore.GetBluBkLines(parts[0]);
-                        NorenStores.uft_GCommands.acig(n.cor(-184441319), new object[] { basketItem, true });
+                        NorenStores.uft_GCommands.OpenWindow(n.cor(-184441319), new object[] { basketItem, true });
                     }
                     else if (payload.Contains(n.cor(-184440873)))
                     {
@@ -435,14 +435,14 @@ namespace SyvaDex
                         {
                             lineItem = NorenStores.bluStore.GetBluBkLine(parts[0], parts[1], (string)null);
                         }
-                        NorenStores.uft_GCommands.acig(n.cor(-184441319), new object[] { lineItem, true, basketItem });
+                        NorenStores.uft_GCommands.OpenWindow(n.cor(-184441319), new object[] { lineItem, true, basketItem });
                     }
                     else if (payload.Contains(n.cor(-184440835)))
                     {
                         string[] parts = payload.Split('|');
                         NorenStores.bluStore.GetBluBkLines(parts[0]);
                         UFT_Stores.LineBookItem lineItem = NorenStores.bluStore.GetBluBkLine(parts[0], parts[1]);
-                        NorenStores.uft_GCommands.acig(n.cor(-184440957), new object[] { lineItem });
+                        NorenStores.uft_GCommands.OpenWindow(n.cor(-184440957), new object[] { lineItem });
                     }
                     // Every error branch, and an error payload that matches none of the markers,
                     // ends here: both views are refreshed and one log entry is written.
@@ -971,7 +971,7 @@ namespace SyvaDex
             {
                 if (isError)
                 {
-                    NorenStores.uft_GCommands.acig(n.cor(-184441490), null);
+                    NorenStores.uft_GCommands.OpenWindow(n.cor(-184441490), null);
                     return;
                 }
 

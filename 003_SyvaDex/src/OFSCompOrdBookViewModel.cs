@@ -193,7 +193,7 @@ namespace SyvaDex
 
 		{
 			if (SelectedItem == null) return;
-			NorenStores.uft_GCommands.acig(WpfFuncns.Decrypt("N8h0jSl46nP/AIA6L3NoRg=="), SelectedItem);
+			NorenStores.uft_GCommands.OpenWindow(WpfFuncns.Decrypt("N8h0jSl46nP/AIA6L3NoRg=="), SelectedItem);
 		}
 
 		public void cmdReGenerateOrderExecute(object o)

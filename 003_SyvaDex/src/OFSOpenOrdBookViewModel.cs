@@ -48,7 +48,7 @@ namespace SyvaDex
             if (SelectedItem == null)
                 return;
 
-            NorenStores.uft_GCommands.acig(WpfFuncns.Decrypt("N8h0jSl46nP/AIA6L3NoRg=="), SelectedItem);
+            NorenStores.uft_GCommands.OpenWindow(WpfFuncns.Decrypt("N8h0jSl46nP/AIA6L3NoRg=="), SelectedItem);
         }
 
 
@@ -424,7 +424,7 @@ namespace SyvaDex
                 if (NorenStores.obModifyPriceViewModel.OrderItemsList.Count == 0)
                     return;
 
-                NorenStores.uft_GCommands.acig(WpfFuncns.Decrypt("1vxMNIImbSuHp7g60yTgEA=="), null);
+                NorenStores.uft_GCommands.OpenWindow(WpfFuncns.Decrypt("1vxMNIImbSuHp7g60yTgEA=="), null);
 
                 // Focuses the first accepted row; the list cannot be empty at this point because
                 // of the count check above.

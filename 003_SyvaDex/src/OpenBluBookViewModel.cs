@@ -1686,7 +1686,7 @@ namespace SyvaDex
         private void cmdCustBsktGrp_Executed(object obj)
         {
             // The whole multi-selection is passed to the custom basket group window.
-            NorenStores.uft_GCommands.acig(BrineLor.CustomBasketGroup, new object[] { SelectedItems });
+            NorenStores.uft_GCommands.OpenWindow(BrineLor.CustomBasketGroup, new object[] { SelectedItems });
         }
 
         public void cmdManualFillUpLoad_Executed(object obj)
@@ -1723,11 +1723,11 @@ namespace SyvaDex
             // one.
             if (SelectedItem.ExchSeg == MilaBex.NorenConstants.Exchange.NFO.ToString())
             {
-                NorenStores.uft_GCommands.acig(BrineLor.ExeNFOManlFIll, new object[] { SelectedItem });
+                NorenStores.uft_GCommands.OpenWindow(BrineLor.ExeNFOManlFIll, new object[] { SelectedItem });
             }
             else
             {
-                NorenStores.uft_GCommands.acig(BrineLor.MnMnlFil, new object[] { SelectedItem });
+                NorenStores.uft_GCommands.OpenWindow(BrineLor.MnMnlFil, new object[] { SelectedItem });
             }
         }
 
@@ -1741,7 +1741,7 @@ namespace SyvaDex
 
             // Opens the line window with false, true, a third mode alongside create and modify.
             // The data argument is unused.
-            NorenStores.uft_GCommands.acig(BrineLor.MODFLStr, new object[] { SelectedLineItem, false, true });
+            NorenStores.uft_GCommands.OpenWindow(BrineLor.MODFLStr, new object[] { SelectedLineItem, false, true });
         }
 
         /// <summary>
@@ -1762,11 +1762,11 @@ namespace SyvaDex
             // Determine the action to use based on the type of option:
             if (SelectedItem?.ScripInfo?.ScripInfo?.OptionType == NorenConstants.OptionType.PE.ToString())
             {
-                NorenStores.uft_GCommands.acig(BrineLor.NFOPEManualFillBook, new object[] { SelectedItem, isBuyTransType, true, false });
+                NorenStores.uft_GCommands.OpenWindow(BrineLor.NFOPEManualFillBook, new object[] { SelectedItem, isBuyTransType, true, false });
             }
             else
             {
-                NorenStores.uft_GCommands.acig(BrineLor.CreateManlFIllBook, new object[] { SelectedItem, isBuyTransType, true, false });
+                NorenStores.uft_GCommands.OpenWindow(BrineLor.CreateManlFIllBook, new object[] { SelectedItem, isBuyTransType, true, false });
             }
             // Refreshes the basket as soon as the window is requested, without waiting for the
             // window to finish.
@@ -2018,7 +2018,7 @@ namespace SyvaDex
             if (BasketsToReassign.Count > 0)
             {
                 // The two false arguments are passed to the reassign window as given.
-                NorenStores.uft_GCommands.acig(BrineLor.Reassignlinesheader, new object[] { false, false });
+                NorenStores.uft_GCommands.OpenWindow(BrineLor.Reassignlinesheader, new object[] { false, false });
             }
         }
 
@@ -2083,7 +2083,7 @@ namespace SyvaDex
             if (SelectedItem == null)
                 return;
 
-            NorenStores.uft_GCommands.acig(BrineLor.BluHistory, new object[] { SelectedItem });
+            NorenStores.uft_GCommands.OpenWindow(BrineLor.BluHistory, new object[] { SelectedItem });
         }
 
         public void cmdVWAPStatistics_Executed(object obj)
@@ -2092,7 +2092,7 @@ namespace SyvaDex
             if (SelectedItem == null)
                 return;
 
-            NorenStores.uft_GCommands.acig(BrineLor.VWAPStatistics, new object[] { SelectedItem });
+            NorenStores.uft_GCommands.OpenWindow(BrineLor.VWAPStatistics, new object[] { SelectedItem });
         }
 
         public void cmdLoadLineForBakset_Executed(bool newLine)
@@ -2226,7 +2226,7 @@ namespace SyvaDex
 
                 // Opens the line window with the basket. The false, false flags mark creation
                 // rather than modification.
-                NorenStores.uft_GCommands.acig(BrineLor.MODFLStr, new object[] { SelectedItem, false, false });
+                NorenStores.uft_GCommands.OpenWindow(BrineLor.MODFLStr, new object[] { SelectedItem, false, false });
             }
         }
 
@@ -2241,7 +2241,7 @@ namespace SyvaDex
             if (SelectedItem == null)
                 return;
 
-            NorenStores.uft_GCommands.acig(BrineLor.BluScripAlert__, new object[] { SelectedItem });
+            NorenStores.uft_GCommands.OpenWindow(BrineLor.BluScripAlert__, new object[] { SelectedItem });
         }
 
         public void cmdAcknowledge_Executed(object obj)
@@ -2295,7 +2295,7 @@ namespace SyvaDex
             }
             // The window is opened before alerts are reset and added, so it shows the freshly
             // added set.
-            NorenStores.uft_GCommands.acig(BrineLor.BluAlAct, null);
+            NorenStores.uft_GCommands.OpenWindow(BrineLor.BluAlAct, null);
             NorenStores.bluScripAlertVM.ClearAllValuesOnBluScreen();
             NorenStores.bluScripAlertVM.WinTitle = BrineLor.Blusafs;
             // Null entries were already filtered out while building the list.
@@ -2341,7 +2341,7 @@ namespace SyvaDex
                 return;
 
             // The true, false flags open the same window in line-modify mode.
-            NorenStores.uft_GCommands.acig(BrineLor.MODFLStr, new object[] { SelectedLineItem, true, false });
+            NorenStores.uft_GCommands.OpenWindow(BrineLor.MODFLStr, new object[] { SelectedLineItem, true, false });
         }
 
         public void cmdAcceptReject_Executed(OrderInfo atype, bool isreject)
@@ -2599,7 +2599,7 @@ namespace SyvaDex
                 return;
             }
 
-            NorenStores.uft_GCommands.acig(BrineLor.ExeMultiPriceModify, new object[] { basketsToModify });
+            NorenStores.uft_GCommands.OpenWindow(BrineLor.ExeMultiPriceModify, new object[] { basketsToModify });
         }
 
         public void FocusSelectedBasket()

@@ -1294,12 +1294,12 @@ namespace SyvaDex
 
         private void ReassignLinesToAlgo(object parameter)
         {
-            NorenStores.uft_GCommands.acig(Constants.BOOKREASSIGNALGOCOMMAND, SelectedItems);
+            NorenStores.uft_GCommands.OpenWindow(Constants.BOOKREASSIGNALGOCOMMAND, SelectedItems);
         }
 
         private void CustomizeBasketGroup(object parameter)
         {
-            NorenStores.uft_GCommands.acig(BrineLor.CustomBasketGroup, new object[] { SelectedItems });
+            NorenStores.uft_GCommands.OpenWindow(BrineLor.CustomBasketGroup, new object[] { SelectedItems });
         }
 
         private void AddLinesToStg(object parameter)
@@ -1490,11 +1490,11 @@ namespace SyvaDex
             // Cash segment lines open a separate plugin command from the other segments.
             if (SelectedItem.ExchSeg == MilaBex.Constants.CASH_STR)
             {
-                NorenStores.uft_GCommands.acig("BookManualFillCashSegCommand", SelectedItem);
+                NorenStores.uft_GCommands.OpenWindow("BookManualFillCashSegCommand", SelectedItem);
             }
             else
             {
-                NorenStores.uft_GCommands.acig("BookManualFillCommand", SelectedItem);
+                NorenStores.uft_GCommands.OpenWindow("BookManualFillCommand", SelectedItem);
             }
         }
         /// <summary>
@@ -1658,7 +1658,7 @@ namespace SyvaDex
             {
                 return;
             }
-            NorenStores.uft_GCommands.acig("BookLineReassignUserCommand", SelectedItem, false, true);
+            NorenStores.uft_GCommands.OpenWindow("BookLineReassignUserCommand", SelectedItem, false, true);
         }
 
         public void PlaceNewLineProcess()
@@ -1725,7 +1725,7 @@ namespace SyvaDex
             {
                 // The collected rows are not passed along here. The plugin reads them back through
                 // GetLinesTiReassign.
-                NorenStores.uft_GCommands.acig(BrineLor.Reassignlinesheader, false, true);
+                NorenStores.uft_GCommands.OpenWindow(BrineLor.Reassignlinesheader, false, true);
             }
 
         }
@@ -1848,7 +1848,7 @@ namespace SyvaDex
             string message = string.Empty;
             if (SelectedItem == null || !DataValidator.CanModifyLine(SelectedItem, ref message, true, true))
                 return;
-            NorenStores.uft_GCommands.acig(BrineLor.MODFLStr, new object[] { SelectedItem, true, false });
+            NorenStores.uft_GCommands.OpenWindow(BrineLor.MODFLStr, new object[] { SelectedItem, true, false });
         }
 
         /// <summary>
@@ -1931,7 +1931,7 @@ namespace SyvaDex
             {
                 return;
             }
-            NorenStores.uft_GCommands.acig("BookLineReassignUserCommand", SelectedItem, false, false);
+            NorenStores.uft_GCommands.OpenWindow("BookLineReassignUserCommand", SelectedItem, false, false);
         }
 
         public void PinBasket()
@@ -2327,7 +2327,7 @@ namespace SyvaDex
                 return;
             }
 
-            NorenStores.uft_GCommands.acig("BookMultiAlertsCommand", SelectedItem);
+            NorenStores.uft_GCommands.OpenWindow("BookMultiAlertsCommand", SelectedItem);
         }
 
         public void SendMultiAlertsFromLB(object parameter)
@@ -2409,7 +2409,7 @@ namespace SyvaDex
                 return;
             }
 
-            NorenStores.uft_GCommands.acig("BookGetBasketFillsCommand", SelectedItem);
+            NorenStores.uft_GCommands.OpenWindow("BookGetBasketFillsCommand", SelectedItem);
         }
 
         public void getBaksetStatistics()
@@ -2420,7 +2420,7 @@ namespace SyvaDex
                 return;
             }
 
-            NorenStores.uft_GCommands.acig("BookGetBasketStatCommand", SelectedItem);
+            NorenStores.uft_GCommands.OpenWindow("BookGetBasketStatCommand", SelectedItem);
         }
 
         /// <summary>
@@ -2456,7 +2456,7 @@ namespace SyvaDex
             {
                 return;
             }
-            NorenStores.uft_GCommands.acig("BookLineReassignUserCommand", lineItem, false, false, parameter);
+            NorenStores.uft_GCommands.OpenWindow("BookLineReassignUserCommand", lineItem, false, false, parameter);
         }
         private void BluBranchOffAlgo(object obj)
         {
@@ -2658,7 +2658,7 @@ namespace SyvaDex
 
             if (blutoModify.Count > 0)
             {
-                NorenStores.uft_GCommands.acig(BrineLor.Reassignlinesheader, false, false, blutoModify, true);
+                NorenStores.uft_GCommands.OpenWindow(BrineLor.Reassignlinesheader, false, false, blutoModify, true);
             }
         }
 
@@ -2721,7 +2721,7 @@ namespace SyvaDex
                 return;
             }
 
-            NorenStores.uft_GCommands.acig(BrineLor.VWAPStatistics, new object[] { SelectedItem });
+            NorenStores.uft_GCommands.OpenWindow(BrineLor.VWAPStatistics, new object[] { SelectedItem });
         }
     }
 }

@@ -58,11 +58,11 @@ namespace SyvaDex
             {
                 // If that store view is null, the null-conditional passes null on to the entry
                 // call.
-                NorenStores.uft_GCommands.aciu(NorenStores.orderBookViewModel?.objCompOrdBook.viewModel.SelectedItem);
+                NorenStores.uft_GCommands.OpenBuyOrder(NorenStores.orderBookViewModel?.objCompOrdBook.viewModel.SelectedItem);
             }
             else
             {
-                NorenStores.uft_GCommands.aciu(this.SelectedItem);
+                NorenStores.uft_GCommands.OpenBuyOrder(this.SelectedItem);
             }
         }
 
@@ -78,11 +78,11 @@ namespace SyvaDex
 
             if (this.SelectedItem is null)
             {
-                NorenStores.uft_GCommands.aciv(NorenStores.orderBookViewModel?.objCompOrdBook.viewModel.SelectedItem);
+                NorenStores.uft_GCommands.OpenSellOrder(NorenStores.orderBookViewModel?.objCompOrdBook.viewModel.SelectedItem);
             }
             else
             {
-                NorenStores.uft_GCommands.aciv(this.SelectedItem);
+                NorenStores.uft_GCommands.OpenSellOrder(this.SelectedItem);
             }
         }
 
@@ -90,7 +90,7 @@ namespace SyvaDex
         {
             if (this.SelectedItem is null)
             { return; }
-            NorenStores.uft_GCommands.acig(WpfFuncns.Decrypt("N8h0jSl46nP/AIA6L3NoRg=="), this.SelectedItem);
+            NorenStores.uft_GCommands.OpenWindow(WpfFuncns.Decrypt("N8h0jSl46nP/AIA6L3NoRg=="), this.SelectedItem);
         }
 
         private int iOpenOrd_ = 0;
@@ -736,7 +736,7 @@ namespace SyvaDex
                 NorenStores.obModifyPriceViewModel.AddOrderItem(item);
             }
             // The dialog is opened only after all the orders have been added to its view model.
-            NorenStores.uft_GCommands.acig(WpfFuncns.Decrypt("1vxMNIImbSuHp7g60yTgEA=="), null);
+            NorenStores.uft_GCommands.OpenWindow(WpfFuncns.Decrypt("1vxMNIImbSuHp7g60yTgEA=="), null);
             NorenStores.obModifyPriceViewModel.SetScrip(ltModify[0]?.mwItem);
         }
 

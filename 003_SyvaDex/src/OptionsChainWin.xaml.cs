@@ -110,7 +110,7 @@ namespace SyvaDex
                 return;
 
             UFT_Stores.MarketWatchItem marketWatchItem = (_viewModel.SelectedOpChain.callScrip.ScripInfo.StrikePrice <= _viewModel.SelectedOpChain.callScrip.UndScrip.LTP) ? _viewModel.SelectedOpChain.callScrip : _viewModel.SelectedOpChain.putScrip;
-            NorenStores.uft_GCommands.acig("OptionStraddlePayOffWin", new object[] { marketWatchItem });
+            NorenStores.uft_GCommands.OpenWindow("OptionStraddlePayOffWin", new object[] { marketWatchItem });
         }
 
         private void BuyPut(object sender, MouseButtonEventArgs e)

@@ -1074,7 +1074,7 @@ namespace SyvaDex
                 }
                 return;
             }
-            NorenStores.uft_GCommands.acig("SlicePreview", new object[] { lstSlicePreview });
+            NorenStores.uft_GCommands.OpenWindow("SlicePreview", new object[] { lstSlicePreview });
         }
         /// <summary>
         /// RefreshLineQty returns without recalculating while the load runs. The handed-in items
@@ -2084,7 +2084,7 @@ namespace SyvaDex
             {
                 lines.Add(item);
             }
-            NorenStores.uft_GCommands.acig("ApplyLinePrice", new object[] { _windowRef, lines });
+            NorenStores.uft_GCommands.OpenWindow("ApplyLinePrice", new object[] { _windowRef, lines });
         }
         /// <summary>
         /// Skipped while a bulk change holds _processingDistribution, so the bulk handler

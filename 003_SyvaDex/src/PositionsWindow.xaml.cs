@@ -246,7 +246,7 @@ namespace SyvaDex
             // reaches the grid and other controls.
             e.Handled = true;
 
-            NorenStores.uft_GCommands.acig(UFT_MenuKeys.SquareOffFullMenuKey, new object[] { positionItem });
+            NorenStores.uft_GCommands.OpenWindow(UFT_MenuKeys.SquareOffFullMenuKey, new object[] { positionItem });
         }
 
         private void OnGridCustomColumnSort(object sender, CustomColumnSortEventArgs e)

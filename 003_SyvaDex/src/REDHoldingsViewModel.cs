@@ -1394,7 +1394,7 @@ public sealed partial class REDHoldingsViewModel : BaseTimerViewModel
             this.RequestHoldings(true);
         }
 
-        NorenStores.uft_GCommands.acig("Authorized45", this.AccountId, this.MTFChecked, scripItem, this.IsPro, this.SelectedExchSeg, this.bSymSearch);
+        NorenStores.uft_GCommands.OpenWindow("Authorized45", this.AccountId, this.MTFChecked, scripItem, this.IsPro, this.SelectedExchSeg, this.bSymSearch);
     }
 
     public void OnAddT1Holdings(object parameter)
@@ -1420,7 +1420,7 @@ public sealed partial class REDHoldingsViewModel : BaseTimerViewModel
             this.RequestHoldings(true);
         }
 
-        NorenStores.uft_GCommands.acig("Authorized46", this.AccountId, this.MTFChecked, scripItem, this.IsProId, this.SelectedExchSeg, this.bSymSearch);
+        NorenStores.uft_GCommands.OpenWindow("Authorized46", this.AccountId, this.MTFChecked, scripItem, this.IsProId, this.SelectedExchSeg, this.bSymSearch);
     }
 
     private void OnAddNonPoaHoldings(object? parameter)
@@ -1446,7 +1446,7 @@ public sealed partial class REDHoldingsViewModel : BaseTimerViewModel
             this.RequestHoldings(true);
         }
 
-        NorenStores.uft_GCommands.acig("Authorized47", this.AccountId, this.MTFChecked, scripItem, this.IsProId, this.SelectedExchSeg, this.bSymSearch);
+        NorenStores.uft_GCommands.OpenWindow("Authorized47", this.AccountId, this.MTFChecked, scripItem, this.IsProId, this.SelectedExchSeg, this.bSymSearch);
     }
 
     public void OnModifyHoldings(object parameter)
@@ -1457,7 +1457,7 @@ public sealed partial class REDHoldingsViewModel : BaseTimerViewModel
         {
             if(this.SelectedHoldnItem != null && this.SelectedHoldnItem.IsHolding)
             {
-                NorenStores.uft_GCommands.acig("Authorized45", this.AccountId, this.MTFChecked, this.SelectedHoldnItem, this.IsProId);
+                NorenStores.uft_GCommands.OpenWindow("Authorized45", this.AccountId, this.MTFChecked, this.SelectedHoldnItem, this.IsProId);
             }
             else
             {
@@ -1471,7 +1471,7 @@ public sealed partial class REDHoldingsViewModel : BaseTimerViewModel
         // The T1 variant accepts only items flagged IsT1Holding.
         if(this.SelectedHoldnItem != null && this.SelectedHoldnItem.IsT1Holding)
         {
-            NorenStores.uft_GCommands.acig("Authorized46", this.AccountId, this.MTFChecked, this.SelectedHoldnItem, this.IsProId);
+            NorenStores.uft_GCommands.OpenWindow("Authorized46", this.AccountId, this.MTFChecked, this.SelectedHoldnItem, this.IsProId);
         }
         else
         {
@@ -1684,7 +1684,7 @@ public sealed partial class REDHoldingsViewModel : BaseTimerViewModel
 
             // The watch is named after the account id, followed by a newline.
             System.String watchName = watchAccountId + System.Environment.NewLine;
-            global::SyvaDex.NorenStores.uft_GCommands.acig("Authorized0", watchName, scripItems);
+            global::SyvaDex.NorenStores.uft_GCommands.OpenWindow("Authorized0", watchName, scripItems);
         }
     }
 
@@ -1721,7 +1721,7 @@ public sealed partial class REDHoldingsViewModel : BaseTimerViewModel
     /// </summary>
     private void OpenConvertWindow(bool toT0)
     {
-        NorenStores.uft_GCommands.acig("Authorized53", this.SelectedHoldnItem, toT0);
+        NorenStores.uft_GCommands.OpenWindow("Authorized53", this.SelectedHoldnItem, toT0);
     }
     
     private void SearchHoldingsClicked()

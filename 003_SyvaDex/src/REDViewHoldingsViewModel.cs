@@ -643,7 +643,7 @@ namespace SyvaDex
         /// </summary>
         private void SendholdingforCDSLEDISRequest(bool isDirect = true)
         {
-            NorenStores.uft_GCommands.acig("SerlUpdt", new object[]{SelectedHoldnItem!, isDirect});
+            NorenStores.uft_GCommands.OpenWindow("SerlUpdt", new object[]{SelectedHoldnItem!, isDirect});
         }
         #endregion
     }

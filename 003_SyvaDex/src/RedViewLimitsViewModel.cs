@@ -1102,7 +1102,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
                 return;
             }
             // Block-funds details are available to UF and RD users only, and need a selected row.
-            NorenStores.uft_GCommands.acig("BlockFundsWin", new object[] { SelectedItem.Entity });
+            NorenStores.uft_GCommands.OpenWindow("BlockFundsWin", new object[] { SelectedItem.Entity });
         }
         else
         {

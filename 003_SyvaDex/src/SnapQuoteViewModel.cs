@@ -1768,7 +1768,7 @@ namespace SyvaDex
 
         private void OnOpenSQSettings()
         {
-            NorenStores.uft_GCommands.acig(DataLiteral.CMD_SQ_SETTINGS, this);
+            NorenStores.uft_GCommands.OpenWindow(DataLiteral.CMD_SQ_SETTINGS, this);
         }
 
         private void OnCompactModeClicked()
@@ -1778,12 +1778,12 @@ namespace SyvaDex
 
         public void ExecuteInvokeInvoke(object parameter)
         {
-            NorenStores.uft_GCommands.acig(DataLiteral.CMD_INVOKE_20DEPTH, CurrentScrip);
+            NorenStores.uft_GCommands.OpenWindow(DataLiteral.CMD_INVOKE_20DEPTH, CurrentScrip);
         }
 
         public void ExecuteInvokeScripAlert(object parameter)
         {
-            NorenStores.uft_GCommands.acig(DataLiteral.CMD_SCRIP_ALERT, CurrentScrip);
+            NorenStores.uft_GCommands.OpenWindow(DataLiteral.CMD_SCRIP_ALERT, CurrentScrip);
         }
 
         /// <summary>

@@ -92,7 +92,7 @@ namespace SyvaDex
                 if (!string.IsNullOrEmpty(SelectedEntityId))
                 {
                     NorenStores.positionsViewModel.GetPositions((NorenConstants.EntityType)4, SelectedEntityId);
-                    NorenStores.uft_GCommands.acig(n.cor(-184477823), new object[] { SelectedEntityId });
+                    NorenStores.uft_GCommands.OpenWindow(n.cor(-184477823), new object[] { SelectedEntityId });
                 }
             }
             // The log call runs for every target, including unmatched ones.
@@ -628,7 +628,7 @@ namespace SyvaDex
                     args[0] = ScripsStore.GetByTradingSymbol(scrip.Exchange, scrip.TradingSymbol);
                 }
             }
-            NorenStores.uft_GCommands.acig(windowKey, args);
+            NorenStores.uft_GCommands.OpenWindow(windowKey, args);
         }
 
         public object GetRibbonMenuBarItem(string key)

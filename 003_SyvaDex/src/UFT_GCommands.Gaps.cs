@@ -23,16 +23,16 @@ namespace SyvaDex
         /// time it is built, for the keywords of NorenWindowObjects.windowTypes), handing it the
         /// positional parameters. A keyword without a window opens nothing.
         /// </summary>
-        public void acig(string winKeyWord, params object[] args)
+        public void OpenWindow(string winKeyWord, params object[] args)
         {
-            acih(winKeyWord, args);
+            ShowWindowByKeyword(winKeyWord, args);
         }
 
         /// <summary>
         /// The dispatch step of acig and acix: a dock window is docked (or restored) under its
         /// caption, any other window is shown through the invoker with the parameters.
         /// </summary>
-        public void acih(string winKeyWord, object[] args)
+        public void ShowWindowByKeyword(string winKeyWord, object[] args)
         {
             if (string.IsNullOrEmpty(winKeyWord)) return;
             // A keyword that the code hands to a store's handler rather than to a window.
@@ -76,7 +76,7 @@ namespace SyvaDex
         /// </summary>
         public void ShowWindow(string winKeyWord)
         {
-            acig(winKeyWord, null);
+            OpenWindow(winKeyWord, null);
         }
 
         /// <summary>
@@ -87,7 +87,7 @@ namespace SyvaDex
         {
             if (!string.IsNullOrEmpty(source) && NorenStores.NorenWindows.windowTypes.ContainsKey(source))
             {
-                acig(source, args as object[]);
+                OpenWindow(source, args as object[]);
                 return;
             }
             UFT_Invoker.InvokeWindow_FloatLog();

@@ -41,51 +41,51 @@ namespace SyvaDex
         public UFT_GCommands()
         {
             Iil11Ilili1I = new RCommand<object>("MARKET WATCH - REMOVE SCRIP", RemoveScrip);
-            iili1l1lI1Ii = new RCommand<object>("MARKET WATCH - SCRIP INFO", acip);
-            I1i1lii1IlIi = new RCommand<object>("MARKET WATCH - CHARTS", aciq);
-            iI11I1l1IlIi = new RCommand<object>("MARKET WATCH - TRADES", acir);
-            lIi11lIli1iI = new RCommand<object>("GENERAL", aciq);
+            iili1l1lI1Ii = new RCommand<object>("MARKET WATCH - SCRIP INFO", OpenScripProperties);
+            I1i1lii1IlIi = new RCommand<object>("MARKET WATCH - CHARTS", OpenWatchChart);
+            iI11I1l1IlIi = new RCommand<object>("MARKET WATCH - TRADES", OpenScripTrades);
+            lIi11lIli1iI = new RCommand<object>("GENERAL", OpenWatchChart);
             // Some commands are stored through setter methods rather than properties. They must be
             // read back through the matching getter overload.
-            acij(new RCommand<object>("UTILITIES", OpenUtilityWindow));
-            IilIiIllil11 = new RCommand<object>("UTILITIES - VIEW 1", acii);
-            llIliIi1il11 = new RCommand<object>("UTILITIES - VIEW 2", acij);
-            Il1ll1lIll11 = new RCommand<object>("GENERAL", acik);
-            cmdOpenAboutApp = new RCommand<object>("GENERAL", acju);
-            I1ilIlI11Iii = new RCommand<object>("GENERAL", acjv);
-            lIIilIliIl11 = new RCommand<object>("GENERAL", acjw);
-            liiiiiili1i1 = new RCommand<object>("GENERAL", acim);
+            SetUtilityCommand(new RCommand<object>("UTILITIES", OpenUtilityWindow));
+            IilIiIllil11 = new RCommand<object>("UTILITIES - VIEW 1", OpenPositionAlerts);
+            llIliIi1il11 = new RCommand<object>("UTILITIES - VIEW 2", OpenPositionAlertInterop);
+            Il1ll1lIll11 = new RCommand<object>("GENERAL", OpenCircuitAlertInterop);
+            cmdOpenAboutApp = new RCommand<object>("GENERAL", OpenAbout);
+            I1ilIlI11Iii = new RCommand<object>("GENERAL", OpenWebLinks);
+            lIIilIliIl11 = new RCommand<object>("GENERAL", GoToLogin);
+            liiiiiili1i1 = new RCommand<object>("GENERAL", OpenSettings);
             I11IIi1I1iil = new RCommand<object>("GENERAL", acin);
-            cmdLogout = new RCommand<object>("GENERAL", ackn);
+            cmdLogout = new RCommand<object>("GENERAL", Logout);
             Iii1i1iIiilI = new RCommand<object>("GENERAL", OpenChartManager);
             cmdOpenDiagnostics = new RCommand<object>("GENERAL", OpenDiagnostics);
-            IlIlIil11lIl = new RCommand<object>("ORDER ENTRY", aciu);
-            i111I11iiII1 = new RCommand<object>("ORDER ENTRY", aciv);
-            l1il1iIilii1 = new RCommand<object>("ORDER ENTRY - 2", aciy);
-            I11liilIll1I = new RCommand<object>("ORDER ENTRY - 2", acjc);
-            ll1lI1l1ili1 = new RCommand<object>("ORDER ENTRY - 3", acjd);
-            IlIlli11II11 = new RCommand<object>("ORDER ENTRY - 3", acje);
-            IliiiIi1111i = new RCommand<object>("ORDER ENTRY - 4", acjf);
-            l1IIIliIl1IIi = new RCommand<object>("ORDER ENTRY - 4", acjg);
-            l1IlliIiIi1i = new RCommand<object>("ORDER ENTRY - 5", acjh);
-            l1i1liiIllili = new RCommand<object>("ORDER ENTRY - 5", acji);
-            iIlIiiI11l1l = new RCommand<object>("ORDER ENTRY - 6", aciz);
-            iIlll1ilil11 = new RCommand<object>("ORDER ENTRY - 6", acja);
-            IIIII1lIll1l = new RCommand<object>("OFS ORDER ENTRY", acjb);
-            iIIiIiilIlil = new RCommand<object>("RENEW REPORT - 1", acjj);
-            l1l1IIlli1Iil = new RCommand<object>("RENEW REPORT - 2", acjk);
-            l1Il1I1ilii1i = new RCommand<object>("TICK DATA", acjl);
-            l11IIIIIlilII = new RCommand<object>("OS", acjm);
-            IiI1iI1lIl11 = new RCommand<object>("BOOK - VIEW 1", acjn);
-            acjf(new RCommand<object>("BOOK - VIEW 2", acjo));
-            IiiiIilil1il = new RCommand<object>("CHARTS", acjp);
-            II11i1iII1Il = new RCommand<object>("UTILITIES - VIEW 3", acil);
+            IlIlIil11lIl = new RCommand<object>("ORDER ENTRY", OpenBuyOrder);
+            i111I11iiII1 = new RCommand<object>("ORDER ENTRY", OpenSellOrder);
+            l1il1iIilii1 = new RCommand<object>("ORDER ENTRY - 2", OpenBuyOrderFromKey);
+            I11liilIll1I = new RCommand<object>("ORDER ENTRY - 2", OpenSellOrderFromKey);
+            ll1lI1l1ili1 = new RCommand<object>("ORDER ENTRY - 3", OpenBuyCOOrder);
+            IlIlli11II11 = new RCommand<object>("ORDER ENTRY - 3", OpenSellCOOrder);
+            IliiiIi1111i = new RCommand<object>("ORDER ENTRY - 4", OpenBuyBOOrder);
+            l1IIIliIl1IIi = new RCommand<object>("ORDER ENTRY - 4", OpenSellBOOrder);
+            l1IlliIiIi1i = new RCommand<object>("ORDER ENTRY - 5", OpenBuyConditionalOrder);
+            l1i1liiIllili = new RCommand<object>("ORDER ENTRY - 5", OpenSellConditionalOrder);
+            iIlIiiI11l1l = new RCommand<object>("ORDER ENTRY - 6", OpenBuyBLOrder);
+            iIlll1ilil11 = new RCommand<object>("ORDER ENTRY - 6", OpenSellBLOrder);
+            IIIII1lIll1l = new RCommand<object>("OFS ORDER ENTRY", OpenOFSOrder);
+            iIIiIiilIlil = new RCommand<object>("RENEW REPORT - 1", OpenBasketEntry);
+            l1l1IIlli1Iil = new RCommand<object>("RENEW REPORT - 2", OpenAmoBasketEntry);
+            l1Il1I1ilii1i = new RCommand<object>("TICK DATA", OpenCOBasketEntry);
+            l11IIIIIlilII = new RCommand<object>("OS", OpenBOBasketEntry);
+            IiI1iI1lIl11 = new RCommand<object>("BOOK - VIEW 1", OpenAmoAndBasketTransactions);
+            SetBookViewCommand(new RCommand<object>("BOOK - VIEW 2", OpenBlockBasket));
+            IiiiIilil1il = new RCommand<object>("CHARTS", OpenSelectedChart);
+            II11i1iII1Il = new RCommand<object>("UTILITIES - VIEW 3", OpenExclusionList);
             IlIliilI11I1 = new RCommand<object>("EDIS REPORT", GenerateEDisReport);
             Iii1llIi1IIi = new RCommand<object>("EDIS REPORT", ShowEDisReport);
-            l1li1lliIiil = new RCommand<object>("CHARTS - 1", acjq);
-            Ii1iI1llIlil = new RCommand<object>("CHARTS - 2", acjr);
-            l1lll111Il11I = new RCommand<object>("CHARTS - 3", acjs);
-            l1lllilii1I1 = new RCommand<object>("CHARTS - 4", acjt);
+            l1li1lliIiil = new RCommand<object>("CHARTS - 1", OpenDockChart);
+            Ii1iI1llIlil = new RCommand<object>("CHARTS - 2", OpenCandleChart);
+            l1lll111Il11I = new RCommand<object>("CHARTS - 3", OpenVwapChart);
+            l1lllilii1I1 = new RCommand<object>("CHARTS - 4", OpenWebChart);
             l1i1IIIl1i1I = new RCommand<object>("CHARTS WINDOW - GENERAL", OpenChartsWindowGeneral);
             IIl111liIlli = new RCommand<object>("CHARTS WINDOW - INSTRUMENTS", OpenChartsWindowInstruments);
             l1i1iiIliIIii = new RCommand<object>("CHARTS WINDOW - INDICATORS", OpenChartsWindowIndicators);
@@ -100,12 +100,12 @@ namespace SyvaDex
             iIIilIiIi111 = new RCommand<object>("CHARTS SETTINGS - TIMEFRAMES", OpenChartsSettingsTimeframes);
             i1li11IllII1 = new RCommand<object>("CHART TEMPLATES", OpenChartTemplates);
             ll11liIiliIi = new RCommand<object>("GENERAL", OpenChartTools);
-            ackj(new RCommand<object>("MARKET WATCH - OPTION CHAIN", acis));
-            iiii11IIlill = new RCommand<object>("MARKET WATCH - NEW", acit);
-            liI1iilliIil = new RCommand<object>("ORDERS", acko);
-            IiIIl11l1iII = new RCommand<object>("ORDERS", ackp);
-            l1l1IliIiIl1i = new RCommand<object>("BASKET ORDER", ackr);
-            l1Ill1iIiIliI = new RCommand<object>("BASKET ORDER", ackq);
+            SetOptionChainPluginCommand(new RCommand<object>("MARKET WATCH - OPTION CHAIN", OpenOptionChainPlugin));
+            iiii11IIlill = new RCommand<object>("MARKET WATCH - NEW", OpenMarketWatchPlugin);
+            liI1iilliIil = new RCommand<object>("ORDERS", OpenBuyAmoOrder);
+            IiIIl11l1iII = new RCommand<object>("ORDERS", OpenSellAmoOrder);
+            l1l1IliIiIl1i = new RCommand<object>("BASKET ORDER", OpenBuyBluOrder);
+            l1Ill1iIiIliI = new RCommand<object>("BASKET ORDER", OpenSellBluOrder);
             l1ii1llIlll1i = new RCommand<object>("SCRIPT LOGIN", acks);
             Il1liIl1Il11 = new RCommand<object>("SCRIPT LOGIN", ackt);
             i1lii1IiIi11 = new RCommand<object>("GENERAL", ToggleMarketMode);
@@ -119,22 +119,22 @@ namespace SyvaDex
             i1llIIlllIil = new RCommand<object>("SELECTED ROW", ProcessSelectedRow);
             lIiliiill1l1 = new RCommand<object>("GENERAL", RunStartup);
             Iiiiili1IIIl = new RCommand<object>("LOADERS", LoadScripDetails);
-            aclg(new RCommand<object>("WATCH LIST", OpenWatchList1));
-            aclh(new RCommand<object>("WATCH LIST", OpenWatchList2));
-            acli(new RCommand<object>("WATCH LIST", OpenWatchList3));
-            aclj(new RCommand<object>("WATCH LIST", OpenWatchList4));
-            aclk(new RCommand<object>("WATCH LIST", OpenWatchList5));
-            acll(new RCommand<object>("WATCH LIST", OpenWatchList6));
-            aclm(new RCommand<object>("WATCH LIST", OpenWatchList7));
-            l1il1IIi1iI1l = new RCommand<object>("MARKET WATCH - ORDER", aciw);
-            l11IiIlIllli = new RCommand<object>("GENERAL", acix);
+            SetWatchList1Command(new RCommand<object>("WATCH LIST", OpenWatchList1));
+            SetWatchList2Command(new RCommand<object>("WATCH LIST", OpenWatchList2));
+            SetWatchList3Command(new RCommand<object>("WATCH LIST", OpenWatchList3));
+            SetWatchList4Command(new RCommand<object>("WATCH LIST", OpenWatchList4));
+            SetWatchList5Command(new RCommand<object>("WATCH LIST", OpenWatchList5));
+            SetWatchList6Command(new RCommand<object>("WATCH LIST", OpenWatchList6));
+            SetWatchList7Command(new RCommand<object>("WATCH LIST", OpenWatchList7));
+            l1il1IIi1iI1l = new RCommand<object>("MARKET WATCH - ORDER", OpenQuickOrder);
+            l11IiIlIllli = new RCommand<object>("GENERAL", OpenRoleWindowByKeyword);
             II1i11IiiliI = new RCommand<object>("GENERAL", OpenOptionChain);
             // This command uses the wc constant as its label, which is the same value aciq checks
             // as a permission.
             l1Il1ilIlIlIi = new RCommand<object>(UFTConstants.wc, OpenScripChart);
             iliii11liI11 = new RCommand<object>("GENERAL", OpenOrderAlert);
-            iI111I1I1iil = new RCommand<object>("OPTION CHAIN", aclq);
-            l11lill1iiill = new RCommand<object>("GENERAL", acig);
+            iI111I1I1iil = new RCommand<object>("OPTION CHAIN", OpenOptionChainWebLink);
+            l11lill1iiill = new RCommand<object>("GENERAL", OpenWindowByKeyword);
         }
 
         public RCommand<object> I1i1lii1IlIi { get; set; }
@@ -143,9 +143,9 @@ namespace SyvaDex
         
         public RCommand<object> iI11I1l1IlIi { get; set; }
 
-        public RCommand<object> acij() { return utilityCommand; }
+        public RCommand<object> GetUtilityCommand() { return utilityCommand; }
 
-        public void acij(RCommand<object> command) { utilityCommand = command; }
+        public void SetUtilityCommand(RCommand<object> command) { utilityCommand = command; }
 
         public RCommand<object> IilIiIllil11 { get; set; }
 
@@ -191,9 +191,9 @@ namespace SyvaDex
 
         public RCommand<object> iIIiIiilIlil { get; set; }
 
-        public RCommand<object> acjf() { return bookViewCommand; }
+        public RCommand<object> GetBookViewCommand() { return bookViewCommand; }
 
-        public void acjf(RCommand<object> command) { bookViewCommand = command; }
+        public void SetBookViewCommand(RCommand<object> command) { bookViewCommand = command; }
 
         public RCommand<object> l1l1IIlli1Iil { get; set; }
 
@@ -257,9 +257,9 @@ namespace SyvaDex
 
         public RCommand<object> ll11liIiliIi { get; set; }
 
-        public RCommand<object> ackj() { return optionChainPluginCommand; }
+        public RCommand<object> GetOptionChainPluginCommand() { return optionChainPluginCommand; }
 
-        public void ackj(RCommand<object> command) { optionChainPluginCommand = command; }
+        public void SetOptionChainPluginCommand(RCommand<object> command) { optionChainPluginCommand = command; }
 
         public RCommand<object> iiii11IIlill { get; set; }
 
@@ -322,33 +322,33 @@ namespace SyvaDex
 
         public RCommand<object> Iiiiili1IIIl { get; set; }
 
-        public RCommand<object> aclg() { return watchList1Command; }
+        public RCommand<object> GetWatchList1Command() { return watchList1Command; }
 
-        public void aclg(RCommand<object> command) { watchList1Command = command; }
+        public void SetWatchList1Command(RCommand<object> command) { watchList1Command = command; }
 
-        public RCommand<object> aclh() { return watchList2Command; }
+        public RCommand<object> GetWatchList2Command() { return watchList2Command; }
 
-        public void aclh(RCommand<object> command) { watchList2Command = command; }
+        public void SetWatchList2Command(RCommand<object> command) { watchList2Command = command; }
 
-        public RCommand<object> acli() { return watchList3Command; }
+        public RCommand<object> GetWatchList3Command() { return watchList3Command; }
 
-        public void acli(RCommand<object> command) { watchList3Command = command; }
+        public void SetWatchList3Command(RCommand<object> command) { watchList3Command = command; }
 
-        public RCommand<object> aclj() { return watchList4Command; }
+        public RCommand<object> GetWatchList4Command() { return watchList4Command; }
 
-        public void aclj(RCommand<object> command) { watchList4Command = command; }
+        public void SetWatchList4Command(RCommand<object> command) { watchList4Command = command; }
 
-        public RCommand<object> aclk() { return watchList5Command; }
+        public RCommand<object> GetWatchList5Command() { return watchList5Command; }
 
-        public void aclk(RCommand<object> command) { watchList5Command = command; }
+        public void SetWatchList5Command(RCommand<object> command) { watchList5Command = command; }
 
-        public RCommand<object> acll() { return watchList6Command; }
+        public RCommand<object> GetWatchList6Command() { return watchList6Command; }
 
-        public void acll(RCommand<object> command) { watchList6Command = command; }
+        public void SetWatchList6Command(RCommand<object> command) { watchList6Command = command; }
       
-        public RCommand<object> aclm() { return watchList7Command; }
+        public RCommand<object> GetWatchList7Command() { return watchList7Command; }
 
-        public void aclm(RCommand<object> command) { watchList7Command = command; }
+        public void SetWatchList7Command(RCommand<object> command) { watchList7Command = command; }
 
         public RCommand<object> iliii11liI11 { get; set; }
 
@@ -423,7 +423,7 @@ namespace SyvaDex
         /// Accepts either a plain keyword string or an object array whose first element is the
         /// keyword. A null input, an empty array, or an empty keyword does nothing.
         /// </summary>
-        public void acig(Object obj)
+        public void OpenWindowByKeyword(Object obj)
         {
             if (obj == null)
                 return;
@@ -450,7 +450,7 @@ namespace SyvaDex
                 extra_posn_params = mainParams[1..];
             }
 
-            this.acig(winKeyWord, extra_posn_params);
+            this.OpenWindow(winKeyWord, extra_posn_params);
         }
 
         private void OpenUtilityWindow
@@ -461,7 +461,7 @@ namespace SyvaDex
             UFT_Invoker.InvokeWindow_OrderHistory();
         }
         
-        public void acii
+        public void OpenPositionAlerts
             (
                 Object obj
             )
@@ -469,12 +469,12 @@ namespace SyvaDex
             UFT_Invoker.InvokeWindow_PositionAlerts();
         }
 
-        public void acij(Object obj)
+        public void OpenPositionAlertInterop(Object obj)
         {
             UFT_Invoker.InvokeWindow_PositionAlertInterop();
         }
 
-        public void acik
+        public void OpenCircuitAlertInterop
             (
                 Object obj
             )
@@ -485,7 +485,7 @@ namespace SyvaDex
 
         
 
-        public void acil
+        public void OpenExclusionList
             (
                 Object obj
             )
@@ -494,7 +494,7 @@ namespace SyvaDex
 
         }
 
-        public void acim
+        public void OpenSettings
             (
                 Object obj
             )
@@ -602,7 +602,7 @@ namespace SyvaDex
             }
         }
 
-        public void acip
+        public void OpenScripProperties
             (
                 Object obj
             )
@@ -631,7 +631,7 @@ namespace SyvaDex
 
 
 
-        public void aciq
+        public void OpenWatchChart
             (
                 Object obj
             )
@@ -688,7 +688,7 @@ namespace SyvaDex
             }
         }
 
-        public void acir
+        public void OpenScripTrades
             (
                 Object obj
             )
@@ -715,7 +715,7 @@ namespace SyvaDex
 
         }
 
-        public void acis
+        public void OpenOptionChainPlugin
             (
                 Object obj
             )
@@ -725,7 +725,7 @@ namespace SyvaDex
             UFT_Invoker.InvokePlugin("OptionChain", po_param);
         }
 
-        public void acit
+        public void OpenMarketWatchPlugin
             (
                 Object obj
             )
@@ -741,7 +741,7 @@ namespace SyvaDex
         /// Open Buy Window
         /// </summary>
         /// <param name="obj"></param>
-        public void aciu
+        public void OpenBuyOrder
             (
                 Object obj
             )
@@ -801,7 +801,7 @@ namespace SyvaDex
         /// Open Sell Window
         /// </summary>
         /// <param name="obj"></param>
-        public void aciv
+        public void OpenSellOrder
             (
                 Object obj
             )
@@ -851,7 +851,7 @@ namespace SyvaDex
             }
         }
 
-        public void aciw
+        public void OpenQuickOrder
             (
                 Object obj
             )
@@ -871,7 +871,7 @@ namespace SyvaDex
         /// Takes the same input shapes as acig(Object). When the array has three or more elements,
         /// the element at index 2 must pass the acmb check before anything opens.
         /// </summary>
-        public void acix
+        public void OpenRoleWindowByKeyword
             (
                 Object obj
             )
@@ -905,7 +905,7 @@ namespace SyvaDex
             if (mainParams is { Length: > 1 })
                 mainParams = mainParams.Skip(1).ToArray();
 
-            this.acih(winKeyWord, mainParams);
+            this.ShowWindowByKeyword(winKeyWord, mainParams);
 
         }
 
@@ -936,7 +936,7 @@ namespace SyvaDex
 
         #region HoldingsCommands
 
-        public void aciy
+        public void OpenBuyOrderFromKey
             (
                 Object obj
             )
@@ -960,7 +960,7 @@ namespace SyvaDex
             }
         }
 
-        public void aciz
+        public void OpenBuyBLOrder
             (
                 Object obj
             )
@@ -983,7 +983,7 @@ namespace SyvaDex
             }
         }
 
-        public void acja
+        public void OpenSellBLOrder
             (
                 Object obj
             )
@@ -1013,7 +1013,7 @@ namespace SyvaDex
         /// <summary>
         /// Checks the scrip's exchange and place permission, then opens the OFS order window.
         /// </summary>
-        public void acjb
+        public void OpenOFSOrder
             (
                 Object obj
             )
@@ -1076,7 +1076,7 @@ namespace SyvaDex
 
         }
 
-        public void acjc
+        public void OpenSellOrderFromKey
             (
                 Object obj
             )
@@ -1099,7 +1099,7 @@ namespace SyvaDex
             }
         }
 
-        public void acjd
+        public void OpenBuyCOOrder
             (
                 Object obj
             )
@@ -1120,7 +1120,7 @@ namespace SyvaDex
             }
         }
 
-        public void acje
+        public void OpenSellCOOrder
             (
                 Object obj
             )
@@ -1141,7 +1141,7 @@ namespace SyvaDex
             }
         }
 
-        public void acjf
+        public void OpenBuyBOOrder
             (
                 Object obj
             )
@@ -1162,7 +1162,7 @@ namespace SyvaDex
             }
         }
 
-        public void acjg
+        public void OpenSellBOOrder
             (
                 Object obj
             )
@@ -1183,7 +1183,7 @@ namespace SyvaDex
             }
         }
 
-        public void acjh
+        public void OpenBuyConditionalOrder
             (
                 Object obj
             )
@@ -1204,7 +1204,7 @@ namespace SyvaDex
             }
         }
 
-        public void acji
+        public void OpenSellConditionalOrder
             (
                 Object obj
             )
@@ -1227,7 +1227,7 @@ namespace SyvaDex
         #endregion
 
         #region RenewReport
-        public void acjj
+        public void OpenBasketEntry
             (
                 Object obj
             )
@@ -1237,7 +1237,7 @@ namespace SyvaDex
             UFT_Invoker.InvokeWindow_Basket_Entry(false, obj, true);
         }
 
-        public void acjk
+        public void OpenAmoBasketEntry
             (
                 Object obj
             )
@@ -1246,7 +1246,7 @@ namespace SyvaDex
         }
         #endregion
         #region TickData
-        public void acjl
+        public void OpenCOBasketEntry
             (
                 Object obj
             )
@@ -1255,7 +1255,7 @@ namespace SyvaDex
         }
         #endregion
         #region Os
-        public void acjm
+        public void OpenBOBasketEntry
             (
                 Object obj
             )
@@ -1265,7 +1265,7 @@ namespace SyvaDex
         #endregion
 
         #region
-        public void acjn
+        public void OpenAmoAndBasketTransactions
             (
                 Object obj
             )
@@ -1273,7 +1273,7 @@ namespace SyvaDex
             UFT_Invoker.InvokeWindow_AmoAndBasketTransactions();
         }
 
-        public void acjo
+        public void OpenBlockBasket
             (
                 Object obj
             )
@@ -1285,7 +1285,7 @@ namespace SyvaDex
 
 
         #region Charts
-        public void acjp
+        public void OpenSelectedChart
             (
                 Object obj
             )
@@ -1293,7 +1293,7 @@ namespace SyvaDex
             UFT_Invoker.acod();
         }
 
-        public void acjq
+        public void OpenDockChart
             (
                 Object obj
             )
@@ -1303,7 +1303,7 @@ namespace SyvaDex
             UFT_Invoker.acod(1);
         }
 
-        public void acjr
+        public void OpenCandleChart
             (
                 Object obj
             )
@@ -1311,7 +1311,7 @@ namespace SyvaDex
             UFT_Invoker.acod(2);
         }
 
-        public void acjs
+        public void OpenVwapChart
             (
                 Object obj
             )
@@ -1319,7 +1319,7 @@ namespace SyvaDex
             UFT_Invoker.acod(3);
         }
 
-        public void acjt
+        public void OpenWebChart
             (
                 Object obj
             )
@@ -1329,7 +1329,7 @@ namespace SyvaDex
         #endregion
 
         #region Support
-        public void acju
+        public void OpenAbout
             (
                 Object obj
             )
@@ -1337,7 +1337,7 @@ namespace SyvaDex
             UFT_Invoker.InvokeWindow_About(false);
         }
 
-        public void acjv
+        public void OpenWebLinks
             (
                 Object obj
             )
@@ -1345,7 +1345,7 @@ namespace SyvaDex
             UFT_Invoker.InvokeWebLinksWin(obj);
         }
 
-        public void acjw
+        public void GoToLogin
             (
                 Object obj
             )
@@ -1493,7 +1493,7 @@ namespace SyvaDex
         /// Exits through the shared exit path with the Logout type rather than closing windows
         /// here.
         /// </summary>
-        public void ackn
+        public void Logout
             (
                 Object obj
             )
@@ -1505,7 +1505,7 @@ namespace SyvaDex
 
 
         #region Orders
-        public void acko
+        public void OpenBuyAmoOrder
            (
                Object obj
            )
@@ -1520,7 +1520,7 @@ namespace SyvaDex
                 UFT_Invoker.InvokeAmoOrderPage(selectedItem, true, false, 0);
             }
         }
-        public void ackp
+        public void OpenSellAmoOrder
            (
                Object obj
            )
@@ -1536,7 +1536,7 @@ namespace SyvaDex
         #endregion
         
         #region BasketOrderCommands
-        public void ackq
+        public void OpenSellBluOrder
             (
                 Object obj
             )
@@ -1562,7 +1562,7 @@ namespace SyvaDex
                 UFT_Invoker.InvokeOrderPage1_BLU(wlItem, false, false);
             }
         }
-        public void ackr
+        public void OpenBuyBluOrder
             (
                 Object obj
             )
@@ -1737,7 +1737,7 @@ namespace SyvaDex
             if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Admin || NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.MISWTH || NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Manager)
             {
 
-                NorenStores.uft_GCommands.acig(UFTConstants.wG9, null);
+                NorenStores.uft_GCommands.OpenWindow(UFTConstants.wG9, null);
 
             }
             else
@@ -1969,7 +1969,7 @@ namespace SyvaDex
             // picks wOptionChain1 when it passes.
             if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.OStype)
             {
-                acig(UFTConstants.wOptionChain, null);
+                OpenWindow(UFTConstants.wOptionChain, null);
                 return;
             }
 
@@ -1977,15 +1977,15 @@ namespace SyvaDex
 
             if (status)
             {
-                acig(UFTConstants.wOptionChain1, null);
+                OpenWindow(UFTConstants.wOptionChain1, null);
                 return;
             }
             else
             {
-                acig(UFTConstants.wOptionChain, null);
+                OpenWindow(UFTConstants.wOptionChain, null);
             }
         }
-        public void aclq
+        public void OpenOptionChainWebLink
             (
                 Object obj
             )
@@ -2038,14 +2038,14 @@ namespace SyvaDex
                     }
                     else
                     {
-                        acig(UFTConstants.wOrderAlert, null);
+                        OpenWindow(UFTConstants.wOrderAlert, null);
                     }
                 }
             }
             //if active tab is market watch
             else
             {
-                acig(UFTConstants.wOrderAlert, null);
+                OpenWindow(UFTConstants.wOrderAlert, null);
             }
         }
 

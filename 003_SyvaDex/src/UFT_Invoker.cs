@@ -1123,7 +1123,7 @@ namespace SyvaDex
             // window.
             if (mws.Exchange == UI_Languages.INS_OFS)
             {
-                NorenStores.uft_GCommands.acig(UI_Languages.OFS_SCRIP_INFO, new object[] { mws });
+                NorenStores.uft_GCommands.OpenWindow(UI_Languages.OFS_SCRIP_INFO, new object[] { mws });
                 return;
             }
             if (NorenStores.NorenWindows.scripProperties == null)

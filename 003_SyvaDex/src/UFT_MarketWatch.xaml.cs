@@ -69,7 +69,7 @@ using SyvaDex.UFT_Stores;
 		private void DG_RowDoubleClick(object sender, DevExpress.Xpf.Grid.RowDoubleClickEventArgs e)
 		{
 			if (vm.SelectedItem != null)
-				NorenStores.uft_GCommands.acig("QTCOMM", new object[] { vm.SelectedItem });
+				NorenStores.uft_GCommands.OpenWindow("QTCOMM", new object[] { vm.SelectedItem });
 		}
 		#endregion
 

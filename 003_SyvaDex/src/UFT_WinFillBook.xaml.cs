@@ -130,7 +130,7 @@ namespace SyvaDex
         {
           if (UFT_Helper.IsRoleEnabled(n.cor(-184478086)))
           {
-            NorenStores.uft_GCommands.acig(n.cor(-184428461), args); return false;
+            NorenStores.uft_GCommands.OpenWindow(n.cor(-184428461), args); return false;
           }
         }
         else
@@ -142,7 +142,7 @@ namespace SyvaDex
             {
               if (UFT_Helper.IsRoleEnabled(n.cor(-184455534)))
               {
-                NorenStores.uft_GCommands.acig(n.cor(-184428430), args); return false;
+                NorenStores.uft_GCommands.OpenWindow(n.cor(-184428430), args); return false;
               }
             }
           }
@@ -153,7 +153,7 @@ namespace SyvaDex
             {
               if (UFT_Helper.IsRoleEnabled(n.cor(-184478086)))
               {
-                NorenStores.uft_GCommands.acig(n.cor(-184428461), args); return false;
+                NorenStores.uft_GCommands.OpenWindow(n.cor(-184428461), args); return false;
               }
             }
           }
@@ -163,7 +163,7 @@ namespace SyvaDex
             if (ld?.ScripInfo?.ScripInfo?.OptionType == n.cor(-184312585)
               && UFT_Helper.IsRoleEnabled(n.cor(-184478086)))
             {
-              NorenStores.uft_GCommands.acig(n.cor(-184428461), args); return false;
+              NorenStores.uft_GCommands.OpenWindow(n.cor(-184428461), args); return false;
             }
           }
         }

@@ -173,7 +173,7 @@ public sealed class PopupAlertsViewModel : BaseWinViewModel
             App.MainWindow.Focus();
         }
         // This message is sent even when the main form is null, as long as the user is logged in.
-        NorenStores.uft_GCommands.acig("UTrader_Activated", null);
+        NorenStores.uft_GCommands.OpenWindow("UTrader_Activated", null);
     }
 
     public RelayCommand cmdCloseNotification

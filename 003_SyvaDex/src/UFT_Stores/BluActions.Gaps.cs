@@ -171,7 +171,7 @@ namespace SyvaDex.UFT_Stores
             string message = string.Empty;
             if (line == null || !DataValidator.CanModifyLine(line, ref message, bDisplayErr, false))
                 return;
-            NorenStores.uft_GCommands.acig(BrineLor.MODFLStr, new object[] { line, true, false });
+            NorenStores.uft_GCommands.OpenWindow(BrineLor.MODFLStr, new object[] { line, true, false });
         }
 
         /// <summary>
@@ -188,7 +188,7 @@ namespace SyvaDex.UFT_Stores
             string message = string.Empty;
             if (line == null || !DataValidator.CanModifySubLine(line, ref message, true))
                 return;
-            NorenStores.uft_GCommands.acig(BrineLor.MODFLStr, new object[] { line, true, false });
+            NorenStores.uft_GCommands.OpenWindow(BrineLor.MODFLStr, new object[] { line, true, false });
         }
 
         /// <summary>
@@ -224,7 +224,7 @@ namespace SyvaDex.UFT_Stores
             }
             if (NorenStores.bluScripAlertVM == null)
                 NorenStores.bluScripAlertVM = new BluScripAlertVM();
-            NorenStores.uft_GCommands.acig(BrineLor.BluAlAct, null);
+            NorenStores.uft_GCommands.OpenWindow(BrineLor.BluAlAct, null);
             NorenStores.bluScripAlertVM.ClearAllValuesOnBluScreen();
             NorenStores.bluScripAlertVM.WinTitle = BrineLor.Blusafs;
             foreach (LineBookItem line in selected)
@@ -268,7 +268,7 @@ namespace SyvaDex.UFT_Stores
             if (line == null || !DataValidator.ValidatForCancel(line, true)) return;
             object target = isBasket ? NorenStores.bluStore.GetBluBkLines(line.BasketOrdId) : line;
             if (target == null) return;
-            NorenStores.uft_GCommands.acig(line.ExchSeg == MilaBex.Constants.CASH_STR ? "BookManualFillCashSegCommand" : "BookManualFillCommand", target);
+            NorenStores.uft_GCommands.OpenWindow(line.ExchSeg == MilaBex.Constants.CASH_STR ? "BookManualFillCashSegCommand" : "BookManualFillCommand", target);
         }
 
         /// <summary>

@@ -261,7 +261,7 @@ namespace SyvaDex.UFT_Stores
 
             // Other windows are closed and the alert view is reset before the lines are added, so
             // the view shows only this selection.
-            NorenStores.uft_GCommands.acig("CloseAllWindows", null);
+            NorenStores.uft_GCommands.OpenWindow("CloseAllWindows", null);
 
             NorenStores.bluScripAlertVM.ClearAllValuesOnBluScreen();
             NorenStores.bluScripAlertVM.WinTitle = Title;
@@ -486,7 +486,7 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            NorenStores.uft_GCommands.acig("LineEvent_ApplyMultiAccept", validOrders);
+            NorenStores.uft_GCommands.OpenWindow("LineEvent_ApplyMultiAccept", validOrders);
         }
 
 
@@ -569,7 +569,7 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            NorenStores.uft_GCommands.acig("LineEvent_ApplyMultiAccept", validOrders);
+            NorenStores.uft_GCommands.OpenWindow("LineEvent_ApplyMultiAccept", validOrders);
         }
 
 
@@ -1293,7 +1293,7 @@ namespace SyvaDex.UFT_Stores
                 NorenStores.bluSummaryViewModel = new BluSummaryViewModel();
             }
 
-            NorenStores.uft_GCommands.acig(UFTConstants.LineGridEvent_Summary, blubookitems);
+            NorenStores.uft_GCommands.OpenWindow(UFTConstants.LineGridEvent_Summary, blubookitems);
             NorenStores.bluSummaryViewModel.HandleLineOrderItemSelection(blubookitems);
         }
 
@@ -1307,7 +1307,7 @@ namespace SyvaDex.UFT_Stores
                 NorenStores.bluSummaryViewModel = new BluSummaryViewModel();
             }
 
-            NorenStores.uft_GCommands.acig(UFTConstants.LineGridEvent_Summary, lineBookItems);
+            NorenStores.uft_GCommands.OpenWindow(UFTConstants.LineGridEvent_Summary, lineBookItems);
             NorenStores.bluSummaryViewModel.HandleLineOrderItemSelection(lineBookItems);
         }
 
@@ -1347,12 +1347,12 @@ namespace SyvaDex.UFT_Stores
 
             if (selected_basket?.ScripInfo?.ScripInfo?.OptionType == UFTConstants.CE)
             {
-                NorenStores.uft_GCommands.acig(UFTConstants.BluViewDirectEvent, selected_basket, isBuy, true, false);
+                NorenStores.uft_GCommands.OpenWindow(UFTConstants.BluViewDirectEvent, selected_basket, isBuy, true, false);
             }
 
             else
             {
-                NorenStores.uft_GCommands.acig(UFTConstants.BluViewDirectEvent_Put, selected_basket, isBuy, true, false);
+                NorenStores.uft_GCommands.OpenWindow(UFTConstants.BluViewDirectEvent_Put, selected_basket, isBuy, true, false);
 
             }
 
@@ -1426,7 +1426,7 @@ namespace SyvaDex.UFT_Stores
 
             if (DataValidator.IsLineAcceptValid(selected_line, ref retmessage, true, true))
             {
-                NorenStores.uft_GCommands.acig(UFTConstants.LineEvent_ApplyAccept, selected_line, true, false);
+                NorenStores.uft_GCommands.OpenWindow(UFTConstants.LineEvent_ApplyAccept, selected_line, true, false);
             }
 
 
@@ -1450,7 +1450,7 @@ namespace SyvaDex.UFT_Stores
             if (!DataValidator.CheckLineAccess(selected_line, ref retmessage, true))
                 return;
 
-            NorenStores.uft_GCommands.acig(UFTConstants.LineEvent_ApplyPartialFill, selected_line, true, false);
+            NorenStores.uft_GCommands.OpenWindow(UFTConstants.LineEvent_ApplyPartialFill, selected_line, true, false);
         }
 
         public void AcceptManualFill(LineBookItem selected_line)
@@ -1464,7 +1464,7 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            NorenStores.uft_GCommands.acig(UFTConstants.LineEvent_ApplyAccept, selected_line, true, false);
+            NorenStores.uft_GCommands.OpenWindow(UFTConstants.LineEvent_ApplyAccept, selected_line, true, false);
         }
 
 

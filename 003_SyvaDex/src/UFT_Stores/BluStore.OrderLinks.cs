@@ -217,7 +217,7 @@ namespace SyvaDex.UFT_Stores
                 UFT_Helper.ShowMessageBox(null, "Manage", "This Order is under TEA", NorenConstants.IconType.Warning);
                 return;
             }
-            NorenStores.uft_GCommands.acig(NC.C_SEND_ALGORDER_POPUP, new object[] { linebookItem, true });
+            NorenStores.uft_GCommands.OpenWindow(NC.C_SEND_ALGORDER_POPUP, new object[] { linebookItem, true });
         }
 
         /// <summary>

@@ -855,7 +855,7 @@ namespace SyvaDex.UFT_Stores
             {
                 if (_reassignlines.Count > 0)
                 {
-                    NorenStores.uft_GCommands.acig(UFTConstants.OpenReDriveRejectedOrder, new Object[] { true, false, _reassignlines });
+                    NorenStores.uft_GCommands.OpenWindow(UFTConstants.OpenReDriveRejectedOrder, new Object[] { true, false, _reassignlines });
                 }
                 else if (reassignableLines != null)
                 {

@@ -492,7 +492,7 @@ namespace SyvaDex.UFT_Stores
             NorenStores.bluColorCustViewModel.SetAtIndex("BluAlert", "#FFE8FFE8", "#FFE8FFE8", ColorCustomize.BluAlert);
             NorenStores.bluColorCustViewModel.SetAtIndex("BluHoldOnCall", "#FFFFF5E3", "#FFFFF5E3", ColorCustomize.BluHold);
             // Raised after all colours are set, so listeners read the full set.
-            NorenStores.uft_GCommands.acig("Color-FileHasChanged", null);
+            NorenStores.uft_GCommands.OpenWindow("Color-FileHasChanged", null);
         }
 
         public void AssignSubLineOwner(List<LineBookItem> listLineBookItems)
@@ -680,7 +680,7 @@ namespace SyvaDex.UFT_Stores
             }
             // The event carries only the list, while the break request adds a true flag under the
             // same event name.
-            NorenStores.uft_GCommands.acig("Blu Operation:AlgoPendRequest", new object[] { linebookitems });
+            NorenStores.uft_GCommands.OpenWindow("Blu Operation:AlgoPendRequest", new object[] { linebookitems });
         }
 
         /// <summary>
@@ -765,7 +765,7 @@ namespace SyvaDex.UFT_Stores
                 UFT_Helper.ShowMessageBox(App.MainWindow, UFT_Helper.Cancel_Algo_Title, "Few selected rows cannot be broken to PendingBlu", IconType.Warning);
             }
             // The extra true marks this as a break request under the shared event name.
-            NorenStores.uft_GCommands.acig("Blu Operation:AlgoPendRequest", new object[] { linebookitems, true });
+            NorenStores.uft_GCommands.OpenWindow("Blu Operation:AlgoPendRequest", new object[] { linebookitems, true });
         }
 
         public void OpenLineOrderEntry(LineBookItem lineBookItem)

@@ -66,7 +66,7 @@ namespace SyvaDex.UFT_Stores
         private void ShowRiskViolations(object obj)
         {
             if (SelectedItem == null) return;
-            NorenStores.uft_GCommands.acig(WpfFuncns.Decrypt("N8h0jSl46nP/AIA6L3NoRg=="), SelectedItem);
+            NorenStores.uft_GCommands.OpenWindow(WpfFuncns.Decrypt("N8h0jSl46nP/AIA6L3NoRg=="), SelectedItem);
         }
         #region Properties
         /// <summary>

@@ -1552,7 +1552,7 @@ namespace SyvaDex.UFT_Stores
         /// <param name="param"></param>
         public void OpenAlertPage(object param)
         {
-            NorenStores.uft_GCommands.acig(WinViewNames.AlertView, new object[] { this.SelectedItem });
+            NorenStores.uft_GCommands.OpenWindow(WinViewNames.AlertView, new object[] { this.SelectedItem });
         }
         
         public void CutScrips()
@@ -1752,7 +1752,7 @@ namespace SyvaDex.UFT_Stores
             {
                 // The pattern match only checks the parameter type. The scan view is given
                 // SelectedItem, not the matched item.
-                NorenStores.uft_GCommands.acig("MarketwatchScanView", new object[] { this.SelectedItem });
+                NorenStores.uft_GCommands.OpenWindow("MarketwatchScanView", new object[] { this.SelectedItem });
             }
         }
         /// <summary>
@@ -1800,7 +1800,7 @@ namespace SyvaDex.UFT_Stores
         /// <param name="param"></param>
         private void OpenOptionBuilder(object param)
         {
-            NorenStores.uft_GCommands.acig("Optionbuilder", new object[] { param });
+            NorenStores.uft_GCommands.OpenWindow("Optionbuilder", new object[] { param });
         }
 
         /// <summary>

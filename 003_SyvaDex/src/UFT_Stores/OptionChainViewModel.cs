@@ -72,7 +72,7 @@ namespace SyvaDex.UFT_Stores
             {
                 return;
             }
-            NorenStores.uft_GCommands.acig("OpChainSelection", new object[] { SelectedOpItems, h });
+            NorenStores.uft_GCommands.OpenWindow("OpChainSelection", new object[] { SelectedOpItems, h });
         }
         /// <summary>
         /// Wires the window's instrument source. The selection callback reloads expiries, and the
@@ -632,7 +632,7 @@ namespace SyvaDex.UFT_Stores
             {
                 sc = SelectedOpChain.putScrip;
             }
-            NorenStores.uft_GCommands.acig("OptionChainSnapShotQuote", [sc]);
+            NorenStores.uft_GCommands.OpenWindow("OptionChainSnapShotQuote", [sc]);
 
         }
         public void linktoExcelcommand()
