@@ -511,7 +511,7 @@ namespace SyvaDex
                 // otherwise the work is handed to UFT_Helper.RunOnStaThreadWhenReady with 150.
                 if (NorenStores.AppStatus == NorenConstants.AppStatus.Ready)
                 {
-                    if (UFT_Helper.aitr())
+                    if (UFT_Helper.IsModifyAcceptRejectOpen())
                     {
                         NorenStores.modifyAcceptRejectViewModel.ShowModifyRequest(broadcastInfo, messages);
                         return;

@@ -678,7 +678,7 @@ namespace SyvaDex
                         // as the order quantity.
                         actualQty = UFT_Convertor.GetActualQty(actualQty,
                             ii.mwItem.ScripInfo);                        
-                        UFT_Helper.acma(ii, "BlockOrder",
+                        UFT_Helper.SquareOffPosition(ii, "BlockOrder",
                             actualQty, positionAlertWindow.Title, mktProtPerc);
                     }
                     else if ((ii.CfBuyQty + ii.DayBuyQty) < (ii.CfSellQty + ii.DaySellQty))
@@ -686,7 +686,7 @@ namespace SyvaDex
                         actualQty = (ii.CfSellQty + ii.DaySellQty) - (ii.CfBuyQty + ii.DayBuyQty);
                         actualQty = UFT_Convertor.GetActualQty(actualQty,
                             ii.mwItem.ScripInfo);                        
-                        UFT_Helper.acma(ii, "SaleOrder",
+                        UFT_Helper.SquareOffPosition(ii, "SaleOrder",
                             actualQty, positionAlertWindow.Title, mktProtPerc);
                     }
                     else
@@ -1122,7 +1122,7 @@ namespace SyvaDex
                 // For multiple positions the order goes out without a per-position prompt. For a
                 // single one, it needs button 1.
                 if (!singleSelect || btnNumber == 1)
-                    UFT_Helper.acma(showConfirmPopup,
+                    UFT_Helper.SquareOffPosition(showConfirmPopup,
                         false, uftPopup.GetCheckOption(), true,
                         false, showSquareOffConfirm, positionsItem,
                         percentage, mktProtPerc, marketWatchItem);
@@ -1137,7 +1137,7 @@ namespace SyvaDex
                         "Invalid position qty, only interested in RM Parked position!",
                         ref btnNumber, MsgBoxButtons.OKRetry, IconType.Warning);
                     if (btnNumber == 1)
-                        UFT_Helper.acma(showConfirmPopup,
+                        UFT_Helper.SquareOffPosition(showConfirmPopup,
                             false, uftPopup.GetCheckOption(), true,
                             false, showSquareOffConfirm, positionsItem,
                             percentage, mktProtPerc, marketWatchItem);
@@ -1257,7 +1257,7 @@ namespace SyvaDex
                 // The fourth argument is false here and true on the buy side, which marks this as
                 // the sell order.
                 if (!singleSelect || btnNumber == 1)
-                    UFT_Helper.acma(showConfirmPopup,
+                    UFT_Helper.SquareOffPosition(showConfirmPopup,
                         false, uftPopup.GetCheckOption(), false,
                         false, showSquareOffConfirm, positionsItem,
                         percentage, mktProtPerc, marketWatchItem);
@@ -1272,7 +1272,7 @@ namespace SyvaDex
                         "Invalid position qty, only interested in RM Parked position!",
                         ref btnNumber, MsgBoxButtons.OKRetry, IconType.Warning);
                     if (btnNumber == 1)
-                        UFT_Helper.acma(showConfirmPopup,
+                        UFT_Helper.SquareOffPosition(showConfirmPopup,
                             false, uftPopup.GetCheckOption(), true,
                             false, showSquareOffConfirm, positionsItem,
                             percentage, mktProtPerc, marketWatchItem);

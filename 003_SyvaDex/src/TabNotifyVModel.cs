@@ -190,7 +190,7 @@ public sealed class TabNotifyVModel : BaseWinViewModel
 		NorenStores.mainWindowViewModel.bEnableNotification = chkShowPopup;
 		NorenStores.settingsStore.SetValue(UFTConstants.aazs, chkAlertsSound, false);
 		NorenStores.settingsStore.SetValue(UFTConstants.aazt, chkAllOrdAlert, false);
-		UFT_Helper.aclt = chkAllOrdAlert;
+		UFT_Helper.ShowAllOrderAlerts = chkAllOrdAlert;
 		NorenStores.settingsStore.SetValue(UFTConstants.aazz, chkShowExchMsg, true);
 		NorenStores.settingsStore.SetValue(UFTConstants.aazu, chkScripAlertSound, false);
 		NorenStores.settingsStore.SetValue(UFTConstants.abaw, chkTradeResearchPlaceOrder, false);

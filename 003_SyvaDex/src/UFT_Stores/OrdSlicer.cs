@@ -105,7 +105,7 @@ namespace SyvaDex.UFT_Stores
       bool confirmed;
       // The non-short-circuit | evaluates both operands. The dialog is skipped when either is
       // true.
-      if (UFT_Helper.aiua() | skipConfirmation)
+      if (UFT_Helper.SkipOrderConfirmation() | skipConfirmation)
       {
         confirmed = true;
       }
@@ -282,7 +282,7 @@ namespace SyvaDex.UFT_Stores
       if (algo == null || mwItem == null)
         return false;
       bool confirmed;
-      if (UFT_Helper.aiua())
+      if (UFT_Helper.SkipOrderConfirmation())
       {
         confirmed = true;
       }
