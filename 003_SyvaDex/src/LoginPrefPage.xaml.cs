@@ -69,7 +69,7 @@ namespace SyvaDex
 
                 try
                 {
-                    UFT_Invoker.acoo();
+                    UFT_Invoker.SetRegularMode();
                     SyvaDex.UFT_Stores.MarketWatchStore.aetz();
                     NorenStores.newsStore.afiu(); // --- Add Eq. exchList
                     NorenStores.settingsStore.SaveExchangeSettings(_selectedExchanges);

@@ -236,7 +236,7 @@ namespace SyvaDex
                     // The lock's undo: the unlock window closes, the hidden windows come back and
                     // windows open in the regular mode again (CreateUnlockUFT queued them).
                     UFT_Helper.ActivateApplication();
-                    UFT_Invoker.acoo();
+                    UFT_Invoker.SetRegularMode();
                     return;
                 }
                 UFT_Helper.ShowMessageBox(unlockWindow, ResourceConstants.Error, response.ReqStatus, IconType.ERROR);

@@ -2075,11 +2075,11 @@ namespace SyvaDex
                 // sold legs.
                 if (IsLongStraddle)
                 {
-                    UFT_Invoker.acod(qls, MilaBex.UFT_Convertor.GetLongValue(Qty), SelectedProduct);
+                    UFT_Invoker.InvokeStraddlePayOff(qls, MilaBex.UFT_Convertor.GetLongValue(Qty), SelectedProduct);
                 }
                 else
                 {
-                    UFT_Invoker.acod(qls, (MilaBex.UFT_Convertor.GetLongValue(Qty) * -1), SelectedProduct);
+                    UFT_Invoker.InvokeStraddlePayOff(qls, (MilaBex.UFT_Convertor.GetLongValue(Qty) * -1), SelectedProduct);
                 }
             }
         }

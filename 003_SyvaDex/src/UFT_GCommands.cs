@@ -1290,7 +1290,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acod();
+            UFT_Invoker.InvokeSelectedChart();
         }
 
         public void OpenDockChart
@@ -1300,7 +1300,7 @@ namespace SyvaDex
         {
             // The number selects which chart layout to open. acjt uses a separate overload for the
             // fourth.
-            UFT_Invoker.acod(1);
+            UFT_Invoker.InvokeNumberedChart(1);
         }
 
         public void OpenCandleChart
@@ -1308,7 +1308,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acod(2);
+            UFT_Invoker.InvokeNumberedChart(2);
         }
 
         public void OpenVwapChart
@@ -1316,7 +1316,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acod(3);
+            UFT_Invoker.InvokeNumberedChart(3);
         }
 
         public void OpenWebChart
@@ -1324,7 +1324,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acoe();
+            UFT_Invoker.InvokeWebChart();
         }
         #endregion
 
@@ -1371,7 +1371,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acod(UFTConstants.xc.ChartsWindow, UFTConstants.xd.GeneralParameters);
+            UFT_Invoker.InvokeChartWindow(UFTConstants.xc.ChartsWindow, UFTConstants.xd.GeneralParameters);
         }
 
         private void OpenChartsWindowInstruments
@@ -1379,7 +1379,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acod(UFTConstants.xc.ChartsWindow, UFTConstants.xd.Instruments);
+            UFT_Invoker.InvokeChartWindow(UFTConstants.xc.ChartsWindow, UFTConstants.xd.Instruments);
         }
 
         private void OpenChartsWindowIndicators
@@ -1387,7 +1387,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acod(UFTConstants.xc.ChartsWindow, UFTConstants.xd.Indicators);
+            UFT_Invoker.InvokeChartWindow(UFTConstants.xc.ChartsWindow, UFTConstants.xd.Indicators);
         }
 
         private void OpenChartsWindowTimeframes
@@ -1395,7 +1395,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acod(UFTConstants.xc.ChartsWindow, UFTConstants.xd.Timeframes);
+            UFT_Invoker.InvokeChartWindow(UFTConstants.xc.ChartsWindow, UFTConstants.xd.Timeframes);
         }
 
         private void OpenChartsSidePanelGeneral
@@ -1403,7 +1403,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acod(UFTConstants.xc.ChartsSidePanel, UFTConstants.xd.GeneralParameters);
+            UFT_Invoker.InvokeChartWindow(UFTConstants.xc.ChartsSidePanel, UFTConstants.xd.GeneralParameters);
         }
 
         private void OpenChartsSidePanelInstruments
@@ -1411,7 +1411,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acod(UFTConstants.xc.ChartsSidePanel, UFTConstants.xd.Instruments);
+            UFT_Invoker.InvokeChartWindow(UFTConstants.xc.ChartsSidePanel, UFTConstants.xd.Instruments);
         }
 
         private void OpenChartsSidePanelIndicators
@@ -1419,7 +1419,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acod(UFTConstants.xc.ChartsSidePanel, UFTConstants.xd.Indicators);
+            UFT_Invoker.InvokeChartWindow(UFTConstants.xc.ChartsSidePanel, UFTConstants.xd.Indicators);
         }
 
         private void OpenChartsSidePanelTimeframes
@@ -1427,7 +1427,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acod(UFTConstants.xc.ChartsSidePanel, UFTConstants.xd.Timeframes);
+            UFT_Invoker.InvokeChartWindow(UFTConstants.xc.ChartsSidePanel, UFTConstants.xd.Timeframes);
         }
 
         private void OpenChartsSettingsGeneral
@@ -1435,7 +1435,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acod(UFTConstants.xc.ChartsSettings, UFTConstants.xd.GeneralParameters);
+            UFT_Invoker.InvokeChartWindow(UFTConstants.xc.ChartsSettings, UFTConstants.xd.GeneralParameters);
         }
 
         private void OpenChartsSettingsInstruments
@@ -1443,7 +1443,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acod(UFTConstants.xc.ChartsSettings, UFTConstants.xd.Instruments);
+            UFT_Invoker.InvokeChartWindow(UFTConstants.xc.ChartsSettings, UFTConstants.xd.Instruments);
         }
 
         private void OpenChartsSettingsIndicators
@@ -1451,7 +1451,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acod(UFTConstants.xc.ChartsSettings, UFTConstants.xd.Indicators);
+            UFT_Invoker.InvokeChartWindow(UFTConstants.xc.ChartsSettings, UFTConstants.xd.Indicators);
         }
 
         private void OpenChartsSettingsTimeframes
@@ -1459,7 +1459,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acod(UFTConstants.xc.ChartsSettings, UFTConstants.xd.Timeframes);
+            UFT_Invoker.InvokeChartWindow(UFTConstants.xc.ChartsSettings, UFTConstants.xd.Timeframes);
         }
 
         private void OpenChartTools
@@ -1483,7 +1483,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acop();
+            UFT_Invoker.InvokeChartTemplates();
         }
         #endregion
 
@@ -1754,7 +1754,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acod(UFTConstants.xd.GeneralParameters);
+            UFT_Invoker.InvokeChartSettings(UFTConstants.xd.GeneralParameters);
         }
 
         private void ShowChartIndicatorsPanel
@@ -1762,7 +1762,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acoe(UFTConstants.xd.Indicators);
+            UFT_Invoker.InvokeChartSettingsPanel(UFTConstants.xd.Indicators);
         }
 
         private void ShowChartInstrumentsPanel
@@ -1831,7 +1831,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acod(UFTConstants.xe.WatchListN1);
+            UFT_Invoker.InvokeWatchList(UFTConstants.xe.WatchListN1);
         }
 
         private void OpenWatchList2
@@ -1839,7 +1839,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acod(UFTConstants.xe.WatchListN2);
+            UFT_Invoker.InvokeWatchList(UFTConstants.xe.WatchListN2);
         }
 
         private void OpenWatchList3
@@ -1847,7 +1847,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acod(UFTConstants.xe.WatchListN3);
+            UFT_Invoker.InvokeWatchList(UFTConstants.xe.WatchListN3);
         }
 
         private void OpenWatchList4
@@ -1855,7 +1855,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acod(UFTConstants.xe.WatchListN4);
+            UFT_Invoker.InvokeWatchList(UFTConstants.xe.WatchListN4);
         }
 
         private void OpenWatchList5
@@ -1863,7 +1863,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acod(UFTConstants.xe.WatchListN5);
+            UFT_Invoker.InvokeWatchList(UFTConstants.xe.WatchListN5);
         }
 
         private void OpenWatchList6
@@ -1871,7 +1871,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acod(UFTConstants.xe.WatchListN6);
+            UFT_Invoker.InvokeWatchList(UFTConstants.xe.WatchListN6);
         }
 
         private void OpenWatchList7
@@ -1879,7 +1879,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acod(UFTConstants.xe.WatchListN7);
+            UFT_Invoker.InvokeWatchList(UFTConstants.xe.WatchListN7);
         }
 
 

@@ -52,7 +52,7 @@ namespace SyvaDex
         /// The option straddle's payoff: the net payoff of the legs for the quantity (negative for
         /// sold legs) is drawn in the straddle payoff view model, which is created on first use.
         /// </summary>
-        public static void acod(System.Collections.ObjectModel.ObservableCollection<MarketWatchItem> legs, long netQty, string product)
+        public static void InvokeStraddlePayOff(System.Collections.ObjectModel.ObservableCollection<MarketWatchItem> legs, long netQty, string product)
         {
             if (NorenStores.optionStraddlePayOffViewModel == null)
             {
@@ -65,7 +65,7 @@ namespace SyvaDex
         /// <summary>
         /// The "CHARTS" command: the chart of the scrip selected in the current market watch.
         /// </summary>
-        public static void acod()
+        public static void InvokeSelectedChart()
         {
             InvokeChart(UFT_Helper.GetSelMwItem(true));
         }
@@ -75,7 +75,7 @@ namespace SyvaDex
         /// chart, 2 the candle chart (NorenChart), 3 the VWAP chart. Nothing opens without a
         /// selected scrip.
         /// </summary>
-        public static void acod(int chartKind)
+        public static void InvokeNumberedChart(int chartKind)
         {
             MarketWatchItem item = UFT_Helper.GetSelMwItem(true);
             if (item == null) return;
@@ -97,7 +97,7 @@ namespace SyvaDex
         /// <summary>
         /// "CHARTS - 4": the selected scrip's chart in the web chart page.
         /// </summary>
-        public static void acoe()
+        public static void InvokeWebChart()
         {
             MarketWatchItem item = UFT_Helper.GetSelMwItem(true);
             if (item == null) return;
@@ -109,21 +109,21 @@ namespace SyvaDex
         /// selected scrip; the chart settings and the side panel open the chart settings window
         /// (its settings are not split into the xd pages).
         /// </summary>
-        public static void acod(UFTConstants.xc target, UFTConstants.xd panel)
+        public static void InvokeChartWindow(UFTConstants.xc target, UFTConstants.xd panel)
         {
             if (target == UFTConstants.xc.ChartsWindow)
             {
-                acod(2);
+                InvokeNumberedChart(2);
                 return;
             }
-            acod(panel);
+            InvokeChartSettings(panel);
         }
 
         /// <summary>
         /// The default chart's panels (general, indicators): the chart settings window, created
         /// on first use and kept in SolriLiatores.chartSettings as NorenChart does.
         /// </summary>
-        public static void acod(UFTConstants.xd panel)
+        public static void InvokeChartSettings(UFTConstants.xd panel)
         {
             if (SolriLiatores.chartSettings == null)
             {
@@ -133,16 +133,16 @@ namespace SyvaDex
             InvokeWindow(SolriLiatores.chartSettings, false, new object[] { panel });
         }
 
-        public static void acoe(UFTConstants.xd panel)
+        public static void InvokeChartSettingsPanel(UFTConstants.xd panel)
         {
-            acod(panel);
+            InvokeChartSettings(panel);
         }
 
         /// <summary>
         /// The numbered watch list commands: the n-th of the user's market watch groups (in the
         /// order MarketWatchStore lists them). A number past the last group opens nothing.
         /// </summary>
-        public static void acod(UFTConstants.xe watchList)
+        public static void InvokeWatchList(UFTConstants.xe watchList)
         {
             var names = MarketWatchStore.GetGroupNames();
             int index = (int)watchList;
@@ -156,16 +156,16 @@ namespace SyvaDex
         /// "CHART TEMPLATES": the saved chart settings (interval and dates) in the chart settings
         /// window.
         /// </summary>
-        public static void acop()
+        public static void InvokeChartTemplates()
         {
-            acod(UFTConstants.xd.GeneralParameters);
+            InvokeChartSettings(UFTConstants.xd.GeneralParameters);
         }
         /// <summary>
         /// The login is through and the main window comes up (LoginPrefPage, after the scrip
         /// download): the app works in the regular window mode from now on, in which InvokeWindow
         /// shows the windows (the only other mode set in this build is the unlock window's queue).
         /// </summary>
-        public static void acoo()
+        public static void SetRegularMode()
         {
             NorenStores.UpdateUICommuncatedStatus(MilaBex.NorenConstants.AppStatus.RegularMode);
         }
