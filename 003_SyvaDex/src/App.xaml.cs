@@ -97,7 +97,7 @@ public sealed partial class App : Application
             {
                 return;
             }
-            UFT_SettingStore.actv();
+            UFT_SettingStore.LoadAppSettings();
             // The login window reads and writes the user store (last user, quick login, EULA)
             // before OnlineDataLoaded reads it again after login.
             UFT_SettingStore.LoadSettings();

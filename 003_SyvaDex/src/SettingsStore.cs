@@ -85,7 +85,7 @@ namespace SyvaDex
 
             // There is no null check on value here, unlike SetValue, so a null value or a null
             // default throws.
-            UFT_SettingStore.actu(key,
+            UFT_SettingStore.SetThemeValue(key,
                                    value.ToString(),
                                    defaultValue.ToString());
         }

@@ -275,17 +275,17 @@ namespace SyvaDex
 
         public ObservableCollection<PropertyItem> LoadFromPropertyGridStore(string key)
         {
-            return UFT_SettingStore.aiuk(key);
+            return UFT_SettingStore.GetPropertyGridItems(key);
         }
 
         public void AddToPropertyGridStore(string key, ObservableCollection<PropertyItem> items)
         {
-            UFT_SettingStore.actt(key, items);
+            UFT_SettingStore.SetPropertyGridItems(key, items);
         }
 
         public List<string> Load_Prop_Template_File(string fileName)
         {
-            return UFT_SettingStore.actu(fileName);
+            return UFT_SettingStore.ReadTemplateLines(fileName);
         }
 
         public int GetUserPrivilege()
@@ -295,7 +295,7 @@ namespace SyvaDex
 
         public List<string> NPlug_GetColumnProfilesList(string key)
         {
-            return UFT_SettingStore.aiul(key);
+            return UFT_SettingStore.GetColumnProfileNames(key);
         }
 
         public List<string> GetProductsForExch(string exchange)

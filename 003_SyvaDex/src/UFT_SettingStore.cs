@@ -29,7 +29,7 @@ namespace SyvaDex
         /// Reads the application store (theme values) from the application folder. Runs once at
         /// start-up, before any window reads a theme value.
         /// </summary>
-        public static void actv()
+        public static void LoadAppSettings()
         {
             lock (_lock)
             {
@@ -70,7 +70,7 @@ namespace SyvaDex
         /// <summary>
         /// Stores a theme value in the application store and writes the store.
         /// </summary>
-        public static void actu(string key, string value, string defaultValue)
+        public static void SetThemeValue(string key, string value, string defaultValue)
         {
             if (string.IsNullOrEmpty(key))
             {
@@ -120,7 +120,7 @@ namespace SyvaDex
         /// <summary>
         /// The property-grid rows stored under key; an empty list when none were stored.
         /// </summary>
-        public static ObservableCollection<PropertyItem> aiuk(string key)
+        public static ObservableCollection<PropertyItem> GetPropertyGridItems(string key)
         {
             lock (_lock)
             {
@@ -131,7 +131,7 @@ namespace SyvaDex
         /// <summary>
         /// Stores property-grid rows under key and writes the property-grid store.
         /// </summary>
-        public static void actt(string key, ObservableCollection<PropertyItem> items)
+        public static void SetPropertyGridItems(string key, ObservableCollection<PropertyItem> items)
         {
             if (string.IsNullOrEmpty(key))
             {
@@ -148,7 +148,7 @@ namespace SyvaDex
         /// The lines of a template file in the user's settings folder, without blank lines; empty
         /// when the file is missing.
         /// </summary>
-        public static List<string> actu(string fileName)
+        public static List<string> ReadTemplateLines(string fileName)
         {
             string path = Path.Combine(UFTConstants.aavg, fileName ?? string.Empty);
             try
@@ -169,7 +169,7 @@ namespace SyvaDex
         /// The names of the column profiles saved for key: the property-grid keys of the form
         /// "key|profile".
         /// </summary>
-        public static List<string> aiul(string key)
+        public static List<string> GetColumnProfileNames(string key)
         {
             string prefix = (key ?? string.Empty) + "|";
             lock (_lock)
