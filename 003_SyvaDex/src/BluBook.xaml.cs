@@ -72,7 +72,7 @@ namespace SyvaDex
 
             NorenStores.bluStore.ltp_upd();
 
-            NorenStores.bluStore.pqf();
+            NorenStores.bluStore.RefreshBasketFills();
         }
 
         protected override void OnIsActiveChangedCore()

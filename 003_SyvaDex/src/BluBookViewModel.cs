@@ -171,7 +171,7 @@ namespace SyvaDex
 
             NorenStores.modifyAcceptRejectViewModel.DropStaleRequests();
 
-            NorenStores.bluStore.pqf(true);
+            NorenStores.bluStore.RefreshBasketFills(true);
         }
 
         /// <summary>
@@ -207,7 +207,7 @@ namespace SyvaDex
                 NorenStores.uft_GCommands.OpenWindow($"modbsktmis", new object[] { BasketItem, isBuy, true, false });
             }
 
-            NorenStores.bluStore.qts(BasketItem.BasketOrdId);
+            NorenStores.bluStore.FocusBasket(BasketItem.BasketOrdId);
         }
 
         public void CancelBaskets(object ReceiveParam)

@@ -1249,9 +1249,9 @@ namespace SyvaDex
             // The runtime flag is set to true only when the log choice equals the first option
             // offered.
             if (SelectedBluLog != n.cor(-184311949))
-                NorenStores.bluStore.adhb = false;
+                NorenStores.bluStore.IsDefaultBluLog = false;
             else
-                NorenStores.bluStore.adhb = true;
+                NorenStores.bluStore.IsDefaultBluLog = true;
 
             NorenStores.settingsStore.SetValue(UFTConstants.abcw, bDefaultvolcheck, false);
             NorenStores.settingsStore.SetValue(UFTConstants.abcx, bDefaultlimitcheck, false);

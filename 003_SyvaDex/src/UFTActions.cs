@@ -663,12 +663,12 @@ namespace SyvaDex
 
         public List<string> GetAllSenderCompoIds()
         {
-            return NorenStores.bluStore.aivy();
+            return NorenStores.bluStore.GetSenderCompIds();
         }
 
         public bool IsSenderCompoIdIsValid(string senderCompId)
         {
-            return NorenStores.bluStore.adhn(senderCompId);
+            return NorenStores.bluStore.HasTargetSubIds(senderCompId);
         }
 
         public List<string> GetTargetSubIds(string senderCompId)
@@ -678,7 +678,7 @@ namespace SyvaDex
 
         public bool IsTargetSubIsValid(string senderCompId, string targetSubId)
         {
-            return NorenStores.bluStore.aiwp(senderCompId, targetSubId);
+            return NorenStores.bluStore.IsTargetSubIdOf(senderCompId, targetSubId);
         }
 
         public List<string> GetAccountGroups()

@@ -317,7 +317,7 @@ namespace SyvaDex.UFT_Stores
         //Basket
         public bool isBluBasketPresent(string bluOrdId)
         {
-            if (adgn.ContainsKey(bluOrdId))
+            if (LinesByBasket.ContainsKey(bluOrdId))
                 return true;
             return false;
         }
@@ -331,7 +331,7 @@ namespace SyvaDex.UFT_Stores
 
         public bool isBluBasketInReview(string bluOrdId)
         {
-            if (adgn.ContainsKey(bluOrdId))
+            if (LinesByBasket.ContainsKey(bluOrdId))
                 return true;
             return false;
         }
@@ -342,9 +342,9 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         public bool isAnyLineInReview(string bluOrdId)
         {
-            if (this.adgn.ContainsKey(bluOrdId))
+            if (this.LinesByBasket.ContainsKey(bluOrdId))
             {
-                foreach (LineBookItem l in NorenStores.bluStore.adgn[bluOrdId])
+                foreach (LineBookItem l in NorenStores.bluStore.LinesByBasket[bluOrdId])
                 {
                     if (l.ExchSeg == "Reviewed")
                         return true;

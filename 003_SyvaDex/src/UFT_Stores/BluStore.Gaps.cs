@@ -211,7 +211,7 @@ namespace SyvaDex.UFT_Stores
         /// The sender comp ids that have target sub ids (the keys of the NorenTargetSubId lists),
         /// as the algo plug-ins offer them.
         /// </summary>
-        public List<string> aivy()
+        public List<string> GetSenderCompIds()
         {
             var lists = NorenStores.norenTargetSubIdViewModel?.TargetSubIdDict;
             return lists == null ? new List<string>() : lists.Keys.ToList();
@@ -220,7 +220,7 @@ namespace SyvaDex.UFT_Stores
         /// <summary>
         /// The sender comp id has target sub id lists.
         /// </summary>
-        public bool adhn(string senderCompId)
+        public bool HasTargetSubIds(string senderCompId)
         {
             var lists = NorenStores.norenTargetSubIdViewModel?.TargetSubIdDict;
             return lists != null && !string.IsNullOrEmpty(senderCompId) && lists.ContainsKey(senderCompId);
@@ -229,10 +229,10 @@ namespace SyvaDex.UFT_Stores
         /// <summary>
         /// The target sub id is one of the sender comp id's target sub ids.
         /// </summary>
-        public bool aiwp(string senderCompId, string targetSubId)
+        public bool IsTargetSubIdOf(string senderCompId, string targetSubId)
         {
             var lists = NorenStores.norenTargetSubIdViewModel?.TargetSubIdDict;
-            return adhn(senderCompId) && lists[senderCompId] != null && lists[senderCompId].Contains(targetSubId);
+            return HasTargetSubIds(senderCompId) && lists[senderCompId] != null && lists[senderCompId].Contains(targetSubId);
         }
 
         // Another build's algo states (compared with the executor's AlgoStatus and set as the line
@@ -254,7 +254,7 @@ namespace SyvaDex.UFT_Stores
         /// Set while the BLU log choice of the settings tab is its first (default) one; the tab
         /// sets it when the settings are saved.
         /// </summary>
-        public bool adhb = true;
+        public bool IsDefaultBluLog = true;
 
         /// <summary>
         /// Form-control lists of the algo plug-ins ("a|b|c") by key: NC_FORMCONTROLS, optionally
@@ -299,7 +299,7 @@ namespace SyvaDex.UFT_Stores
         /// <summary>
         /// Lines of each known basket by basket id.
         /// </summary>
-        private Dictionary<string, List<LineBookItem>> adgn
+        private Dictionary<string, List<LineBookItem>> LinesByBasket
         {
             get
             {
@@ -728,7 +728,7 @@ namespace SyvaDex.UFT_Stores
         /// Refreshes the fill state of the open baskets; requestUpdates also asks the server for
         /// the role-scoped basket updates again.
         /// </summary>
-        public void pqf(bool requestUpdates = false)
+        public void RefreshBasketFills(bool requestUpdates = false)
         {
             if (requestUpdates)
                 UpdateUserBluBook();
@@ -742,7 +742,7 @@ namespace SyvaDex.UFT_Stores
         /// <summary>
         /// The basket opened for modification is focused in the open basket book.
         /// </summary>
-        public void qts(string basketOrdId)
+        public void FocusBasket(string basketOrdId)
         {
             NorenStores.openBluBookViewModel?.FocusBasket(basketOrdId);
         }

@@ -390,10 +390,10 @@ namespace SyvaDex.UFT_Stores
             if (!string.IsNullOrWhiteSpace(strPendBlu))
             {
                 // The pending request is checked against the parent line, not the sub-line.
-                LineBookItem luy = NorenStores.bluStore.GetBluBkLine(sAcctId, sBaskOrdID, string.Empty);
-                if (luy != null)
+                LineBookItem parentLine = NorenStores.bluStore.GetBluBkLine(sAcctId, sBaskOrdID, string.Empty);
+                if (parentLine != null)
                 {
-                    return DataValidator.GetInactiveLineReason(strPendBlu, luy);
+                    return DataValidator.GetInactiveLineReason(strPendBlu, parentLine);
                 }
             }
             return string.Empty;
