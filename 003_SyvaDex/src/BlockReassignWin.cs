@@ -719,7 +719,7 @@ namespace SyvaDex
             {
                 ulong tradeid = 0;
                 if (isRetainOrderId)
-                    tradeid = FillBookItem.adzs;
+                    tradeid = FillBookItem.LastFillPoint;
 
                 reconcilesSubStatus.Add(x.cor(-184455537), () => ReqBroker.Send_Trade_RecoveryReq(NorenStores.NorenUFT_Handler.OnOrdGetAllUserTrades,
                 TradesStore.agkq = TradesStore.agkq + 1,NorenStores.NorenUFT_Handler.safTrdBatchProcessor.SetReqNumber,tradeid));

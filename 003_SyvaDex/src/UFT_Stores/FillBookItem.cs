@@ -15,7 +15,7 @@ namespace SyvaDex.UFT_Stores
         /// The latest fill seen (Noren time stamp and its nanoseconds as one number), from which a
         /// trade recovery resumes.
         /// </summary>
-        public static ulong adzs { get; private set; }
+        public static ulong LastFillPoint { get; private set; }
 
         /// <summary>
         /// Records the point of a fill in adzs when it is later than the one stored.
@@ -23,9 +23,9 @@ namespace SyvaDex.UFT_Stores
         public static void NormalizeFromVector(ulong norenTimeStamp, ulong norenNsecs)
         {
             ulong point = norenTimeStamp * 1_000_000_000UL + norenNsecs;
-            if (point > adzs)
+            if (point > LastFillPoint)
             {
-                adzs = point;
+                LastFillPoint = point;
             }
         }
 
