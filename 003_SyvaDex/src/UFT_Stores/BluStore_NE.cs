@@ -786,13 +786,13 @@ namespace SyvaDex.UFT_Stores
             // equities fall through to the non-algo path.
             if (lineBookItem.ExchSeg == BluHandler.Equities && lineBookItem.bAllowAlgoOperation && lineBookItem.ExeVenue == BluHandler.Nse)
             {
-                venueItem.aemb(lineBookItem, BluHandler.Nse);
+                venueItem.CopyForVenue(lineBookItem, BluHandler.Nse);
                 UFT_Invoker.InvokeOrderPage1_BLU(venueItem, isBuy, false);
                 return;
             }
             if (lineBookItem.ExchSeg == BluHandler.Equities && lineBookItem.bAllowAlgoOperation && lineBookItem.ExeVenue == BluHandler.nse)
             {
-                venueItem.aemb(lineBookItem, BluHandler.nse);
+                venueItem.CopyForVenue(lineBookItem, BluHandler.nse);
                 UFT_Invoker.InvokeOrderPage1_BLU(venueItem, isBuy, false);
                 return;
             }

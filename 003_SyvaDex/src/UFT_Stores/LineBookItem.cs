@@ -375,7 +375,7 @@ namespace SyvaDex.UFT_Stores
         /// Makes this row a copy of the line for execution on the given venue: every value of the
         /// line is copied (the sub-line collections are shared) and ExeVenue is set to the venue.
         /// </summary>
-        public void aemb(LineBookItem line, string venue)
+        public void CopyForVenue(LineBookItem line, string venue)
         {
             if (line == null)
             {
