@@ -70,7 +70,7 @@ namespace SyvaDex
                 try
                 {
                     UFT_Invoker.SetRegularMode();
-                    SyvaDex.UFT_Stores.MarketWatchStore.aetz();
+                    SyvaDex.UFT_Stores.MarketWatchStore.LoadGroupNames();
                     NorenStores.newsStore.afiu(); // --- Add Eq. exchList
                     NorenStores.settingsStore.SaveExchangeSettings(_selectedExchanges);
 

@@ -105,9 +105,9 @@ namespace SyvaDex
                 title = string.Format("Hi " + NorenStores.mainWindowViewModel.AppName, Array.Empty<object>());
             }
             UFT_Helper.ShowMessageBox(App.MainWindow, "Market Watch", title, IconType.None);
-            bool marketWatch = MarketWatchStore.aetx(false);
+            bool marketWatch = MarketWatchStore.LoadDefaultWatch(false);
             // The download result is reported only when the list already holds entries.
-            if (MarketWatchStore.aetj.Count > 0)
+            if (MarketWatchStore.MissingScripKeys.Count > 0)
             {
                 if (marketWatch)
                 {
@@ -121,7 +121,7 @@ namespace SyvaDex
             // If the first load returned false, it is tried once more with rfq set.
             if (!marketWatch)
             {
-                MarketWatchStore.aetx(rfq: true);
+                MarketWatchStore.LoadDefaultWatch(rfq: true);
             }
             if (NorenStores.Noren_ApiMain.bIs2FAEnabled)
             {
@@ -381,7 +381,7 @@ namespace SyvaDex
             // stores that wait for a ready app (feed subscriptions, trade and order updates) go on.
             NorenStores.SetAppStatus(AppStatus.Ready);
             NorenStores.norenLinkStore.EnsureServerRunning();
-            MarketWatchStore.aixy();
+            MarketWatchStore.ResubscribeAll();
             NotifyLoginAndLoadSymbols();
             PerfMonitor.PerfStop(n.cor(-184457205));
         }

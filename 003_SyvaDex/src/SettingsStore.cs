@@ -660,7 +660,7 @@ namespace SyvaDex
             Application.Current.Resources[n.cor(-184508360)] =
                 (NorenStores.settingsStore.GetValue(n.cor(-184508360),
                                           true) ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed);
-            MarketWatchStore.aetr = NorenStores.settingsStore.GetValue(UFTConstants.abad,
+            MarketWatchStore.Is52WkBased = NorenStores.settingsStore.GetValue(UFTConstants.abad,
                                                              true);
             SnapQuoteViewModel.LoadSQColors();
             RedViewLimitsViewModel.load_brush_settings();

@@ -738,7 +738,7 @@ namespace SyvaDex
             // The same flag goes to the setting store and to the static market watch field, so
             // running windows and the next start agree.
             NorenStores.settingsStore.SetValue(UFTConstants.abad, Is52WkBased, true);
-            USN.aetr = Is52WkBased;
+            USN.Is52WkBased = Is52WkBased;
 
             // Pushes the previewed limit colours into their store only on save.
             UXR.brush_LimitUp = LimitsPostvSquare;

@@ -590,7 +590,7 @@ namespace SyvaDex
                 return;
 
             wToClose = value;
-            UFT_Stores.MarketWatchStore.aetx(scrip_to_remove);
+            UFT_Stores.MarketWatchStore.DropGroup(scrip_to_remove);
 
             // The panel is removed from the dock controller, the document list, and agyp together,
             // so that none of the three keeps a stale reference.

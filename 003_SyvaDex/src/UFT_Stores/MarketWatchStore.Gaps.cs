@@ -23,7 +23,7 @@ namespace SyvaDex.UFT_Stores
         /// Drops a user market watch group (its window was removed): its view model, its name in
         /// the group list and its saved scrips.
         /// </summary>
-        public static void aetx(string groupName)
+        public static void DropGroup(string groupName)
         {
             if (string.IsNullOrEmpty(groupName))
                 return;

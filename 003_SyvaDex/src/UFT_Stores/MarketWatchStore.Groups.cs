@@ -254,36 +254,36 @@ namespace SyvaDex.UFT_Stores
         /// Scrip keys ("exchange|token") of the default market watch whose scrips the loaded scrip
         /// master does not have (filled by aetx).
         /// </summary>
-        public static List<string> aetj = new List<string>();
+        public static List<string> MissingScripKeys = new List<string>();
 
         /// <summary>
         /// After the main window is up: loads the default market watch from its saved scrips. Keys
         /// of scrips that are not loaded go to aetj; with rfq their details are asked for from the
         /// server (they join when the reply comes). True when every saved scrip was found.
         /// </summary>
-        public static bool aetx(bool rfq)
+        public static bool LoadDefaultWatch(bool rfq)
         {
-            aetj.Clear();
+            MissingScripKeys.Clear();
             List<string> keys = null;
             UFT_Helper.TryDeserailizeString(NorenStores.settingsStore.GetValue(GroupKeyPrefix + UFTConstants.abfd, string.Empty), ref keys);
             foreach (string key in keys ?? new List<string>())
             {
                 if (string.IsNullOrEmpty(key) || key == CALVERIXConstants.BlankSymbol || ScripsStore.GetByTokenKey(key) != null)
                     continue;
-                aetj.Add(key);
+                MissingScripKeys.Add(key);
                 string[] parts = key.Split('|');
                 if (rfq && parts.Length == 2)
                     ReqBroker.Send_GetScripsInfoRequest(NorenStores.NorenUFT_Handler.OnGetScripMaster, parts[0], parts[1]);
             }
             GetWatchListViewModel(UFTConstants.abfd);
-            return aetj.Count == 0;
+            return MissingScripKeys.Count == 0;
         }
 
         /// <summary>
         /// After the scrip master download at login: the saved group names are read (the groups'
         /// scrips can be found now).
         /// </summary>
-        public static void aetz()
+        public static void LoadGroupNames()
         {
             GetGroupNames();
         }
@@ -291,7 +291,7 @@ namespace SyvaDex.UFT_Stores
         /// <summary>
         /// The app is ready: every watched scrip's touchline is subscribed (again).
         /// </summary>
-        public static void aixy()
+        public static void ResubscribeAll()
         {
             UpdateLTP();
         }

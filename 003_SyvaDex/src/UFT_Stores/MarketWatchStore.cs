@@ -26,7 +26,7 @@ namespace SyvaDex.UFT_Stores
         /// <summary>
         /// 52-week high/low marking setting (read from the settings store at login).
         /// </summary>
-        public static bool aetr = true;
+        public static bool Is52WkBased = true;
 
         private static readonly Dictionary<string, WatchEntry> watches = new Dictionary<string, WatchEntry>();
 
