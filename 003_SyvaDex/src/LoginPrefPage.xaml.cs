@@ -71,7 +71,7 @@ namespace SyvaDex
                 {
                     UFT_Invoker.SetRegularMode();
                     SyvaDex.UFT_Stores.MarketWatchStore.LoadGroupNames();
-                    NorenStores.newsStore.afiu(); // --- Add Eq. exchList
+                    NorenStores.newsStore.SubscribeEquityNews(); // --- Add Eq. exchList
                     NorenStores.settingsStore.SaveExchangeSettings(_selectedExchanges);
 
                     ScripsStore.BuildScripIndexes();

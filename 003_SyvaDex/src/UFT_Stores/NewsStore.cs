@@ -17,7 +17,7 @@ namespace SyvaDex.UFT_Stores
         /// <summary>
         /// After the exchanges are chosen at login: subscribes the news of the equity exchanges.
         /// </summary>
-        public void afiu()
+        public void SubscribeEquityNews()
         {
             RequestForNewsSubscription(StringConstants.BSE);
             RequestForNewsSubscription(StringConstants.NSE);
