@@ -1366,14 +1366,14 @@ namespace SyvaDex
             // A new cut-off bid is blocked while an open, partly unfilled OFS order exists for the
             // matching future of the same symbol, option type and expiry. Modifies skip this
             // check.
-            if (!IsModifyMode && OFSOrdersStore.afjh() != null && OFSOrdersStore.afjh().Count > 0 && SelectedInstr.Equals(UFT_Str.normal_order_cutoff))
+            if (!IsModifyMode && OFSOrdersStore.GetOpenOrders() != null && OFSOrdersStore.GetOpenOrders().Count > 0 && SelectedInstr.Equals(UFT_Str.normal_order_cutoff))
             {
                 MarketWatchItem fut_st = ScripsStore.GetDerivative(item.Exchange, UFT_Str.normal_oder_nifty_future, item.SymbolName, item.OptionType, string.Empty, item.ExpiryDate, false);
                 if (fut_st != null)
                 {
                     // All three conditions must hold: status Open, unfilled size above zero and
                     // the same trading symbol.
-                    if (OFSOrdersStore.afjh().Any(x => x.UIStatus == NorenConstants.GetDescription(NorenConstants.OrderStatus.Open)
+                    if (OFSOrdersStore.GetOpenOrders().Any(x => x.UIStatus == NorenConstants.GetDescription(NorenConstants.OrderStatus.Open)
                     && x.UnfilledSize > 0 && x.TradingSymbol.Equals(fut_st.Trading_Symbol)))
                     {
                         UFT_Helper.ShowMessageBox(oFSOrderEntry, Str.Err_Title.GetDescription(),

@@ -74,7 +74,7 @@ namespace SyvaDex.UFT_Stores
         /// <summary>
         /// The OFS orders still open.
         /// </summary>
-        public static List<OrderBookItem> afjh()
+        public static List<OrderBookItem> GetOpenOrders()
         {
             return OrdersList.Where(o => o.OrderState == UFTConstants.UFT_ORDERSTATUSTYPE_OPEN).ToList();
         }
