@@ -8,7 +8,7 @@ namespace SyvaDex.UFT_Stores
     /// </summary>
     public static long GetFreezeQty(double price, double triggerPrice, string priceType, double mktProtection, bool isBuy, MarketWatchItem mwItem)
     {
-      return OrdSlicer.afnu(price, triggerPrice, priceType, mktProtection, isBuy, mwItem);
+      return OrdSlicer.GetValueLimitQty(price, triggerPrice, priceType, mktProtection, isBuy, mwItem);
     }
   }
 }

@@ -72,7 +72,7 @@ namespace SyvaDex.UFT_Stores
       double triggerPrice = GeneralConvertor.ConvertPaisaToRupees(order.TriggerPrice, mwItem.ScripInfo);
       bool isBuy = order.TransType == n.cor(-184309645);
       List<SliceInfo> ordList;
-      OrdSlicer.afnu(order.QtyToFill, price, triggerPrice, order.PriceType, order.MktProtection, isBuy, mwItem, out ordList);
+      OrdSlicer.SliceQty(order.QtyToFill, price, triggerPrice, order.PriceType, order.MktProtection, isBuy, mwItem, out ordList);
       return ordList;
     }
 
@@ -85,8 +85,8 @@ namespace SyvaDex.UFT_Stores
       bool isBuy,
       MarketWatchItem mwItem)
     {
-      bool exceedsFreezeQty = OrdSlicer.afnu(qty, priceType, mktProtection, mwItem);
-      long lastSlice = OrdSlicer.afnu(exceedsFreezeQty, qty, price, triggerPrice, priceType, mktProtection, isBuy, mwItem);
+      bool exceedsFreezeQty = OrdSlicer.ExceedsFreezeQty(qty, priceType, mktProtection, mwItem);
+      long lastSlice = OrdSlicer.GetLastSliceQty(exceedsFreezeQty, qty, price, triggerPrice, priceType, mktProtection, isBuy, mwItem);
       // Item1 is true when slicing is needed for either reason. Item2 is set only for the
       // freeze-quantity case. Item3 is greater than zero only when the configured quantity limit
       // applies.
@@ -144,7 +144,7 @@ namespace SyvaDex.UFT_Stores
       // quantity and remarks.
       long qtyToFill = order.QtyToFill;
       List<SliceInfo> ordList;
-      OrdSlicer.afnu(order.QtyToFill, price, triggerPrice, order.PriceType, order.MktProtection, isBuy, mwItem, out ordList);
+      OrdSlicer.SliceQty(order.QtyToFill, price, triggerPrice, order.PriceType, order.MktProtection, isBuy, mwItem, out ordList);
       // No slices means nothing is placed and false is returned, even though the user already
       // confirmed.
       if (ordList.Count == 0)
@@ -192,7 +192,7 @@ namespace SyvaDex.UFT_Stores
       long actualQty = UFT_Convertor.GetActualQty(item.QtyToFill, mwScripInfo.ScripInfo);
       bool isBuy = item.TransType == n.cor(-184318925);
       List<SliceInfo> ordList;
-      OrdSlicer.afnu(actualQty, item.PriceToFill, item.TriggerPrice, item.PriceType, item.MktProtPerc, isBuy, mwScripInfo, out ordList);
+      OrdSlicer.SliceQty(actualQty, item.PriceToFill, item.TriggerPrice, item.PriceType, item.MktProtPerc, isBuy, mwScripInfo, out ordList);
       foreach (SliceInfo sliceInfo in ordList)
       {
         BasketItemData basketItemData = new BasketItemData(item);
@@ -364,7 +364,7 @@ namespace SyvaDex.UFT_Stores
         double price = PriceConvertor.ConvertPaisaToRupees(order.PriceToFill, mwItem.ScripInfo);
         double triggerPrice = PriceConvertor.ConvertPaisaToRupees(order.TriggerPrice, mwItem.ScripInfo);
         long allowedQty = sliceQty;
-        long qtyLimit = OrdSlicer.afnu(price, triggerPrice, order.PriceType, order.MktProtection, isBuy, mwItem);
+        long qtyLimit = OrdSlicer.GetValueLimitQty(price, triggerPrice, order.PriceType, order.MktProtection, isBuy, mwItem);
         if (qtyLimit > 0L && allowedQty > qtyLimit)
           allowedQty = qtyLimit;
         // Zero means no limit applies. The even slice size then acts as the bound for the
@@ -669,7 +669,7 @@ namespace SyvaDex.UFT_Stores
     /// Whether the quantity (actual units) is above the scrip's freeze quantity; a freeze quantity
     /// of 0 means no limit and an order equal to it is allowed (as AlgoQuickStore.IsWithinFreezeQty).
     /// </summary>
-    private static bool afnu(long qty, string priceType, double mktProtection, MarketWatchItem mwItem)
+    private static bool ExceedsFreezeQty(long qty, string priceType, double mktProtection, MarketWatchItem mwItem)
     {
       return mwItem != null && mwItem.FreezQty > 0L && qty > mwItem.FreezQty;
     }
@@ -682,7 +682,7 @@ namespace SyvaDex.UFT_Stores
     /// 0 means no limit applies (no limit set, or no price to value the order with); a limit
     /// below one lot still allows one lot.
     /// </summary>
-    private static long afnu(double price, double triggerPrice, string priceType, double mktProtection, bool isBuy, MarketWatchItem mwItem)
+    private static long GetValueLimitQty(double price, double triggerPrice, string priceType, double mktProtection, bool isBuy, MarketWatchItem mwItem)
     {
       if (mwItem == null || mwItem.ScripInfo == null)
         return 0L;
@@ -708,9 +708,9 @@ namespace SyvaDex.UFT_Stores
     /// exceedsFreezeQty the pieces are already freeze-sized, so the limit counts only when it is
     /// below the freeze piece.
     /// </summary>
-    private static long afnu(bool exceedsFreezeQty, long qty, double price, double triggerPrice, string priceType, double mktProtection, bool isBuy, MarketWatchItem mwItem)
+    private static long GetLastSliceQty(bool exceedsFreezeQty, long qty, double price, double triggerPrice, string priceType, double mktProtection, bool isBuy, MarketWatchItem mwItem)
     {
-      long qtyLimit = OrdSlicer.afnu(price, triggerPrice, priceType, mktProtection, isBuy, mwItem);
+      long qtyLimit = OrdSlicer.GetValueLimitQty(price, triggerPrice, priceType, mktProtection, isBuy, mwItem);
       if (qtyLimit <= 0L)
         return 0L;
       long pieceQty = exceedsFreezeQty ? OrdSlicer.FreezePieceQty(mwItem) : qty;
@@ -723,13 +723,13 @@ namespace SyvaDex.UFT_Stores
     /// carries its number and the piece count (SetSliceRemarks). For example 5000 with freeze 1800
     /// and lot 50 gives 1800, 1800 and 1400. More pieces than the slice limit give none.
     /// </summary>
-    private static void afnu(long qty, double price, double triggerPrice, string priceType, double mktProtection, bool isBuy, MarketWatchItem mwItem, out List<SliceInfo> slices)
+    private static void SliceQty(long qty, double price, double triggerPrice, string priceType, double mktProtection, bool isBuy, MarketWatchItem mwItem, out List<SliceInfo> slices)
     {
       slices = new List<SliceInfo>();
       if (mwItem == null || mwItem.ScripInfo == null || qty <= 0L)
         return;
-      long pieceQty = OrdSlicer.afnu(qty, priceType, mktProtection, mwItem) ? OrdSlicer.FreezePieceQty(mwItem) : qty;
-      long qtyLimit = OrdSlicer.afnu(price, triggerPrice, priceType, mktProtection, isBuy, mwItem);
+      long pieceQty = OrdSlicer.ExceedsFreezeQty(qty, priceType, mktProtection, mwItem) ? OrdSlicer.FreezePieceQty(mwItem) : qty;
+      long qtyLimit = OrdSlicer.GetValueLimitQty(price, triggerPrice, priceType, mktProtection, isBuy, mwItem);
       if (qtyLimit > 0L && pieceQty > qtyLimit)
         pieceQty = qtyLimit;
       for (long remaining = qty; remaining > 0L; remaining -= pieceQty)
