@@ -707,7 +707,7 @@ namespace SyvaDex
                 // With isRetainOrderId set, recovery resumes from the last known order id.
                 // Otherwise it starts from 0.
                 if (isRetainOrderId)
-                    orderid = OrderBookItem.afny;
+                    orderid = OrderBookItem.LastOrderUpdatePoint;
 
                 // The request number is incremented when the action runs, not when it is
                 // registered.

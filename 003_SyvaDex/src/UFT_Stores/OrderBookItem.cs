@@ -17,7 +17,7 @@ namespace SyvaDex.UFT_Stores
         /// The latest order update seen (Noren time stamp and its nanoseconds as one number), from
         /// which an order recovery resumes.
         /// </summary>
-        public static ulong afny { get; private set; }
+        public static ulong LastOrderUpdatePoint { get; private set; }
 
         /// <summary>
         /// Records the point of an order update in afny when it is later than the one stored.
@@ -25,9 +25,9 @@ namespace SyvaDex.UFT_Stores
         public static void NormalizeFromVector(ulong norenTimeStamp, ulong norenNsecs)
         {
             ulong point = norenTimeStamp * 1_000_000_000UL + norenNsecs;
-            if (point > afny)
+            if (point > LastOrderUpdatePoint)
             {
-                afny = point;
+                LastOrderUpdatePoint = point;
             }
         }
 
