@@ -1815,7 +1815,7 @@ namespace SyvaDex
                 // Remarks are cleared, or restored from the last sent order when OrdersStore.afth
                 // is set.
                 this.OrderEntryObj.txtRemarks.Text = string.Empty;
-                if (OrdersStore.afth)
+                if (OrdersStore.KeepLastRemarks)
                 {
                     this.OrderEntryObj.txtRemarks.Text = _LastRemarks;
                 }

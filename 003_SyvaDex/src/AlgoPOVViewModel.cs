@@ -1196,7 +1196,7 @@ namespace SyvaDex
                     }
                 }
                 view.txtRemarks.Text = string.Empty;
-                if (UFT_Stores.OrdersStore.afth)
+                if (UFT_Stores.OrdersStore.KeepLastRemarks)
                 {
                     view.txtRemarks.Text = lastUsedremark;
                 }

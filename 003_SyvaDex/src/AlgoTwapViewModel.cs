@@ -1867,7 +1867,7 @@ namespace SyvaDex
 
                 // When this store flag is set, the remarks from the last order are kept for the
                 // next one.
-                if (SyvaDex.UFT_Stores.OrdersStore.afth)
+                if (SyvaDex.UFT_Stores.OrdersStore.KeepLastRemarks)
                 {
                     ((TextEditBase)TwapOrderEntryWin.valueBox2).Text = OrderRemarks;
                 }

@@ -712,7 +712,7 @@ namespace SyvaDex
                 // The request number is incremented when the action runs, not when it is
                 // registered.
                 reconcilesSubStatus.Add(x.cor(-184455432)  , () => ReqBroker.Send_Order_RecoveryReq(NorenStores.NorenUFT_Handler.OnOrdGetAllUserOrders,
-                OrdersStore.aftj = OrdersStore.aftj + 1,NorenStores.NorenUFT_Handler.safOrdBatchProcessor.SetReqNumber,orderid));
+                OrdersStore.OrderRecoveryReqNo = OrdersStore.OrderRecoveryReqNo + 1,NorenStores.NorenUFT_Handler.safOrdBatchProcessor.SetReqNumber,orderid));
             }
             
             if (UFT_Helper.IsRoleEnabled(x.cor(-184478098)))

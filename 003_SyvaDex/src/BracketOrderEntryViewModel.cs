@@ -931,7 +931,7 @@ namespace SyvaDex
         // The previous remarks are restored only when remarks are enabled in the orders store.
         // Otherwise the box stays blank.
         this.mBOEControls.remarkTxtBox.Text = string.Empty;
-        if (UFT_Stores.OrdersStore.afth)
+        if (UFT_Stores.OrdersStore.KeepLastRemarks)
           this.mBOEControls.remarkTxtBox.Text = this.mOldRemarks;
       }
       catch

@@ -907,7 +907,7 @@ namespace SyvaDex
                 coverOrderEntry.lglRemarkEditBox.Text = string.Empty;
                 // When remarks are kept between orders, the last placed remark is restored after
                 // clearing.
-                if (OrdersStore.afth)
+                if (OrdersStore.KeepLastRemarks)
                 {
                     coverOrderEntry.lglRemarkEditBox.Text = lastRemarks;
                 }

@@ -1798,7 +1798,7 @@ namespace SyvaDex
                 _win.egn.Text = string.Empty;
                 // When that store flag is set, the remarks from the last placed order are kept
                 // instead of being cleared.
-                if (OrdersStore.afth)
+                if (OrdersStore.KeepLastRemarks)
                 {
                     _win.egn.Text = _lastRemarks;
                 }

@@ -615,7 +615,7 @@ namespace SyvaDex
                                                         true);
             OrdersStore.aftg = NorenStores.settingsStore.GetValue(UFTConstants.aaxv,
                                                         false);
-            OrdersStore.afth = NorenStores.settingsStore.GetValue(UFTConstants.abbp,
+            OrdersStore.KeepLastRemarks = NorenStores.settingsStore.GetValue(UFTConstants.abbp,
                                                         false);
             OrdersStore.afti = NorenStores.settingsStore.GetValue(UFTConstants.abbq,
                                                         false);

@@ -1550,7 +1550,7 @@ namespace SyvaDex
                 }
 
                 triggerOrderWin.RemarksEdit.Text = string.Empty;
-                if (OrdersStore.afth)
+                if (OrdersStore.KeepLastRemarks)
                 {
                     triggerOrderWin.RemarksEdit.Text = _lastRemarks;
                 }
@@ -2985,7 +2985,7 @@ namespace SyvaDex
             Value = "0";
             OCOValue = "0";
             triggerOrderWin.RemarksEdit.Text = string.Empty;
-            if (OrdersStore.afth)
+            if (OrdersStore.KeepLastRemarks)
             {
                 triggerOrderWin.RemarksEdit.Text = _lastRemarks;
             }

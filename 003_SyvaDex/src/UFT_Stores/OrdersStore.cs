@@ -43,7 +43,7 @@ namespace SyvaDex.UFT_Stores
         public static bool MuteAlertCreation;
         /// <summary>User settings read at load (keys aaxv, abbp, abbq); afth keeps the remarks of
         /// the last sent order in the algo entry windows.</summary>
-        public static bool aftg, afth, afti;
+        public static bool aftg, KeepLastRemarks, afti;
         /// <summary>The order book shows the price-T column (set at login from the user's role and
         /// enabled order types).</summary>
         public static bool AddPriceTField;
@@ -52,7 +52,7 @@ namespace SyvaDex.UFT_Stores
         public static bool ZeroPriceAsMarket;
         /// <summary>Number of the latest order recovery request; each request takes the next one
         /// and hands it to the order batch processor.</summary>
-        public static int aftj;
+        public static int OrderRecoveryReqNo;
         public static bool IsTgetMsgTriggered;
         /// <summary>Orders received through the recent-orders batches (algo ones included).</summary>
         public int RecentOrderCount;
