@@ -341,7 +341,7 @@ namespace SyvaDex
             SettingsItem setting = UFT_SettingStore.GetSetting(UFTConstants.abaa, false);
             if (setting != null)
             {
-                PositionsItem.agbg(GeneralConvertor.GetIntValue(setting.Value));
+                PositionsItem.SetQtyCalcMode(GeneralConvertor.GetIntValue(setting.Value));
             }
 
             bool hasBrokerFeature = NorenStores.userData.EnabledSegSet.Contains(n.cor(-184456887));

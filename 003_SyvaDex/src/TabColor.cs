@@ -670,11 +670,11 @@ namespace SyvaDex
         /// </summary>
         public void sbSetQtyCalcRadBtn()
         {
-            if (UVI.agbg() == 0)
+            if (UVI.GetQtyCalcMode() == 0)
                 TBCL.rbOPM.IsChecked = true;
-            else if (UVI.agbg() == 1)
+            else if (UVI.GetQtyCalcMode() == 1)
                 TBCL.rbRPN.IsChecked = true;
-            else if (UVI.agbg() == 2)
+            else if (UVI.GetQtyCalcMode() == 2)
                 TBCL.rbMPO.IsChecked = true;
         }
 
@@ -724,16 +724,16 @@ namespace SyvaDex
         {
             // With no button checked, the previous mode is kept and saved again.
             if (TBCL.rbOPM.IsChecked == true)
-                UVI.agbg(0);
+                UVI.SetQtyCalcMode(0);
             else if (TBCL.rbRPN.IsChecked == true)
-                UVI.agbg(1);
+                UVI.SetQtyCalcMode(1);
             else if (TBCL.rbMPO.IsChecked == true)
-                UVI.agbg(2);
+                UVI.SetQtyCalcMode(2);
 
             NorenStores.positionsViewModel?.RefreshAllItems();
             NorenStores.dlrNetPosViewModel?.RefreshAllItems();
             // Persisted as text, "0", "1" or "2".
-            UFT_SettingStore.SaveSetting(UFTConstants.abaa, UVI.agbg().ToString(), string.Empty);
+            UFT_SettingStore.SaveSetting(UFTConstants.abaa, UVI.GetQtyCalcMode().ToString(), string.Empty);
 
             // The same flag goes to the setting store and to the static market watch field, so
             // running windows and the next start agree.

@@ -26,12 +26,12 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         private static int _qtyCalcMode;
 
-        public static int agbg()
+        public static int GetQtyCalcMode()
         {
             return _qtyCalcMode;
         }
 
-        public static void agbg(int mode)
+        public static void SetQtyCalcMode(int mode)
         {
             _qtyCalcMode = mode;
         }
