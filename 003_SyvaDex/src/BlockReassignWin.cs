@@ -722,7 +722,7 @@ namespace SyvaDex
                     tradeid = FillBookItem.LastFillPoint;
 
                 reconcilesSubStatus.Add(x.cor(-184455537), () => ReqBroker.Send_Trade_RecoveryReq(NorenStores.NorenUFT_Handler.OnOrdGetAllUserTrades,
-                TradesStore.agkq = TradesStore.agkq + 1,NorenStores.NorenUFT_Handler.safTrdBatchProcessor.SetReqNumber,tradeid));
+                TradesStore.TradeRecoveryReqNo = TradesStore.TradeRecoveryReqNo + 1,NorenStores.NorenUFT_Handler.safTrdBatchProcessor.SetReqNumber,tradeid));
             }
             
             if (UFT_Helper.IsRoleEnabled(x.cor(-184455534)))

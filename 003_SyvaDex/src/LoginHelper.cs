@@ -180,7 +180,7 @@ namespace SyvaDex
                 if (UFT_Helper.IsRoleEnabled(n.cor(-184478126)) || UFT_Helper.IsRoleEnabled(n.cor(-184478086)))
                     pendingRequests.Add(n.cor(-184455432), () => ReqBroker.Send_Order_RecoveryReq(NorenStores.NorenUFT_Handler.OnOrdGetAllUserOrders, ++UFT_Stores.OrdersStore.OrderRecoveryReqNo, NorenStores.NorenUFT_Handler.safOrdBatchProcessor.SetReqNumber, 0));
                 if (UFT_Helper.IsRoleEnabled(n.cor(-184478098)))
-                    pendingRequests.Add(n.cor(-184455537), () => ReqBroker.Send_Trade_RecoveryReq(NorenStores.NorenUFT_Handler.OnOrdGetAllUserTrades, ++UFT_Stores.TradesStore.agkq, NorenStores.NorenUFT_Handler.safTrdBatchProcessor.SetReqNumber, 0));
+                    pendingRequests.Add(n.cor(-184455537), () => ReqBroker.Send_Trade_RecoveryReq(NorenStores.NorenUFT_Handler.OnOrdGetAllUserTrades, ++UFT_Stores.TradesStore.TradeRecoveryReqNo, NorenStores.NorenUFT_Handler.safTrdBatchProcessor.SetReqNumber, 0));
                 if (UFT_Helper.IsRoleEnabled(n.cor(-184455534)))
                     this.pendingRequests.Add(n.cor(-184455517), () => ReqBroker.Send_OFSOrder_RecoveryReq());
             }

@@ -23,7 +23,7 @@ internal sealed partial class TradesStore
 	public static int TradeCount;
 	/// <summary>Number of the latest trade recovery request; each request takes the next one
 	/// and hands it to the trade batch processor.</summary>
-	public static int agkq;
+	public static int TradeRecoveryReqNo;
 
 	public static bool NotifyNewTrades;
 
