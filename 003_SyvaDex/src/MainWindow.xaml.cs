@@ -324,7 +324,7 @@ namespace SyvaDex
             NorenStores.settingsStore.SaveSettings();
             pvs.ShowFloatWindowsInTaskbar = UFTConfig.FloatWindowsInTaskbar;
             pvs.OwnsFloatWindows = true;
-            NorenStores.indxBarCtrl.agtr();
+            NorenStores.indxBarCtrl.LoadIndices();
             NorenStores.favScripStore.LoadFavScrip();
             NorenStores.snapQInstStore.RestoreSnapQuoteWindows();
             MarketWatchStore.OpenMarketWatchGroups();

@@ -12,7 +12,7 @@ namespace SyvaDex.UFT_Windows
         /// Fills the bar with the indices saved for the spot rates ("token|name|exchange" entries
         /// under UFTConstants.SpotRatesList), one name each, when the main window has loaded.
         /// </summary>
-        public void agtr()
+        public void LoadIndices()
         {
             List<string> saved = null;
             string savedList = NorenStores.settingsStore.GetValue(UFTConstants.SpotRatesList, string.Empty);
