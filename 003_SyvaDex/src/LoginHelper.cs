@@ -420,7 +420,7 @@ namespace SyvaDex
             // TryCompleteLogin cannot succeed before that work has started.
             if (pendingRequests.Count == 0)
             {
-                NorenStores.uftWorkSpace.agza();
+                NorenStores.uftWorkSpace.RestoreLastLayout();
                 GetSubscriptions();
                 GetDataForEnables();
                 requestsCompleted = true;

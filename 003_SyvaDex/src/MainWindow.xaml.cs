@@ -176,7 +176,7 @@ namespace SyvaDex
             object selectedItem = pvo.SelectedItem;
             if (selectedItem != null)
             {
-                NorenStores.uftWorkSpace.agyy(selectedItem.ToString());
+                NorenStores.uftWorkSpace.LoadWorkSpace(selectedItem.ToString());
             }
         }
 
@@ -320,7 +320,7 @@ namespace SyvaDex
             NorenStores.triggerOrderReportViewModel?.createLayout();
             NorenStores.bluBookViewModel?.CreatePanels();
             NorenStores.lineBookViewModel?.CreateLineBookPanels();
-            NorenStores.uftWorkSpace.agyz();
+            NorenStores.uftWorkSpace.SaveLastLayout();
             NorenStores.settingsStore.SaveSettings();
             pvs.ShowFloatWindowsInTaskbar = UFTConfig.FloatWindowsInTaskbar;
             pvs.OwnsFloatWindows = true;

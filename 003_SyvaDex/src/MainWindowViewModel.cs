@@ -749,7 +749,7 @@ namespace SyvaDex
         }
         private void LoadSelectedWorkSpace()
         {
-            NorenStores.uftWorkSpace.agyy(NorenStores.mainWindowViewModel.SelectedWorkSpace);
+            NorenStores.uftWorkSpace.LoadWorkSpace(NorenStores.mainWindowViewModel.SelectedWorkSpace);
             SyvaDex.UFT_Stores.MarketWatchStore.OpenMarketWatchGroups();
         }
         /// <summary>
@@ -983,7 +983,7 @@ namespace SyvaDex
 
                 NorenStores.NorenWindows.mainWindow.pvs.DockController.RemovePanel(dockWindow);
                 DocumentList.Remove(dockWindow);
-                NorenStores.uftWorkSpace.agyp.Remove(dockWindow.WinCaption);
+                NorenStores.uftWorkSpace.DockWindows.Remove(dockWindow.WinCaption);
             }
             catch (Exception ex)
             {

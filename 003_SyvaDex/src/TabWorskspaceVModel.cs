@@ -187,7 +187,7 @@ namespace SyvaDex
             // this after LoadWorkspace would overwrite the newly loaded workspace instead.
             if (bAutoSave)
                 NorenStores.uftWorkSpace.UpdateWorkspace(NorenStores.uftWorkSpace.CurrentWorkSpace, false);
-            NorenStores.uftWorkSpace.agyy(wspace);
+            NorenStores.uftWorkSpace.LoadWorkSpace(wspace);
             NorenStores.mainWindowViewModel.SelectedWorkSpace = wspace;
 
             // Only a visible window is activated, so a hidden main window is not brought forward.

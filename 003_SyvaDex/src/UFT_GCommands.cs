@@ -586,7 +586,7 @@ namespace SyvaDex
             String ts = (scrip_to_remove?? string.Empty).ToUpper();
             // If the scrip has no dock window entry, the method returns before the store removal,
             // so both stay untouched.
-            if (!NorenStores.uftWorkSpace.agyp.TryGetValue(ts, out var value))
+            if (!NorenStores.uftWorkSpace.DockWindows.TryGetValue(ts, out var value))
                 return;
 
             wToClose = value;
@@ -598,7 +598,7 @@ namespace SyvaDex
             {
                 ((DockLayoutManager)NorenStores.NorenWindows.mainWindow.pvs).DockController.RemovePanel(wToClose);
                 NorenStores.mainWindowViewModel.DocumentList.Remove(wToClose);
-                NorenStores.uftWorkSpace.agyp.Remove(ts);
+                NorenStores.uftWorkSpace.DockWindows.Remove(ts);
             }
         }
 

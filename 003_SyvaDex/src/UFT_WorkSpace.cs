@@ -26,7 +26,7 @@ namespace SyvaDex
         /// Dock windows open in the main window, by caption (upper case): the invoker's
         /// NorenStores.HashdocWindow, where the market watches it opens are kept.
         /// </summary>
-        public Dictionary<string, SyreVex.UFT_DockWindow> agyp = NorenStores.HashdocWindow;
+        public Dictionary<string, SyreVex.UFT_DockWindow> DockWindows = NorenStores.HashdocWindow;
 
         public ObservableCollection<string> WorkspaceNames { get; } = new ObservableCollection<string>();
 
@@ -45,7 +45,7 @@ namespace SyvaDex
         /// After login: reads the saved workspace names and restores the layout in use at the
         /// last exit.
         /// </summary>
-        public void agza()
+        public void RestoreLastLayout()
         {
             try
             {
@@ -143,7 +143,7 @@ namespace SyvaDex
         /// <summary>
         /// Loads a saved workspace into the main window.
         /// </summary>
-        public void agyy(string name)
+        public void LoadWorkSpace(string name)
         {
             if (string.IsNullOrEmpty(name) || !WorkspaceNames.Contains(name))
                 return;
@@ -154,7 +154,7 @@ namespace SyvaDex
         /// <summary>
         /// At exit: saves the layout in use, so the next login starts with it.
         /// </summary>
-        public void agyz()
+        public void SaveLastLayout()
         {
             Save(LastLayout);
         }

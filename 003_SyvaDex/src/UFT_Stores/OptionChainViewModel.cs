@@ -878,7 +878,7 @@ namespace SyvaDex.UFT_Stores
 
             // Market watch names are looked up in upper case, so a name that differs from an
             // existing one only in case counts as a duplicate.
-            if (NorenStores.uftWorkSpace.agyp.ContainsKey(_mwName.ToUpper() ?? string.Empty))
+            if (NorenStores.uftWorkSpace.DockWindows.ContainsKey(_mwName.ToUpper() ?? string.Empty))
             {
                 UFT_Helper.ShowMessageBox(null, "Error", "Already exists as Market Watch", MilaBex.NorenConstants.IconType.Error);
                 return;
