@@ -231,7 +231,7 @@ namespace SyvaDex
             var slPriceLimit = lst.lineItem.PriceTofill;
             // A zero price from ahfb means no new price, so the whole block below is skipped and
             // ordPrice, strErr and the order type are left as they were.
-            var prc = ahfb(md, bSelBuy);
+            var prc = GetNewPrice(md, bSelBuy);
 
 
             //update prices
@@ -303,7 +303,7 @@ namespace SyvaDex
 
             //update prices, BSE symbol
             md = lst.bIsAnyExch ? lst.bseScripInfo : null;
-            var prcBSE = ahfb(md, bSelBuy);
+            var prcBSE = GetNewPrice(md, bSelBuy);
             // A nonzero price repeats the order-type conversion, so the type can change even when
             // the first pass produced no price.
             if (prcBSE != 0)
@@ -401,7 +401,7 @@ namespace SyvaDex
         /// others from the last traded price. Rounded to the tick; 0 (no new price) without a
         /// scrip, a base price or a valid percentage.
         /// </summary>
-        double ahfb(MarketWatchItem md, bool isBuy)
+        double GetNewPrice(MarketWatchItem md, bool isBuy)
         {
             if (md?.ScripInfo == null) return 0;
             double perc = GeneralConvertor.GetDoubleValue(Percentage);
@@ -419,7 +419,7 @@ namespace SyvaDex
         /// upload rows or checked basket rows, each on its own side), keeps them as the window's
         /// setting and closes the window.
         /// </summary>
-        void ahff()
+        void ApplyPrices()
         {
             NorenStores.settingsStore.SetValue(UFTConstants.abem, SelectedPriceType + "|" + Percentage, string.Empty);
             if (isLineItemUpload)
@@ -434,7 +434,7 @@ namespace SyvaDex
                 foreach (MultiLU_ItemData item in BluItems ?? new List<MultiLU_ItemData>())
                 {
                     if (item == null || !item.CheckState || item.ScripInfo == null) continue;
-                    double price = ahfb(ScripsStore.GetByToken(item.ScripInfo.Exchange, item.ScripInfo.Token), UFT_Convertor.IsBuyTransaction(item.TransType, true));
+                    double price = GetNewPrice(ScripsStore.GetByToken(item.ScripInfo.Exchange, item.ScripInfo.Token), UFT_Convertor.IsBuyTransaction(item.TransType, true));
                     if (price != 0) item.PriceToFill = price;
                 }
             }
@@ -443,7 +443,7 @@ namespace SyvaDex
                 foreach (BasketItemData item in BasketItems ?? new List<BasketItemData>())
                 {
                     if (item == null || !item.CheckState) continue;
-                    double price = ahfb(item.mwScripInfo, UFT_Convertor.IsBuyTransaction(item.TransType, true));
+                    double price = GetNewPrice(item.mwScripInfo, UFT_Convertor.IsBuyTransaction(item.TransType, true));
                     if (price != 0) item.PriceToFill = price;
                 }
             }
@@ -452,7 +452,7 @@ namespace SyvaDex
 
         void OnUpdatePrice()
         {
-            ahff();
+            ApplyPrices();
         }
     }
 }
