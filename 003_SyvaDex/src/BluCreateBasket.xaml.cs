@@ -58,7 +58,7 @@ namespace SyvaDex
             // preselected when the list is not empty.
             if (viewModel.CheckNOE == true)
             {
-                viewModel.EnabledSubId = new System.Collections.ObjectModel.ObservableCollection<string>(NorenStores.userData.ajea(clientCode));
+                viewModel.EnabledSubId = new System.Collections.ObjectModel.ObservableCollection<string>(NorenStores.userData.GetTargetSubIds(clientCode));
                 if (viewModel.EnabledSubId.Count > 0)
                 {
                     viewModel.SelectedTargetSubId = viewModel.EnabledSubId[0];
@@ -266,7 +266,7 @@ namespace SyvaDex
             {
                 return;
             }
-            viewModel.EnabledSubId = new System.Collections.ObjectModel.ObservableCollection<string>(NorenStores.userData.ajea(clientCode));
+            viewModel.EnabledSubId = new System.Collections.ObjectModel.ObservableCollection<string>(NorenStores.userData.GetTargetSubIds(clientCode));
             if (viewModel.EnabledSubId.Count > 0)
             {
                 viewModel.SelectedTargetSubId = viewModel.EnabledSubId[0];

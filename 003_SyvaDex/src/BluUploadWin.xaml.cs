@@ -65,7 +65,7 @@ namespace SyvaDex
 
             if (ViewModel.CheckNOE)
             {
-                ViewModel.EnabledSubId = new ObservableCollection<string>(NorenStores.userData.ajea(clientId));
+                ViewModel.EnabledSubId = new ObservableCollection<string>(NorenStores.userData.GetTargetSubIds(clientId));
                 if (ViewModel.EnabledSubId.Count > 0)
                 {
                     ViewModel.SelectedTargetSubId = ViewModel.EnabledSubId[0];
@@ -103,7 +103,7 @@ namespace SyvaDex
 
             // The first sub ID becomes the default target; if the client has none, the selection
             // is left as it was and the editable box stays blank.
-            this.ViewModel.EnabledSubId = new ObservableCollection<string>(NorenStores.userData.ajea(clientId));
+            this.ViewModel.EnabledSubId = new ObservableCollection<string>(NorenStores.userData.GetTargetSubIds(clientId));
             if (this.ViewModel.EnabledSubId.Count > 0)
             {
                 this.ViewModel.SelectedTargetSubId = this.ViewModel.EnabledSubId[0];

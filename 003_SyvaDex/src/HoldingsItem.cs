@@ -388,7 +388,7 @@ namespace SyvaDex
             BSEValue = BSELTP * TotalQty;
             // Broker collateral quantity counts toward salable quantity only when
             // NorenStores.userData.ajdy() returns false.
-            double BrkrCollateralQty = NorenStores.userData.ajdy() ? 0 : BrokerCollateralQty;
+            double BrkrCollateralQty = NorenStores.userData.IsBrokerCollateralExcluded() ? 0 : BrokerCollateralQty;
             // For the next-day and DP parts, only the larger of each pair is counted, and
             // TradedQty is subtracted. Example: 100 + max(0, 10) + 0 + 5 + 0 - 30 + max(25, 20) =
             // 110. Unlike TotalQty, no lower bound is applied here.

@@ -349,7 +349,7 @@ namespace SyvaDex
 
             if (NorenStores.Noren_ApiMain.bIs2FAEnabled)
             {
-                NorenStores.reqBroker.SendGetPrevQR(NorenStores.userData.ahjk);
+                NorenStores.reqBroker.SendGetPrevQR(NorenStores.userData.OnGetPrevQR);
             }
 
             ReqBroker.GetConfigData(resp, priv, n.cor(-184455689) + priv, string.Empty);

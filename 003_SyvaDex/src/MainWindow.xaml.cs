@@ -129,7 +129,7 @@ namespace SyvaDex
                 // Answering 1 to the prompt calls vpt with the re-login message.
                 UFT_Helper.RunOnStaThreadWhenReady(750, delegate
                 {
-                    if (string.IsNullOrEmpty(NorenStores.userData.ahiv))
+                    if (string.IsNullOrEmpty(NorenStores.userData.PrevQRValue))
                     {
                         (NorenStores.NorenWindows.defaultPopup as Window)?.Hide();
                         if (UFT_Helper.ShowMessageBox(null, title, "One or more of your login details were unrecognized by Exchange and/or SEBI. Please try to login again with your unique 2FA", MsgBoxButtons.YesNo, IconType.Error) == 1)

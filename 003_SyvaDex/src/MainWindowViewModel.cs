@@ -936,7 +936,7 @@ namespace SyvaDex
                                 + NorenStores.userData.get_LoggedInBroker() + "HR" + Parameters;
                         var CompleteUrl = Url + "AS" + NorenUtils.GetBase64Encode(paramwithtoken);
                         UFT_Helper.ShowLogMessage("Used LaunchWeb As RowBranch " + Node, string.Empty, NorenConstants.LogMsgType.Info);
-                        if (NorenStores.userData.ajdq())
+                        if (NorenStores.userData.IsEdisSymbolInHandshake())
                             UFT_Invoker.InvokeChart_WinDowsWeb("HRURL", CompleteUrl);
                         else
                             ApiUtils.Safe_StartProcess(CompleteUrl);

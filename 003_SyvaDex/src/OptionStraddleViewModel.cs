@@ -1705,10 +1705,10 @@ namespace SyvaDex
             // comes to 12 lots is rejected.
             long lots = MilaBex.UFT_Convertor.GetQtyinLots(
                 MilaBex.UFT_Convertor.GetLongValue(Qty), CallCurrentScrip.ScripInfo);
-            if (NorenStores.userData.ahjg > 0 && lots > NorenStores.userData.ahjg)
+            if (NorenStores.userData.MaxStraddleLegLots > 0 && lots > NorenStores.userData.MaxStraddleLegLots)
             {
                 UFT_Helper.ShowMessageBox(StraddleWin, n.cor(-184319985),
-                    n.cor(-184428987) + lots.ToString() + n.cor(-184428970) + NorenStores.userData.ahjg.ToString(),
+                    n.cor(-184428987) + lots.ToString() + n.cor(-184428970) + NorenStores.userData.MaxStraddleLegLots.ToString(),
                     NorenConstants.IconType.Error);
                 return false;
             }

@@ -1582,16 +1582,16 @@ namespace SyvaDex
 
             // The freeze check applies only when the limit is positive. Each leg's quantity is
             // converted to lots and compared to the limit, so a leg of exactly the limit passes.
-            if (NorenStores.userData.ahjg > 0)
+            if (NorenStores.userData.MaxStraddleLegLots > 0)
             {
                 foreach (StgOrderItem item in StgOrdersList)
                 {
                     long temp = MilaBex.UFT_Convertor.GetQtyinLots(
                         MilaBex.UFT_Convertor.GetLongValue(item.Qty), item.mwItem.ScripInfo);
 
-                    if (temp > NorenStores.userData.ahjg)
+                    if (temp > NorenStores.userData.MaxStraddleLegLots)
                     {
-                        UFT_Helper.ShowMessageBox(_win, OrderEntryMsg.InvldInput, "Trying to place an order for " + temp.ToString() + " lots, while freeze quantity for the symbol is " + NorenStores.userData.ahjg.ToString(), IconType.Error);
+                        UFT_Helper.ShowMessageBox(_win, OrderEntryMsg.InvldInput, "Trying to place an order for " + temp.ToString() + " lots, while freeze quantity for the symbol is " + NorenStores.userData.MaxStraddleLegLots.ToString(), IconType.Error);
                         return false;
                     }
                 }

@@ -112,7 +112,7 @@ public sealed partial class REDHoldingsViewModel : BaseTimerViewModel
         this.exchList = new List<string>();
         // This replaces the empty list made on the line above. IsScripWiseChecked later reads the
         // first entry of this list.
-        this.exchList = NorenStores.userData.ajel();
+        this.exchList = NorenStores.userData.GetCashExchanges();
         // The view calls ScripChanged when the scrip in the search control changes, so
         // CurrentUniqueKey or CurrentToken stays current for validation.
         this.ScripChanged = this.ScripChangedHandler;
@@ -1604,7 +1604,7 @@ public sealed partial class REDHoldingsViewModel : BaseTimerViewModel
         if(!string.IsNullOrEmpty(NorenStores.userData.UserSessionID) && !string.IsNullOrWhiteSpace(NorenStores.userData.UserSessionID) && !string.IsNullOrEmpty(edisAccountId))
         {
             string handshakeRequest = NorenStores.userData.UserSessionID + "|admin:" + edisAccountId;
-            handshakeRequest += (NorenStores.userData.ajdq() ? ("|txtsymbol=") : string.Empty);
+            handshakeRequest += (NorenStores.userData.IsEdisSymbolInHandshake() ? ("|txtsymbol=") : string.Empty);
             MilaBex.ReqBroker.GetHandShakeToken(MainWindowViewModel.HandShakeTokenReceived, handshakeRequest, string.Empty);
         }
     }

@@ -673,7 +673,7 @@ namespace SyvaDex
 
         public List<string> GetTargetSubIds(string senderCompId)
         {
-            return NorenStores.userData.ajea(senderCompId);
+            return NorenStores.userData.GetTargetSubIds(senderCompId);
         }
 
         public bool IsTargetSubIsValid(string senderCompId, string targetSubId)

@@ -117,7 +117,7 @@ namespace SyvaDex
         /// The target sub ids kept for the account (the NorenTargetSubId lists); empty when the
         /// account has none or the lists are not loaded.
         /// </summary>
-        public List<string> ajea(string accId)
+        public List<string> GetTargetSubIds(string accId)
         {
             var lists = NorenStores.norenTargetSubIdViewModel?.TargetSubIdDict;
             if (lists == null || string.IsNullOrEmpty(accId) || !lists.TryGetValue(accId, out var subIds) || subIds == null)
@@ -145,7 +145,7 @@ namespace SyvaDex
         /// The exchanges the holdings window offers: the user's cash exchanges (the segment of
         /// NSE); its scrip-wise mode selects the first.
         /// </summary>
-        public List<string> ajel()
+        public List<string> GetCashExchanges()
         {
             return GetExchListByPE(MilaBex.Constants.NFO_CashExch);
         }
@@ -156,7 +156,7 @@ namespace SyvaDex
         /// </summary>
         public bool isTOTPsetForMF()
         {
-            return !string.IsNullOrEmpty(ahiv);
+            return !string.IsNullOrEmpty(PrevQRValue);
         }
 
         /// <summary>
@@ -165,7 +165,7 @@ namespace SyvaDex
         /// </summary>
         public bool EdisSymbolInHandshake;
 
-        public bool ajdq()
+        public bool IsEdisSymbolInHandshake()
         {
             return EdisSymbolInHandshake;
         }
@@ -262,7 +262,7 @@ namespace SyvaDex
         /// Most lots one straddle leg order may have; 0 or less: no limit. Not filled from the
         /// config reply (its key is not known in this build).
         /// </summary>
-        public long ahjg;
+        public long MaxStraddleLegLots;
 
         /// <summary>
         /// The watch-group window reads its index-pairs instruction file only with this setting on.
@@ -334,7 +334,7 @@ namespace SyvaDex
         /// </summary>
         public bool ExcludeBrokerCollateral;
 
-        public bool ajdy()
+        public bool IsBrokerCollateralExcluded()
         {
             return ExcludeBrokerCollateral;
         }

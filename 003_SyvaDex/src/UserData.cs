@@ -786,17 +786,17 @@ namespace SyvaDex
         /// The authenticator (second factor) key this user was given before, as its QR value;
         /// empty until the reply to SendGetPrevQR brings one.
         /// </summary>
-        public string ahiv = string.Empty;
+        public string PrevQRValue = string.Empty;
 
         /// <summary>
         /// Reply of SendGetPrevQR: keeps the QR value (Keys[0]) in ahiv. The closing call (no
         /// message) and a reply without keys leave it unchanged.
         /// </summary>
-        public void ahjk(IExtensible response, bool isEndOfResp, byte[] echoBack, byte[] payload)
+        public void OnGetPrevQR(IExtensible response, bool isEndOfResp, byte[] echoBack, byte[] payload)
         {
             if (response is KeyFields keys && keys.Keys.Count > 0 && !string.IsNullOrEmpty(keys.Keys[0]))
             {
-                ahiv = keys.Keys[0];
+                PrevQRValue = keys.Keys[0];
             }
         }
 

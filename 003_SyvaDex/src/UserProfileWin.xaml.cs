@@ -33,7 +33,7 @@ namespace SyvaDex
                 // The QR image is built only once, from the stored value.
                 if (objvm.gaQRCodeImg == null)
                 {
-                    objvm.ahnb(NorenStores.userData.ahiv);
+                    objvm.ahnb(NorenStores.userData.PrevQRValue);
                 }
                 // Only a non-null first argument requests two-factor setup; a null or empty call
                 // shows the profile without switching tabs.
@@ -41,9 +41,9 @@ namespace SyvaDex
                 {
                     // With no QR value stored, the earlier QR code is fetched from the server and
                     // the reply goes to the store's handler.
-                    if (string.IsNullOrEmpty(NorenStores.userData.ahiv))
+                    if (string.IsNullOrEmpty(NorenStores.userData.PrevQRValue))
                     {
-                        NorenStores.reqBroker.SendGetPrevQR(new SyreVex.OnResponse(NorenStores.userData.ahjk));
+                        NorenStores.reqBroker.SendGetPrevQR(new SyreVex.OnResponse(NorenStores.userData.OnGetPrevQR));
                     }
                     ahoc.IsSelected = true;
                 }
