@@ -27,7 +27,7 @@ namespace SyvaDex
         /// <summary>
         /// Builds the QR code image of the given authenticator key; an empty key leaves it unset.
         /// </summary>
-        public void ahnb(string qrValue)
+        public void BuildQRCodeImage(string qrValue)
         {
             if (string.IsNullOrEmpty(qrValue))
                 return;

@@ -33,7 +33,7 @@ namespace SyvaDex
                 // The QR image is built only once, from the stored value.
                 if (objvm.gaQRCodeImg == null)
                 {
-                    objvm.ahnb(NorenStores.userData.PrevQRValue);
+                    objvm.BuildQRCodeImage(NorenStores.userData.PrevQRValue);
                 }
                 // Only a non-null first argument requests two-factor setup; a null or empty call
                 // shows the profile without switching tabs.
