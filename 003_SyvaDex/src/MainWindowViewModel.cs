@@ -692,9 +692,9 @@ namespace SyvaDex
                 if (item is WebCharts entry)
                 {
                     var showTheme = NorenStores.settingsStore.GetSelectedThemeKey();
-                    if (showTheme != entry.ahso)
+                    if (showTheme != entry.LoadedTheme)
                     {
-                        entry.ahso = showTheme;
+                        entry.LoadedTheme = showTheme;
                         entry.UpdateMW_ChartURL();
                     }
                 }

@@ -6,6 +6,6 @@ namespace SyvaDex
         /// The theme this chart page was last loaded with (MainWindowViewModel.pye reloads the page
         /// when the selected theme differs).
         /// </summary>
-        public string ahso;
+        public string LoadedTheme;
     }
 }
