@@ -409,7 +409,7 @@ namespace SyvaDex
             if (string.IsNullOrWhiteSpace(NorenStores.loginWindowViewModel.sebiRegInfo)) return;
 
             NorenStores.uft_GCommands.I1ilIlI11Iii.FinalExecute(null);
-            NorenStores.NorenWindows.webLinksWin.ahtk(NorenStores.loginWindowViewModel.sebiRegInfo);
+            NorenStores.NorenWindows.webLinksWin.ShowRegInfo(NorenStores.loginWindowViewModel.sebiRegInfo);
         }
 
         private void LinkText_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)

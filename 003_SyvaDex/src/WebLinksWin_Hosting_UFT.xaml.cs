@@ -65,7 +65,7 @@ namespace SyvaDex
         /// The login page's registration info (LoginPage, after opening this window): it is put in
         /// the add-link box, as for any link handed to the window.
         /// </summary>
-        public void ahtk(string regInfo)
+        public void ShowRegInfo(string regInfo)
         {
             ShowWindowEvent(new object[] { regInfo });
         }
