@@ -391,8 +391,8 @@ namespace SyvaDex
 
             NorenStores.NorenWindows.uftPopup = new Windows.UFT_Popup();
             NorenStores.NorenWindows.uftPopup.SetCheckOption(App.ria(-184454394), false);
-            NorenStores.NorenWindows.uftPopup.ahus(UFTConfig.aaup, App.ria(-184454973));
-            NorenStores.NorenWindows.uftPopup.ajff();
+            NorenStores.NorenWindows.uftPopup.AddInfoButton(UFTConfig.aaup, App.ria(-184454973));
+            NorenStores.NorenWindows.uftPopup.KeepOnTop();
             // The result is 1 only when the user confirms with OK; any other value skips the
             // request.
             NorenStores.NorenWindows.uftPopup.ShowMessage(App.MainWindow, App.ria(-184319943), _2faCode, ref _result, MilaBex.NorenConstants.MsgBoxButtons.OKCancel, MilaBex.NorenConstants.IconType.Exclamation, false);

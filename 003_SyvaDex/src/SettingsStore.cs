@@ -591,7 +591,7 @@ namespace SyvaDex
                      NorenStores.checkerWinViewModel?.AutoApproveMargin,
                      string.Empty);
             value = string.Empty;
-            UFT_Helper.TrySerializeString(UFT_Popup.ahug,
+            UFT_Helper.TrySerializeString(UFT_Popup.SkippedPopupGroups,
                                  ref value);
             NorenStores.settingsStore.SetValue(UFTConstants.aaxz,
                                      value,
@@ -636,7 +636,7 @@ namespace SyvaDex
                                  ref dictionary);
                 if (dictionary != null)
                 {
-                    UFT_Popup.ahug = dictionary;
+                    UFT_Popup.SkippedPopupGroups = dictionary;
                 }
             }
 

@@ -6,7 +6,7 @@ namespace SyvaDex.Windows
         /// An extra button with this caption that shows the information message (the login page's
         /// 2FA prompt offers the configured information text this way).
         /// </summary>
-        public void ahus(string info, string caption)
+        public void AddInfoButton(string info, string caption)
         {
             if (string.IsNullOrEmpty(info))
                 return;
@@ -16,7 +16,7 @@ namespace SyvaDex.Windows
         /// <summary>
         /// Keeps the popup above the other windows (the login window is topmost while it shows).
         /// </summary>
-        public void ajff()
+        public void KeepOnTop()
         {
             Topmost = true;
         }
