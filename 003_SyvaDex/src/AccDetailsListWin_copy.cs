@@ -47,7 +47,7 @@ public sealed partial class AccDetailsListWin : WindowBase
     #region Public Methods
 
     /// <summary>
-    /// Each showing clears SelectedAcc before cvx runs, so the detail panels start empty instead of
+    /// Each showing clears SelectedAcc before LoadAccounts runs, so the detail panels start empty instead of
     /// showing the previous account.
     /// </summary>
     public override void OnShowWindow(object[] h)
@@ -84,7 +84,7 @@ public sealed partial class AccDetailsListWin : WindowBase
     }
 
     /// <summary>
-    /// Unlike double-click and Enter, this also calls cvw whenever the focused row moves.
+    /// Unlike double-click and Enter, this also calls RequestAccountDetails whenever the focused row moves.
     /// </summary>
     private void OnAccountsFocusedRowChanged(object h, FocusedRowChangedEventArgs l)
     {

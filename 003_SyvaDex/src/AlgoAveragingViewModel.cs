@@ -1812,7 +1812,7 @@ namespace SyvaDex
                         AccountId = LoggedInUser;
                 }
 
-                // Remarks are cleared, or restored from the last sent order when OrdersStore.afth
+                // Remarks are cleared, or restored from the last sent order when OrdersStore.KeepLastRemarks
                 // is set.
                 this.OrderEntryObj.txtRemarks.Text = string.Empty;
                 if (OrdersStore.KeepLastRemarks)

@@ -114,7 +114,7 @@ namespace SyvaDex
             cmdCancelOptStg = new RelayCommand(OnCancelOptStg);
             SelectedItems = new ObservableCollection<AlgoOrderBookItem>();
             // The timer is created but not started here; whoever starts it must first call
-            // emx(AlgoOrderBook), since each tick reads ems.
+            // SetView(AlgoOrderBook), since each tick reads view.
             pollTimer = new DispatcherTimer();
             // Poll interval of two seconds.
             pollTimer.Interval = TimeSpan.FromMilliseconds(2000);
@@ -797,7 +797,7 @@ namespace SyvaDex
             set
             {
                 // Ordinal comparison, so a change only in letter case still counts as a new client
-                // and triggers a full reload in emy().
+                // and triggers a full reload in RequestAlgoOrders().
                 var propertyChanged = string.Equals(_lastSelectedClient, value, StringComparison.Ordinal) != true;
                 _lastSelectedClient = value;
                 if (propertyChanged) OnPropertyChanged(nameof(LastSelectedClient));
@@ -825,11 +825,11 @@ namespace SyvaDex
         /// </summary>
         private void OnTimerTick(object sender, EventArgs e)
         {
-            // Broker status is checked before ems is touched.
+            // Broker status is checked before view is touched.
             if (!NorenUtils.GetReqBrokerStatus())
                 return;
 
-            // ems is set only by emx(AlgoOrderBook); the timer must not be started before that
+            // view is set only by SetView(AlgoOrderBook); the timer must not be started before that
             // call or this line throws.
             if (view.IsActive)
             {
@@ -868,7 +868,7 @@ namespace SyvaDex
         #endregion
         #region //Data req methods
         /// <summary>
-        /// Polls the order server for algo orders; results arrive in the emx(IExtensible, ...)
+        /// Polls the order server for algo orders; results arrive in the OnAlgoOrdersResponse(IExtensible, ...)
         /// callback, which merges them into the store.
         /// </summary>
         public void RequestAlgoOrders()
@@ -1037,7 +1037,7 @@ namespace SyvaDex
 
                     DataValidator.SetTimeStamp(AlgoRequest);
                     // Each order is sent as its own request; each acknowledgement is handled
-                    // separately by emy(IExtensible, ...), so partial success is possible.
+                    // separately by OnCancelResponse(IExtensible, ...), so partial success is possible.
                     ReqBroker.SendReqToCancelAlgoQuickOrder(AlgoRequest, OnCancelResponse);
                 }
             }
@@ -1082,7 +1082,7 @@ namespace SyvaDex
             NorenStores.uft_GCommands.OpenWindow(UFTConstants.aaod, new object[] { SelectedItem, IsTransferMwpl, true });
         }
         /// <summary>
-        /// Cancel for option straddle orders; validation and confirmation match emy(string), but
+        /// Cancel for option straddle orders; validation and confirmation match CancelOrders(string), but
         /// each order goes through the straddle cancel call with its algo name.
         /// </summary>
         public void CancelOptionStraddle()

@@ -27,7 +27,7 @@ namespace SyvaDex
             InitializeComponent();
             // The view model lives in NorenStores and is shared by every instance of this window,
             // so it is created only on first open and its state carries over between openings.
-            // hgs(this) points it at the current window before the window binds to it.
+            // SetWindow(this) points it at the current window before the window binds to it.
             if (NorenStores.bluCreateBasketViewModel == null)
             {
                 NorenStores.bluCreateBasketViewModel = new BluCreateBasketViewModel();
@@ -194,8 +194,8 @@ namespace SyvaDex
                 TriggerPrice.IsChoiceColumnVisible = false;
             }
 
-            // On STIP2, NCDEX and MCX, choosing LIMIT or MARKET leaves the current hgs state
-            // alone. SL types and unknown types always call hgs(false), whatever the exchange.
+            // On STIP2, NCDEX and MCX, choosing LIMIT or MARKET leaves the current SetMarketProtection state
+            // alone. SL types and unknown types always call SetMarketProtection(false), whatever the exchange.
             if (viewModel.LastSelectedExch == "STIP2" || viewModel.LastSelectedExch == "NCDEX" || viewModel.LastSelectedExch == "MCX")
             {
                 resetProtection = false;
@@ -242,7 +242,7 @@ namespace SyvaDex
                     break;
             }
 
-            // The price is reset on every order-type change. LIMIT then calls hgy, so hgy must run
+            // The price is reset on every order-type change. LIMIT then calls SetPriceToLtp, so SetPriceToLtp must run
             // after this reset.
             NorenStores.bluCreateBasketViewModel.Price = UFTConstants.aggz;
             if (orderType == "LIMIT")
@@ -366,7 +366,7 @@ namespace SyvaDex
                     {
                         var isBuyTrans = basketItem.TransType == UFTConstants.aggk ? true : false;
                         // With keepTransType, the side comes from the item's own TransType and the
-                        // isBuy argument is ignored. This is also the only path that calls hgv
+                        // isBuy argument is ignored. This is also the only path that calls ResetForm
                         // with isRevise false.
                         if (keepTransType == true)
                         {
@@ -415,7 +415,7 @@ namespace SyvaDex
                 }
                 else if (source is UFT_Stores.BluSubLineItem subLineItem)
                 {
-                    // Unlike the other paths, the sub-line path does not call hgv and always
+                    // Unlike the other paths, the sub-line path does not call ResetForm and always
                     // passes isOption false.
                     bookItem = NorenStores.bluStore.GetBluBkLines(subLineItem.BasketOrdId);
                     if (bookItem != null)

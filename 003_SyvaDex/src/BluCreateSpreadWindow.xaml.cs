@@ -185,7 +185,7 @@ namespace SyvaDex
                 if (_objValue != null && _objValue.Length > 2 && _objValue[2] != null)
                 {
                     // The third element is read as a flag that only changes the BluBookItem
-                    // branch, where it selects ivg(false) and ivd instead of ivg(true).
+                    // branch, where it selects ResetForm(false) and LoadBasketForModify instead of ResetForm(true).
                     isWpMode = bool.Parse(_objValue[2].ToString());
                 }
 
@@ -211,7 +211,7 @@ namespace SyvaDex
                     {
                         NorenStores.bluSpreadViewModel.ResetForm(true);
                         // A null ScripInfo at either level fails the "XX" test, so such items take
-                        // the ive path with the requested side.
+                        // the SetSide path with the requested side.
                         if (objBluBook?.ScripInfo?.ScripInfo?.OptionType == "XX")
                             NorenStores.bluSpreadViewModel.FillFromBasket(objBluBook, Buy);
                         else
@@ -229,7 +229,7 @@ namespace SyvaDex
                             NorenStores.bluSpreadViewModel.ResetForm(true);
 
                             // Line book items carry only a basket order id, so the basket is
-                            // looked up first; when no basket is found, ive is called with the
+                            // looked up first; when no basket is found, SetSide is called with the
                             // side from the second argument.
                             objBasketItem = NorenStores.bluStore.GetBluBkLines(LineItem.BasketOrdId);
                             if (objBasketItem != null && objBasketItem.ScripInfo.ScripInfo.OptionType == "XX")
@@ -243,7 +243,7 @@ namespace SyvaDex
                         BluSubLineItem subbluItem = _objValue[0] as BluSubLineItem;
                         if (subbluItem != null)
                         {
-                            // Live position rows resolve their basket the same way, but ivg is not
+                            // Live position rows resolve their basket the same way, but ResetForm is not
                             // called on this path.
                             objBasketItem = NorenStores.bluStore.GetBluBkLines(subbluItem.BasketOrdId);
                             if (objBasketItem != null && objBasketItem.ScripInfo.ScripInfo.OptionType == "XX")

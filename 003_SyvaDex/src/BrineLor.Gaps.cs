@@ -2,7 +2,7 @@ namespace SyvaDex {
     /// <summary>
     ///   Resource strings the screens look up by name (the generator's convention: resource
     ///   key = property name) that the strongly-typed class above does not declare. The members
-    ///   that only name a window to open (UFT_GCommands.acig keywords) are keys, not texts: each
+    ///   that only name a window to open (UFT_GCommands.OpenWindow keywords) are keys, not texts: each
     ///   holds its own name.
     /// </summary>
     public sealed partial class BrineLor {

@@ -387,7 +387,7 @@ namespace SyvaDex
             NSEValue = NSELTP * TotalQty;
             BSEValue = BSELTP * TotalQty;
             // Broker collateral quantity counts toward salable quantity only when
-            // NorenStores.userData.ajdy() returns false.
+            // NorenStores.userData.IsBrokerCollateralExcluded() returns false.
             double BrkrCollateralQty = NorenStores.userData.IsBrokerCollateralExcluded() ? 0 : BrokerCollateralQty;
             // For the next-day and DP parts, only the larger of each pair is counted, and
             // TradedQty is subtracted. Example: 100 + max(0, 10) + 0 + 5 + 0 - 30 + max(25, 20) =

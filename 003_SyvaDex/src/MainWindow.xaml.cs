@@ -88,7 +88,7 @@ namespace SyvaDex
 
         private void OnWindowLoaded(object sender, RoutedEventArgs e)
         {
-            // The ribbon stays hidden until pwb has decided which pages have visible content. pwb
+            // The ribbon stays hidden until HideEmptyRibbonPages has decided which pages have visible content. HideEmptyRibbonPages
             // then shows it again.
             pve.Visibility = Visibility.Hidden;
             // The rest of the setup is queued at Render priority, so it runs after this Loaded
@@ -125,7 +125,7 @@ namespace SyvaDex
             }
             if (NorenStores.Noren_ApiMain.bIs2FAEnabled)
             {
-                // After a delay of 750, an empty ahiv means the two-factor login was not accepted.
+                // After a delay of 750, an empty PrevQRValue means the two-factor login was not accepted.
                 // Answering 1 to the prompt calls vpt with the re-login message.
                 UFT_Helper.RunOnStaThreadWhenReady(750, delegate
                 {

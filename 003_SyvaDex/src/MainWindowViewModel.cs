@@ -668,7 +668,7 @@ namespace SyvaDex
                 IsHidden = "HID";
         }
         /// <summary>
-        /// Only floating panels are docked, and each one fills the target group. It needs pwi to be
+        /// Only floating panels are docked, and each one fills the target group. It needs mainWindow to be
         /// assigned with its dock manager and target before the command runs.
         /// </summary>
         private void DockAllWindows()

@@ -507,7 +507,7 @@ namespace SyvaDex
                 if (NorenStores.NorenWindows.modifyAcceptRejectWin is null) NorenStores.NorenWindows.modifyAcceptRejectWin = new ModifyAcceptRejectWin();
 
                 NorenStores.modifyAcceptRejectViewModel.StoreModifyRequest(broadcastInfo, messages);
-                // Only once the app is Ready. When UFT_Helper.aitr() holds, qfu runs at once;
+                // Only once the app is Ready. When UFT_Helper.IsModifyAcceptRejectOpen() holds, ShowModifyRequest runs at once;
                 // otherwise the work is handed to UFT_Helper.RunOnStaThreadWhenReady with 150.
                 if (NorenStores.AppStatus == NorenConstants.AppStatus.Ready)
                 {

@@ -8,7 +8,7 @@ namespace SyvaDex
         private Dictionary<string, Type> _windowTypes;
 
         /// <summary>
-        /// The windows opened by keyword (UFT_GCommands.acig(keyword, params)): the window type of
+        /// The windows opened by keyword (UFT_GCommands.OpenWindow(keyword, params)): the window type of
         /// each keyword whose callers show which window it opens. The window is built the first
         /// time its keyword is opened and then kept in windowObjects under the keyword.
         /// </summary>
@@ -150,15 +150,15 @@ namespace SyvaDex
                         // The notification list's links to the order book and the order history.
                         (UFT_Windows.MS.constOrderBook, typeof(OrderBook)),
                         (UFT_Windows.MS.constOrderHistory, typeof(OrderHistoryWindow)),
-                        // The algo order book's double click on an order with legs (AlgoOrderBookViewModel.enb):
+                        // The algo order book's double click on an order with legs (AlgoOrderBookViewModel.OpenMultiOrderBook):
                         // the order's legs.
                         (UFTConstants.aaog, typeof(OptStgMultiOrderBook)),
-                        // The algo order book's modify of an averaging or scalping order (AlgoOrderBookViewModel.emx:
+                        // The algo order book's modify of an averaging or scalping order (AlgoOrderBookViewModel.ModifyOrder:
                         // the order, its action, its side): the averaging entry, whose scalping panel the action opens.
                         ("OpenTrailingOrder", typeof(AlgoAveragingOE)),
                         // The algo order book's modify of a POV order (the order, its action, its side).
                         ("OpenMofIBergOrder", typeof(AlgoPOVOrderEntry)),
-                        // The algo order book's modify of a TWAP, TWAPPB or LS order (AlgoOrderBookViewModel.emx:
+                        // The algo order book's modify of a TWAP, TWAPPB or LS order (AlgoOrderBookViewModel.ModifyOrder:
                         // the order, its algo type and side), the only actions that reach this keyword.
                         ("OpenOptionStraddleOrder", typeof(TwapOrderEntry)),
                         // The option chain's custom strategy of its selected rows (OptionChainViewModel: the rows
@@ -198,7 +198,7 @@ namespace SyvaDex
                         ("Authorized53", typeof(ConvertT0NrmlWindow)),
                         // The same conversion from the holdings view (REDViewHoldingsViewModel.ConvToT0 / ConvToNrml).
                         ("SerlUpdt", typeof(ConvertT0NrmlWindow)),
-                        // The algo order book's modify of an option straddle order (AlgoOrderBookViewModel.emz).
+                        // The algo order book's modify of an option straddle order (AlgoOrderBookViewModel.ModifyOptionStraddle).
                         (UFTConstants.aaod, typeof(OptionStraddleWin)),
                         // Windows opened by their role key.
                         (DealerNetPositionsWindow.RoleKey, typeof(DealerNetPositionsWindow)),

@@ -34,7 +34,7 @@ namespace SyvaDex
         private bool isWrongDataSelected;
         
         /// <summary>
-        /// Confirmation before square off starts on, and it is read by vbu.
+        /// Confirmation before square off starts on, and it is read by ConfirmSquareOff.
         /// </summary>
         private bool isSquareOffConfirm = true;
         private bool isVisibleSqrQty = true;
@@ -477,7 +477,7 @@ namespace SyvaDex
                         {
                             // Positions are indexed by "account|segment|product|token", for
                             // example "AC1|SEG|PRD|101". The same format is rebuilt in
-                            // vbr(List<string>) and vbt, so all of them must change together or
+                            // RemoveAccountPositions(List<string>) and SquareOffChecked, so all of them must change together or
                             // removals will silently miss.
                             key = h.AcctId + "|" + h.ExchSeg + "|" + h.Product + "|" + h.Token;
                             // A known key updates the existing item in place through UpdatePosition instead
@@ -580,7 +580,7 @@ namespace SyvaDex
                 {
                     // Interop items contribute one key per child leg, because the leg they were
                     // indexed under is not recorded. Keys that are not in the index are ignored by
-                    // vbr(string).
+                    // RemovePosition(string).
                     if (!string.IsNullOrEmpty(ii.InteropExchSeg))
                     {
                         if (ii.ChilldItems.Count == 1)
@@ -705,7 +705,7 @@ namespace SyvaDex
             
             //remove empty or completed sqr off records
             this.RemovePositions(keys);
-            // The window is offered for closing only when acmb returns false; vbw then closes it
+            // The window is offered for closing only when acmb returns false; CloseIfEmpty then closes it
             // only if the list is empty.
             if(!UFT_Helper.IsRoleEnabled("happens only if sqr off records are created"))
             {
@@ -826,8 +826,8 @@ namespace SyvaDex
             {
                 bool singleSelect = false;
                 string scripKey = null;
-                // Only a string parameter marks a single-position square off. Null (from aiop and
-                // vbu) means the whole selection.
+                // Only a string parameter marks a single-position square off. Null (from SquareOffSelected and
+                // ConfirmSquareOff) means the whole selection.
                 if (parameter != null && parameter is string)
                 {
                     // A single selection passes its scrip key
@@ -883,7 +883,7 @@ namespace SyvaDex
                 double marketProtValue = UFT_Convertor.GetDoubleValue(mktProtPerc);
 
                 // The range check is repeated because this method is also reached without going
-                // through vbu.
+                // through ConfirmSquareOff.
                 if (marketProtValue > 100 || marketProtValue < 0)
                 {
                     positionAlertWindow.txtMktProtPerc.Focus();
@@ -960,7 +960,7 @@ namespace SyvaDex
                     bool GetCurrentTheme = NorenStores.settingsStore.GetValue(UFTConstants.aazv, false);
                     UFT_Popup popUp = new UFT_Popup();
                     popUp.SetCheckOption("Positions", GetCurrentTheme);
-                    // The popup's close callback goes to vbs(bool), which resumes from the pending
+                    // The popup's close callback goes to ResumePendingSquareOff(bool), which resumes from the pending
                     // fields stored just before.
                     popUp.SetCheckedChanged(new Action<bool>(this.ResumePendingSquareOff));
                     // Check the net quantity of the position and perform buy or sell logic

@@ -125,7 +125,7 @@ namespace SyvaDex
         /// </summary>
         public PreciAccItem()
         {
-            // Assigned through the setter, so sqk runs with PERECIACC_Keys.Delete during
+            // Assigned through the setter, so OnKeyChanged runs with PERECIACC_Keys.Delete during
             // construction.
             cmdPDelete = new RelayCommand(OnDeleteCommand);
         }

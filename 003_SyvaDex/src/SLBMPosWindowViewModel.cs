@@ -20,7 +20,7 @@ public sealed class SLBMPosWindowViewModel : BaseWinViewModel {
 	private SLBMPosWindow _window		= default!;
 
 	/// <summary>
-	/// Must run before any wtp/wtq overload that reads _window, since those dereference it without
+	/// Must run before any of the methods that read _window, since those dereference it without
 	/// a check.
 	/// </summary>
 	internal void SetWindow(SLBMPosWindow window) {

@@ -16,7 +16,7 @@ namespace SyvaDex
 {
     /// <summary>
     /// Reads and writes user preferences through the UFT_SettingStore helpers. Theme values go
-    /// through a separate store from ordinary values: they are written with actu and read with
+    /// through a separate store from ordinary values: they are written with SetThemeValue and read with
     /// actt(key, true).
     /// </summary>
     public sealed partial class SettingsStore

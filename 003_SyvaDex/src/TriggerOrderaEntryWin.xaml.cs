@@ -132,7 +132,7 @@ namespace SyvaDex
         }
 
         /// <summary>
-        /// The boxes and prices belong to the one-cancels-other leg, but aaro and
+        /// The boxes and prices belong to the one-cancels-other leg, but SetMarketProtection and
         /// OrderMarginEnabled are shared with the main leg. Whichever combo box changed last
         /// decides those two settings for the whole order.
         /// </summary>

@@ -5,7 +5,7 @@ namespace SyvaDex
 {
     public sealed partial class UFT_GCommands
     {
-        // The commands kept behind get methods (acij(), acjf(), ackj(), aclg() .. aclm()), as
+        // The commands kept behind get methods (GetUtilityCommand(), GetBookViewCommand(), GetOptionChainPluginCommand(), GetWatchList1Command() .. GetWatchList7Command()), as
         // properties the main window's ribbon binds.
         public RCommand<object> UtilityCommand => utilityCommand;
         public RCommand<object> BookViewCommand => bookViewCommand;
@@ -29,7 +29,7 @@ namespace SyvaDex
         }
 
         /// <summary>
-        /// The dispatch step of acig and acix: a dock window is docked (or restored) under its
+        /// The dispatch step of OpenWindow and OpenRoleWindowByKeyword: a dock window is docked (or restored) under its
         /// caption, any other window is shown through the invoker with the parameters.
         /// </summary>
         public void ShowWindowByKeyword(string winKeyWord, object[] args)

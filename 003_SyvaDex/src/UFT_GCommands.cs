@@ -35,7 +35,7 @@ namespace SyvaDex
 
         /// <summary>
         /// Each command pairs a label with its handler. Several labels, such as "GENERAL", are
-        /// shared by many commands, so a label does not identify a command. aciq backs both the
+        /// shared by many commands, so a label does not identify a command. OpenWatchChart backs both the
         /// market-watch chart command and one GENERAL command.
         /// </summary>
         public UFT_GCommands()
@@ -129,7 +129,7 @@ namespace SyvaDex
             l1il1IIi1iI1l = new RCommand<object>("MARKET WATCH - ORDER", OpenQuickOrder);
             l11IiIlIllli = new RCommand<object>("GENERAL", OpenRoleWindowByKeyword);
             II1i11IiiliI = new RCommand<object>("GENERAL", OpenOptionChain);
-            // This command uses the wc constant as its label, which is the same value aciq checks
+            // This command uses the wc constant as its label, which is the same value OpenWatchChart checks
             // as a permission.
             l1Il1ilIlIlIi = new RCommand<object>(UFTConstants.wc, OpenScripChart);
             iliii11liI11 = new RCommand<object>("GENERAL", OpenOrderAlert);
@@ -592,7 +592,7 @@ namespace SyvaDex
             wToClose = value;
             UFT_Stores.MarketWatchStore.DropGroup(scrip_to_remove);
 
-            // The panel is removed from the dock controller, the document list, and agyp together,
+            // The panel is removed from the dock controller, the document list, and DockWindows together,
             // so that none of the three keeps a stale reference.
             if (wToClose != null)
             {
@@ -868,7 +868,7 @@ namespace SyvaDex
         }
 
         /// <summary>
-        /// Takes the same input shapes as acig(Object). When the array has three or more elements,
+        /// Takes the same input shapes as OpenWindowByKeyword(Object). When the array has three or more elements,
         /// the element at index 2 must pass the acmb check before anything opens.
         /// </summary>
         public void OpenRoleWindowByKeyword
@@ -949,7 +949,7 @@ namespace SyvaDex
                 UFT_Invoker.InvokeOrderPage1(lbItem, true, true);
             else if (obj is OrderEntryWindowViewModel oew)
             {
-                // Only modify mode blocks here. Blu mode does not, unlike aciu and aciv.
+                // Only modify mode blocks here. Blu mode does not, unlike OpenBuyOrder and OpenSellOrder.
                 if (!oew.IsModifyMode)
                     UFT_Invoker.InvokeOrderPage1(oew.CurrentScrip, true, true, 0, null);
             }
@@ -1233,7 +1233,7 @@ namespace SyvaDex
             )
         {
             // The first flag selects between the two renew report views, false here and true in
-            // acjk.
+            // OpenAmoBasketEntry.
             UFT_Invoker.InvokeWindow_Basket_Entry(false, obj, true);
         }
 
@@ -1298,7 +1298,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            // The number selects which chart layout to open. acjt uses a separate overload for the
+            // The number selects which chart layout to open. OpenWebChart uses a separate overload for the
             // fourth.
             UFT_Invoker.InvokeNumberedChart(1);
         }
@@ -1551,7 +1551,7 @@ namespace SyvaDex
             }
             else if (obj is OrderEntryWindowViewModel oew)
             {
-                // Unlike ackr's other branches, this sell-side branch passes true, the same value
+                // Unlike OpenBuyBluOrder's other branches, this sell-side branch passes true, the same value
                 // as the buy handler.
                 if (!oew.IsModifyMode && !oew.IsBluMode)
                     UFT_Invoker.InvokeOrderPage1_BLU(oew.CurrentScrip, true, false);

@@ -27,7 +27,7 @@ public static partial class UFT_Helper
     }
 
     /// <summary>
-    /// True when the window opened under the keyword (UFT_GCommands.acig) is open and shown (the
+    /// True when the window opened under the keyword (UFT_GCommands.OpenWindow) is open and shown (the
     /// slice order window asks it of the chart).
     /// </summary>
     public static bool IsBasketWindowOpen(string winKeyWord)

@@ -229,7 +229,7 @@ namespace SyvaDex
             var md = lst.bIsAnyExch ? lst.nseScripInfo : lst.undScripInfo;
             var wtmPriceLimit = SyreVex.GeneralConvertor.GetDoubleValue(lst.lineItem.SoftLimitPrice);
             var slPriceLimit = lst.lineItem.PriceTofill;
-            // A zero price from ahfb means no new price, so the whole block below is skipped and
+            // A zero price from GetNewPrice means no new price, so the whole block below is skipped and
             // ordPrice, strErr and the order type are left as they were.
             var prc = GetNewPrice(md, bSelBuy);
 

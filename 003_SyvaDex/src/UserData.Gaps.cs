@@ -151,7 +151,7 @@ namespace SyvaDex
         }
 
         /// <summary>
-        /// True when the user has an authenticator (TOTP) key (ahiv, from SendGetPrevQR); the
+        /// True when the user has an authenticator (TOTP) key (PrevQRValue, from SendGetPrevQR); the
         /// EDIS handshake then tells the server so.
         /// </summary>
         public bool isTOTPsetForMF()

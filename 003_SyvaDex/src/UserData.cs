@@ -789,7 +789,7 @@ namespace SyvaDex
         public string PrevQRValue = string.Empty;
 
         /// <summary>
-        /// Reply of SendGetPrevQR: keeps the QR value (Keys[0]) in ahiv. The closing call (no
+        /// Reply of SendGetPrevQR: keeps the QR value (Keys[0]) in PrevQRValue. The closing call (no
         /// message) and a reply without keys leave it unchanged.
         /// </summary>
         public void OnGetPrevQR(IExtensible response, bool isEndOfResp, byte[] echoBack, byte[] payload)

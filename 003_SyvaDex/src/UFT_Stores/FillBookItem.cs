@@ -18,7 +18,7 @@ namespace SyvaDex.UFT_Stores
         public static ulong LastFillPoint { get; private set; }
 
         /// <summary>
-        /// Records the point of a fill in adzs when it is later than the one stored.
+        /// Records the point of a fill in LastFillPoint when it is later than the one stored.
         /// </summary>
         public static void NormalizeFromVector(ulong norenTimeStamp, ulong norenNsecs)
         {

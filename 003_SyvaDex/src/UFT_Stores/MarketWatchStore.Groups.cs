@@ -252,13 +252,13 @@ namespace SyvaDex.UFT_Stores
 
         /// <summary>
         /// Scrip keys ("exchange|token") of the default market watch whose scrips the loaded scrip
-        /// master does not have (filled by aetx).
+        /// master does not have (filled by LoadDefaultWatch).
         /// </summary>
         public static List<string> MissingScripKeys = new List<string>();
 
         /// <summary>
         /// After the main window is up: loads the default market watch from its saved scrips. Keys
-        /// of scrips that are not loaded go to aetj; with rfq their details are asked for from the
+        /// of scrips that are not loaded go to MissingScripKeys; with rfq their details are asked for from the
         /// server (they join when the reply comes). True when every saved scrip was found.
         /// </summary>
         public static bool LoadDefaultWatch(bool rfq)

@@ -494,7 +494,7 @@ namespace SyvaDex.UFT_Stores
                 {
                     this.expDateSrc.Add(x.ToString());
                 }
-                // Setting selectedExpiry already calls young(), so the call below matters mainly
+                // Setting selectedExpiry already calls LoadOptionChainDelayed(), so the call below matters mainly
                 // when the expiry value did not change. The fetchingOpchain flag stops the two
                 // calls from loading twice.
                 this.selectedExpiry = this.expDateSrc[0];
@@ -990,9 +990,9 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            // Set before the delayed call is queued, so a second young() inside the 500 ms window
+            // Set before the delayed call is queued, so a second LoadOptionChainDelayed() inside the 500 ms window
             // returns at once. If GetOptionChain throws outside its own try block, this flag is
-            // never reset and no later young() call loads a chain.
+            // never reset and no later LoadOptionChainDelayed() call loads a chain.
             fetchingOpchain = true;
             // The 500 ms delay lets several selection changes that arrive together (exchange,
             // underlying, expiry, depth) fold into one load, because fetchingOpchain turns away

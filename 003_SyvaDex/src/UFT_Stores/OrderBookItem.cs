@@ -20,7 +20,7 @@ namespace SyvaDex.UFT_Stores
         public static ulong LastOrderUpdatePoint { get; private set; }
 
         /// <summary>
-        /// Records the point of an order update in afny when it is later than the one stored.
+        /// Records the point of an order update in LastOrderUpdatePoint when it is later than the one stored.
         /// </summary>
         public static void NormalizeFromVector(ulong norenTimeStamp, ulong norenNsecs)
         {

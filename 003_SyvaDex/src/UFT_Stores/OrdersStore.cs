@@ -41,7 +41,7 @@ namespace SyvaDex.UFT_Stores
         public static bool ShowToasts = true;
         /// <summary>The "alert created" toast is left out even when toasts are shown.</summary>
         public static bool MuteAlertCreation;
-        /// <summary>User settings read at load (keys aaxv, abbp, abbq); afth keeps the remarks of
+        /// <summary>User settings read at load (keys aaxv, abbp, abbq); KeepLastRemarks keeps the remarks of
         /// the last sent order in the algo entry windows.</summary>
         public static bool aftg, KeepLastRemarks, afti;
         /// <summary>The order book shows the price-T column (set at login from the user's role and

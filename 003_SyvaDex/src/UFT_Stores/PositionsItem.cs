@@ -22,7 +22,7 @@ namespace SyvaDex.UFT_Stores
 
         /// <summary>
         /// The quantity mode of the position screens (0, 1 or 2, the radio buttons of the settings
-        /// tab; saved as a setting): read by agbg(), set by agbg(mode).
+        /// tab; saved as a setting): read by GetQtyCalcMode(), set by SetQtyCalcMode(mode).
         /// </summary>
         private static int _qtyCalcMode;
 
