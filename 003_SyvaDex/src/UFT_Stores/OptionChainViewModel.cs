@@ -721,17 +721,17 @@ namespace SyvaDex.UFT_Stores
                             // Each cell is an Excel RTD formula text built from the symbol,
                             // exchange and column field, and the cells are tab-separated so a
                             // paste fills one row per strike.
-                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.GetMappedColumnName(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\",\"" + NorenStores.norenLinkStore.GetMappedColumnName(b.ActualColumnChooserHeaderCaption.ToString()) + "\")\t";
 
                         }
                         if (b.ActualColumnChooserHeaderCaption.ToString() == "Strike")
                         {
-                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.GetMappedColumnName(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\",\"" + NorenStores.norenLinkStore.GetMappedColumnName(b.ActualColumnChooserHeaderCaption.ToString()) + "\")\t";
 
                         }
                         if (!dm.putScrip.IsBlankRow && b.ActualColumnChooserHeaderCaption.ToString().EndsWith("W1"))
                         {
-                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.putScrip.Trading_Symbol + "-" + dm.putScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.GetMappedColumnName(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.putScrip.Trading_Symbol + "-" + dm.putScrip.Exchange + "\",\"" + NorenStores.norenLinkStore.GetMappedColumnName(b.ActualColumnChooserHeaderCaption.ToString()) + "\")\t";
 
                         }
 
@@ -782,17 +782,17 @@ namespace SyvaDex.UFT_Stores
 
                         if (!dm.callScrip.IsBlankRow && b.ActualColumnChooserHeaderCaption.ToString().EndsWith("W0"))
                         {
-                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.GetMappedColumnName(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\",\"" + NorenStores.norenLinkStore.GetMappedColumnName(b.ActualColumnChooserHeaderCaption.ToString()) + "\")\t";
 
                         }
                         if (b.ActualColumnChooserHeaderCaption.ToString() == "Strike")
                         {
-                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.GetMappedColumnName(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\",\"" + NorenStores.norenLinkStore.GetMappedColumnName(b.ActualColumnChooserHeaderCaption.ToString()) + "\")\t";
 
                         }
                         if (!dm.putScrip.IsBlankRow && b.ActualColumnChooserHeaderCaption.ToString().EndsWith("W1"))
                         {
-                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.putScrip.Trading_Symbol + "-" + dm.putScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.GetMappedColumnName(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.putScrip.Trading_Symbol + "-" + dm.putScrip.Exchange + "\",\"" + NorenStores.norenLinkStore.GetMappedColumnName(b.ActualColumnChooserHeaderCaption.ToString()) + "\")\t";
 
                         }
 
