@@ -618,22 +618,27 @@ namespace SyvaDex
                 if (!gridId.Equals(lastLine))
                     return false;
                 // The ID line is blanked on disk before the restore so the layout reader sees only
-                // layout content, then written back afterwards so the file can be imported again.
+                // layout content, then written back afterwards, also when the restore throws, so
+                // the file can be imported again.
                 lines[lines.Length - 1] = string.Empty;
                 File.WriteAllLines(fileName, lines);
-                if (IsTreeGrid)
+                try
                 {
-                    treeGrid?.RestoreLayoutFromXml(fileName);
+                    if (IsTreeGrid)
+                    {
+                        treeGrid?.RestoreLayoutFromXml(fileName);
+                    }
+                    else
+                    {
+                        dataGrid?.RestoreLayoutFromXml(fileName);
+                    }
+                    NotifyManager.NotifyLog(n.cor(-184369758), false);
                 }
-                else
+                finally
                 {
-                    dataGrid?.RestoreLayoutFromXml(fileName);
+                    lines[lines.Length - 1] = lastLine;
+                    File.WriteAllLines(fileName, lines);
                 }
-                NotifyManager.NotifyLog(n.cor(-184369758), false);
-                // When the restore throws, the catch returns false and the file stays without its
-                // ID line, so later imports of it fail.
-                lines[lines.Length - 1] = lastLine;
-                File.WriteAllLines(fileName, lines);
                 return true;
             }
             catch
