@@ -1144,7 +1144,7 @@ namespace SyvaDex
                     sbScrips.SetSearchKey(patternClipped, txtToCipher);
                     sbVolFreezeSearch.SetSearchKey(patternClipped, txtToCipher);
 
-                    UFT_Helper.RunOnStaThreadWhenReady.Invoke(150, () => processGlobalFlag(false));
+                    processGlobalFlag(false);
                 }
 
                 if (!QuickSearchRRMS)
