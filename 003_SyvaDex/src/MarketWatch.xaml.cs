@@ -135,7 +135,7 @@ namespace SyvaDex
 
                 // The control is reset inside the dispatched block, after the selection was
                 // already copied out.
-                _AddScripControl.ResetCtrl();
+                _AddScripControl?.ResetCtrl();
 
                 UFT_Stores.MarketWatchStore.AddScrips(_tblName, listScrip);
 
