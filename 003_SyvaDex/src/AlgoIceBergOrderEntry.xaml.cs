@@ -75,14 +75,14 @@ public sealed partial class AlgoIceBergOrderEntry : UserControl
 		switch (text)
 		{
 		case "Market":
-			priceEditBox.IsEnabled = true;
+			priceEditBox.IsEnabled = false;
 			triggerPriceEditBox.IsEnabled = false;
 			ViewModel().TriggerPriceElementTxtBox(enabled: false);
 			ViewModel().OrderMarginEnabled = true;
 			ViewModel().mktProtPerc = "None";
 			break;
 		case "Limit":
-			priceEditBox.IsEnabled = false;
+			priceEditBox.IsEnabled = true;
 			triggerPriceEditBox.IsEnabled = false;
 			ViewModel().TriggerPriceElementTxtBox(enabled: false);
 			ViewModel().OrderMarginEnabled = true;
