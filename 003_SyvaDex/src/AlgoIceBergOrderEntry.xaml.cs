@@ -19,10 +19,7 @@ public sealed partial class AlgoIceBergOrderEntry : UserControl
 		sliceQuantityEditBox.Focus();
 		scripSearchBox.SetOkName(NorenStores.scripsDb);
 		scripSearchBox.SetExchangeFilter(ViewModel().scripsearchSegmentList);
-		// Scrips are generated from the view model's segment list before the search is narrowed to
-		// NSE, so these two calls must stay in this order.
 		scripSearchBox.SearchText(true);
-		scripSearchBox.SetExchangeFilter(new System.Collections.Generic.List<string> { "NSE" });
 		clientSearchBox.SetOkName(NorenStores.clientsDb);
 		clientSearchBox.RegisterValueChangedAction(new System.Action(ViewModel().AccountChanged));
 	}

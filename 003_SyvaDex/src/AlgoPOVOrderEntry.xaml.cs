@@ -47,10 +47,6 @@ namespace SyvaDex
            scripSearchBox.SetOkName(NorenStores.scripsDb);
            scripSearchBox.SetExchangeFilter(ViewModel.EnabledExch);
            scripSearchBox.SearchText(true);
-
-           // This second call comes after mlo(), so the list it passes replaces the one passed
-           // from the view model.
-           scripSearchBox.SetExchangeFilter(new List<string>() { "BSE"});
            scripSearchBox.Callback(ViewModel.LoadDataAction);
            
            clientSearchBox.SetOkName(NorenStores.clientsDb);
