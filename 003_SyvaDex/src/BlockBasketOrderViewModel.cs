@@ -1763,7 +1763,7 @@ namespace SyvaDex
             }
 
             // A basket of fewer than 5 rows counts as "first" only if every row has a SeqNum. In
-            // that case the pacing interval is MinTimeForTriggerOrders instead of
+            // that case the pacing interval is MinTimeForTriggerOrders, when positive, instead of
             // BasketPlaceDelay.
             if (BasketsList.Count < 5)
             {
@@ -1774,7 +1774,7 @@ namespace SyvaDex
                         IsFirst = false;
                 }
 
-                if (IsFirst)
+                if (IsFirst && NorenStores.userData.MinTimeForTriggerOrders > 0)
                     usrDelay = NorenStores.userData.MinTimeForTriggerOrders;
             }
 
