@@ -44,9 +44,9 @@ namespace SyvaDex
         }
 
         /// <summary>
-        /// A mouse-down on the first visible column of a data row flips the check state of the
-        /// current SelectedItem. This fires before the grid moves the selection, so the row flipped
-        /// is the one selected before this click.
+        /// A mouse-down on the first visible column of a data row flips the check state of that
+        /// row. This fires before the grid moves the selection, so the row is taken from the hit
+        /// and not from SelectedItem.
         /// </summary>
         private void bluBookDataGridOnPreviewMouseDownEvent(object sender, MouseButtonEventArgs e)
         {
@@ -61,9 +61,9 @@ namespace SyvaDex
 
             if (hitInfo.HitTest == TableViewHitTest.RowCell && hitInfo.Column.ActualVisibleIndex == 0)
             {
-                if (NorenStores.modifyAcceptRejectViewModel.SelectedItem != null)
+                if (((UFT_DataGrid)sender).GetRow(hitInfo.RowHandle) is BluBookItem item)
                 {
-                    NorenStores.modifyAcceptRejectViewModel.SelectedItem.CheckState = !NorenStores.modifyAcceptRejectViewModel.SelectedItem.CheckState;
+                    item.CheckState = !item.CheckState;
                 }
 
 
@@ -149,7 +149,7 @@ namespace SyvaDex
         { }
         /// <summary>
         /// Same first-column toggle as the top grid, applied to LineModifyCheckState of the
-        /// selected line item.
+        /// clicked line item.
         /// </summary>
         private void lineBookDataGridOnPreviewMouseDownEvent(object sender, MouseButtonEventArgs e)
         {
@@ -163,9 +163,9 @@ namespace SyvaDex
 
             if (hitInfo.HitTest == TableViewHitTest.RowCell && hitInfo.Column.ActualVisibleIndex == 0)
             {
-                if (NorenStores.modifyAcceptRejectViewModel.SelectedLineItem != null)
+                if (((UFT_DataGrid)sender).GetRow(hitInfo.RowHandle) is LineBookItem item)
                 {
-                    NorenStores.modifyAcceptRejectViewModel.SelectedLineItem.LineModifyCheckState = !NorenStores.modifyAcceptRejectViewModel.SelectedLineItem.LineModifyCheckState;
+                    item.LineModifyCheckState = !item.LineModifyCheckState;
                 }
 
 
