@@ -97,7 +97,7 @@ namespace SyvaDex
                 //TransType change
                 if (IsTranstypeChecked == true)
                 {
-                    // Toggle swaps MKT and LMT per row; a row holding any other type keeps it.
+                    // Toggle swaps buy and sell per row; a row holding any other side keeps it.
                     if (SelectedTransType == UFTConstants.TOGGLE_TYPE)
                     {                      
                         if (item.TransType == NorConstants.MKT)
@@ -299,8 +299,7 @@ namespace SyvaDex
                     // ApplyError is cleared on every type change, so an error from an earlier
                     // apply does not stay on a row that now passes.
                     item.ApplyError = string.Empty;
-                    // isBuy is taken from the order type being MKT, not from the order side, and
-                    // only the SL_LMT check reads it.
+                    // isBuy is the row's side after the change, and only the SL_LMT check reads it.
                     isBuy = item.TransType == NorConstants.MKT ? true : false;
                     //No validation for MKT  order.
                     if (item.PriceType == UFTConstants.OrderType.SL_LMT)

@@ -1469,11 +1469,12 @@ namespace SyvaDex
         public const string VolumeColor = "VolumeColor";
     }
 
-    // Named by BluApplyClientTransTypeViewModel.cs.
+    // Named by BluApplyClientTransTypeViewModel.cs: the buy and sell sides it sets, toggles and
+    // checks in a row's TransType, as basket and upload rows hold them.
     internal static class NorConstants
     {
-        public const string MKT = global::SyvaDex.UFTConstants.OrderType.MKT;
-        public const string LMT = MilaBex.NorenConstants.PriceTypeLimit;
+        public const string MKT = MilaBex.UFT_Convertor.OES_BUY;
+        public const string LMT = MilaBex.UFT_Convertor.OES_SELL;
     }
 
     // Named by BluAggrFillsViewModel.cs.
