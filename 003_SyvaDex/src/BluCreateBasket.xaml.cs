@@ -91,12 +91,11 @@ namespace SyvaDex
                 NorenStores.bluCreateBasketViewModel.IsAnyMode = true;
                 // Coming from NCDEX or MCX into STIP2, the current contract is looked up again in
                 // the new search mode and pushed into both the search box and the view model. The
-                // early return skips the final assignment, so LastSelectedExch is set just above
-                // instead.
+                // early return skips the final assignment, so LastSelectedExch is set just before
+                // it instead.
                 if (viewModel.LastSelectedExch is "NCDEX" or "MCX")
                 {
 
-                    viewModel.LastSelectedExch = selectedExch;
                     SBoxScrip.SetSearchKey(UFTConstants.aggh);
                     SBoxScrip.EnableAny(true);
                     SBoxScrip.ResetWatchScrip();
@@ -113,6 +112,7 @@ namespace SyvaDex
                     SBoxScrip.SetScrip(scripItem, true);
 
                     viewModel.SetScrip(scripItem);
+                    viewModel.LastSelectedExch = selectedExch;
                     return;
                 }
                 SBoxScrip.SetSearchKey(UFTConstants.aggh);
