@@ -1023,7 +1023,7 @@ namespace SyvaDex
             AvailableQty = UnAllocatedQty;
 
             WindowTitle = $"{("BASKET ID : ") + Item.BasketOrdId}";
-            QtyLabel = $"{NorenStores.settingsStore.scripUnitText((CurrentScrip?.UnitText)) + (AvailableQty - long.Parse(Qty)).ToString()}";
+            QtyLabel = $"{NorenStores.settingsStore.scripUnitText((CurrentScrip?.UnitText)) + (AvailableQty - UFT_Convertor.GetLongValue(Qty)).ToString()}";
             BasketsLineList.Clear();
             // The quantity box starts filled with the whole free quantity.
             OeForm.MR_tQty.Text = _qty.ToString();
@@ -1123,7 +1123,7 @@ namespace SyvaDex
 
 
             WindowTitle = $"{("BASKET ID : ") + Item.BasketOrdId}";
-            QtyLabel = $"{NorenStores.settingsStore.scripUnitText((CurrentScrip?.UnitText)) + (AvailableQty - long.Parse(Qty)).ToString()}";
+            QtyLabel = $"{NorenStores.settingsStore.scripUnitText((CurrentScrip?.UnitText)) + (AvailableQty - UFT_Convertor.GetLongValue(Qty)).ToString()}";
             BasketsLineList.Clear();
             OeForm.MR_tQty.Text = _qty.ToString();
             OeForm.MR_tQty.Focus();
@@ -1532,7 +1532,7 @@ namespace SyvaDex
             {
                 OeForm.TxtPrice.SetScripInfo((SyreVex.ScripData)null);
                 OeForm.MR_tsoft.SetScripInfo((SyreVex.ScripData)null);
-                QtyLabel = "Qty : " + (UnAllocatedQty - long.Parse(Qty)).ToString();
+                QtyLabel = "Qty : " + (UnAllocatedQty - UFT_Convertor.GetLongValue(Qty)).ToString();
                 Token = string.Empty;
             }
         }
