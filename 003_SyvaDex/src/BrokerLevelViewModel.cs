@@ -498,15 +498,15 @@ namespace SyvaDex
 
 					if (response.Keys != null)
 					{
-						// "TS" is taken to mean running and any other first key stopped. Setting
-						// IsTimerStart here starts the same server request as a user toggle.
+						// "TS" is taken to mean running and any other first key stopped. The
+						// server's state is only shown, so no request goes back.
 						if (response.Keys[0] == "TS")
 						{
 							lTime = response.Keys[1];
 						}
 						// An empty Keys list throws here; the empty catch then leaves the timer
 						// state unchanged.
-						this.IsTimerStart = response.Keys[0] == "TS" ? true : false;
+						this.p_IsTimerStart = response.Keys[0] == "TS" ? true : false;
 					}
 				}
 				catch
@@ -820,8 +820,8 @@ namespace SyvaDex
 			}
 		}
 		/// <summary>
-		/// Backing property without side effects; callbacks and ChangeTimeStatus go through
-		/// IsTimerStart, so a toggle also reaches the server.
+		/// Backing property without side effects, set by the timer status reply; ChangeTimeStatus
+		/// and the view go through IsTimerStart, so a toggle also reaches the server.
 		/// </summary>
 		public bool p_IsTimerStart
 		{
