@@ -126,6 +126,12 @@ namespace SyvaDex
                     return;
                 _price = value;
                 OnPropertyChanged();
+                // Rows were validated against the old prices, so the next press validates again.
+                if (_window != null)
+                {
+                    _window.btnSubmit.Content = "Validate";
+                    _window.btnSubmit.ToolTip = string.Empty;
+                }
             }
         }
 
@@ -138,6 +144,12 @@ namespace SyvaDex
                     return;
                 _softLimitPrice = value;
                 OnPropertyChanged();
+                // Rows were validated against the old prices, so the next press validates again.
+                if (_window != null)
+                {
+                    _window.btnSubmit.Content = "Validate";
+                    _window.btnSubmit.ToolTip = string.Empty;
+                }
             }
         }
 
@@ -201,8 +213,8 @@ namespace SyvaDex
             IsErrorPresent = false;
 
             // The button caption is the dialog's state. "Validate" checks every row first; any
-            // other caption (set to "Modify" below) skips checking and sends only the rows without
-            // an error mark.
+            // other caption (set to "Modify" below, back to "Validate" when a price is edited)
+            // skips checking and sends only the rows without an error mark.
             if ((string)_window.btnSubmit.Content == "Validate")
             {
                 if (IsBluModify)
@@ -288,8 +300,8 @@ namespace SyvaDex
             }
             else
             {
-                // This is the second press after errors were marked. Marked rows are skipped
-                // without being checked again.
+                // This is the second press after errors were marked, with the prices unchanged.
+                // Marked rows are skipped without being checked again.
                 if (IsBluModify)
                 {
                     if (BluItemsList.Count > 0)
