@@ -1082,6 +1082,7 @@ namespace SyvaDex
     {
       this.Exchange = string.Empty;
       this.CurrentScrip = (MarketWatchItem) null;
+      this.CurrentObItem = ordItem;
       MarketWatchItem itemByExchAndToken = ScripsStore.GetByToken(ordItem.Exchange, ordItem.Token);
       this.UpdateSLData(itemByExchAndToken, false);
       this.OrderNumber = ordItem.OrderNum;
