@@ -1125,6 +1125,7 @@ namespace SyvaDex
             //Clear Old Scrip Data. So that it will reload again.
             Exchange = string.Empty;
             CurrentScrip = null;
+            CurrentObItem = _order;
             // The order book row carries only exchange and token, so the scrip data is looked up
             // from the token file before it is attached.
             MarketWatchItem _mwi = ScripsStore.GetByToken(_order.Exchange, _order.Token);
