@@ -872,7 +872,7 @@ namespace SyvaDex
                     perrsolve(subLnDesn + " - scrip details not found");
                     continue;
                 }
-                if(lnOrd.ScripInfo.OptionType == EnumSetPrice.Lp)
+                if(lnOrd.ScripInfo.OptionType == UFTConstants.CE || lnOrd.ScripInfo.OptionType == UFTConstants.PE)
                 {
                     perrsolve(subLnDesn + " - option scrips are not permitted");
                     continue;
