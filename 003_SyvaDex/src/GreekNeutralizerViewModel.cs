@@ -818,7 +818,7 @@ namespace SyvaDex
                             posItem.dDelQtyUnltp = posItem.dDelta * posItem.NetQty;
                             opPrice = posItem.OptionPrice();
 
-                            posItem.Volatility = bsgreek.BsVolaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, opPrice, 'C');
+                            posItem.Volatility = bsgreek.BsVolaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, opPrice, 'P');
                         }
 
                     }
@@ -1055,7 +1055,7 @@ namespace SyvaDex
                         posItem.dRho = GreeksWatchHelper.GreeksRoundVega(bsgreek.BsRhoRateFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
                         posItem.dDelQtyUnltp = posItem.dDelta * posItem.AddNetQty;
                         opPrice = posItem.OptionPrice();
-                        posItem.Volatility = bsgreek.BsVolaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, opPrice, 'C');
+                        posItem.Volatility = bsgreek.BsVolaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, opPrice, 'P');
                     }
                 }
                 posItem.dNetValueLTP = posItem.AddNetQty * posItem.LTP;
@@ -1199,7 +1199,7 @@ namespace SyvaDex
                                 posItem.dRho = GreeksWatchHelper.GreeksRoundVega(bsgreek.BsRhoRateFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
                                 posItem.dDelQtyUnltp = posItem.dDelta * posItem.AddNetQty;
                                 opPrice = posItem.OptionPrice();
-                                posItem.Volatility = bsgreek.BsVolaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, opPrice, 'C');
+                                posItem.Volatility = bsgreek.BsVolaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, opPrice, 'P');
                             }
                         }
                         posItem.dNetValueLTP = posItem.AddNetQty * posItem.LTP;
