@@ -54,21 +54,18 @@ namespace SyvaDex
         }
 
         /// <summary>
-        /// Gatekeeper before the window opens. A MarketWatchItem parameter is accepted only when
-        /// its option type is "CE" or "PE"; any other parameter shows a warning and returns false.
+        /// Gatekeeper before the window opens. A MarketWatchItem parameter (or, without one, the
+        /// selected market watch row) is accepted only when its option type is "CE" or "PE";
+        /// anything else shows a warning and returns false.
         /// </summary>
         public override bool BeforeInvokeWindow(object[] parameter)
         {
-            // With no parameter, both branches warn and return false, so the window never opens
-            // from the current selection alone.
+            // With no parameter, the selected market watch row is checked the same way.
             if (parameter == null || (parameter != null && parameter.Length == 0))
             {
                 MarketWatchItem SelectedScrip = UFT_Helper.GetSelMwItem(false);
                 if (SelectedScrip?.ScripInfo?.OptionType == "CE" || SelectedScrip?.ScripInfo?.OptionType == "PE")
-                {
-                    UFT_Helper.ShowMessageBox(null, "View IV", "Please select only options scrips", MilaBex.NorenConstants.IconType.Warning);
-                    return false;
-                }
+                { }
                 else
                 {
                     UFT_Helper.ShowMessageBox(null, "View IV", "Please select only options scrips", MilaBex.NorenConstants.IconType.Warning);
