@@ -168,13 +168,10 @@ namespace SyvaDex
                 // match by unique key.
                 if (this.ViewModel.LastSelectedExch == "MCX" || this.ViewModel.LastSelectedExch == "BSE")
                 {
-                    this.ViewModel.LastSelectedExch = exchange;
                     ScripSearchBox_EqtToMcx.SetExchangeFilter("NSE");
                     ScripSearchBox_EqtToMcx.EnableAny(true);
                     ScripSearchBox_EqtToMcx.ResetWatchScrip();
                     ScripSearchBox_EqtToMcx.SetScrip(MarketWatchStore.GetDefaultScrip("MCX"), true);
-                    // LastSelectedExch has already been set to "ANY" above, so this comparison is
-                    // never true here and the unique-key branch is always taken.
                     if (this.ViewModel.LastSelectedExch == "BSE")
                     {
                         scripsInfo = ScripsStore.GetByTradingSymbol(ViewModel?.CurrentScrip?.Exchange, ViewModel?.CurrentScrip?.ScripInfo.TradingSymbol);
@@ -183,8 +180,9 @@ namespace SyvaDex
                     {
                         scripsInfo = ScripsStore.GetPeerOnExch(ViewModel?.CurrentScrip?.ScripInfo?.UniqueKey, string.Empty);
                     }
-                    // Returns early and skips the default-scrip selection below; LastSelectedExch
-                    // was already updated before the branch.
+                    // Returns early and skips the default-scrip selection below, so LastSelectedExch
+                    // is updated here, after the lookup has read the previous one.
+                    this.ViewModel.LastSelectedExch = exchange;
                     ScripSearchBox_EqtToMcx.SetScrip(scripsInfo, true); return;
 
 
