@@ -2227,8 +2227,9 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             return;
         }
 
-        // A basket of fewer than 5 items, where every item carries a SeqNum, uses the ajdo()
-        // interval instead of ajdf(). One empty SeqNum is enough to keep the general interval.
+        // A basket of fewer than 5 items, where every item carries a SeqNum, uses the
+        // MinTimeForTriggerOrders interval, when positive, instead of BasketPlaceDelay. One empty
+        // SeqNum is enough to keep the general interval.
         if (BasketsList.Count < 5)
         {
             bUseDelay = true;
@@ -2241,7 +2242,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 }
             }
 
-            if (bUseDelay)
+            if (bUseDelay && NorenStores.userData.MinTimeForTriggerOrders > 0)
                 delayInMilliSec = NorenStores.userData.MinTimeForTriggerOrders;
         }
 
@@ -2407,7 +2408,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 }
             }
 
-            if (bUseDelay)
+            if (bUseDelay && NorenStores.userData.MinTimeForTriggerOrders > 0)
                 delayInMilliSec = NorenStores.userData.MinTimeForTriggerOrders;
         }
 
@@ -2557,7 +2558,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 }
             }
 
-            if (bUseDelay)
+            if (bUseDelay && NorenStores.userData.MinTimeForTriggerOrders > 0)
                 delayInMilliSec = NorenStores.userData.MinTimeForTriggerOrders;
         }
 
