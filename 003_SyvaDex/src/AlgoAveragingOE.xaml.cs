@@ -39,7 +39,6 @@ public sealed partial class AlgoAveragingOE : WindowBase
         m_ScripSearchbox.SetOkName(NorenStores.scripsDb);
         m_ScripSearchbox.SetExchangeFilter(m_Vm.EnabledExch);
         m_ScripSearchbox.SearchText(true);
-        m_ScripSearchbox.SetExchangeFilter(new List<string>() { "NSE" });
         m_ScripSearchbox.Callback(m_Vm.LoadMWStocks);
 
         //For Algo Client
