@@ -10,7 +10,7 @@ using SyvaDex.UFT_Stores;
 namespace SyvaDex
 {
     /// <summary>
-    /// Applies a client account and/or an order type to uploaded rows (MultiLU_ItemData) or basket
+    /// Applies a client account and/or an order side to uploaded rows (MultiLU_ItemData) or basket
     /// rows (BasketItemData), limited to all rows, selected rows, or rows sharing an account with a
     /// selected row.
     /// </summary>

@@ -1470,11 +1470,11 @@ namespace SyvaDex
     }
 
     // Named by BluApplyClientTransTypeViewModel.cs: the buy and sell sides it sets, toggles and
-    // checks in a row's TransType, as basket and upload rows hold them.
+    // checks in a row's TransType, as basket and line rows hold them (BUY/SELL).
     internal static class NorConstants
     {
-        public const string MKT = MilaBex.UFT_Convertor.OES_BUY;
-        public const string LMT = MilaBex.UFT_Convertor.OES_SELL;
+        public const string MKT = MilaBex.NorenConstants.ON_BUY;
+        public const string LMT = MilaBex.NorenConstants.ON_SELL;
     }
 
     // Named by BluAggrFillsViewModel.cs.
