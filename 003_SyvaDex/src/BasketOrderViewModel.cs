@@ -2300,12 +2300,12 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                             itemOrderReq.ResetParticId();
                     }
 
-                    // One exchange uses the library's transaction-type mapping. The others map "B"
-                    // to one code and every other value to the opposite code.
+                    // One exchange uses the library's transaction-type mapping. The others map a buy
+                    // ("B" or "BUY") to one code and every other value to the opposite code.
                     if (item.mwScripInfo.Exchange == "nkyMlyv")
                         itemOrderReq.TransType = UFT_Convertor.GetLibTransType(item.TransType);
                     else
-                        itemOrderReq.TransType = item.TransType == "B" ? "f(i}" : "f(i~";
+                        itemOrderReq.TransType = UFT_Convertor.IsBuyTransaction(item.TransType, true) ? "f(i}" : "f(i~";
                     if (item.IsTrailingSLTicked)
                         itemOrderReq.TrailingPrice = (int)PriceConvertor.ConvertRupeesToPaisa(
                             item.TrailingSLPrice,
@@ -2458,7 +2458,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                     if (item.mwScripInfo.Exchange == "nkyMlyv")
                         itemOrderReq.TransType = UFT_Convertor.GetLibTransType(item.TransType);
                     else
-                        itemOrderReq.TransType = item.TransType == "B" ? "f(i}" : "f(i~";
+                        itemOrderReq.TransType = UFT_Convertor.IsBuyTransaction(item.TransType, true) ? "f(i}" : "f(i~";
 
                     if (item.IsTrailingSLTicked)
                         itemOrderReq.TrailingPrice = (int)PriceConvertor.ConvertRupeesToPaisa(
@@ -2619,7 +2619,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                     if (item.mwScripInfo.Exchange == "nkyMlyv")
                         orderReq.TransType = UFT_Convertor.GetLibTransType(item.TransType);
                     else
-                        orderReq.TransType = item.TransType == "B" ? "f(i}" : "f(i~";
+                        orderReq.TransType = UFT_Convertor.IsBuyTransaction(item.TransType, true) ? "f(i}" : "f(i~";
 
                     if (item.CustFirm == "g`r|qmhPfv")
                     {
@@ -3677,7 +3677,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 om.AcctId = scripitem.AccountId;
                 om.Product = ExchProd_Data.ConvertProduct(scripitem.Product, UFTDataForm.GuiCmdWindow);
                 om.QtyToFill = UFT_Convertor.GetActualQty(scripitem.QtyToFill, scripitem.mwScripInfo?.ScripInfo);
-                om.TransType = scripitem.TransType == "B" ? "f(i}" : "f(i~";
+                om.TransType = UFT_Convertor.IsBuyTransaction(scripitem.TransType, true) ? "f(i}" : "f(i~";
                 om.PriceType = scripitem.PriceType;
                 if (scripitem.mwScripInfo != null)
                 {
@@ -3725,7 +3725,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                     bskitem.ExchSeg = bskscrip.mwScripInfo?.Exchange;
                     bskitem.Product = ExchProd_Data.ConvertProduct(bskscrip.Product, UFTDataForm.GuiCmdWindow);
                     bskitem.QtyToFill = UFT_Convertor.GetActualQty(bskscrip.QtyToFill, bskscrip.mwScripInfo?.ScripInfo);
-                    bskitem.TransType = bskscrip.TransType == "B" ? "f(i}" : "f(i~";
+                    bskitem.TransType = UFT_Convertor.IsBuyTransaction(bskscrip.TransType, true) ? "f(i}" : "f(i~";
                     bskitem.PriceType = bskscrip.PriceType;
                     if (bskscrip.mwScripInfo != null)
                     {
@@ -3840,7 +3840,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 om.AcctId = scripitem.AccountId;
                 om.Product = ExchProd_Data.ConvertProduct(scripitem.Product, UFTDataForm.GuiCmdWindow);
                 om.QtyToFill = UFT_Convertor.GetActualQty(scripitem.QtyToFill, scripitem.mwScripInfo?.ScripInfo);
-                om.TransType = scripitem.TransType == "B" ? "f(i}" : "f(i~";
+                om.TransType = UFT_Convertor.IsBuyTransaction(scripitem.TransType, true) ? "f(i}" : "f(i~";
                 om.PriceType = scripitem.PriceType;
                 if (scripitem.mwScripInfo != null)
                 {
@@ -3883,7 +3883,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                     bskitem.ExchSeg = bskscrip.mwScripInfo?.Exchange;
                     bskitem.Product = ExchProd_Data.ConvertProduct(bskscrip.Product, UFTDataForm.GuiCmdWindow);
                     bskitem.QtyToFill = UFT_Convertor.GetActualQty(bskscrip.QtyToFill, bskscrip.mwScripInfo?.ScripInfo);
-                    bskitem.TransType = bskscrip.TransType == "B" ? "f(i}" : "f(i~";
+                    bskitem.TransType = UFT_Convertor.IsBuyTransaction(bskscrip.TransType, true) ? "f(i}" : "f(i~";
                     bskitem.PriceType = bskscrip.PriceType;
                     if (bskscrip.mwScripInfo != null)
                     {
@@ -4211,7 +4211,8 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
     /// <summary>
     /// Totals cover only rows the grid currently shows that have no import or apply error. The
-    /// transaction types "B", "2" and "7" count as buy, and every other value counts as sell.
+    /// transaction types "B" (or "BUY"), "2" and "7" count as buy, and every other value counts
+    /// as sell.
     /// </summary>
     public void UpdateStatusBar()
     {
@@ -4243,7 +4244,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                     mulFactor = item.mwScripInfo.ScripInfo.PriceMultiplier;
                 }
 
-                if (item.TransType == "B" || item.TransType == "2" || item.TransType == "7")
+                if (UFT_Convertor.IsBuyTransaction(item.TransType, true) || item.TransType == "2" || item.TransType == "7")
                 {
                     totalQty_Buy += item.QtyToFill;
                     // Notional is the item price times the actual quantity times the multiplier
