@@ -1242,8 +1242,10 @@ namespace SyvaDex
             finally
             {
                 // Clearing BroadcastOrdersRunning in finally lets the next enqueue schedule a new worker, even when a
-                // handler threw.
+                // handler threw. An item enqueued while the flag was still set is drained by a new worker here.
                 Interlocked.Exchange(ref NorenHandlerData.BroadcastOrdersRunning, 0);
+                if (!NorenHandlerData.BCastOrders.IsEmpty && Interlocked.Exchange(ref NorenHandlerData.BroadcastOrdersRunning, 1) == 0)
+                    Application.Current.Dispatcher.BeginInvoke(new Func<Task>(BluBroadcastPriWorker_NorenApi1), DispatcherPriority.Background);
             }
         }
         /// <summary>
@@ -1280,8 +1282,10 @@ namespace SyvaDex
             finally
             {
                 // Clearing OrdersRunning in finally lets the next enqueue schedule a new worker, even when a
-                // handler threw.
+                // handler threw. An item enqueued while the flag was still set is drained by a new worker here.
                 Interlocked.Exchange(ref NorenHandlerData.OrdersRunning, 0);
+                if (!NorenHandlerData.Orders.IsEmpty && Interlocked.Exchange(ref NorenHandlerData.OrdersRunning, 1) == 0)
+                    Application.Current.Dispatcher.BeginInvoke(new Func<Task>(PrimaryBluOpenWorker_NorenApi1), DispatcherPriority.Background);
             }
         }
     }
