@@ -524,7 +524,7 @@ namespace SyvaDex
             // is enabled, and the market protection percentage.
             if (priceType == "MARKET")
             {
-                PriceBox.IsEnabled = true;
+                PriceBox.IsEnabled = false;
                 TriggerPriceBox.IsEnabled = false;
                 GetViewModel().OrderMarginEnabled = true;
                 GetViewModel().mktProtPerc = "0";
@@ -533,7 +533,7 @@ namespace SyvaDex
 
             else if (priceType == "LIMIT")
             {
-                PriceBox.IsEnabled = false;
+                PriceBox.IsEnabled = true;
                 TriggerPriceBox.IsEnabled = false;
                 GetViewModel().OrderMarginEnabled = true;
                 // LIMIT and STP_MARKET keep the protection percentage after revalidating it
