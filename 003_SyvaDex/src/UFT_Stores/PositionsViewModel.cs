@@ -2274,6 +2274,7 @@ namespace SyvaDex.UFT_Stores
             {
                 string pMsg = String.Format(UFTConstants.Msg_SLNotAllowedFormat, SelectedPositionItem.Product);
                 UFT_Helper.ShowMessageBox(null, "Information", pMsg, IconType.Exclamation);
+                return;
             }
 
             if (optnType != null)
