@@ -1273,7 +1273,7 @@ namespace SyvaDex
                         ref btnNumber, MsgBoxButtons.OKRetry, IconType.Warning);
                     if (btnNumber == 1)
                         UFT_Helper.SquareOffPosition(showConfirmPopup,
-                            false, uftPopup.GetCheckOption(), true,
+                            false, uftPopup.GetCheckOption(), false,
                             false, showSquareOffConfirm, positionsItem,
                             percentage, mktProtPerc, marketWatchItem);
                 }
