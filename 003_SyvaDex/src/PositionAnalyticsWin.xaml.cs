@@ -53,17 +53,17 @@ namespace SyvaDex
             if (NorenStores.positionAnalyticsViewModel?.SelectedSummaryItem == null)
                 return;
 
-            ((ColumnBase)this.summaryDataGrid.Columns["SymbolName"]).AutoFilterCriteria = ClauseType.Equals;
-            ((ColumnBase)this.summaryDataGrid.Columns["SymbolName"]).AutoFilterValue = NorenStores.positionAnalyticsViewModel?.SelectedSummaryItem.SymbolName;
+            ((ColumnBase)this.gridPosition.Columns["SymbolName"]).AutoFilterCriteria = ClauseType.Equals;
+            ((ColumnBase)this.gridPosition.Columns["SymbolName"]).AutoFilterValue = NorenStores.positionAnalyticsViewModel?.SelectedSummaryItem.SymbolName;
 
-            ((ColumnBase)this.summaryDataGrid.Columns["Product"]).AutoFilterCriteria = ClauseType.Equals;
-            ((ColumnBase)this.summaryDataGrid.Columns["Product"]).AutoFilterValue = NorenStores.positionAnalyticsViewModel?.SelectedSummaryItem.Product;
+            ((ColumnBase)this.gridPosition.Columns["Product"]).AutoFilterCriteria = ClauseType.Equals;
+            ((ColumnBase)this.gridPosition.Columns["Product"]).AutoFilterValue = NorenStores.positionAnalyticsViewModel?.SelectedSummaryItem.Product;
 
-            ((ColumnBase)this.summaryDataGrid.Columns["AcctId"]).AutoFilterCriteria = ClauseType.Equals;
-            ((ColumnBase)this.summaryDataGrid.Columns["AcctId"]).AutoFilterValue = NorenStores.positionAnalyticsViewModel?.SelectedSummaryItem.AcctId;
+            ((ColumnBase)this.gridPosition.Columns["AcctId"]).AutoFilterCriteria = ClauseType.Equals;
+            ((ColumnBase)this.gridPosition.Columns["AcctId"]).AutoFilterValue = NorenStores.positionAnalyticsViewModel?.SelectedSummaryItem.AcctId;
 
-            // The three equality filters on SymbolName, Product and AcctId narrow the lower grid
-            // to rows matching the chosen row before the symbol is handed on.
+            // The three equality filters on SymbolName, Product and AcctId narrow the positions
+            // grid to the rows of the chosen summary row before the symbol is handed on.
             NorenStores.positionAnalyticsViewModel.AssignSelectedSymbolToTB();
             return;
         }
@@ -76,7 +76,7 @@ namespace SyvaDex
         {
             base.OnDockWindowClose();
             NorenStores.positionAnalyticsViewModel.cleardata();
-            detailsDataGrid?.ClearFiltersBtnClick(null, null);
+            gridView?.ClearFiltersBtnClick(null, null);
         }
 
         /// <summary>
@@ -85,7 +85,7 @@ namespace SyvaDex
         public override void OnInvokeDockWindow(object[] obj)
         {            
             base.OnInvokeDockWindow(obj);
-            detailsDataGrid?.ClearFiltersBtnClick(null, null);
+            gridView?.ClearFiltersBtnClick(null, null);
         }
 
         /// <summary>
@@ -94,7 +94,7 @@ namespace SyvaDex
         public override void OnLayoutRestored()
         {
             base.OnLayoutRestored();
-            detailsDataGrid?.ClearFiltersBtnClick(null, null);
+            gridView?.ClearFiltersBtnClick(null, null);
         }
 
         public static string RoleKey { get => "PositionAnalytics"; }
