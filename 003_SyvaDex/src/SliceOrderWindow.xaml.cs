@@ -82,19 +82,19 @@ namespace SyvaDex
                 txtTrigPrice.IsNumeric = true;
             }
 
-            if (str == UTFTrans.UT("MKT"))
+            if (str == UTFTrans.UT("LMT"))
             {
                 txtPrice.IsEnabled = true;
                 txtTrigPrice.IsEnabled = false;
                 viewModel.mktProtPerc = UFTConstants.MKT_PROT_PERC_DEF;
             }
-            else if (str == UTFTrans.UT("LMT"))
+            else if (str == UTFTrans.UT("MKT"))
             {
                 txtPrice.IsEnabled = false;
                 txtTrigPrice.IsEnabled = false;
-                // LMT and SL-MKT take their protection percentage from DataValidator for the
+                // MKT and SL-MKT take their protection percentage from DataValidator for the
                 // current scrip; the other price types reset it to the default.
-                viewModel.mktProtPerc = DataValidator.GetMarketProtection(viewModel.CurrentScrip, UTFTrans.UT("LMT"), viewModel.mktProtPerc);
+                viewModel.mktProtPerc = DataValidator.GetMarketProtection(viewModel.CurrentScrip, UTFTrans.UT("MKT"), viewModel.mktProtPerc);
             }
             else if (str == UTFTrans.UT("SL-LMT"))
             {
