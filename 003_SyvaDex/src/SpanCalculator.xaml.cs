@@ -205,11 +205,11 @@ public sealed partial class SpanCalculator : UFT_DockWindow
         {
             if (hit.Column.ActualVisibleIndex == 0)
             {
-                // The toggle acts on the view model's selected row, which can still be the
-                // previous row when the mouse-down preview arrives.
-                if (NorenStores.spanCalcViewModel.SelectedSpanGridRow != null)
+                // The toggle acts on the row under the mouse: the view model's selected row can
+                // still be the previous row when the mouse-down preview arrives.
+                if ((sender as UFT_DataGrid).GetRow(hit.RowHandle) is SpanGridItems item)
                 {
-                    NorenStores.spanCalcViewModel.SelectedSpanGridRow.CheckState = !NorenStores.spanCalcViewModel.SelectedSpanGridRow.CheckState;
+                    item.CheckState = !item.CheckState;
                 }
             }
         }
