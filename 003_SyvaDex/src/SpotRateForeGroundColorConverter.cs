@@ -16,8 +16,7 @@ namespace SyvaDex
             }
             else if (changeState == ChangeState.Down)
             {
-                // Falls share the rise brush, so only unchanged rates differ in colour.
-                return SkinsHelper.GetChangeUpBrush();
+                return SkinsHelper.GetChangeDownBrush();
             }
             else
             {
