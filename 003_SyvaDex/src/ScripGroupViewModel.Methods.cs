@@ -237,6 +237,8 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
 
                         if (!(chkAllOp) && objScripGroupWin._aScripCtrl.cbOptType.IsEnabled && objScripGroupWin._aScripCtrl.cbOptType.SelectedItem != null) { scripGrpPb.OptionType = objScripGroupWin._aScripCtrl.cbOptType.SelectedItem.ToString(); }
 
+                        if (!(chkAllExp) && objScripGroupWin._aScripCtrl.cbExpiryDate.IsEnabled && objScripGroupWin._aScripCtrl.cbExpiryDate.SelectedItem != null) { scripGrpPb.ExpiryDate = objScripGroupWin._aScripCtrl.cbExpiryDate.SelectedItem.ToString(); }
+
                         if (!(chkAllSym) && objScripGroupWin._aScripCtrl.GetSelectedScrip() != null)
                         {
                             MarketWatchItem objMwItem = objScripGroupWin._aScripCtrl.GetSelectedScrip();
