@@ -646,11 +646,12 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 		{
 			bEnableRefresh = false;
 			Data.Clear();
-			// Clearing the levels and selectedParamItem before re-requesting lets AddLevel
-			// auto-select the first level of the new response again.
+			// Clearing the levels, the selected level and selectedParamItem before re-requesting
+			// lets AddLevel auto-select the first level of the new response again.
 			paramsByLevel.Clear();
 			allLevels.Clear();
 			selectedParamItem = null;
+			selectedLvl = string.Empty;
 			RedGetParamInput redGetParamInput = new RedGetParamInput();
 			redGetParamInput.EntityId = requestedEntityId;
 			ReqBroker.RequestClientLimitsAllLvl(OnLimitsResponse, redGetParamInput, UFTConstants.abfk, false);
