@@ -363,7 +363,7 @@ namespace SyvaDex
 
                 // On error only a debug line is logged, and only when the first byte of out2 is
                 // '1'. In either case no entry is added for that exchange.
-                if (out2[0] == '1')
+                if (out2.Length > 0 && out2[0] == '1')
                     UFT_Helper.ShowLogMessage(string.Concat(exch, StringPool.Text(-184046196)), string.Empty, LogMsgType.Debug);
             });
         }
