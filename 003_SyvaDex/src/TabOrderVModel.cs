@@ -785,12 +785,13 @@ namespace SyvaDex
                 val.Exchange = exchSelected;
                 NorenStores.userData.ExchPrefs.Add(transType, val);
             }
-            // Choosing a specific level marks the exchange-wide entry as not all-levels. Choosing
-            // all levels marks it as all-levels. The exchSelected setter reads this flag to
-            // restore the mode.
+            // Choosing a specific level marks the exchange-wide entry, where one is stored, as not
+            // all-levels. Choosing all levels marks it as all-levels. The exchSelected setter reads
+            // this flag to restore the mode, or the per-level entries when no such entry is stored.
             if (transType != exchSelected)
             {
-                NorenStores.userData.ExchPrefs[exchSelected].bIsAllLvl = false;
+                if (NorenStores.userData.ExchPrefs.TryGetValue(exchSelected, out ExchPrefValues allLvl))
+                    allLvl.bIsAllLvl = false;
             }
             else
             {
