@@ -1123,7 +1123,7 @@ namespace SyvaDex
         /// <summary>
         /// UTILS
         /// </summary>
-        public void ValidateFields()
+        public bool ValidateFields()
         {
             // A quantity of 0 with the check enabled is rejected. Negative values are not tested
             // here.
@@ -1131,66 +1131,67 @@ namespace SyvaDex
             {
                 UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184496610), n.cor(-184496606), IconType.Error);
                 settingsTab.txtOption1.Focus();
-                return;
+                return false;
             }
             if (this.bDefaultlimitcheck && !ValidateRange(this.limitxperc, n.cor(-184398929), settingsTab.txtOption2, true, 0, 100))
-                return;
+                return false;
             if (this.bDefaultAPcheck)
             {
                 if (!ValidateRange(this.apx1, n.cor(-184399030), settingsTab.txtOption3a, false, 0, 100))
-                    return;
+                    return false;
                 if (!ValidateRange(this.apx2, n.cor(-184496161), settingsTab.txtOption3b, false, 0, 100))
-                    return;
+                    return false;
                 if (!ValidateRange(this.apx3, n.cor(-184496151), settingsTab.txtOption3c, false, 0, 100))
-                    return;
+                    return false;
                 // Band values must be strictly ascending. For example, 1, 2, 3 passes, but 2, 2, 3
                 // fails at this step and 1, 3, 2 fails at the next.
                 if (GetDoubleValue(apx1) >= GetDoubleValue(apx2))
                 {
                     UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184496610), n.cor(-184496157), IconType.Error);
                     settingsTab.txtOption3a.Focus();
-                    return;
+                    return false;
                 }
                 if (GetDoubleValue(apx2) >= GetDoubleValue(apx3))
                 {
                     UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184496610), n.cor(-184496251), IconType.Error);
                     settingsTab.txtOption3b.Focus();
-                    return;
+                    return false;
                 }
             }
             if (this.bDefaultCIcheck)
             {
                 if (!ValidateRange(this.cix1, n.cor(-184399030), settingsTab.txtOption4a, false, 0, 100))
-                    return;
+                    return false;
                 if (!ValidateRange(this.cix2, n.cor(-184496161), settingsTab.txtOption4b, false, 0, 100))
-                    return;
+                    return false;
                 if (!ValidateRange(this.cix3, n.cor(-184496151), settingsTab.txtOption4c, false, 0, 100))
-                    return;
+                    return false;
                 // The same strict ascending rule applies to the second band set.
                 if (GetDoubleValue(cix1) >= GetDoubleValue(cix2))
                 {
                     UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184496610), n.cor(-184496157), IconType.Error);
                     settingsTab.txtOption4a.Focus();
-                    return;
+                    return false;
                 }
                 if (GetDoubleValue(cix2) >= GetDoubleValue(cix3))
                 {
                     UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184496610), n.cor(-184496251), IconType.Error);
                     settingsTab.txtOption4b.Focus();
-                    return;
+                    return false;
                 }
             }
             // The lower bound is 0.0001, inclusive, so a value of 0 is rejected while 0.0001
             // passes.
             if (this.bDefIPchecked && !ValidateRange(this.icx, n.cor(-184398929), settingsTab.txtOption5, true, 0.0001, 100))
-                return;
+                return false;
             if (this.bDefETO)
                 if (!Regex.IsMatch(this.ETOVal, n.cor(-184496217)))
                 {
                     UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184496610), n.cor(-184496309), IconType.Error);
                     settingsTab.txtOption6.Focus();
-                    return;
+                    return false;
                 }
+            return true;
         }
         /// <summary>
         /// Range check on a text value. With includeEnds the range is [min, max]. Without it, the
@@ -1228,14 +1229,15 @@ namespace SyvaDex
         }
         /// <summary>
         /// Saves all tab preferences. The exchange preferences are written first, then the fields
-        /// are validated, then each value is stored with its default, and the alert-account set is
-        /// saved last.
+        /// are validated; only when they pass is each value stored with its default, and the
+        /// alert-account set is saved last.
         /// </summary>
         public void SavePreferences()
         {
             SaveExchPrefs();
 
-            ValidateFields();
+            if (!ValidateFields())
+                return;
 
             NorenStores.settingsStore.SetValue(UFTConstants.abct, bFocusPrice, true);
             NorenStores.settingsStore.SetValue(UFTConstants.abcs, chkOrdClose, true);
