@@ -16,9 +16,10 @@ namespace SyvaDex
         {
             string pattern = @"(\d{4}).*(\d{4})";
             Regex regex = new Regex(@"(?<=.{5}).(?=.{4})");
-            regex.Replace(input, m => new string('*', m.Length));
-            // The greedy span runs from the first four-digit run to the last, so "ab12345678cd"
-            // becomes "ab********cd"; text with fewer than eight digits stays unchanged.
+            input = regex.Replace(input, m => new string('*', m.Length));
+            // All but the first five and the last four characters are starred, so
+            // "john.doe@mail.com" becomes "john.********.com"; where four digits remain at each
+            // end, as in "9876543210", the greedy span stars those too.
             return Regex.Replace(input, pattern, m => new string('*', m.Length));
         }
         public string Mask2(string input)
