@@ -1551,10 +1551,8 @@ namespace SyvaDex
             }
             else if (obj is OrderEntryWindowViewModel oew)
             {
-                // Unlike OpenBuyBluOrder's other branches, this sell-side branch passes true, the same value
-                // as the buy handler.
                 if (!oew.IsModifyMode && !oew.IsBluMode)
-                    UFT_Invoker.InvokeOrderPage1_BLU(oew.CurrentScrip, true, false);
+                    UFT_Invoker.InvokeOrderPage1_BLU(oew.CurrentScrip, false, false);
             }
             else
             {
