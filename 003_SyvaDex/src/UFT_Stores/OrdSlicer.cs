@@ -464,11 +464,11 @@ namespace SyvaDex.UFT_Stores
               {
                 counterOrders[counterOrders.Count - 1].UserId = NorenStores.userData.LoggedInUser;
                 counterOrders[counterOrders.Count - 1].OrdSrc = n.cor(-184317505);
-                counterOrders[counterOrders.Count - 1].QtyToFill = UFT_Convertor.GetDisplayQty(sliceQty + remainingQty, mwItem.ScripInfo);
+                counterOrders[counterOrders.Count - 1].QtyToFill = sliceQty + remainingQty;
               }
               orders[orders.Count - 1].UserId = NorenStores.userData.LoggedInUser;
               orders[orders.Count - 1].OrdSrc = n.cor(-184317505);
-              orders[orders.Count - 1].QtyToFill = UFT_Convertor.GetDisplayQty(sliceQty + remainingQty, mwItem.ScripInfo);
+              orders[orders.Count - 1].QtyToFill = sliceQty + remainingQty;
             }
           }
           // Orders are sent only after every piece passed validation. Any earlier return leaves
