@@ -522,23 +522,23 @@ namespace SyvaDex
             PriceBox.SuppressWarnings = false;
             // Each price type sets which of Price and Trigger are editable, whether order margin
             // is enabled, and the market protection percentage.
-            if (priceType == "MARKET")
+            if (priceType == "LIMIT")
             {
-                PriceBox.IsEnabled = false;
+                PriceBox.IsEnabled = true;
                 TriggerPriceBox.IsEnabled = false;
                 GetViewModel().OrderMarginEnabled = true;
                 GetViewModel().mktProtPerc = "0";
 
             }
 
-            else if (priceType == "LIMIT")
+            else if (priceType == "MARKET")
             {
-                PriceBox.IsEnabled = true;
+                PriceBox.IsEnabled = false;
                 TriggerPriceBox.IsEnabled = false;
                 GetViewModel().OrderMarginEnabled = true;
-                // LIMIT and STP_MARKET keep the protection percentage after revalidating it
+                // MARKET and STP_MARKET keep the protection percentage after revalidating it
                 // against the current scrip. Every other type forces it to "0".
-                GetViewModel().mktProtPerc = DataValidator.GetMarketProtection(GetViewModel().CurrentScrip, "LIMIT", GetViewModel().mktProtPerc);
+                GetViewModel().mktProtPerc = DataValidator.GetMarketProtection(GetViewModel().CurrentScrip, "MARKET", GetViewModel().mktProtPerc);
 
             }
 
