@@ -178,12 +178,14 @@ public sealed partial class PositionAnalyticsViewModel : BaseWinViewModel
         if (objPositionAnalyticsWin.gridPosition != null)
         {
             var pCol = ((DevExpress.Xpf.Grid.GridColumn)objPositionAnalyticsWin.gridPosition.Columns[nameof(PositionsItem.Token)]);
-            // Clearing these three column filters shows all positions again; the filtered rows are
-            // otherwise kept.
+            // Clearing these column filters (a summary row's double-click sets the last three) shows
+            // all positions again; the filtered rows are otherwise kept.
             pCol.AutoFilterValue = string.Empty;
             pCol = ((DevExpress.Xpf.Grid.GridColumn)objPositionAnalyticsWin.gridPosition.Columns[nameof(PositionsItem.AcctId)]);
             pCol.AutoFilterValue = string.Empty;
             pCol = ((DevExpress.Xpf.Grid.GridColumn)objPositionAnalyticsWin.gridPosition.Columns[nameof(PositionsItem.SymbolName)]);
+            pCol.AutoFilterValue = string.Empty;
+            pCol = ((DevExpress.Xpf.Grid.GridColumn)objPositionAnalyticsWin.gridPosition.Columns[nameof(PositionsItem.Product)]);
             pCol.AutoFilterValue = string.Empty;
         }
     }
