@@ -302,7 +302,9 @@ namespace SyvaDex
                 if (dicFWOnlyTokens.TryGetValue(undSymbol, out var fw))
                     return fw;
 
-                fw = new(si);
+                // Built for the underlying's own segment and token, with the derivative's price
+                // scaling, as ScripsStore.GetUnderlying builds its placeholder.
+                fw = new(new ScripData() { Exchange = si.UndExchSeg, Token = si.UndToken, PricePrecision = si.PricePrecision, Multiplier = si.Multiplier, PriceMultiplier = si.PriceMultiplier, PreciPoints = si.PreciPoints });
                
                 dicFWOnlyTokens.Add(undSymbol, fw);
                 return fw;
