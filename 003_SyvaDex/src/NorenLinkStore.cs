@@ -175,7 +175,12 @@ public sealed partial class NorenLinkStore
             SetClientConnected(false);
             NorenStores.mainWindowViewModel.bIsNorenLinkServerDown = 0;
             LinkServer.Stop();
-            ResetSubscriptions();
+            // This runs on the pipe server's thread; the linked-scrip map and the linked rows are
+            // changed on the UI thread, as in OnMessageReceived.
+            Application.Current.Dispatcher.Invoke(delegate
+            {
+                ResetSubscriptions();
+            });
             UFT_Helper.ShowLogMessage(n.cor(-184443213), string.Empty, MilaBex.NorenConstants.LogMsgType.Error);
         }
 
