@@ -324,12 +324,14 @@ public sealed partial class ChartDataViewModel : ViewModelBase
 
 
     /// <summary>
-    /// Switches to a new symbol. The timer is stopped and the buffers cleared before the new
-    /// history request, so a timer tick cannot fetch the old symbol in between.
+    /// Switches to a new symbol. The timer is stopped, the old symbol's feed released and the
+    /// buffers cleared before the new history request, so a timer tick cannot fetch the old
+    /// symbol in between.
     /// </summary>
     public void Refresh(string symbol)
     {
         timer?.Stop();
+        ViewModel_Closing(null);
         ChartDataSource?.Clear();
         _ohlcSource?.Clear();
         _tempTimeSource?.Clear();
