@@ -778,6 +778,8 @@ public sealed partial class ChartDataViewModel : ViewModelBase
         if (SelectedInterval.Caption == ConstantString.OneTick)
         {
             ChartDataSource?.Clear();
+            _ohlcSource?.Clear();
+            _tempttimestamps?.Clear();
             _ohlctimestamps?.Clear();
             ReqBroker.SendGetVwapTpHistory(_plotingsymbol, GotResponse_OneTickNew, 0, SolriLiatores.chartSettings.ViewModel.DateSelected, true, false, string.Empty);
 
@@ -791,6 +793,7 @@ public sealed partial class ChartDataViewModel : ViewModelBase
         ChartDataSource?.Clear();
         _ohlcSource?.Clear();
         _tempttimestamps?.Clear();
+        _ohlctimestamps?.Clear();
         ReqBroker.SendGetVwapTpHistory(_plotingsymbol, GotResponse_OneTickNew, multiplier, SolriLiatores.chartSettings.ViewModel.DateSelected, true, false, string.Empty);
 
         // The history request runs asynchronously, so ChartDataSource is usually still empty at
