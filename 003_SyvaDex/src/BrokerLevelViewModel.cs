@@ -539,14 +539,14 @@ namespace SyvaDex
 			{
 				try
 				{
-					if (data == null)
+					if (data == null && bIsPlsError != true)
 						return;
 
 					OmsProtos.Ack? res = (data as OmsProtos.Ack)!;
 
-					// An error reply is ignored here, so the check at 487 runs only when no error
-					// was flagged.
-					if (bIsPlsError == true)
+					// Only the error-flagged reply (the end of the response, which carries no Ack)
+					// is checked; CheckForErrCode shows the server's error itself.
+					if (bIsPlsError != true)
 						return;
 
 					if (NorenUtils.CheckForErrCode(plsErrMsg!, SERVER_ERROR_MSG) == true)
