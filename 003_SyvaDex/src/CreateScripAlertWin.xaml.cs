@@ -99,9 +99,8 @@ namespace SyvaDex
             {
 
 
-                // Volume maps to the same internal condition as the percent-change and Bar X High
-                // cases, and its operator box is locked.
-                vm.SelectedCondition = "PerChange_Greater_Or_Equal";
+                // Volume takes the greater-than entry of the operator box, which is then locked.
+                vm.SelectedCondition = vm.EnabledCondition[0];
                 txtOperator.IsEnabled = false;
                 txtValue.IsFloatNumeric = false;
                 txtValue.IsNumeric = true;
@@ -128,7 +127,7 @@ namespace SyvaDex
                 // For the bar conditions the value is cleared and the box disabled, so only the
                 // condition itself carries the threshold.
                 vm.Value = string.Empty;
-                vm.SelectedCondition = "PerChange_Greater_Or_Equal";
+                vm.SelectedCondition = vm.EnabledCondition[0];
                 txtOperator.IsEnabled = false;
                 txtValue.IsEnabled = false;
                 txtValue.IsFloatNumeric = true;
