@@ -759,7 +759,8 @@ namespace SyvaDex.CustomControls
             if (acc != null)
             {
                 SetAccount(acc.AcId, true, string.Empty);
-                NorenStores.entityStore.defaultClientId = acc.AcId;
+                if (!NorenStores.entityStore.defaultClientIdExists && syncDefaultAccount)
+                    NorenStores.entityStore.defaultClientId = acc.AcId;
                 GetValueChangedAction()?.Invoke();
                 return;
             }
