@@ -856,7 +856,7 @@ namespace SyvaDex.CustomControls
             this.IsCompanyNameSearch = true;
             dbSearchVM.toolTip = null;
             dbSearchVM.bShowToolTip = false;
-            this.SetColumnsVisibility(false, false, false, false, false, false, false, false, false, true, false);
+            this.SetColumnsVisibility(false, false, false, false, false, false, false, false, true, true, false);
         }
 
         /// <summary>
