@@ -88,14 +88,14 @@ public sealed partial class AlgoIceBergOrderEntry : UserControl
 			ViewModel().mktProtPerc = DataValidator.GetMarketProtection(ViewModel().CurrentScrip, "Limit", ViewModel().mktProtPerc);
 			break;
 		case "Stop-loss Market":
-			priceEditBox.IsEnabled = true;
+			priceEditBox.IsEnabled = false;
 			triggerPriceEditBox.IsEnabled = true;
 			ViewModel().TriggerPriceElementTxtBox(enabled: false);
 			ViewModel().OrderMarginEnabled = true;
 			ViewModel().mktProtPerc = "None";
 			break;
 		case "Stop-loss Limit":
-			priceEditBox.IsEnabled = false;
+			priceEditBox.IsEnabled = true;
 			triggerPriceEditBox.IsEnabled = true;
 			ViewModel().TriggerPriceElementTxtBox(enabled: false);
 			ViewModel().OrderMarginEnabled = true;
