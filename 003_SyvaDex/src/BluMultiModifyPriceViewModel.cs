@@ -929,14 +929,14 @@ namespace SyvaDex
                 // is not compared.
                 if ((!string.IsNullOrEmpty(SoftLimitPrice) && UFT_Convertor.GetDoubleValue(Price) != 0) || (!string.IsNullOrEmpty(SoftLimitPrice) && item.PriceType == "EXT-AFTER"))
                 {
-                    if (item.TransType == "BUY" && Double.Parse(SoftLimitPrice) > UFT_Convertor.GetDoubleValue(Price))
+                    if (item.TransType == "BUY" && UFT_Convertor.GetDoubleValue(SoftLimitPrice) > UFT_Convertor.GetDoubleValue(Price))
                     {
                         string error = "Soft Limit Price " + _window.softLimitPrice.Text + " should always be less than Limit Price " + Price;
                         item.ValidError = error;
                         item.ShowError = true;
                         return true;
                     }
-                    else if (item.TransType == "SELL" && Double.Parse(SoftLimitPrice) < UFT_Convertor.GetDoubleValue(Price))
+                    else if (item.TransType == "SELL" && UFT_Convertor.GetDoubleValue(SoftLimitPrice) < UFT_Convertor.GetDoubleValue(Price))
                     {
                         string error = "Soft Limit Price " + _window.softLimitPrice.Text + " should always be greater than Limit Price " + Price;
                         item.ValidError = error;
@@ -951,14 +951,14 @@ namespace SyvaDex
                 // PriceTofill. A zero PriceTofill is skipped unless the order is EXT-AFTER.
                 if ((!string.IsNullOrEmpty(SoftLimitPrice) && item.PriceTofill != 0) || (!string.IsNullOrEmpty(SoftLimitPrice) && item.PriceType == "EXT-AFTER"))
                 {
-                    if (item.TransType == "BUY" && Double.Parse(SoftLimitPrice) > item.PriceTofill)
+                    if (item.TransType == "BUY" && UFT_Convertor.GetDoubleValue(SoftLimitPrice) > item.PriceTofill)
                     {
                         string error = "Soft Limit Price " + _window.softLimitPrice.Text + " should always be less than Limit Price " + item.PriceTofill.ToString();
                         item.ValidError = error;
                         item.ShowError = true;
                         return true;
                     }
-                    else if (item.TransType == "SELL" && Double.Parse(SoftLimitPrice) < item.PriceTofill)
+                    else if (item.TransType == "SELL" && UFT_Convertor.GetDoubleValue(SoftLimitPrice) < item.PriceTofill)
                     {
                         string error = "Soft Limit Price " + _window.softLimitPrice.Text + " should always be greater than Limit Price " + item.PriceTofill.ToString();
                         item.ValidError = error;
