@@ -241,11 +241,11 @@ internal sealed partial class TradesStore
 
 	/// <summary>
 	/// Sorts off the UI thread, then swaps the contents on the dispatcher; if sorting throws, the
-	/// empty list is swapped in and the trade list is cleared.
+	/// trade list is left as it is.
 	/// </summary>
 	public async static void SortTrades()
 	{
-		List<FillBookItem> list = new List<FillBookItem>();
+		List<FillBookItem> list = null;
 		await Task.Run(delegate
 		{
 			try
@@ -257,6 +257,10 @@ internal sealed partial class TradesStore
 				UFT_Helper.ShowLogMessage("Trades point: DataBaseUpdateThread -> TradesList is null", string.Empty, LogMsgType.Debug);
 			}
 		});
+		if (list == null)
+		{
+			return;
+		}
 		await Task.Run(delegate
 		{
 			Application.Current.Dispatcher.Invoke(delegate
