@@ -2074,11 +2074,11 @@ namespace SyvaDex
                         {
                             AddAlgoDetail(order, new ALgoDetails(), "Stop Slice Type 2", orderLines[0].Replace("slicetype2=", string.Empty), false, false, false);
                         }
-                        if (orderLines[1] != null && orderLines[1].Contains("stopdir"))
+                        if (orderLines.Count > 1 && orderLines[1].Contains("stopdir"))
                         {
                             AddAlgoDetail(order, new ALgoDetails(), "Stop Direction", orderLines[1].Replace("stopdir=", string.Empty), false, false, false);
                         }
-                        if (orderLines[1] != null && orderLines[1].Contains("slicetype2"))
+                        if (orderLines.Count > 1 && orderLines[1].Contains("slicetype2"))
                         {
                             AddAlgoDetail(order, new ALgoDetails(), "Stop Slice Type 2", orderLines[1].Replace("slicetype2=", string.Empty), false, false, false);
                         }
