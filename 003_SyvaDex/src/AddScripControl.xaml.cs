@@ -568,7 +568,7 @@ namespace SyvaDex
 
             // Setting the scrip type raises its SelectionChanged, so the flag guards it and stays
             // on no longer than that.
-            addScripControlVM.selectedScripType = item.bIsAuScrip ? StringTable.Get(-184312030) : StringTable.Get(-184312023);
+            addScripControlVM.selectedScripType = item.bIsAuScrip ? StringTable.Get(-184312023) : StringTable.Get(-184312030);
 
             processGlobalFlag(false);
 
