@@ -302,9 +302,10 @@ namespace SyvaDex
                 if (dicFWOnlyTokens.TryGetValue(undSymbol, out var fw))
                     return fw;
 
-                // Built for the underlying's own segment and token, with the derivative's price
-                // scaling, as ScripsStore.GetUnderlying builds its placeholder.
-                fw = new(new ScripData() { Exchange = si.UndExchSeg, Token = si.UndToken, PricePrecision = si.PricePrecision, Multiplier = si.Multiplier, PriceMultiplier = si.PriceMultiplier, PreciPoints = si.PreciPoints });
+                // An underlying's item is built for its own segment and token, with the derivative's
+                // price scaling, as ScripsStore.GetUnderlying builds its placeholder; a scrip with no
+                // underlying keeps its own.
+                fw = string.IsNullOrEmpty(si.UndExchSeg) || string.IsNullOrEmpty(si.UndToken) ? new(si) : new(new ScripData() { Exchange = si.UndExchSeg, Token = si.UndToken, PricePrecision = si.PricePrecision, Multiplier = si.Multiplier, PriceMultiplier = si.PriceMultiplier, PreciPoints = si.PreciPoints });
                
                 dicFWOnlyTokens.Add(undSymbol, fw);
                 return fw;
