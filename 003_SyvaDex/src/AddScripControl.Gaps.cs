@@ -109,7 +109,7 @@ namespace SyvaDex
         /// <summary>Feed scrips or auction scrips, as ProcessGlobalScripStore picks the scrip type from an item.</summary>
         public void SetFeedMode(bool feedMode)
         {
-            addScripControlVM.selectedScripType = feedMode ? StringTable.Get(-184312023) : StringTable.Get(-184312030);
+            addScripControlVM.selectedScripType = feedMode ? StringTable.Get(-184312030) : StringTable.Get(-184312023);
         }
 
         public void SetNewScripGroupEnabled(bool value) => NewScripGroupEnabled = value;
