@@ -322,9 +322,9 @@ namespace SyvaDex
         private void OnBasketRowDoubleClicked(object sender, MouseButtonEventArgs e)
         {
             // Despite the name, this runs on every mouse down and toggles the checked state of the
-            // selected row when the click lands on the first visible column's indicator cell.
+            // selected row when the click lands on a cell of the first visible column.
             TableViewHitInfo h = ((sender as UFT_DataGrid).View as UFT_DgTableView).CalcHitInfo(e.OriginalSource as DependencyObject) as TableViewHitInfo;
-            if (h.HitTest == DevExpress.Xpf.Grid.TableViewHitTest.IndicatorCell && h.Column != null && h.Column.ActualVisibleIndex == 0)
+            if (h.HitTest == DevExpress.Xpf.Grid.TableViewHitTest.RowCell && h.Column.ActualVisibleIndex == 0)
             {
                 if (NorenStores.bluUploadViewModel.SelectedBsktItem != null)
                 {
