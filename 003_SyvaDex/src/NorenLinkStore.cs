@@ -128,8 +128,8 @@ public sealed partial class NorenLinkStore
             {
                 try
                 {
-                    // Only one pipe server is created per process; a second call returns early
-                    // while one already exists.
+                    // Only one pipe server runs at a time; a second call returns early while one
+                    // exists, and a client's disconnect drops it.
                     if (LinkServer != null)
                     {
                         return;
@@ -175,6 +175,8 @@ public sealed partial class NorenLinkStore
             SetClientConnected(false);
             NorenStores.mainWindowViewModel.bIsNorenLinkServerDown = 0;
             LinkServer.Stop();
+            // A stopped server serves no other client, so the next start creates a new one.
+            LinkServer = null;
             // This runs on the pipe server's thread; the linked-scrip map and the linked rows are
             // changed on the UI thread, as in OnMessageReceived.
             Application.Current.Dispatcher.Invoke(delegate
