@@ -322,13 +322,13 @@ namespace SyvaDex
         private void OnBasketRowDoubleClicked(object sender, MouseButtonEventArgs e)
         {
             // Despite the name, this runs on every mouse down and toggles the checked state of the
-            // selected row when the click lands on a cell of the first visible column.
+            // clicked row when the click lands on a cell of the first visible column.
             TableViewHitInfo h = ((sender as UFT_DataGrid).View as UFT_DgTableView).CalcHitInfo(e.OriginalSource as DependencyObject) as TableViewHitInfo;
             if (h.HitTest == DevExpress.Xpf.Grid.TableViewHitTest.RowCell && h.Column.ActualVisibleIndex == 0)
             {
-                if (NorenStores.bluUploadViewModel.SelectedBsktItem != null)
+                if ((sender as UFT_DataGrid).GetRow(h.RowHandle) is BluBookItem item)
                 {
-                    NorenStores.bluUploadViewModel.SelectedBsktItem.CheckState = !NorenStores.bluUploadViewModel.SelectedBsktItem.CheckState;
+                    item.CheckState = !item.CheckState;
                 }
             }
         }
