@@ -751,7 +751,7 @@ internal sealed partial class EntityStore
                 {
                     HandleClients(clientDetails);
                     NotifyManager.NotifyWarning(n.cor(-184478015) + clientDetails.AcctId + n.cor(-184368329) + clientDetails.AcctName + n.cor(-184395972), true);
-                    NorenStores.entityStore.defaultClientId = clientDetails.AcctId;
+                    NorenStores.entityStore.SetDefaultClientId(clientDetails.AcctId);
                 }
             }
             else if (NorenUtils.GetErrorMsg(t, '"', '"') == n.cor(-184477983))
