@@ -1477,7 +1477,7 @@ namespace SyvaDex
             }
             if (MilaBex.NorenUtils.IsSuccesCode(subRespon))
             {
-                if (NorenStores.entityManagerViewModel.EntityItemsList != null)
+                if (NorenStores.entityManagerViewModel?.EntityItemsList != null)
                 {
                     UFT_Helper.ShowLogMessage("Total User/Client In List - " + NorenStores.entityManagerViewModel.EntityItemsList.Count.ToString(), string.Empty, LogMsgType.NONE);
                 }
