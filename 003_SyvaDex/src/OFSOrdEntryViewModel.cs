@@ -795,7 +795,7 @@ namespace SyvaDex
                     // In modify mode the scrip and segment fields are locked, and the title gets
                     // the order number appended.
                     AllowModify = false;
-                    OrderEntryTitle = Str.MOE_Title.GetDescription() + OrderNumber;
+                    OrderEntryTitle = Str.MOE_Title.GetDescription() + CurrentObItem?.OrderNum;
                     break;
             }
         }
