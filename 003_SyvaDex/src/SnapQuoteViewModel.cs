@@ -1846,7 +1846,7 @@ namespace SyvaDex
             bIsPinned = false;
             IC_Timer(false);
             Timer_3.Stop();
-            FeedScripWatcher.Remove(CurrentScrip.FeedWatch, CurrentInstance.GetHashCode(), true);
+            FeedScripWatcher.Remove(CurrentScrip?.FeedWatch, CurrentInstance.GetHashCode(), true);
             MarketWatchStore.UpdateSubscription(CurrentScrip, CurrentInstance.GetHashCode(), false, false);
         }
     }
