@@ -882,6 +882,7 @@ namespace SyvaDex
         {
             if (!ReferenceEquals(_win, null))
             {
+                MarketWatchStore.UpdateSubscription(CurrentScrip, GetHashCode(), true, true);
                 CurrentScrip = null;
                 MarketWatchItem scriptBasedOnOEToken = _win.smark.GetSelectedItem();
                 if (scriptBasedOnOEToken != null)
