@@ -1,6 +1,7 @@
 using MilaBex;
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media.Animation;
@@ -45,7 +46,7 @@ namespace SyvaDex
         }
         static private void IntroducingAnimationOff(FrameworkElement element)
         {
-            if (m_introducingAnimation.ContainsKey(element))
+            if (m_introducingAnimation.TryGetValue(element, out _))
                 m_introducingAnimation.Remove(element);
         }
 
@@ -82,7 +83,7 @@ namespace SyvaDex
                 if (visibility == Visibility.Visible)
                 {
                     if (IsIntroducingAnimationElement(element))
-                        m_introducingAnimation[element] = false;
+                        m_introducingAnimation.AddOrUpdate(element, false);
                 }
                 else
                 {
@@ -99,7 +100,7 @@ namespace SyvaDex
                     if (element.Visibility == Visibility.Visible)
                     {
                         if (IsIntroducingAnimationElement(element))
-                            m_introducingAnimation[element] = false;
+                            m_introducingAnimation.AddOrUpdate(element, false);
                         element.BeginAnimation(FrameworkElement.OpacityProperty, null);
                     }
                 }
@@ -124,20 +125,20 @@ namespace SyvaDex
 
         static private bool IsIntroducingAnimationElement(FrameworkElement element)
         {
-            return m_introducingAnimation.ContainsKey(element);
+            return m_introducingAnimation.TryGetValue(element, out _);
         }
 
         static private bool IsIntroducingAnimation(FrameworkElement element)
         {
-            bool b = m_introducingAnimation[element];
-            m_introducingAnimation[element] = !b;
+            bool b = (bool)m_introducingAnimation.GetValue(element, _ => false);
+            m_introducingAnimation.AddOrUpdate(element, !b);
             return b;
         }
 
         #region static fields
 
         #region m_introducingAnimation
-        static Dictionary<FrameworkElement, bool> m_introducingAnimation = new Dictionary<FrameworkElement, bool>();
+        static ConditionalWeakTable<FrameworkElement, object> m_introducingAnimation = new ConditionalWeakTable<FrameworkElement, object>();
         #endregion
 
         #region  AnimationTypeProperty
