@@ -282,7 +282,7 @@ namespace SyvaDex
                 if (item.lQtyToPlace <= 0)
                     continue;
 
-                // Sub-line keys extend "basket_line", so "B1_2_1" matches the prefix "B1_2". The
+                // Sub-line keys extend "basket_line_", so "B1_2_1" matches the prefix "B1_2_". The
                 // line's own key is skipped by the Equals check.
                 var fixOrdId = item.lineItem.BasketOrdId + "_" + item.lineItem.LineOrdId;
                 foreach (var opRef in NorenStores.bluStore.LineBookMapByUnderscore)
@@ -290,7 +290,7 @@ namespace SyvaDex
                     if (opRef.Key.Equals(fixOrdId))
                         continue;
 
-                    if (!opRef.Key.StartsWith(fixOrdId))
+                    if (!opRef.Key.StartsWith(fixOrdId + "_"))
                         continue;
 
                     LineBookItem obj = opRef.Value;
@@ -360,7 +360,7 @@ namespace SyvaDex
                         if (opRef.Key.Equals(fixOrdId))
                             continue;
 
-                        if (!opRef.Key.StartsWith(fixOrdId))
+                        if (!opRef.Key.StartsWith(fixOrdId + "_"))
                             continue;
 
                         var obj = opRef.Value;
