@@ -122,7 +122,7 @@ namespace SyvaDex
             // Every price-type change clears the trigger price and resets Price, so values typed
             // under one type never carry over to another.
             viewModel.TriggerPrice = "";
-            viewModel.Price = UFTConstants.MKT_PROT_PERC_DEF;
+            viewModel.Price = UFTConstants.DEFAUT_PREMIUM;
         }
 
         private void Window_PreviewKeyDown(object sender, KeyEventArgs e)
