@@ -453,13 +453,14 @@ namespace SyvaDex
         /// </summary>
         public void AddPosition(PositionsItem h)
         {
-            // The first position that arrives after a refresh request wipes the list and the key
-            // index. The refreshed feed then rebuilds both from scratch, and the flag is cleared
-            // so later positions add on top of it.
+            // The first position that arrives after a refresh request wipes the list, the key
+            // index and the selection. The refreshed feed then rebuilds them from scratch, and the
+            // flag is cleared so later positions add on top of it.
             if(IsRefreshClicked)
             {
                 PositionsList.Clear();
                 positionsByKey.Clear();       
+                SelectedPositionItems.Clear();
                 IsRefreshClicked = false;
             }
             string key = string.Empty;
