@@ -360,12 +360,11 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         public static async void startComplete()
         {
-            var staticVariable1 = new List<OrderBookItem>();
-            var staticVariable2 = new List<OrderBookItem>();
+            List<OrderBookItem> staticVariable1 = null;
+            List<OrderBookItem> staticVariable2 = null;
 
             // The sorting runs on a worker thread so that the UI stays responsive. If it throws,
-            // both lists stay empty, and the clear-and-refill step below then leaves the book and
-            // trade lists empty.
+            // the book and trade lists are left as they are.
             await Task.Run(() =>
             {
                 try
@@ -380,6 +379,10 @@ namespace SyvaDex.UFT_Stores
                     UFT_Helper.ShowLogMessage("Startcomplete error in thread : ", string.Empty, NorenConstants.LogMsgType.Info);
                 }
             });
+            if (staticVariable1 == null || staticVariable2 == null)
+            {
+                return;
+            }
 
             // Clear and AddRange must run on the UI thread because the grids are bound to these
             // collections. Dispatcher.Invoke blocks the worker thread until the refill is done, so
