@@ -129,9 +129,9 @@ namespace SyvaDex
 
         private void CopyPreset()
         {
-            // Only remembers the current parameters as the preset. LoadPreset applies it later to
-            // whatever entity is open at that time.
-            CopyParam = RedParam;
+            // Only remembers a copy of the current limits as the preset. LoadPreset applies it later
+            // to whatever entity is open at that time.
+            CopyParam = new RedParamItem { redParam = ProtoBuf.Serializer.DeepClone(RedParam.redParam) };
         }
 
         private void LoadPreset()
@@ -143,16 +143,17 @@ namespace SyvaDex
             }
             else
             {
-                // The preset brings its limit values, but the target's identity is kept: entity
-                // info, family check, level and entity id. Without these lines a load would move
-                // the preset onto the entity it was copied from.
-                CopyParam.EntityInfo = RedParam.EntityInfo;
-                CopyParam.FamilyCheck = RedParam.FamilyCheck;
-                CopyParam.Level = RedParam.Level;
-                CopyParam.redParam.Limits.EntityId = RedParam.redParam.Limits.EntityId;
+                // A copy of the preset brings its limit values, but the target's identity is kept:
+                // entity info, family check, level and entity id. Without these lines a load would
+                // move the preset onto the entity it was copied from.
+                RedParamItem preset = new RedParamItem { redParam = ProtoBuf.Serializer.DeepClone(CopyParam.redParam) };
+                preset.EntityInfo = RedParam.EntityInfo;
+                preset.FamilyCheck = RedParam.FamilyCheck;
+                preset.Level = RedParam.Level;
+                preset.redParam.Limits.EntityId = RedParam.redParam.Limits.EntityId;
                 // Passing an empty text makes isValidate false. A loaded preset therefore always
                 // refreshes the entity's limits after an update.
-                ArrangeData(CopyParam, String.Empty);
+                ArrangeData(preset, String.Empty);
             }
         }
         private ICommand _cmdClickUpdateBtn;
