@@ -46,6 +46,14 @@ namespace SyvaDex.UFT_Stores
                 // null, returns without raising any notification.
                 if (Equals(_redParam, value)) return;
                 _redParam = value;
+                // Runs before the notifications and mutates the incoming object, so a caller's
+                // instance that arrived without Margins leaves with an empty one. A null redParam
+                // is stored as is and gets no Margins. Every getter dereferences redParam.Margins,
+                // so both must be non-null whenever the grid reads.
+                if (_redParam != null && _redParam.Margins == null)
+                {
+                    _redParam.Margins = new OmsProtos.RedMarginParam();
+                }
  
                 // Each displayed property is raised by name, the totals included. The totals have
                 // no setter and would otherwise never refresh when their parts change. Any
@@ -135,15 +143,6 @@ namespace SyvaDex.UFT_Stores
                 // Raised last so a listener bound to the whole object sees it after every
                 // individual figure has been announced.
                 RaisePropertyChanged(nameof(redParam));
- 
-                // Runs after the notifications and mutates the incoming object, so a caller's
-                // instance that arrived without Margins leaves with an empty one. A null redParam
-                // is stored as is and gets no Margins. Every getter dereferences redParam.Margins,
-                // so both must be non-null whenever the grid reads.
-                if (_redParam != null && _redParam.Margins == null)
-                {
-                    _redParam.Margins = new OmsProtos.RedMarginParam();
-                }
             }
         }
  

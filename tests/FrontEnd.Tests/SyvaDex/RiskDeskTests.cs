@@ -61,5 +61,17 @@ namespace FrontEnd.Tests.SyvaDex
             Assert.Equal(15, summary.TotShortWcPosDelta);
             Assert.Equal(UFTConstants.DELTA_DECREASE, summary.DeltaInc);
         }
+
+        [Fact]
+        public void The_margin_grid_reads_its_figures_when_given_limits_without_margins()
+        {
+            // The limits window's margin grid re-reads each figure it is told of.
+            var data = new MarginUtilizeData();
+            var read = new List<object>();
+            data.PropertyChanged += (s, e) => read.Add(typeof(MarginUtilizeData).GetProperty(e.PropertyName).GetValue(data));
+            data.redParam = new RedParam { Limits = new Limits() };
+            Assert.Equal(0d, read[0]);
+            Assert.NotNull(data.redParam.Margins);
+        }
     }
 }
