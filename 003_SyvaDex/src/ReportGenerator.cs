@@ -193,7 +193,7 @@ namespace SyvaDex
                             csv.AppChars(item.pCode, "PCODE");
                             break;
                         case 17:
-                            csv.AppChars("AUCT_TYPE", "P/C");
+                            csv.AppChars(string.Empty, "AUCT_TYPE");
                             break;
                         case 18:
                             csv.AppChars(item.auctionNum, "AUCT_NUM");
@@ -211,7 +211,7 @@ namespace SyvaDex
                             csv.AppChars(item.orderNum, "ORD ID");
                             break;
                         case 23:
-                            csv.AppChars("INT_ORD_ID", "INT ORD ID");
+                            csv.AppChars(string.Empty, "INT ORD ID");
                             break;
                         case 24:
                             csv.AppChars(item.ordEnterModTime, "ENTD MODD TIME");
