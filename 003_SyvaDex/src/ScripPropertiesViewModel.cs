@@ -67,8 +67,8 @@ namespace SyvaDex
 
 			listRadioBtnContents = new List<String>()
 			{
-				"Balance Sheet", "Balance Sheet", "Income Statement", "Income Statement",
-				"Results","Results", "Ratios"
+				"Consolidated Balance Sheet", "Standalone Balance Sheet", "Consolidated Income Statement", "Standalone Income Statement",
+				"Consolidated Results","Standalone Results", "Ratios"
 			};
 			// The radio button command only rebuilds the combo from the current chkFinanc value.
 			cmdRadioBtn = new RelayCommand(UpdateComboBox);
@@ -526,13 +526,13 @@ namespace SyvaDex
 				if (stFinresult == null) return;
 
 				//  Update the record with this information...
-				Update_Scr_PnL(stFinresult, "Income Statement");
+				Update_Scr_PnL(stFinresult, "Consolidated Income Statement");
 			});
 		}
 
 		/// <summary>
 		/// Handles both the consolidated and standalone results responses and tags their rows
-		/// "Results".
+		/// with the combo entry of their source.
 		/// </summary>
 		private void Update_Scr_Results(OmsProtos.CompanyDataReport finResult, string finAccSrc)
 		{
@@ -594,13 +594,13 @@ namespace SyvaDex
 				if (stFinresult == null) return;
 
 				//  Update the record with this information...
-				Update_Scr_PnL(stFinresult, "Income Statement");
+				Update_Scr_PnL(stFinresult, "Standalone Income Statement");
 			});
 		}
 
 		/// <summary>
-		/// Shared by the consolidated and standalone P&amp;L callbacks. Both tag their rows "Income
-		/// Statement", so the filter cannot tell them apart.
+		/// Shared by the consolidated and standalone P&amp;L callbacks. Each tags its rows with its
+		/// own combo entry, so the filter shows one source at a time.
 		/// </summary>
 		private void Update_Scr_PnL(OmsProtos.CompanyDataReport finResult, string finAccSrc)
 		{
@@ -655,7 +655,7 @@ namespace SyvaDex
 				if (stFinresult == null) return;
 
 				//  Update the record with this information...
-				Update_Scr_BalSheet(stFinresult, "Balance Sheet");
+				Update_Scr_BalSheet(stFinresult, "Consolidated Balance Sheet");
 			});
 		}
 
@@ -674,13 +674,13 @@ namespace SyvaDex
 				if (stFinresult == null) return;
 
 				//  Update the record with this information...
-				Update_Scr_BalSheet(stFinresult, "Balance Sheet");
+				Update_Scr_BalSheet(stFinresult, "Standalone Balance Sheet");
 			});
 		}
 
 		/// <summary>
-		/// Shared by the consolidated and standalone balance sheet callbacks. Both tag their rows
-		/// "Balance Sheet".
+		/// Shared by the consolidated and standalone balance sheet callbacks. Each tags its rows
+		/// with its own combo entry.
 		/// </summary>
 		private void Update_Scr_BalSheet(OmsProtos.CompanyDataReport finResult, string finAccSrc)
 		{
@@ -734,7 +734,7 @@ namespace SyvaDex
 				if (stFinresult == null) return;
 
 				//  Update the record with this information...
-				Update_Scr_Results(stFinresult, "Results");
+				Update_Scr_Results(stFinresult, "Consolidated Results");
 			});
 		}
 
@@ -753,7 +753,7 @@ namespace SyvaDex
 				if (stFinresult == null) return;
 
 				//  Update the record with this information...
-				Update_Scr_Results(stFinresult, "Results");
+				Update_Scr_Results(stFinresult, "Standalone Results");
 			});
 		}
 
@@ -877,8 +877,8 @@ namespace SyvaDex
 			comboAccrdSrc.Clear();
 
 			// listRadioBtnContents holds seven labels, and Take(4)/Skip(4) splits them by
-			// chkFinanc. True gives the first four (two "Balance Sheet", two "Income Statement").
-			// False gives the last three (two "Results", one "Ratios"). Reordering or resizing
+			// chkFinanc. True gives the first four (the two balance sheets, the two income
+			// statements). False gives the last three (the two results, "Ratios"). Reordering or resizing
 			// that list changes both halves.
 			foreach (var item in chkFinanc ? listRadioBtnContents.Take(4) : listRadioBtnContents.Skip(4)) {
 				comboAccrdSrc.Add(item);
