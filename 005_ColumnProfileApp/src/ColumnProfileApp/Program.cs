@@ -467,7 +467,6 @@ namespace ColumnProfileApp
                             if ((kVal.Key.Contains("CARD") && strSelectedProp.Contains("CARD")) || (!kVal.Key.Contains("CARD") && !strSelectedProp.Contains("CARD")))
                             {
                                 AppdataColumnMap.Clear();
-                                RefFileColumnMap.Clear();
                                 FieldNameMap.Clear();
                                 LoadAppDataColumn(kVal.Key);
                                 //appdataproperty

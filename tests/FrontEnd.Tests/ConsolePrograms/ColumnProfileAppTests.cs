@@ -83,6 +83,22 @@ namespace FrontEnd.Tests.ConsolePrograms
             Assert.Equal("LTP", columns.SelectSingleNode("property[@name='Item2']/property[@name='Header']").InnerText);
         }
 
+        [Fact]
+        public void Main_W_Entry_HeaderlessBackupColumnIsFoundByTheReferenceFieldName()
+        {
+            string refFile = Write("ref.xml", Layout("2.0", "UFTDockManager$MW2_W_0",
+                Column("Item1", "Symbol", "Symbol") + Column("Item2", "LastPrice", "LTP")));
+            string userFile = Write("user.xml", Layout("1.0", "UFTDockManager$MW1_W_0",
+                Column("Item1", "LastPrice", null, "<property name=\"VisibleIndex\">1</property>")
+                + Column("Item2", "Symbol", null, "<property name=\"VisibleIndex\">0</property>")));
+
+            Run(refFile, userFile, Write("colours.json", "{}"));
+
+            XmlNode item1 = Load(userFile).SelectSingleNode("/XtraSerializer/property[@value='UFTDockManager$MW2_W_0']/property[@name='Columns']/property[@name='Item1']");
+            Assert.Equal("Symbol", item1.SelectSingleNode("property[@name='FieldName']").InnerText);
+            Assert.Equal("0", item1.SelectSingleNode("property[@name='VisibleIndex']").InnerText);
+        }
+
         private static void Run(params string[] args)
         {
             Program.PropertyList.Clear();
@@ -105,8 +121,8 @@ namespace FrontEnd.Tests.ConsolePrograms
         }
 
         private static string Column(string item, string field, string header, string more = "") =>
-            "<property name=\"" + item + "\" isnull=\"true\" iskey=\"true\"><property name=\"FieldName\">" + field
-            + "</property><property name=\"Header\" type=\"System.String\">" + header + "</property>" + more + "</property>";
+            "<property name=\"" + item + "\" isnull=\"true\" iskey=\"true\"><property name=\"FieldName\">" + field + "</property>"
+            + (header == null ? "" : "<property name=\"Header\" type=\"System.String\">" + header + "</property>") + more + "</property>";
 
         private string Write(string name, string content)
         {
