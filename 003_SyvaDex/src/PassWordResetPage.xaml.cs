@@ -133,9 +133,16 @@ public sealed partial class PassWordResetPage
 
     private void topbar_MouseDown(object sender, MouseButtonEventArgs e)
     {
-        // Right-button presses do not start a window drag.
+        // Right-button presses do not start a window drag. DragMove throws unless the left button
+        // is down, so the throw from other buttons is swallowed.
         if (e.RightButton != MouseButtonState.Pressed)
-            NorenStores.NorenWindows.loginWindow.DragMove();
+        {
+            try
+            {
+                NorenStores.NorenWindows.loginWindow.DragMove();
+            }
+            catch { }
+        }
     }
 
     private void Window_Loaded(object sender, RoutedEventArgs e)
