@@ -156,8 +156,8 @@ namespace SyvaDex
         public void SetWindow(PositionAlerts posAlt) => positionAlerts = posAlt;
         /// <summary>
         /// Refresh does not clear the list at once. It sets a flag, and the next incoming position
-        /// clears the list and the id map before it is added. So an emptied list shows up only when
-        /// a new position arrives.
+        /// clears the list, the id map and the selection before it is added. So an emptied list
+        /// shows up only when a new position arrives.
         /// </summary>
         public void AddPosition(PositionsItem pos)
         {
@@ -165,6 +165,7 @@ namespace SyvaDex
             {
                 PositionsList.Clear();
                 positionsById.Clear();
+                SelectedPositionItems.Clear();
                 IsRefreshClicked = false;
             }
 
