@@ -175,7 +175,11 @@ namespace SyvaDex
         {
             if (e.RightButton != MouseButtonState.Pressed)
             {
-                NorenStores.NorenWindows.loginWindow.DragMove();
+                try
+                {
+                    NorenStores.NorenWindows.loginWindow.DragMove();
+                }
+                catch { }
             }
         }
         private void OnClearMouseUp(Object sender, MouseButtonEventArgs e) 

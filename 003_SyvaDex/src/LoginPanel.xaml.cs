@@ -314,7 +314,13 @@ namespace SyvaDex
         private void Window_MouseDown(object sender, MouseButtonEventArgs e)
         {
             if (e.RightButton != MouseButtonState.Pressed)
-                NorenStores.NorenWindows.loginWindow.DragMove();
+            {
+                try
+                {
+                    NorenStores.NorenWindows.loginWindow.DragMove();
+                }
+                catch { }
+            }
         }
 
         private void PART_CloseButton_MouseUp(object sender, MouseButtonEventArgs e)

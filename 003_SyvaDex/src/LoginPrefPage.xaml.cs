@@ -289,7 +289,13 @@ namespace SyvaDex
         private void RootGrid_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             if (e.RightButton != System.Windows.Input.MouseButtonState.Pressed)
-                NorenStores.NorenWindows.loginWindow.DragMove();
+            {
+                try
+                {
+                    NorenStores.NorenWindows.loginWindow.DragMove();
+                }
+                catch { }
+            }
         }
         #endregion        
     }
