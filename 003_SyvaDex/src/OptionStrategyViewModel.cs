@@ -876,7 +876,7 @@ namespace SyvaDex
         /// <summary>
         /// This reads the symbol control's scrip and resolves a same-strike, same-expiry option for
         /// it, trying CE first and then PE. On failure it shows a message and leaves the form
-        /// untouched apart from CurrentScrip, which is already null.
+        /// untouched apart from CurrentScrip, which is already released and null.
         /// </summary>
         private void LoadScripFromSymbolCtrl()
         {
