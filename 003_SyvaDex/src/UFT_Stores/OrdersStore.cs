@@ -379,16 +379,14 @@ namespace SyvaDex.UFT_Stores
                     UFT_Helper.ShowLogMessage("Startcomplete error in thread : ", string.Empty, NorenConstants.LogMsgType.Info);
                 }
             });
-            if (staticVariable1 == null || staticVariable2 == null)
-            {
-                return;
-            }
 
             // Clear and AddRange must run on the UI thread because the grids are bound to these
             // collections. Dispatcher.Invoke blocks the worker thread until the refill is done, so
             // the algo-book sort below starts only after both lists have been rebuilt.
             await Task.Run(() =>
             {
+                if (staticVariable1 == null || staticVariable2 == null)
+                    return;
                 ((DispatcherObject)Application.Current).Dispatcher.Invoke(() =>
                 {
                     BookNorenCollection().Clear();
