@@ -1398,10 +1398,7 @@ namespace SyvaDex
             }
 
             if (importError == true && UFT_Helper.ShowMessageBox(null, "Alert", "Orders with import errors will be skipped. Do you want to continue?", MsgBoxButtons.YesNo, IconType.QM, true, string.Empty) != 1)
-            {
-                EnablePlaceBtn = true;
                 return;
-            }
 
             // ConfirmSlicing takes the list by ref and may replace it. The loop below must read
             // lstBasketItem only after this call.
@@ -1485,7 +1482,6 @@ namespace SyvaDex
             if (placedCount == 0 && !importError)
             {
                 UFT_Helper.ShowMessageBox(view, "Alert", "No orders selected to place.", IconType.ER);
-                EnablePlaceBtn = true;
                 return;
             }
 
